@@ -1,0 +1,11 @@
+namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
+{
+    /// <summary>
+    /// This records whether the order was placed as multiphase or as a fixed mixture.
+    /// </summary>
+    public enum LOGORDER_ORDERED_AS
+    {
+        MULTIPHASE = 0,
+        FIXED_MIXTURE = 1
+    }
+}

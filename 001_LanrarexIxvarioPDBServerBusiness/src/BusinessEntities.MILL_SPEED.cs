@@ -1,0 +1,13 @@
+namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
+{
+    /// <summary>
+    /// Speeds rise with the value, and 0 means the mill is stopped.
+    /// </summary>
+    public enum MILL_SPEED
+    {
+        STOP = 0,
+        LOW = 1,
+        MIDDLE = 2,
+        HIGH = 3
+    }
+}

@@ -1,0 +1,11 @@
+namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
+{
+    /// <summary>
+    /// FLOW is 0, so it is the default valve type.
+    /// </summary>
+    public enum PIPE_VALVE_TYPE
+    {
+        FLOW = 0,
+        RECIRCULATION = 1
+    }
+}

@@ -1,0 +1,12 @@
+namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
+{
+    /// <summary>
+    /// NONE is 0, meaning no preparation.
+    /// </summary>
+    public enum PREPARATIONTYPE
+    {
+        NONE = 0,
+        COMPONENT = 1,
+        MIXTURE = 2
+    }
+}

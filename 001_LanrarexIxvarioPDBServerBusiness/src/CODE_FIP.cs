@@ -1,0 +1,7 @@
+namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
+{
+    /// <summary>
+    /// Default value 0 is NOT_ACTIVE, so an unset field reads as not active.
+    /// </summary>
+    public enum CODE_FIP { NOT_ACTIVE, ACTIVE };
+}

@@ -1,0 +1,8 @@
+namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
+{
+    /// <summary>
+    /// Values are given explicitly as 0, 1 and 2, so reordering the names does not change their
+    /// numbers.
+    /// </summary>
+    public enum COFUNCTIONING_EQUIPMENT_FLAG { F = 0, I = 1, P = 2 };
+}

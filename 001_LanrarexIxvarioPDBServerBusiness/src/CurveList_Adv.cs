@@ -1,0 +1,17 @@
+using System;
+using System.Xml.Serialization;
+using Lanrarex.Ixvario.PDBServer.Common;
+
+namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
+{
+	/// <summary>
+	/// Summary description for CurveList_Adv.
+	/// </summary>
+	[Serializable]
+	public class CurveList_Adv
+	{
+		public CurveList_Adv()
+		{
+		}
+	}
+}

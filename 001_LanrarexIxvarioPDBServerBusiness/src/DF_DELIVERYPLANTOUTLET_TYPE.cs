@@ -1,0 +1,7 @@
+namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
+{
+    /// <summary>
+    /// NORMAL_OUTLET is 0 and the default outlet type.
+    /// </summary>
+    public enum DF_DELIVERYPLANTOUTLET_TYPE { NORMAL_OUTLET, RETURN_OUTLET };
+}

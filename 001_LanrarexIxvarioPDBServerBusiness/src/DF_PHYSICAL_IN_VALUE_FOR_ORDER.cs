@@ -1,0 +1,7 @@
+namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
+{
+    /// <summary>
+    /// LOW is 0 and HIGH is 1.
+    /// </summary>
+    public enum DF_PHYSICAL_IN_VALUE_FOR_ORDER { LOW, HIGH }
+}

@@ -1,0 +1,7 @@
+namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
+{
+    /// <summary>
+    /// ONOFF is 0 and the default input mode.
+    /// </summary>
+    public enum DIGITALINMODE { ONOFF, PULSECOUNTER };
+}

@@ -1,0 +1,579 @@
+namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
+{
+	using System.Resources;
+	using System.Xml.Serialization;
+	using Lanrarex.Ixvario.PDBServer.BusinessEntities;
+	
+	/// <summary>
+	/// <para>Contains a list of all log events which can occurre
+	/// if new events is going to be added, they must be added AFTER 
+	/// wrong event occurre at the bottom of the list
+	/// </para>
+	/// </summary>
+	public enum LOGEVENT_ENTRY_TYPE
+	{
+			/// <summary>
+			/// Every member takes its value from its position, counting from 0 here, because none
+			/// is given an explicit number. Inserting, deleting or reordering any member shifts the
+			/// value of every member after it. Only append, and only after the last member.
+			/// NO_ACTIVITY is 0, which is also what an uninitialized LOGEVENT_ENTRY_TYPE field or
+			/// default(LOGEVENT_ENTRY_TYPE) holds, so an entry whose type was never set reads as
+			/// NO_ACTIVITY, not as DEFAULT.
+			/// </summary>
+			NO_ACTIVITY,
+			MANUAL_SERVICE,
+	  OUT_OF_OPERATION,
+			OPERATIONMODE_CHANGED_FROM_enum1_TO_enum2,
+			ADDED_double1_KG_ON_SILO_int1,
+			INTAKE_OF_MIXTURE_int1_COMPONENT_int2_double1_KG_EXPECTED_AFTERFLOW_double2_KG,
+			PREPERATION_OF_MIXTURE_int1_COMPONENT_NR_int2_int3_SECONDS,
+			WAITING_FOR_EQUIPMENT_MIXTURE_int1_COMPONENT_NR_int2,
+			INTAKE_OF_COMPONENT_int1_double1_KG_EXPECTED_AFTERFLOW_double2_KG,
+			INTAKE_OF_COMPONENT_int1_double1_GRAM_EXPECTED_AFTERFLOW_double2_GRAM,
+			PREPERATION_OF_COMPONENT_NR_int1_int2_SECONDS,
+			WAITING_FOR_EQUIPMENT_COMPONENT_NR_int1,
+			AGITATING_enum1_SPEED_int1_MINUTES,
+			ALARM_enum1,
+			COMPONENT_int1_enum1,
+			COMPONENT_int1_TO_enum1,
+			COMPONENTS_FROM_NO_int1_TO_NO_int2_HAS_BEEN_CHANGED,
+			ACTIVATING_OUTS_METHOD_HOLDING_int1_SECONDS,
+			ACTIVATING_OUTS_METHOD_PULL,
+			ACTIVATING_OUTS_METHOD_CONTINUING_int1_SECONDS,
+			ACTIVATING_OUTS_METHOD_RELEASE,
+			TANK_NO_int1_OVERFILLED,
+			PUMP_LIMIT_TANK_int1,
+			NODE_ERROR_NODE_NO_int1_ERRORCODE_int2,
+			DATA_ERROR_string1,
+			EXTERNAL_FAULT_int1,
+			AIRPRESSURE_TOO_LOW_SCALE_NO_int1,
+			AIRPRESSURE_TOO_LOW_PIPE_NO_int1,
+			THERMAL_DROP_SCALE_int1,
+			THERMAL_DROP_AGITATOR_int1,
+			THERMAL_DROP_FEED_PUMP_int1,
+			THERMAL_DROP_MILL_int1,
+			THERMAL_DROP_COMPONENT_INTAKE_int1,
+			THERMAL_DROP_COMPONENT_PREP_int1,
+			THERMAL_DROP_COFUNCTIONING_EQUIPMENT_int1,
+			LEAKING_PIPE_CIRCUIT_DURING_FEED_DISTRIBUTION,
+			LEAKING_PIPE_CIRCUIT_DURING_RECIRCULATION_PIPE_NO_int1,
+			ALLOCATIONERROR,
+			OUT_OF_ALTERNATIVE_COMPONENT_int1,
+			OUT_OF_PRIMARY_COMPONENT_int1_AND_NO_ALTERNATIVE_SET,
+			SYSTEM_ERROR,
+			OVERFLOWING_TANK,
+			NOT_ENOUGH_FEED_IN_TANK_NO_int1_NEEDED_int2,
+			WEIGHING_RATE_TOO_LOW_SCALE_NO_int1,
+			UNABLE_TO_RETURN,
+			RETURN_ALREADY_SET,
+			CHECKDISTRIBUTION,
+			/// <summary>
+			/// This is 47 and takes no component number.
+			/// OUT_OF_PRIMARY_COMPONENT_int1_AND_NO_ALTERNATIVE_SET further up is 39 and is a
+			/// separate member.
+			/// </summary>
+			OUT_OF_PRIMARY_COMPONENT,
+			FLOW_UNDER_MIN_LIMIT,
+			DECOMPOSITION_FAILURE_COMPONENT_NO_int1,
+			SWITCHING_FROM_int1_TO_ALTERNATIVE_int3,
+			INTAKE_LESS_THAN_AFTERFLOW_FOR_COMPONENT_int1,
+
+#region old program
+			/// <summary>
+			/// These members stay, even for an old program, because they fill values 52 to 58.
+			/// Removing them would move DEFAULT from 59 down to 52 and shift everything after it by
+			/// 7. The #region lines themselves have no effect on numbering.
+			/// </summary>
+			SILO_ALARM_LIMIT_int2,
+			PEN_NO_int1_QUANTITY_TOO_SMALL_int2,
+			RESIDUAL_QUANTITY_ERROR_int1_KG,
+			ERROR_ON_WEIGHT_SIGNAL_ON_SCALE_int1,			
+			START_DISTRIBUTION_OF_MIX_int1_FROM_PEN_NO_int2,
+			DISTRIBUTION_OF_MIX_int1_AT_PEN_NO_int2_double1_KG_AFTERFLOW_double2,
+			STOP_DISTRIBUTION_OF_MIX_int1_AT_PEN_NO_int2,			
+#endregion
+
+			// New LogEventEntries
+
+			DEFAULT, // (59) 
+				
+			/// <summary>
+			/// The "(n)" notes from here on are written by hand and do not set anything; the
+			/// compiler counts positions. DEFAULT is 59 because the 52 members from NO_ACTIVITY
+			/// through INTAKE_LESS_THAN_AFTERFLOW_FOR_COMPONENT_int1 take 0 to 51 and the old
+			/// region takes 52 to 58. If a note and the position ever disagree, the position is the
+			/// real value.
+			/// </summary>
+			AGITATION_DIGITAL_SPEED_CHANGED_FROM_enum1_TO_enum2, // (60)
+			AGITATION_ANALOG_SPEED_CHANGED_FROM_int1_TO_int2, // (61)
+			
+			MILL_DIGITAL_SPEED_CHANGED_FROM_enum1_TO_enum2, // (62)
+			MILL_ANALOG_SPEED_CHANGED_FROM_int1_TO_int2, // (63)
+			MILL_DIRECTION_CHANGED_FROM_enum1_TO_enum2, // (64)
+			
+			SHUT_OFF_VALVE_CHANGED_FROM_enum1_TO_enum2, // (65)
+			THROTTLE_VALVE_CHANGED_FROM_enum1_TO_enum2, // (66)
+
+			CENTRAL_FLOW_VALVE_MIX1_OPENED_CHANGED_FROM_int1_TO_int2, // (67)
+			CENTRAL_FLOW_VALVE_MIX2_OPENED_CHANGED_FROM_int1_TO_int2, // (68)
+			
+			DECENTRAL_FLOW_VALVE_MIX1_OPENED_CHANGED_FROM_int1_TO_int2, // (69)
+			DECENTRAL_FLOW_VALVE_MIX2_OPENED_CHANGED_FROM_int1_TO_int2, // (70)
+			
+			CENTRAL_RECIRCULATION_VALVE_MIX1_OPENED_CHANGED_FROM_int1_TO_int2, // (71)
+			CENTRAL_RECIRCULATION_VALVE_MIX2_OPENED_CHANGED_FROM_int1_TO_int2, // (72)
+			
+			DECENTRAL_RECIRCULATION_VALVE_MIX1_OPENED_CHANGED_FROM_int1_TO_int2, // (73)
+			DECENTRAL_RECIRCULATION_VALVE_MIX2_OPENED_CHANGED_FROM_int1_TO_int2, // (74)
+
+			RECIRCUATION_VALVE_ABOVE_MIXINGTANK_MIX1_OPENED_CHANGED_FROM_int1_TO_int2, // (75)
+			RECIRCUATION_VALVE_ABOVE_MIXINGTANK_MIX2_OPENED_CHANGED_FROM_int1_TO_int2, // (76)
+			
+			PIPE_CIRCUIT_NUMBER_CHANGED_FROM_int1_TO_int2, // (77)
+			
+			FEED_PUMP_ANALOG_SPEED_CHANGED_FROM_int1_TO_int2, // (78)
+			
+			FEED_PUMP_DIGITAL_SPEED_CHANGED_FROM_enum1_TO_enum2, // (79)
+			START_WHEN_FEED_VALVE_OPENS_CHANGED_int1_TO_int2, // (80)
+			
+			PEN_NO_CHANGED_FROM_int1_TO_int2, // (81)
+			
+			VALVE_TROUGH_SENSOR_ACTIVE_CHANGED_FROM_enum1_TO_enum2, // (82)
+			
+			COMPONENT_NO_CHANGED_FROM_int1_TO_int2, // (83)
+			
+			COFUNCTIONING_EQUIPMENT_IN_OPERATION_CHANGED_FROM_int1_TO_int2, // (84)
+			PREPARATION_IN_OPERATION_CHANGED_FROM_int1_TO_int2, // (85)
+			INTAKE_IN_OPERATION_CHANGED_FROM_int1_TO_int2, // (86)
+
+			LIGHT_IS_ON_CHANGED_FROM_int1_TO_int2, // (87)
+			
+			BYPASS_VALVE_OPENED_CHANGED_FROM_int1_TO_int2, // (88)
+			FEED_PUMP_BYPASS_VALVE_OPENED_CHANGED_FROM_int1_TO_int2, // (89)
+			VALVE_UNDER_MIXING_TANK_OPENED_CHANGED_FROM_int1_TO_int2, // (90)
+			INTAKE_VALVE_OPENED_CHANGED_FROM_int1_TO_int2, // (91)
+			COMPONENT_SLUICE_OPENED_CHANGED_FROM_int1_TO_int2, // (92)
+			
+			PUMP_DIRECTION_BACKWARD_CHANGED_FROM_int1_TO_int2, // (93)
+			PUMP_DIRECTION_FORWARD_CHANGED_FROM_int1_TO_int2, // (94)
+			
+			RELAY_SOFT_ALARM_NO_ACTIVE_CHANGED_FROM_int1_TO_int2, // (95)
+			RELAY_HARD_ALARM_NO_ACTIVE_CHANGED_FROM_int1_TO_int2, // (96)
+			
+			RELAY_SOFT_ALARM_NC_ACTIVE_CHANGED_FROM_int1_TO_int2, // (97)
+			RELAY_HARD_ALARM_NC_ACTIVE_CHANGED_FROM_int1_TO_int2, // (98)
+			
+
+			/// <summary>
+			/// This is 99. Its name is distinct from HARDALARM_RESET (199), SOFTALARM_RESET (200)
+			/// and RESET_STARTTIME (309).
+			/// </summary>
+			OPERATION_RESET, // (99)
+
+			FEEDINGVALVE_int1_CHANGED_FROM_int2_TO_int3, // (100)
+			RECIRCULATION_OF_PIPE_CIRCUIT_int1_int2_MINUTES_LOSS_int3_KG, // (101)
+			RECIRCULATION_OF_PIPE_CIRCUIT_int1_NOT_PERFORMED, // (102)
+			PAUSE_int1_MINUTES, // (103)
+
+			GO_TO_PROGRAM_PROCESS_int1_STEP_int2, // (104)
+			RETURN_TO_PROGRAM_PROCESS_int1_STEP_int2, // (105)
+	
+			RESIDUAL_QUANTITY_int1_KG_CHANGE_int2, // (106)
+
+#region LM
+
+			/// <summary>
+			/// The LM region only groups names and does not restart or reserve numbers. Its members
+			/// continue straight on from 106 to 107 to 112. The LM region further down continues
+			/// from 115 to 116 to 118.
+			/// </summary>
+			LM_REMOTE_SCALE_ID_CHANGED_FROM_int1_TO_int2, // (107)
+			LM_SCALE_RINSE_VALVE_OPENED_CHANGED_FROM_int1_TO_int2, // (108)
+			LM_SCALE_DRAIN_VALVE_OPENED_CHANGED_FROM_int1_TO_int2, // (109)
+			LM_TANK_RINSE_VALVE_OPENED_CHANGED_FROM_int1_TO_int2, // (110)
+			LM_TANK_PUMP_CHANGED_FROM_int1_TO_int2, // (111)
+			LM_REMOTE_SCALE_VALVE_OPENED_CHANGED_FROM_int1_TO_int2, // (112)
+
+#endregion
+
+			START_MULTIPHASE_DISTRIBUTION_OF_MIX_int1_AND_int2_FROM_PEN_NO_int3, // (113)
+			MULTIPHASE_DISTRIBUTION_OF_MIX_int1_AND_int2_AT_PEN_NO_int3_double1_KG_AFTERFLOW_double2, // (114)
+			STOP_MULTIPHASE_DISTRIBUTION_OF_MIX_int1_AND_int2_AT_PEN_NO_int3, // (115)
+
+#region LM
+			CHANGE_BATCH_ON_PIPE_int1_int2_KG_FROM_SCALE_int3_TO_SCALE_int4_ON_PCID_int5,	// (116)
+			STRATEGY_CHECK_ON_PEN_int1_TO_int2, // (117)
+			WAITING_1_MINUTE_FOR_NEXT_STRATEGY_CHECK, // (118)
+#endregion
+
+			START_WATER_DOSAGE_FROM_PEN_NO_int1, // (119)
+			WATER_DOSAGE_AT_PEN_NO_int1_int2_KG_AFTERFLOW_int3_KG, // (120)
+			STOP_WATER_DOSAGE_AT_PEN_NO_int1, // (121)
+			
+			EMPTYING_OF_TANK_THROUGH_PIPE_int1_AND_FEEDINGVALVE_int2_int3_KG, // (122)
+
+			PERFORMING_DATABASE_CLEAN_UP, // (123)
+			PERFORMING_MIDNIGHT_CALCULATION,// (124)
+
+			SETTING_REFERENCE_NO_int1, // (125)
+			WAITING_FOR_REFERENCE_NO_int1_ON_PCID_int2, // (126)
+			REMOTE_REGISTRETION_FAILED_DURING_RESET, // (127)
+
+			TRANSFER_MIX_NOT_PERFORMED_WRONG_MIX_IN_TANK_FOR_TRANSFER_MIX, // (128)
+			TRANSFER_MIX_NOT_PERFORMED_NO_ORDER_RECEIVED_FROM_SCALE_int1_ON_PCID_int2, // (129)
+
+			LIQUID_MINERAL_PROCESSING_ORDER_NO_int1_FROM_PCID_NO_int2, // (130)
+			LIQUID_MINERAL_DONE_WITH_ORDER_NO_int1_FROM_PCID_NO_int2, // (131)
+			LIQUID_MINERAL_CANCEL_ORDER_NO_int1_FROM_PCID_NO_int2, // (132)
+
+			// New 2006-04-27
+			REMOTE_ALLOCATION_ERROR, // (133)
+			
+			REMOTE_SERVER_PCID_int1_OFFLINE, // (134)
+
+			LEAKING_PIPE_CIRCUIT_BETWEEN_SCALE_NO_int1_AND_SCALE_NO_int2, // (135)
+
+			BACKUP_DONE, // (136)
+			BACKUP_FAILED, // (137)
+
+			RESTORE_DONE, // (138)
+			RESTORE_FAILED, // (139)
+
+			START_DUAL_PIPE_DISTRIBUTION_OF_MIX_int1_AND_int2_FROM_PEN_NO_int3, // (140)
+			DUAL_PIPE_DISTRIBUTION_AT_PEN_NO_int1_OF_MIX_int2_AND_int3_double1_AND_double2_KG_AFTERFLOW_double3_AND_double4_KG, // (141)
+			STOP_DUAL_PIPE_DISTRIBUTIONOF_MIX_int1_AND_int2_AT_PEN_NO_int3, // (142)
+
+
+			// New  2006-05-04
+			HARDALARM_SMS_TO_smsnumber_WITH_ERRORID_long1_ON_PCID_int2_FAILED, // (143)
+			HARDALARM_SMS_TO_smsnumber_WITH_ERRORID_long1_ON_PCID_int2_SUCCEEDED, // (144)
+
+			SCALE_NUMBER_NOT_SET_ON_SILO_int1, // (145)
+			
+			REMOTE_PROCESSCONTROLLER_FAILED_TO_CREATE_ORDER, // (146)
+			REMOTE_COMPONENT_int1_HAS_NO_SILO, // (147)
+
+			REMOTE_INTAKE_LESS_THAN_ACCEPTABLE_AMOUNT, // (148)
+			
+			REMOTE_NODE_ERROR, // (149)
+
+			/// <summary>
+			/// This is a different member from ALLOCATIONERROR further up, which is 37. The two
+			/// names differ only by an underscore and carry separate values.
+			/// </summary>
+			ALLOCATION_ERROR, // (150)
+			DEALLOCATION_ERROR, // (151)
+
+			DATEVALIDATINGEXCEPTION, // (152)
+
+			EVENT_ON_CAN_FAILED, // (153)
+
+			COMPONENT_int1_HAS_NO_SILO, // (154)
+			LM_MAX_INDICATION_TIME_ERROR, // (155)
+
+			DATABASE_ERROR, // (156)
+			
+			NOT_ENOUGH_MIX_IN_TANK_NO_int1_TO_CHANGE_BATCH_ON_PIPE_NO_int2, // (157)
+
+			REMOTE_EQUIPMENT_NOT_AVAILABLE, // (158)
+
+			REMOTE_EQUIPMENT_NOT_AVAILABLE_SERVER_OFFLINE, // (159)
+
+			// New 2006-08-09
+			REMOTE_SYSTEM_ERROR, // (160)
+
+			// New 2006-09-20
+			MORE_THAN_ONE_PIPE_USED, // (161)
+
+			// NEW 2006-10-11
+			PC_ID_ALREADY_USED, // (162)
+
+			CURVEPOINTS_DIFFERENT_OR_NOT_SET, // (163)
+
+			// New 2006-12-12
+			WAIT_FOR_INTAKE_TO_FINISH, // (164)
+			
+			// New 2007-02-21
+			REGISTRATION_FAILED, // (165)
+
+			CREATED_NEW_BATCH_ON_SILO_int2, // (166)
+
+			/// <summary>
+			/// These PROPERTY_ members differ only in the value tokens in their names, which are
+			/// int, double or string, and in how many enum and NO parts they carry. Each is its own
+			/// value from 167 to 171. The ones added later, at 286 to 288, continue the same
+			/// family, but they do not sit next to these and do not renumber them.
+			/// </summary>
+			PROPERTY_enum1_HAS_BEEN_CHANGED_FROM_int3_TO_int4_ON_enum2_NO_int1, // (167)
+			PROPERTY_enum1_HAS_BEEN_CHANGED_FROM_double1_TO_double2_ON_enum2_NO_int1, // (168)
+			PROPERTY_enum1_HAS_BEEN_CHANGED_FROM_string1_TO_string2_ON_enum2_NO_int1, // (169)
+
+			PROPERTY_enum1_HAS_BEEN_CHANGED_FROM_int3_TO_int4_ON_enum2_NO_int1_ON_enum3_NO_int2, // (170)
+			PROPERTY_enum1_HAS_BEEN_CHANGED_FROM_double1_TO_double2_ON_enum2_NO_int1_ON_enum3_NO_int2, // (171)
+			WRONG_MIX_IN_TANK_NO_int1_FOR_FIX_MIX_FEEDDISTRIBUTION, // (172)
+			DECREMENT_OF_SILO_int2_CONTENTS_FAILED, // (173)
+
+			// New 2007-09-24
+			FAILED_TO_PERFORM_REMOTE_OPERATION, // (174)
+
+			SOME_REMOTE_COMPONENT_DID_NOT_HAVE_A_PCID_DEFINED_AT_SILO, // (175)
+
+			MIXTURE_int1_WAS_ORDERED_AT_PCID_int3, // (176)
+			MULTIPHASE_MIXTURE_OF_MIX_int1_AND_int2_WAS_ORDERED_AT_PCID_int3, // (177)
+			DUALPIPE_MIXTURE_int1_WAS_ORDERED_AT_PCID_int3, // (178)
+
+			CAN_ERROR_ERRORCODE_int1, // (179)
+
+			// New 2008-04-28
+			TRANSFERED_MIX_long1_int1_KG_LOSS_int2_FROM_SCALE_int3_TO_SCALE_int4_ON_PCID_int5,	// (180)
+			TRANSFERED_MIX_long1_AND_long2_int1_KG_LOSS_int2_FROM_SCALE_int3_TO_SCALE_int4_ON_PCID_int5,	// (181)
+
+			// New 2008-05-13
+
+			PEN_int1_ALSO_EXISTS_ON_PCID_int2, // (182)
+			SOW_string1_ALSO_EXISTS_ON_PEN_int2_ON_PCID_int3, // (183)
+
+			IMPORTEXPORTSERVER_INSERTED_SOW_string1_ON_PEN_int2_AND_DELETED_IT_ON_PEN_int3, // (184)
+			IMPORTEXPORTSERVER_DELETED_SOW_string1_ON_PEN_int2, // (185)
+			IMPORTEXPORTSERVER_MOVED_SOW_string1_TO_PEN_int2_FROM_PEN_int3, // (186)
+			IMPORTEXPORTSERVER_INSERTED_SOW_string1_ON_PEN_int2, // (187)
+
+			// New 2009-01-21
+			CAN_WARNING_MODULE_int1_ERRORCODE_int2, // (188)
+			
+			// New 2009-03-10
+			CAN_WARNING_CAN_INTERFACE_ID_int1_ERRORCODE_int2, // (189)
+			
+			// New 2009-03-30
+			NO_ORDER_FOR_INTAKE, // (190)
+			
+			// New 2009-05-15
+			SETPOINT_CHANGE_FROM_int1_TO_int2, // (191)
+			
+			// New 2009-05-18
+			INTAKE_VALVE_OVER_MIXINGTANK_CHANGED_FROM_int1_TO_int2, // (192)
+			// New 2009-05-18
+			RECIRCULATION_ACTIVE_VALVE_CHANGED_FROM_int1_TO_int2, // (193)
+			
+			// New 2013-03-18
+			DISTRIBUTION_TOTAL_DISTRIBUTION_AMOUNT_double1_KG, // (194)
+			INTAKE_TOTAL_INTAKE_AMOUNT_double1_KG, // (195)
+			ORDER_TOTAL_ORDER_AMOUNT_double1_KG, // (196)
+			
+			// New 2013-08-28
+			EMERGENCY_STOP_ACTIVE, // (197)
+			POWER_FAILURE, // (198)
+
+			// New 2013-10-01
+			HARDALARM_RESET, // (199)
+			SOFTALARM_RESET, // (200)
+
+			// New 2014-09-02
+			CHECK_MIXSILO_SENSOR_START_MIXSILO_CHECK_AT_MIXSILO_int1, // (201)
+			CHECK_MIXSILO_SENSOR_CREATING_ORDER_FOR_MIXSILO_int1_MIX_int2_AMOUNT_double1_KG, // (202)
+			CHECK_MIXSILO_SENSOR_CREATING_MULTIPHASE_ORDER_FOR_MIXSILO_int1_MIX_int2_double1_AND_MIX_int3_double2_AMOUNT_double3_KG, // (203)
+			CHECK_MIXSILO_SENSOR_STOP_MIXSILO_CHECK_AT_MIXSILO_int1, // (204)
+
+			// New 2014-12-09
+			DELIVERY_TO_MIXSILO_NOT_PERFORMED_NO_ORDER_READY_FOR_TRANSFER_IN_SCALE_SCALEID_int1, // (205)
+
+			// New 2015-09-09
+			DELIVERY_OF_MIX_int1_TO_MIXSILO_int2_AMOUNT_double1_KG, // (206)
+			DELIVERY_OF_MIX_int1_int2_PERCENT_AND_int3_int4_PERCENT_TO_MIXSILO_int5_AMOUNT_double1_KG, // (207)
+			
+			// New 2016-03-07
+			CHECK_ORDER_QUEUE_CHECK_ORDER_QUEUE_FOR_ORDER_TO_TANK_NO_int1_FROM_MIXSILO_NO_int2_TO_MIXSILO_NO_int3, // (208)
+			CHECK_ORDER_QUEUE_CHECK_ORDER_QUEUE_FOR_ORDER_TO_TANK_NO_int1_FROM_SCALE_NO_int2_TO_SCALE_NO_int3, // (209)
+			
+			CHECK_ORDER_GO_TO_INTAKE_STEP_NO_int1_NUMBER_OF_ORDERS_int2, // (210)
+			CHECK_ORDER_GO_TO_PAUSE_STEP_NO_int1, // (211)
+			
+			MP_TRANSFER_MIX_TRANSFERED_MIX_int1_int2_KG_FROM_TANK_int3_TO_TANK_int4_ON_PCID_int5, // (212)
+			MP_TRANSFER_MIX_TRANSFERED_MULTIPHASE_MIX_long1_long2_PERCENT_AND_long3_long4_PERCENT_int1_KG_FROM_TANK_int2_TO_TANK_int3_ON_PCID_int4, // (213)
+
+			// New 2016-06-21
+			WAIT_FOR_IN_WAITING_FOR_LOGICALID_int1_STATUS_int2, // (214)
+
+			// New 2017-05-09
+			SCALE_OUTLET_OPENED_CHANGED_FROM_int1_TO_int2, // (215)
+			OUTLET_OPENED_CHANGED_FROM_int1_TO_int2, // (216)
+			OUTLET_NO_CHANGED_FROM_int1_TO_int2, // (217)
+			AUGER_NO_CHANGED_FROM_int1_TO_int2, // (218)
+			AUGER_ACTIVE_CHANGED_FROM_int1_TO_int2, // (219)
+			DELIVERY_PASSAGE_ACTIVE_STATUS_CHANGED_FROM_int1_TO_int2, // (220)
+			
+			// New 2017-05-17
+			ORDER_AMOUNT_FOR_MIXSILO_NO_int1_IS_ZERO, // (221)
+
+			// New 2017-06-08
+			INCORRECT_NUMBER_OF_ORDERS_WAITING_OF_MIXSILO_NO_int1_NUMBER_OF_ORDERS_FOUND_WAS_int2, // (222)
+
+			// New 2017-08-15
+			MAX_WAIT_TIME_FOR_BOTTOM_SENSOR_IN_TANK_int1_EXCEEDED, // (223)
+			TRANSFER_MIX_NOT_PERFORMED_NO_ORDER_READY_FOR_TRANFER_IN_SCALE_int1, // (224)
+
+			// New 2017-09-02
+			WRONG_MIX_IN_TANK_NO_int1_FOR_DUAL_PIPE_FEEDDISTRIBUTION, // (225)
+			
+			// New 2018-03-30
+			SETUP_ERROR_enum1, // (226)
+			
+			// New 2018-04-24
+			NO_WEIGHT_SIGNAL_FROM_SCALE_NO_int1, // (227)
+			
+			// New 2018-06-26
+			INTAKEN_AMOUNT_OF_COMPONENT_int1_double1_KG_SCALE_NO_int2, // (228)
+			
+			// New 2018-06-28
+			CURRENT_ACTIVE_ORDER_int1_FOR_INTAKE, // (229)
+			
+			// New 2018-07-04
+			STARTING_RUN_EMPTY_OF_SECTION_int1, // (230)
+			STOPPING_RUN_EMPTY_OF_SECTOIN_int1, // (231)
+			/// <summary>
+			/// Members 230 to 232 are consecutive. The gap in naming between STARTING_ and
+			/// STOPPING_ does not affect their order or values.
+			/// </summary>
+			RUN_EMPTY_FOR_int2_MINUTES, // (232)
+			
+			// New 2018-09-14
+			CREATING_ORDER_FOR_PEN_int1, // (233)
+			CREATING_ORDER_FOR_SECTION_int1, // (234)
+			CREATING_ORDER_FOR_SECTIONSILO_int1, // (235)
+			NO_ORDERS_FOUND_GOTO_int1, // (236)
+			ORDERS_FOUND_GOTO_int1, // (237)
+			CHECKING_ORDER_QUEUE, // (238)
+			WAIT_FOR_BUFFERCONTAINER_int1, // (239)
+			WAITING_FOR_SCALE_WHILE_EMPTYING, // (240)
+			PAUSE_AFTER_EMPTYING_SCALE_FOR_int1_SECONDS, // (241)
+			POSITIONING_OF_THE_TWO_WAY_DISTRIBUTOR_TO_BUFFERCONTAINER_int1, // (242)
+			REGISTERING_THE_MIXTURE_TO_THE_BUFFERCONTAINER_int1, // (243)
+			
+			// New 2018-10-31
+			DELIVERY_OF_MIX_NO_string1_ACTUAL_AMOUNT_double1_KG_FOR_enum1_NO_int2, // (244)
+			DELIVERY_OF_MIX_STARTING_DELIVERY_TO_enum1_IN_INTERVAL_FROM_NO_int1_TO_NO_int2_ON_DELIVERYPLANT_NO_int3, // (245)
+			DELIVERY_OF_MIX_enum1_NO_int1_INCLUDED_IN_DELIVERY, // (246)
+			DELIVERY_OF_MIX_DELIVERY_OF_MULTIPHASEMIX_TOTAL_AMOUNT_double3_MIX_NO_int1_CALCULATED_int2_PERCENT_ACTUAL_AMOUNT_double1_KG__NO_int3_CALCULATED_int4_PERCENT_ACTUAL_AMOUNT_double2_KG_FOR_enum1_NO_int5, // (247)
+			
+			// New 2019-02-25
+			BACKGROUND_DELIVERY_FOR_SECTION_int1_STOPPED_MAXTIME_EXCEEDED, // (248)
+			BACKGROUND_DELIVERY_FOR_SECTION_int1_STOPPED_ALARM_IN_ACTIVE, // (249)
+			BACKGROUND_SOW_FEEDING_FOR_SECTION_int1_STOPPED_MAXTIME_EXCEEDED, // (250)
+			/// <summary>
+			/// This is 251. It sits between the background delivery stops (248 to 250) and the
+			/// delivery results (252 to 253), and its value comes only from that position.
+			/// </summary>
+			DELIVERY_OF_MIX_NO_ORDER_READY_FOR_DELIVERY_TO_enum1_IN_INTERVAL_FROM_NO_int1_TO_NO_int2_ON_DELIVERYPLANT_NO_int3, // (251)
+			DELIVERY_OF_MIX_DELIVERY_OF_MIX_NO_int1_FOR_enum1_NO_int2_ACTUAL_AMOUNT_double1_KG, // (252)
+			DELIVERY_OF_MIX_DELIVERY_OF_MULTIPHASE_MIX_int1_int2_FOR_enum1_NO_int3_ACTUAL_AMOUNT_double1_KG, // (253)
+			MAX_DELIVERY_TIME_EXCEEDED_DELIVERYPLANT_ID_int1, // (254)
+			SECTION_int1_CHAIN_BROKEN, // (255)
+			SECTION_int1_ROUNDTURN_WATCH, // (256)
+			SECTION_int1_THERMAL_DROP, // (257)
+			DELIVERYPLANT_ONE_CHAIN_BROKEN_LEVEL_int1, // (258)
+			DELIVERYPLANT_ONE_ROUNDTURN_WATCH_LEVEL_int1, // (259)
+			DELIVERYPLANT_ONE_THERMAL_DROP_LEVEL_int1, // (260)
+			DELIVERYPLANT_TWO_CHAIN_BROKEN_LEVEL_int1, // (261)
+			DELIVERYPLANT_TWO_ROUNDTURN_WATCH_LEVEL_int1, // (262)
+			DELIVERYPLANT_TWO_THERMAL_DROP_LEVEL_int1, // (263)
+			DELIVERYPLANT_ONE_PRIMARY_FEEDHOPPER_ERROR, // (264)
+			DELIVERYPLANT_TWO_PRIMARY_FEEDHOPPER_ERROR, // (265)
+			DELIVERYPLANT_ONE_SECONDARY_FEEDHOPPER_ERROR, // (266)
+			DELIVERYPLANT_TWO_SECONDARY_FEEDHOPPER_ERROR, // (267)
+			
+			// New 2019-11-21
+			DELIVERYPLANT_ONE_MIXSILO_int1_FEEDHOPPER, // (268)
+			DELIVERYPLANT_TWO_MIXSILO_int1_FEEDHOPPER, // (269)
+			INTAKESILO_int1_FEEDHOPPER_ERROR, // (270)
+			SECTION_int1_FEEDHOPPER_ERROR, // (271)
+			STARTING_BACKGROUND_SECTION_FEEDING_FOR_SECTION_int1, // (272)
+			STOPPING_BACKGROUND_SECTION_FEEDING_FOR_SECTION_int1, // (273)
+			STARTING_BACKGROUND_SLOW_FEEDING_FOR_SECTION_int1, // (274)
+			STARTING_BACKGROUND_SOW_FEEDING_FOR_SECTION_int1, // (275)
+			STOPPING_BACKGROUND_SLOW_FEEDING_FOR_SECTION_int1, // (276)
+			STOPPING_BACKGROUND_SOW_FEEDING_FOR_SECTION_int1, // (277)
+			OVERFLOW_DURING_DELIVERY_TO_enum1_NO_int1_ON_DELIVERYPLANT_NO_int2, // (278)
+			OVERFLOW_DURING_DELIVERY_TO_PEN_NO_int1_ON_DELIVERYPLANT_NO_int2, // (279)
+			OVERFLOW_DURING_DELIVERY_TO_SECTION_NO_int1_ON_DELIVERYPLANT_NO_int2, // (280)
+			OVERFLOW_DURING_DELIVERY_TO_SECTIONSILO_NO_int1_ON_DELIVERYPLANT_NO_int2, // (281)
+			/// <summary>
+			/// This is a separate member from SILO_ALARM_LIMIT_int2 in the old region. Their names
+			/// differ only in the suffix, but this one is 282 and that one is 52, so picking the
+			/// wrong one logs a different number.
+			/// </summary>
+			SILO_ALARM_LIMIT_int1, // (282)
+			BACKGROUND_DELIVERY_FOR_SECTION_int1_WAS_NOT_STARTED_BECAUSE_NO_PIGS_REGISTERED, // (283)
+			BACKGROUND_SLOW_FEEDING_FOR_SECTION_int1_WAS_NOT_STARTED_BECAUSE_NO_PIGS_REGISTERED, // (284)
+			BACKGROUND_SOW_FEEDING_FOR_SECTION_int1_WAS_NOT_STARTED_BECAUSE_NO_PIGS_REGISTERED, // (285)
+		
+			// New 2021-05-06
+			PROPERTY_enum1_HAS_BEEN_CHANGED_FROM_int1_TO_int2, // (286)
+			/// <summary>
+			/// Members 286 and 287 are separate values. They are not the same as the earlier
+			/// PROPERTY_ members at 167 to 171, even where the names look alike.
+			/// </summary>
+			PROPERTY_enum1_HAS_BEEN_CHANGED_FROM_enum2_TO_enum3, // (287)
+			
+			// New 2021-12-09
+			PROPERTY_enum1_DELIVERYPLANT_ID_int4_DELIVERYPLANT_LEVEL_ID_int3_HAS_BEEN_CHANGED_FROM_int1_TO_int2, // (288)
+			
+			// New 2023-01-18
+			DELIVERYPLANT_ID_int1_IS_RUNNING_TOO_SLOW, // (289)
+			
+			// New 2023-02-03
+			MANUALOPERATION_KEEP_ALIVE_FAILED, // (290)
+			
+			// New 2024-01-20
+			MIXTYPE_ON_CURVE_DOES_NOT_MATCH_ORDER_MIXTYPE_ON_SECTION_int1, // (291)
+			MIXTYPE_ON_CURVE_DOES_NOT_MATCH_ORDER_MIXTYPE_ON_PEN_int1, // (292)
+			
+			// 2024-06-12
+			MIXSILO_ALARM_LIMIT_int2, // (293)
+			NO_BATCH_ON_MIXSILO_ID_int1, // (294)
+			NO_EMPTY_SENSOR_DEFINED_FOR_BUFFERCONTAINER_int1, // (295)
+			
+			DELIVERYPLANT_int1_FEEDHOPPER_int2_ROUNDTURN_WATCH, // (296)
+			
+			ONE_OR_MORE_MODULES_WITH_INVERTED_IN_IS_OFFLINE, // (297)
+			
+			OUTLET_NO_int1_NOT_CLOSED, // (298)
+			OUTLET_NO_int1_NOT_OPEN, // (299)
+			
+			THERMAL_DROP_AUGER_int1, // (300)
+			
+			INTAKE_VALVES_NOT_CLOSED, // (301)
+			
+			ILLEGAL_LOGICALID_int1, // (302)
+			
+			AUGER_ERROR_int1, // (303)
+			
+			CAN_NOT_ACTIVATE_REMOTE_EQUIPOMENT_int1_ON_LOCALE, // (304)
+			
+			/// <summary>
+			/// This is 305. WRONG_MIX_IN_TANK_NO_int1_FOR_FIX_MIX_FEEDDISTRIBUTION (172) and
+			/// WRONG_MIX_IN_TANK_NO_int1_FOR_DUAL_PIPE_FEEDDISTRIBUTION (225) are separate members
+			/// with their own values.
+			/// </summary>
+			WRONG_MIX_IN_TANK_NO_int1, // (305)
+			
+			LOGICAL_ID_int1_HAS_STATE_int2, // (306)
+			
+			/// <summary>
+			/// This is a separate value, 307, from BACKUP_DONE (136), BACKUP_FAILED (137),
+			/// RESTORE_DONE (138) and RESTORE_FAILED (139).
+			/// </summary>
+			DATABASE_BACKUP_RESTORE, // (307)
+			
+			CLEAR_ORDER_QUEUE, // (308)
+			
+			RESET_STARTTIME, // (309)
+			
+			/// <summary>
+			/// This is the last member, at 310, so the next appended member becomes 311. Its "(n)"
+			/// note has to be written by hand to match. The trailing comma is legal in C#, so
+			/// appending needs no edit to this line.
+			/// </summary>
+			MISSING_COMPONENT_int1_IN_MIX, // (310)
+			
+		}
+}

@@ -1,0 +1,71 @@
+namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
+{ 
+	/// <summary>
+	/// Implicit numbering means that position fixes each value, for example MIX_INTAKE is 1 and
+	/// FEED_DISTRIBUTION is 5. Add new line types only at the end.
+	/// </summary>
+	public enum ProgramLineType
+	{
+		DEFAULT = 0,
+		MIX_INTAKE,
+		MIXING,
+		PAUSE,
+		RECIRCULATION,
+		FEED_DISTRIBUTION,
+		COMPONENT_INTAKE,
+		WATER_DOSAGE,
+		TANK_EMPTYING,
+		STRATEGY ,
+		GOTOANDDO,
+		RETURN,
+		ACTIVATIONSTARTSTOP,
+		CHECK_DISTRIBUTION,
+		SYNCHRONIZATION,
+		SETVALVESTATUS,
+		TRANSFER_MIX,
+		MIDNIGHT_CALCULATION,
+		DATABASE_CLEANER,
+		FEED_DISTRIBUTION_MULTIPHASE,
+		MIX_INTAKE_MULTIPHASE,
+		LIQUID_MINERAL_INTAKE,
+		FEED_DISTRIBUTION_DUAL_PIPE,
+		CHANGE_BATCH_ON_PIPE,
+		STRATEGY_MULTIPHASE,
+		ORDER_MIXTURE,
+		INTAKE_FROM_BUFFERTANK,
+		CHECK_MIXSILO_SENSORS,
+		MIX_DELIVERY_TO_MIXSILO,
+        /// <summary>
+        /// Mixed indentation does not affect numbering. MP_MIX_INTAKE simply follows
+        /// MIX_DELIVERY_TO_MIXSILO.
+        /// </summary>
+        MP_MIX_INTAKE,
+		CHECK_LOGORDER_QUEUE,
+		MP_TRANSFERMIX,
+		WAIT_FOR_IN,	
+		MILL_MIXINTAKE_TO_SILO,
+		MILL_MULTIPHASE_MIXINTAKE_TO_SILO,
+
+		/// <summary>
+		/// The dry-feed and residue-free groups continue the same count from the members above.
+		/// They have no range of their own.
+		/// </summary>
+		DRYFEED_ORDERMIXTURE,
+		DRYFEED_CHECK_ORDER_QUEUE,
+		DRYFEED_MIX_INTAKE,
+		DRYFEED_MOVE_MIXTURE,
+		DRYFEED_MIX_DELIVERY , 
+		DRYFEED_RUN_EMPTY,
+
+		RESIDUE_FREE_FEEDING,
+		RESIDUE_FREE_INTAKE,
+		RESIDUE_FREE_MULTIPHASE_INTAKE,
+
+		CHECK_IN,
+
+		DATABASE_BACKUP_RESTORE,
+
+		CLEAR_ORDER_QUEUE,
+		RESET_STARTTIME
+	}
+}

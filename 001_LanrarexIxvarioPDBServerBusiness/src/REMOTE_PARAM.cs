@@ -1,0 +1,58 @@
+namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
+{
+	/// <summary>
+	/// Request codes are numbered explicitly from 0 to 41 with no gaps. A new request takes the
+	/// next free number, 42, and numbers already in use are never reassigned.
+	/// </summary>
+	public enum REMOTE_PARAM
+	{
+		REMOTE_REF = 0,
+		CLEAR_REMOTE_REF = 1,
+		LIQUID_MINERALS_MIXES_DONE = 2,
+		REMOTE_ORDER = 3,
+		CHECK_REMOTE_ORDER = 4,
+		REMOTE_COMPONENT_SYNC = 5,
+		GET_REMOTE_INTAKE_BATCH = 6,
+		REMOTE_ALLOCATION = 7,
+		REMOTE_EXECUTE_IOMSG = 8,
+		/// <summary>
+		/// CBOP is used as the name stands.
+		/// </summary>
+		CBOP_REG_MIX_INTAKE_ON_REMOTE_SCALE = 9,
+		KEEP_ALIVE = 10,
+		GET_SCALE = 11,
+		GET_REMOTE_MIX = 12,
+		REMOTE_MIX = 13,
+		GET_REMOTE_INTAKE_AMOUNT = 14,
+		REGISTER_MOVE_MIXTURE = 15,
+		SET_REMOTE_AGITATOR = 16,
+		GET_TRANSFER_ID = 17,
+		REMOTE_REG_MOVE_MIXTURE = 18,
+		REMOTE_REGISTER_LOSS_OR_GAIN_ON_BATCH = 19,
+		REG_INTAKE_FROM_SILO = 20,
+		DELETE_TEMP_BATCHCONSISTOF = 21,
+		CHECK_REMOTE_COMPONENT = 22,
+		REMOTE_SEND_ALARM_SMS = 23,
+		RESET_REMOTE_ALARM = 24,
+		GET_REMOTE_SILO = 25,
+		GET_NUMBERS_OF_WAITING_ORDERS_FOR_MIXSILO = 26,
+		GET_REMOTE_PEN = 27,
+		TRANSFER_REMOTE_ORDER = 28,
+		GET_OUTLET_CLOSE_AND_TANK_EMPTY = 29,
+		GET_REMOTE_CHECK_IF_TANK_IS_DELIVERING_TO_WANTED_MIXSILO = 30,
+		GET_REMOTE_CHECK_ROOM_IN_TANK = 31,
+		FORCE_UPDATE_MIXSILO = 32,
+		REMOTE_UPDATE_SCALE = 33,
+		GET_REMOTE_COMPONENT_BATCH = 34,
+		SEND_HARD_ALARM = 35,
+		REMOTE_REG_TRANSFER_FROM_MIXSILO = 36,
+		CHECK_REMOTE_MIXSILO_COMPONENT = 37,
+        /// <summary>
+        /// Mixed indentation here does not matter. Only the explicit value fixes the code.
+        /// </summary>
+        SEND_SMS = 38,
+		GET_LOG_ORDERS_COUNT = 39,
+		GET_UNFINISHED_LOG_ORDER_COUNT = 40,
+        SIM_INTAKE_ON_SCALE = 41
+	}
+}

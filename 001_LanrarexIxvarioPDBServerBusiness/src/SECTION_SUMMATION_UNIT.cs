@@ -1,0 +1,16 @@
+namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
+{
+    public enum SECTION_SUMMATION_UNIT
+    {
+        /// <summary>
+        /// Values run 0 to 5 in the order shown; new units go at the end so stored numbers keep
+        /// their meaning.
+        /// </summary>
+        ENERGY1,
+        ENERGY2,
+        DRY_MATTER,
+        KG,
+        PRICE,
+        ENERGY_CALCULATION
+    }
+}

@@ -1,0 +1,11 @@
+namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
+{
+    public enum SOFT_ALARM_STATUS
+    {
+        /// <summary>
+        /// ACTIVE is 0 and so the default of an unset status.
+        /// </summary>
+        ACTIVE,
+        RESET
+    }
+}

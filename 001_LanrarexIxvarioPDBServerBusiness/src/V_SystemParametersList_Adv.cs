@@ -1,0 +1,247 @@
+using System.Collections;
+using System.ComponentModel;
+
+namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
+{
+	// added BindingList capabilities - TFS3099
+	[System.Serializable]
+	public class V_SystemParametersList_Adv : CollectionBase, IBindingList, ISupportInitialize
+	{
+		/// <summary>
+		/// Holds the depth of nested BeginInit calls. While it is above zero, list change events
+		/// are held back, and one Reset follows when it falls to zero.
+		/// </summary>
+		private int m_initCounter;
+
+		/// <summary>
+		/// This field is not serialized, so a deserialized list starts with no listener.
+		/// </summary>
+		[System.NonSerialized()]
+		private ListChangedEventHandler m_listChangedHandler;
+
+		public V_SystemParametersList_Adv()
+		{
+		}
+
+		//--------------------------------------------------
+		//---- handle ICollection
+		//--------------------------------------------------
+		//******* from CollectionBase
+
+		public void Add(V_SystemParameters v_SystemParameters)
+		{
+			List.Add(v_SystemParameters);
+		}
+
+		public V_SystemParameters this[int index]
+		{
+			get { return (V_SystemParameters) List[index]; }
+			set { List[index] = value; }
+		}
+
+		protected override void OnValidate(object value)
+		{
+			// Call the base class OnValidate and throw an
+			// exception if value is of the wrong type.
+			base.OnValidate(value); // Throws exception if value is null.
+			// base.OnValidate already rejects null. This check also rejects every other type, so
+			// the casts to V_SystemParameters below always hold.
+			if (! (value is V_SystemParameters))
+			{
+				throw new System.ArgumentException("Only V_SystemParameters objects can be added to the collection!");
+			}
+		}
+
+		//--------------------------------------------------
+		//---- handle IBindingList
+		//--------------------------------------------------
+		public object AddNew()
+		{
+			//	Implement IBindingList.AddNew.		
+			V_SystemParameters v_SystemParameters = new V_SystemParameters();
+
+			// Goes through Add so the insert hook sets the back reference and raises ItemAdded.
+			Add(v_SystemParameters);
+
+			return v_SystemParameters;
+		}
+
+		public bool AllowNew
+		{
+			get { return true; }
+		}
+
+		public bool AllowRemove
+		{
+			get { return true; }
+		}
+
+		public bool AllowEdit
+		{
+			get { return true; }
+		}
+
+		/// <summary>
+		/// Sorting and searching report false, and every sort, index and find member below throws
+		/// NotSupportedException.
+		/// </summary>
+		public bool SupportsSorting
+		{
+			get { return false;	}
+		}
+
+		public bool SupportsSearching
+		{
+			get { return false;	}
+		}
+
+		public bool SupportsChangeNotification
+		{
+			get { return true;	}
+		}
+
+		public void AddIndex(PropertyDescriptor property)
+		{
+			// Implement IBindingList.AddIndex, which is not
+			// supported in this scenario.
+			throw new System.NotSupportedException();
+		}
+
+		public void ApplySort(PropertyDescriptor property, ListSortDirection direction)
+		{
+			// Implement IBindingList.ApplySort, which is not
+			// supported in this scenario.
+			throw new System.NotSupportedException();
+		}
+
+		public int Find(PropertyDescriptor property, object key)
+		{
+			// Implement IBindingList.Find, which is not
+			// supported in this scenario.
+			throw new System.NotSupportedException();
+		}
+
+		public void RemoveSort()	
+		{
+			//	Implement IBindingList. 
+			throw new System.NotSupportedException();
+		}
+
+		public void RemoveIndex(PropertyDescriptor property)
+		{
+			throw new System.NotSupportedException();
+		}
+
+		public PropertyDescriptor SortProperty
+		{ 
+			get	{ throw new System.NotSupportedException(); }
+		}
+
+		public bool IsSorted
+		{ 
+			get	{ throw new System.NotSupportedException(); }
+		}
+
+		public ListSortDirection SortDirection
+		{ 
+			get	{ throw new System.NotSupportedException(); }
+		}
+
+		public event System.ComponentModel.ListChangedEventHandler ListChanged
+		{
+			// Only one handler is kept. Adding one replaces the previous handler, and removing any
+			// handler clears it.
+			add		{ m_listChangedHandler = value; }
+			remove	{ m_listChangedHandler = null; }
+		}
+
+		protected virtual void OnListChanged(
+			ListChangedEventArgs e)
+		{
+			if (m_listChangedHandler != null)
+			{
+				m_listChangedHandler(this, e);
+			}
+		}
+
+		//--------------------------------------------------
+		//---- get ListChangedEvents from sub objects
+		//--------------------------------------------------
+		protected override void OnRemoveComplete(int index, object value)
+		{
+			((V_SystemParameters)value).m_list = null;
+			// Each item holds a reference to the list that contains it. The reference is set on
+			// insert and cleared on removal.
+			InvokeOnListChanged(new ListChangedEventArgs(ListChangedType.ItemDeleted, index));
+		}
+
+		protected override void OnInsertComplete(int index, object value)
+		{
+			((V_SystemParameters)value).m_list = this;
+			InvokeOnListChanged(new ListChangedEventArgs(ListChangedType.ItemAdded, index));
+		}
+
+		protected override void OnClearComplete()
+		{
+			InvokeOnListChanged(new ListChangedEventArgs(ListChangedType.Reset, -1, -1));
+		}
+
+		protected override void OnClear()
+		{
+			// Runs before the items are gone, while they can still be enumerated, to drop their
+			// back references.
+			foreach (V_SystemParameters o in this)
+			{
+				o.m_list = null;
+			}
+		}
+
+		protected override void OnSetComplete(int index, object oldValue, object newValue)
+		{
+			// Setting the same instance again changes nothing and raises no event.
+			if (oldValue == newValue)
+				return;
+
+			((V_SystemParameters)oldValue).m_list = null;
+			((V_SystemParameters)newValue).m_list = this;
+			InvokeOnListChanged(new ListChangedEventArgs(ListChangedType.ItemChanged, index));
+		}
+
+		//--------------------------------------------------
+		//---- handle ISupportInitializie
+		//--------------------------------------------------
+		public bool InBatchInitialization
+		{
+			get {return m_initCounter > 0;}
+		}
+
+		public void BeginInit()
+		{
+			++m_initCounter;
+		}
+
+		public void EndInit()
+		{
+			// An EndInit without a matching BeginInit is ignored. Only the outermost EndInit
+			// raises Reset.
+			if (m_initCounter > 0)
+			{
+				--m_initCounter;
+				if (m_initCounter == 0)
+				{
+					OnListChanged(new ListChangedEventArgs(ListChangedType.Reset, -1, -1));
+				}
+			}
+		}
+
+		internal void InvokeOnListChanged(ListChangedEventArgs e)
+		{
+			// During batch initialization events are dropped, not queued. The Reset from EndInit
+			// replaces them.
+			if (!InBatchInitialization)
+			{
+				OnListChanged(e);
+			}
+		}
+	}
+}

@@ -1,0 +1,73 @@
+using System;
+using System.Collections;
+using Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents;
+
+namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
+{
+    /// <summary>
+    /// Shared handler that collects the feed database's records for a date range into one
+    /// FDBContainer for client tools.
+    /// </summary>
+    public class FDBCallHandler
+    {
+        private static FDBCallHandler instance;
+        private FDBLoadStatements fdbLoadStatement = new FDBLoadStatements();
+
+        private FDBCallHandler()
+        {
+        }
+
+        public static FDBCallHandler Instance
+        {
+            get
+            {
+                if (instance == null)
+                {
+                    instance = new FDBCallHandler();
+                }
+                return instance;
+            }
+        }
+
+        public FDBContainer getAllFDBObjects(DateTime fromDate, DateTime toDate)
+        {
+            try
+            {
+                FDBContainer fdbContainer = new FDBContainer(fromDate, toDate);
+
+                // The load statements take the range as DateTime ticks (100 ns units), so one day
+                // spans 864,000,000,000 ticks.
+                long dFromDate = fromDate.Ticks;
+                long dToDate = toDate.Ticks;
+
+                // Each load result is cast to ArrayList, so a result of any other type throws here
+                // and the whole call reports failure.
+                fdbContainer.BatchList = (ArrayList)fdbLoadStatement.loadBatches(dFromDate, dToDate);
+                fdbContainer.BatchConsistOfList = (ArrayList)fdbLoadStatement.loadBatchConsistOfs(dFromDate, dToDate);
+                fdbContainer.ComponentList = (ArrayList)fdbLoadStatement.loadComponents(dFromDate, dToDate);
+                fdbContainer.LogBatchList = (ArrayList)fdbLoadStatement.loadLogBatches(dFromDate, dToDate);
+                fdbContainer.MixesConsistOfList = (ArrayList)fdbLoadStatement.loadMixesConsistOfs(dFromDate, dToDate);
+                fdbContainer.MixesList = (ArrayList)fdbLoadStatement.loadMixes(dFromDate, dToDate);
+                fdbContainer.PenList = (ArrayList)fdbLoadStatement.loadPens(dFromDate, dToDate);
+                fdbContainer.PenLogList = (ArrayList)fdbLoadStatement.loadPenLogs(dFromDate, dToDate);
+                fdbContainer.SectionList = (ArrayList)fdbLoadStatement.loadSections(dFromDate, dToDate);
+                fdbContainer.SowList = (ArrayList)fdbLoadStatement.loadSows(dFromDate, dToDate);
+                fdbContainer.SectionValues = (ArrayList)fdbLoadStatement.loadSectionValues(dFromDate, dToDate);
+                fdbContainer.ScaleValues = (ArrayList)fdbLoadStatement.loadScaleValues(dFromDate, dToDate);
+                // Scales are loaded in full and are not limited to the date range.
+                fdbContainer.Scales = (ArrayList)fdbLoadStatement.loadScales();
+
+                fdbContainer.Success = true;
+                return fdbContainer;
+            }
+            catch (Exception)
+            {
+                // If any load fails, no partial data is returned: the caller gets an empty
+                // container with Success false.
+                FDBContainer fdbContainer = new FDBContainer();
+                fdbContainer.Success = false;
+                return fdbContainer;
+            }
+        }
+    }
+}
