@@ -67,7 +67,7 @@ namespace CenterCom
     }
 
     /// <summary>
-    /// Command 25 for ALERT and 26 for any other type, version 0. Each room takes 602 bytes: 2 for
+    /// Command 25 for ALARM and 26 for any other type, version 0. Each room takes 602 bytes: 2 for
     /// List plus 100 entries of 6 bytes.
     /// </summary>
     public class HistoryAlarmEventTable : DataStruct
@@ -85,7 +85,7 @@ namespace CenterCom
             dataArray = new AlarmEvent[roomCount];
             dataSize = 602 * roomCount;
             version = 0;
-            command = (type == HISTORY_ALARM_EVENT_TYPE.ALERT) ? (byte)25 : (byte)26;
+            command = (type == HISTORY_ALARM_EVENT_TYPE.ALARM) ? (byte)25 : (byte)26;
             // Entries are created up front because Fill passes each existing object to the parser.
             for (int i = 0; i < dataArray.Length; i++)
                 dataArray[i] = new AlarmEvent();
@@ -98,7 +98,7 @@ namespace CenterCom
             // Ten rooms: 10 × 602 = 6020.
             dataSize = 6020;
             version = 0;
-            command = (type == HISTORY_ALARM_EVENT_TYPE.ALERT) ? (byte)25 : (byte)26;
+            command = (type == HISTORY_ALARM_EVENT_TYPE.ALARM) ? (byte)25 : (byte)26;
              for (int i = 0; i < dataArray.Length; i++)
                 dataArray[i] = new AlarmEvent();
         }

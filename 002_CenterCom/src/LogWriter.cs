@@ -68,9 +68,9 @@ namespace CenterCom
 
         private string getTodaysFileName()
         {
-            // The name follows the current culture's short date format; only dots are replaced by
-            // underscores.
-            return DateTime.Now.ToShortDateString().Replace(".", "_") + ".txt";
+            // The name follows the current culture's short date format; dots and slashes are
+            // replaced by underscores.
+            return DateTime.Now.ToShortDateString().Replace(".", "_").Replace("/", "_") + ".txt";
         }
 
         private void deleteOldFiles()

@@ -407,8 +407,8 @@ namespace CenterCom
     }
 
     /// <summary>
-    /// Table for command 3, version 4. Fill gives each room 89 bytes, and the size of 890 equals 10
-    /// × 89.
+    /// Table for command 3, version 4. Fill gives each room 102 bytes, and the size of 1020 equals 10
+    /// × 102.
     /// </summary>
     public class MainTable : DataStruct
     {
@@ -418,14 +418,14 @@ namespace CenterCom
         private Main[] dataArray = null;
 
         /// <summary>
-        /// The array length follows roomCount, but DataSize stays 890 for any count. Entries stay
+        /// The array length follows roomCount, but DataSize stays 1020 for any count. Entries stay
         /// null until Fill creates them.
         /// </summary>
         public MainTable(string commVersion, int roomCount)
             : base()
         {
             dataArray = new Main[roomCount];
-            dataSize = 890;
+            dataSize = 1020;
             version = (byte)4;
             command = (byte)3;
         }
@@ -435,7 +435,7 @@ namespace CenterCom
         {
             // Ten rooms by default, with entries null until Fill runs.
             dataArray = new Main[10];
-            dataSize = 890;
+            dataSize = 1020;
             version = (byte)4;
             command = (byte)3;
         }
@@ -444,7 +444,7 @@ namespace CenterCom
             : base()
         {
             dataArray = new Main[10];
-            dataSize = 890;
+            dataSize = 1020;
             version = (byte)4;
             command = (byte)3;
         }
@@ -467,9 +467,9 @@ namespace CenterCom
                 int b;
                 for (int i = 0; i < dataArray.Length; i++)
                 {
-                    // Each room restarts at a fixed 89-byte boundary regardless of how far the
-                    // parser moved b, so room 4 starts at byte 356.
-                    b = i * 89;
+                    // Each room restarts at a fixed 102-byte boundary regardless of how far the
+                    // parser moved b, so room 4 starts at byte 408.
+                    b = i * 102;
 
                     // The parser fills an existing object, so an empty slot gets a new Main first.
                     if (dataArray[i] == null)

@@ -396,7 +396,7 @@ namespace CenterCom
 					port.Write (Port.ByteArrayToString(transmitheader));
 					
 					// Try receiving transmitheader
-					string respond = System.Text.Encoding.Default.GetString(new byte[]{unith, 0xA4}) ;
+					string respond = Port.ByteArrayToString(new byte[]{unith, 0xA4}) ;
 
 					// Header respond
 					string aString = port.Read(respond, respond, timeout);
