@@ -151,9 +151,9 @@ namespace SMSGateway
 			switch(encoding)
 			{
 				case MESSAGE_ENCODING.MESSAGE_ENCODING_7BIT :
-					// For 7-bit coding the user data length counts septets, one per character
-					// here.
-					destLength = Convert.ToString(Message.Length,16);
+					// For 7-bit coding the user data length counts septets: one per character,
+					// two for an extension character (escape and code).
+					destLength = Convert.ToString(CGSMAlphabets.text2Hex(Message,GSMAlphabet.GSM7BITDEFAULT).Length/2,16);
 
 					if(destLength.Length!=2)
 					{

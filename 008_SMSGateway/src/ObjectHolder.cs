@@ -270,7 +270,7 @@ namespace SMSGateway
 				// "+CMTI: \"SM\",17";
 				t=inText.Split(new char[]{','});
 				// "+CMTI: \"SM\",17" split on ',' gives the index "17".
-				sms_index=t[1];
+				sms_index=t[1].Trim();
 				
 				// "+CMTI: \"SM\",17" -> "SM"
 				string memory="";
