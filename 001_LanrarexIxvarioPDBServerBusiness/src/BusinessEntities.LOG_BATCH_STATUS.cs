@@ -6,6 +6,17 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
     public enum LOG_BATCH_STATUS
     {
         ACTIVE = 0,
-        NOT_ACTIVE = 1
+        NOT_ACTIVE = 1,
+        AT_DESTINATION = 2,
+        BAT_DELETED = 3,
+        LOG_BATCH_STATUS_ACTIVE = 4,
+        LOG_BATCH_STATUS_NOT_ACTIVE = 5,
+        FROM_BATCH = 6,
+        TO_BATCH = 7,
+        INACTIVE = 8,
+        DONE = 9,
+        ACTIV_FEEDING = 10,
+        ACTIV = 11,
+        INACTIV = 12
     }
 }

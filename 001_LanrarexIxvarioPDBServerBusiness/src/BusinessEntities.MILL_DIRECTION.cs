@@ -7,6 +7,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
     {
         STOP = 0,
         FORWARD = 1,
-        BACKWARD = 2
+        BACKWARD = 2,
+        MOVE_FRONT = 3
     }
 }

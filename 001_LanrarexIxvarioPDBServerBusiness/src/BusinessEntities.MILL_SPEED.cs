@@ -8,6 +8,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         STOP = 0,
         LOW = 1,
         MIDDLE = 2,
-        HIGH = 3
+        HIGH = 3,
+        // Other names the server uses for members above; each has that member's value.
+        MILL_STOPPED = STOP // Mill.getDigitalSpeed reports a stopped mill as STOP
     }
 }

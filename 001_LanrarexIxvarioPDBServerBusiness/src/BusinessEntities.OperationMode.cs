@@ -7,6 +7,13 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
     {
         STOP = 0,
         MANUAL = 1,
-        AUTO = 2
+        AUTO = 2,
+        AUTOMATIC = 3,
+        PROGRAM = 4,
+        MASTER = 5,
+        OP_FORCE = 6,
+        MANUAL_OPERATION = 7,
+        // Other names the server uses for members above; each has that member's value.
+        Automatic = AUTOMATIC
     }
 }

@@ -9,6 +9,21 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         DIGITAL_OUT,
         DIGITAL_IN,
         ANALOG_OUT,
-        ANALOG_IN
+        ANALOG_IN,
+        ORIGINAL = 5,
+        S1 = 6,
+        DIGITAL_INPUT = 7,
+        ANALOG_INPUT = 8,
+        TID = 9,
+        DNET_ADDR = 10,
+        LEVEL_EXIT = 11,
+        PULSE_EXIT = 12,
+        UNKNOWN = 13,
+        EXCESSIVE = 14,
+        NONE = 15,
+        DI = 16,
+        DO = 17,
+        RO = 18,
+        YO = 19
     }
 }

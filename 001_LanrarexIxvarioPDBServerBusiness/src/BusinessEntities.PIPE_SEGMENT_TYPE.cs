@@ -9,6 +9,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         FLOW = 1,
         PIPE = 2,
         RECIRCULATION = 3,
-        ALL = 4
+        ALL = 4,
+        STANDARD = 5
     }
 }

@@ -7,5 +7,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
     {
         CENTRAL = 0,
         DECENTRAL = 1,
+        LowerValve = 2,
+        UpperValve = 3,
+        INLET = 4,
+        OUTLET = 5
     }
 }

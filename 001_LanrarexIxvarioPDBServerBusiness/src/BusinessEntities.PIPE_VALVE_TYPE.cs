@@ -6,6 +6,11 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
     public enum PIPE_VALVE_TYPE
     {
         FLOW = 0,
-        RECIRCULATION = 1
+        RECIRCULATION = 1,
+        // Other names the server uses for members above; each has that member's value.
+        RecirculationValve = RECIRCULATION,
+        FlowValve = FLOW, // the server sends (PIPE_VALVE_TYPE)0/1 for the same valves
+        FLOWVALVE = FLOW,
+        RECIRCVALVE = RECIRCULATION
     }
 }

@@ -7,6 +7,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
     {
         NONE = 0,
         COMPONENT = 1,
-        MIXTURE = 2
+        MIXTURE = 2,
+        COMPLETE_PREPARATION = 3,
+        ALL = 4,
+        NON = 5
     }
 }

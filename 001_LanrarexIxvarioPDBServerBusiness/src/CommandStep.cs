@@ -1,7 +1,6 @@
 namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 {
     using System;
-    using BusinessEntities.Helper;
 
     /// <summary>
     /// Represents a CommandStep

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Collections;
 using System.Xml.Serialization;
-using Lanrarex.Ixvario.PDBServer.Common;
 using System.Runtime.Serialization;
 
 namespace Lanrarex.Ixvario.PDBServer.BusinessEntities

@@ -130,6 +130,46 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 			SectionsiloReturnOutletOpen = Convert.ToBoolean(sectionsiloReturnOutletOpen);
 		}
 
+		/// <summary>
+		/// The form above without mixsiloReturnOutletOpen, which stays false (a delivery starts
+		/// with the mix silo return outlet closed).
+		/// </summary>
+		public DF_ActiveDelivery(
+			int receiverId,
+			int deliveryPlantId, 
+			int receiverType, 
+			long  deliveryPlantDiscCounterValueAtFeedhopperStart,
+			long deliveryPlantDiscCounterValueAtFeedhopperStop, 
+			int discCountFromFeedhopperToOverflowsensor, 
+			int overflowSensorLogicId , 
+			int feedhopperId,
+			int stopCondition,
+			long primaryFeedhopperDiscCounterValueAtFeedhopperStart,
+			long primaryFeedhopperDiscCounterValueAtFeedhopperStop,
+			int feedhopperRunning,
+			int receiverOutletValveOpen,
+			long secondaryFeedhopperDiscCounterValueAtFeedhopperStart,
+			long secondaryFeedhopperDiscCounterValueAtFeedhopperStop,
+			double setpointInKg, 
+			int deliveryType, 
+			int secondaryFeedhopperId,
+			int distanceInDiscsFromFeedhopperToReceiverOutletValve, 
+			double amountInDeliveryPassageAtDeliveryStartInKg, 
+			int feedStartPositionInDiscs,
+			int logOrderId,
+			int sectionsiloFeedhopperRunning,
+			int sectionsiloReturnOutletOpen)
+			: this(receiverId, deliveryPlantId, receiverType, deliveryPlantDiscCounterValueAtFeedhopperStart,
+				deliveryPlantDiscCounterValueAtFeedhopperStop, discCountFromFeedhopperToOverflowsensor, overflowSensorLogicId,
+				feedhopperId, stopCondition, primaryFeedhopperDiscCounterValueAtFeedhopperStart,
+				primaryFeedhopperDiscCounterValueAtFeedhopperStop, feedhopperRunning, receiverOutletValveOpen, 0,
+				secondaryFeedhopperDiscCounterValueAtFeedhopperStart, secondaryFeedhopperDiscCounterValueAtFeedhopperStop,
+				setpointInKg, deliveryType, secondaryFeedhopperId, distanceInDiscsFromFeedhopperToReceiverOutletValve,
+				amountInDeliveryPassageAtDeliveryStartInKg, feedStartPositionInDiscs, logOrderId,
+				sectionsiloFeedhopperRunning, sectionsiloReturnOutletOpen)
+		{
+		}
+
 		public int DeliveryPlantId
 		{
 			get

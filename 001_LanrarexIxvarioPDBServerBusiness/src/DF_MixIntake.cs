@@ -1,5 +1,4 @@
 using System;
-using Lanrarex.Ixvario.PDBServer.TFDBController;
 using System.Runtime.Serialization;
 
 namespace Lanrarex.Ixvario.PDBServer.BusinessEntities

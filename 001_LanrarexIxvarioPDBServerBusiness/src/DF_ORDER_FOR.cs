@@ -3,5 +3,5 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
     /// <summary>
     /// DELIVERY is 0 and the default.
     /// </summary>
-    public enum DF_ORDER_FOR {DELIVERY, INTAKE, TRANSFER}
+    public enum DF_ORDER_FOR {DELIVERY, INTAKE, TRANSFER, CHECK_FOR_ORDER_STATUS_TERMINATED, CHECK_FOR_ORDER_STATUS_COMPLETED, CHECK_FOR_ORDER_STATUS_ERROR, SCALE, VALVE}
 }

@@ -1,7 +1,6 @@
 namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 {
     using System.Runtime.Serialization;
-    using BusinessEntities.Helper;
 
     /// <summary>
     /// Represents a BusinessEntity class containing all the defines used

@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using Lanrarex.Ixvario.PDBServer.Common;
 using System.Runtime.Serialization;
 
 namespace Lanrarex.Ixvario.PDBServer.BusinessEntities

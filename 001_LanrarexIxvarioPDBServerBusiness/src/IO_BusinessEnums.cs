@@ -1,7 +1,7 @@
 namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 {
 	//added in SE400
-	public enum ANALOGINMODE { VOLTAGE, POWER }
+	public enum ANALOGINMODE { VOLTAGE, POWER, Default, UNKNOWN }
 
 	/// <summary>
 	/// The numbers match ANALOG_OUTPUT_TYPE member for member, so values can be converted between
@@ -42,5 +42,5 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 	/// <summary>
 	/// The values go up with speed, from STOP at 0 to HIGH at 3, so they can be compared by size.
 	/// </summary>
-	public enum AgitatorSpeed { STOP = 0, LOW = 1, MIDDLE = 2,HIGH = 3 }
+	public enum AgitatorSpeed { STOP = 0, LOW = 1, MIDDLE = 2,HIGH = 3, NotSpesified = 4, Undefined = 5, NONE = STOP /* Agitator.getDigitalSpeed reports a stopped agitator as STOP */ }
 }

@@ -822,6 +822,23 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		public OperationMessage() {}
 
 		/// <summary>
+		/// The form of the next constructor without set point, actual and start value, which keep
+		/// their defaults.
+		/// </summary>
+		public OperationMessage(DateTime time, ProgramLineType type, 
+			PROGRAMLINE_STATUS_MESSAGE programLineStatusMessage, int programProcessNo, 
+			int stepNo, int scaleId, AgitatorSpeed agitatorSpeed)
+		{
+			ProgramLineStartTime		= time;
+			TheProgramLineType			= type;
+			ProgramLineStatusMessage	= programLineStatusMessage;
+			ProgramProcessNo			= programProcessNo;
+			StepNo						= stepNo;
+			ScaleId						= scaleId;
+			DigitalAgitatorSpeed		= agitatorSpeed;
+		}
+
+		/// <summary>
 		/// Constructor to directly initiate fields common to all process entities 
 		/// </summary>
 		/// <param name="type"></param>

@@ -8,6 +8,20 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		FORWARD = 0,
 		BACKWARD,
 		BOTH,
-		BYPASS
+		BYPASS,
+		FORWARD_AND_BACKWARD = 4,
+		FlowCentral = 5,
+		RecirculationCentral = 6,
+		NA = 7,
+		Unknown = 8,
+		MixingTankToPipeSameDirection = 9,
+		PipeToMixingTankSameDirection = 10,
+		MixingTankToPipeReverseDirection = 11,
+		PipeToMixingTankReverseDirection = 12,
+		FORWARD_BACKWARD = 13,
+		FORWARDS = 14,
+		BACKWARDS = 15,
+		// Other names the server uses for members above; each has that member's value.
+		BY_PASS = BYPASS
 	}
 }

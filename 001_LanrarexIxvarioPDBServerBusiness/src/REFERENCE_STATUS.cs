@@ -7,6 +7,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 	public enum REFERENCE_STATUS
 	{
 		SET,
-		CLEARED
+		CLEARED,
+		RESPONDED,
+		OUTSTANDING
 	}
 }

@@ -43,6 +43,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		/// <summary>
 		/// The highest reply code is 27. A new reply takes 28.
 		/// </summary>
-		REMOTE_LOGORDER_COUNT = 27
+		REMOTE_LOGORDER_COUNT = 27,
+		REMOTE_BIT = 28,
+		T_NUMBER_OF_WAITING_ORDERS = 29
 	}
 }

@@ -6,6 +6,10 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		/// NONE is 0, so an unset priority means none.
 		/// </summary>
 		NONE = 0,
-		PRIORITY
+		PRIORITY,
+		ON = 2,
+		OFF = 3,
+		ONE = 4,
+		Pens = 5
 	}
 }

@@ -7,6 +7,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		/// </summary>
 		FIRST_STATE = 0,
 		RETURN,
-		END_STATE
+		END_STATE,
+		STATE_RETURN_INITIATED = 3
 	}
 }

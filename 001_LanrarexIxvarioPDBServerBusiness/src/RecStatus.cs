@@ -7,6 +7,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
     {
         ACTIVE = 0, 
 		REPLACED, 
-		DELETED
+		DELETED,
+		VALID = 3,
+		// Other names the server uses for members above; each has that member's value.
+		Active = ACTIVE
     }
 }

@@ -97,6 +97,23 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         LM_RECEIVER_VALVE_OVER_SCALE_8_D_OUT = 66,
         LM_RECEIVER_VALVE_OVER_SCALE_9_D_OUT = 67,
         LM_RECEIVER_VALVE_OVER_SCALE_10_D_OUT = 68,
+        WEIGHTIN = 69,
+        ADC_IN = 70,
+        ILC_SKY = 71,
+        SECONDARY_SCALE_PRESSED = 72,
+        HARD_ELECTRIC_ACTIVE = 73,
+        HARD_ELECTRIC_RESET = 74,
+        VIRTUAL_SCALE = 75,
+        ELECTRONIC_SCALE = 76,
+        EMPTY = 77,
+        FILL = 78,
+        ZUTROWSKI = 79,
+        WATER = 80,
+        CHEMICAL = 81,
+        SCALE_DISTRIBUTION_CALCULATION_RUNNING = 82,
+        FLUSH_WATER_VALVE_OPEN = 83,
+        SCALE_WEIGHT_0 = 84,
+        RUNNING_STATUS = 85
 
 
     }

@@ -11,6 +11,15 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         DRY_MATTER,
         KG,
         PRICE,
-        ENERGY_CALCULATION
+        ENERGY_CALCULATION,
+        ANA_V_1,
+        ANA_V_2,
+        ANA_V_3,
+        FOOD_UNITS,
+        NONE,
+        TRANSFERED_AMOUNT,
+        DIGESTIBLE_ENERGY_DIGESTIBLE,
+        DIGESTIBLE_ENERGY_MJ,
+        FINANCIAL_VALUE
     }
 }

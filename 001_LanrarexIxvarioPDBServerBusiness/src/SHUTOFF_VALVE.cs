@@ -7,6 +7,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// </summary>
         STOP,
         DOWN,
-        UP
+        UP,
+        CLOSE,
+        CONTROLLED,
+        FIRST_CLOSED
     }
 }

@@ -6,6 +6,16 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// ACTIVE is 0 and so the default of an unset status.
         /// </summary>
         ACTIVE,
-        RESET
+        RESET,
+        UNREAD,
+        Unserved,
+        ARISEN,
+        RESET_BY_OPERATOR,
+        OPEN,
+        Undefined,
+        ON,
+        NoRead,
+        INITIAL,
+        AUTO_AND_MANUAL_RESETABLE
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Xml.Serialization;
-using Lanrarex.Ixvario.PDBServer.Common;
 using System.Runtime.Serialization;
 using System.Reflection;
 

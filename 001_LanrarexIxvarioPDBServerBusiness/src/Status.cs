@@ -7,6 +7,16 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// </summary>
         INSERT,
         UPDATE,
-        DELETE
+        DELETE,
+        CHANGED,
+        Updated,
+        PUT,
+        StatusModified,
+        NEW,
+        DELETED,
+        // Other names the server uses for members above; each has that member's value.
+        Update = UPDATE,
+        Insert = INSERT,
+        UPDATED = Updated
     }
 }

@@ -14,5 +14,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         ONE_AND_THREE = ONE | THREE,
         TWO_AND_THREE = TWO | THREE,
         ONE_AND_TWO_AND_THREE = ONE | TWO | THREE,
+        // Other names the server uses for members above; each has that member's value.
+        CLOSE = ZERO, // no throttle valve bit set, as the (THROTTLE_VALVE)0 the server sends in the same place
+        NONE = ZERO // no throttle valve bit set
     }
 }

@@ -26,6 +26,11 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         DF_MIXSILO,
         DF_SECTION,
         DF_SECTIONSILO,
-        DF_DELIVERY_OUTLET
+        DF_DELIVERY_OUTLET,
+        SECTIONSILO,
+        MP_MIXSILO,
+        DF_MIXSILO_SHARED,
+        VIEW_LOGIC_PHYSIC_IO_TYPE_DELIVERY_PLANT_ONE,
+        VIEW_LOGIC_PHYSIC_IO_TYPE_DELIVERY_PLANT_TWO
     }
 }

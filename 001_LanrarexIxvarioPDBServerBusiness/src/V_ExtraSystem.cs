@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.ComponentModel;
-using Lanrarex.Ixvario.PDBServer.Common;
 using System.Runtime.Serialization;
 
 namespace Lanrarex.Ixvario.PDBServer.BusinessEntities

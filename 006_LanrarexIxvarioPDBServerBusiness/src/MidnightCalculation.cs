@@ -11,7 +11,26 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 	[Serializable]
 	public class MidnightCalculation: ProgramLine, ISerializable
 	{
+		private bool deleteSoftAlarms;
+
 		public MidnightCalculation(){}
+		/// <summary>
+		/// Database layout: smallint1 is the flag to reset all soft alarms; any non-zero value is
+		/// true.
+		/// </summary>
+		public MidnightCalculation( int id, int type, int stepNumber,
+			int fK_ProgramProcess_Number, int isActive, int deleteSoftAlarms)
+			: this(id, type, stepNumber, fK_ProgramProcess_Number, isActive)
+		{
+			this.DeleteSoftAlarms = Convert.ToBoolean(deleteSoftAlarms);
+		}
+
+		public bool DeleteSoftAlarms
+		{
+			get { return deleteSoftAlarms; }
+			set { deleteSoftAlarms = value; }
+		}
+
 		public MidnightCalculation( int id, int type, int stepNumber,					
 			int fK_ProgramProcess_Number, int isActive)
 			
@@ -49,6 +68,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 			MidnightCalculation r = new MidnightCalculation(this.Id, this.Type, 
 				this.StepNumber, 
 				this.FK_ProgramProcess_Number, this.IsActive);
+			r.DeleteSoftAlarms = this.DeleteSoftAlarms;
 
 			return r;
 		}

@@ -25,6 +25,76 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         private int directDistribution;
         private int pausePeriod;
         private INTAKE_MIX intakeMix;
+        private bool simpleCheck;
+
+        public Strategy()
+        {
+        }
+
+        public Strategy(int id, ProgramLineType type, int stepNumber, int scaleId, AgitatorSpeed digitalAgitatorSpeed,
+            int analogAgitatorSpeed, int fK_ProgramProcess_Number, int isActive,
+            int maxDistInPercentOfDailyQuan, int portionQuanInPercentOfDailyQuan, int intakeDistNo,
+            int strategyFromPenNo, int mix, int strategyToPenNo, DateTime timeOfLastIntake, int smallestDistQuanInKgForStartUp,
+            int maxWaitTimeInMinBeforeDist, int strategyPeriodEnd, int intakeNecessary, int directDistribution, int pausePeriod, INTAKE_MIX intakeMix)
+        {
+            this.Id = id;
+            this.Type = type;
+            this.StepNumber = stepNumber;
+            this.ScaleId = scaleId;
+            this.DigitalAgitatorSpeed = digitalAgitatorSpeed;
+            this.AnalogAgitatorSpeed = analogAgitatorSpeed;
+            this.FK_ProgramProcess_Number = fK_ProgramProcess_Number;
+            this.IsActive = isActive;
+            this.MaxDistInPercentOfDailyQuan = maxDistInPercentOfDailyQuan;
+            this.PortionQuanInPercentOfDailyQuan = portionQuanInPercentOfDailyQuan;
+            this.IntakeDistNo = intakeDistNo;
+            this.StrategyFromPenNo = strategyFromPenNo;
+            this.Mix = mix;
+            this.StrategyToPenNo = strategyToPenNo;
+            this.TimeOfLastIntake = timeOfLastIntake;
+            this.SmallestDistQuanInKgForStartUp = smallestDistQuanInKgForStartUp;
+            this.MaxWaitTimeInMinBeforeDist = maxWaitTimeInMinBeforeDist;
+            this.StrategyPeriodEnd = strategyPeriodEnd;
+            this.IntakeNecessary = intakeNecessary;
+            this.DirectDistribution = directDistribution;
+            this.PausePeriod = pausePeriod;
+            this.IntakeMix = intakeMix;
+        }
+
+        /// <summary>
+        /// Database layout: smallint1 to smallint6, the time of the last intake in ticks
+        /// (doubleprecision), smallint7 to smallint13 and the simple-check flag (smallint14).
+        /// </summary>
+        public Strategy(int id, int type, int stepNumber, int scaleId, int digitalAgitatorSpeed,
+            int analogAgitatorSpeed, int fK_ProgramProcess_Number, int isActive,
+            int maxDistInPercentOfDailyQuan, int portionQuanInPercentOfDailyQuan, int intakeDistNo,
+            int strategyFromPenNo, int mix, int strategyToPenNo, long timeOfLastIntake, int smallestDistQuanInKgForStartUp,
+            int maxWaitTimeInMinBeforeDist, int strategyPeriodEnd, int intakeNecessary, int directDistribution, int pausePeriod, int intakeMix,
+            bool simpleCheck)
+            : base(id, type, stepNumber, scaleId, digitalAgitatorSpeed, analogAgitatorSpeed, fK_ProgramProcess_Number, isActive)
+        {
+            this.MaxDistInPercentOfDailyQuan = maxDistInPercentOfDailyQuan;
+            this.PortionQuanInPercentOfDailyQuan = portionQuanInPercentOfDailyQuan;
+            this.IntakeDistNo = intakeDistNo;
+            this.StrategyFromPenNo = strategyFromPenNo;
+            this.Mix = mix;
+            this.StrategyToPenNo = strategyToPenNo;
+            this.TimeOfLastIntake = new DateTime(timeOfLastIntake);
+            this.SmallestDistQuanInKgForStartUp = smallestDistQuanInKgForStartUp;
+            this.MaxWaitTimeInMinBeforeDist = maxWaitTimeInMinBeforeDist;
+            this.StrategyPeriodEnd = strategyPeriodEnd;
+            this.IntakeNecessary = intakeNecessary;
+            this.DirectDistribution = directDistribution;
+            this.PausePeriod = pausePeriod;
+            this.IntakeMix = (INTAKE_MIX)intakeMix;
+            this.SimpleCheck = simpleCheck;
+        }
+
+        public bool SimpleCheck
+        {
+            get { return simpleCheck; }
+            set { simpleCheck = value; }
+        }
 
         /// <summary>
         /// Given as a percentage of the daily quantity and limited to 0 to 100. For example, 25
@@ -339,6 +409,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                 this.MaxDistInPercentOfDailyQuan, this.PortionQuanInPercentOfDailyQuan, this.IntakeDistNo,
                 this.StrategyFromPenNo, this.Mix, this.StrategyToPenNo, this.TimeOfLastIntake, this.SmallestDistQuanInKgForStartUp,
                 this.MaxWaitTimeInMinBeforeDist, this.StrategyPeriodEnd, this.IntakeNecessary, this.DirectDistribution, this.PausePeriod, this.IntakeMix);
+            cloneStrategy.SimpleCheck = this.SimpleCheck;
             return (cloneStrategy);
         }
 

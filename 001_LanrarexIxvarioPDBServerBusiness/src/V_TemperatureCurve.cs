@@ -1,0 +1,32 @@
+using System;
+using System.Collections;
+using System.Runtime.Serialization;
+
+namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
+{
+	/// <summary>
+	/// One row of the ventilation controller's table, edited by the GUI client and held in a V_TemperatureCurveList_Adv.
+	/// </summary>
+	[Serializable()]
+	public class V_TemperatureCurve : V_Changed, ISerializable
+	{
+		[NonSerialized()]
+		public IList m_list = null;
+
+		public V_TemperatureCurve()
+		{
+		}
+
+		public V_TemperatureCurve(SerializationInfo info, StreamingContext context)
+		{
+			storeCurrentValue(info, context);
+			SerializationHelper.deserializeObject(info, this);
+			restoreCurrentValue();
+		}
+
+		public void GetObjectData(SerializationInfo info, StreamingContext context)
+		{
+			SerializationHelper.serializeObject(info, this);
+		}
+	}
+}
