@@ -61,7 +61,7 @@ namespace FarmAgentEngine
 								}
 								else
 								{
-									global::FarmAgent.PDBServer ghostPdb = new global::FarmAgent.PDBServer(localIp, port, type, localHostname, farmName, -1, FarmAgentObjectHolder.Instance.TotalTickCountWithRollover, FarmAgentInterface.SERVER_TYPE.NONE);
+									global::FarmAgent.PDBServer ghostPdb = new global::FarmAgent.PDBServer(localIp, port, type, localHostname, farmName, -1, FarmAgentObjectHolder.Instance.TotalTickCountWithRollover, FarmAgentInterface.SERVER_TYPE.PDB);
 									ghostPdb.Ghost = true;
 									ghostPdb.HasSmsGateway = hasSmsGateway;
 									ghostPdb.FarmId = farmId;
@@ -73,7 +73,7 @@ namespace FarmAgentEngine
 							}
 						}
 					}
-					global::FarmAgent.PDBServer pdbObject = new global::FarmAgent.PDBServer(localIp, port, type, localHostname, farmName, id, FarmAgentObjectHolder.Instance.TotalTickCountWithRollover, FarmAgentInterface.SERVER_TYPE.NONE);
+					global::FarmAgent.PDBServer pdbObject = new global::FarmAgent.PDBServer(localIp, port, type, localHostname, farmName, id, FarmAgentObjectHolder.Instance.TotalTickCountWithRollover, FarmAgentInterface.SERVER_TYPE.PDB);
 					pdbObject.HasSmsGateway = hasSmsGateway;
 					pdbObject.FarmId = farmId;
 					pdbObject.PcName = pcName;

@@ -10,7 +10,7 @@ using Belikov.GenuineChannels.Connection;
 using Belikov.GenuineChannels.DotNetRemotingLayer;
 using Belikov.GenuineChannels.BroadcastEngine;
 using Belikov.GenuineChannels.GenuineTcp;
-using Belikov.GenuineChannels.GenuineHttp;
+using BroadcastEngine = Belikov.GenuineChannels.BroadcastEngine;
 using Belikov.GenuineChannels.GenuineUdp;
 using Belikov.GenuineChannels.Parameters;
 using Belikov.GenuineChannels.Security; 

@@ -36,7 +36,7 @@ namespace FarmAgentEngine
                 {
                     StreamWriter w = null;
                 
-                    FileInfo f = new FileInfo(path + "\\FA.log");
+                    FileInfo f = new FileInfo(Path.Combine(path, logFile));
 
                     if(!f.Exists)
                         w = f.CreateText();

@@ -181,7 +181,7 @@ namespace FarmAgentEngine
         {
             try
             {
-                string logname = System.Environment.CurrentDirectory + "\\remoteIps.ini";
+                string logname = Path.Combine(System.Environment.CurrentDirectory, "remoteIps.ini");
                 FileInfo f = new FileInfo(logname);
                 StreamReader test = f.OpenText();
                 string pathNames = test.ReadToEnd();
@@ -205,7 +205,7 @@ namespace FarmAgentEngine
             try
             {
 
-                string logname = System.Environment.CurrentDirectory + "\\remoteIps.ini";
+                string logname = Path.Combine(System.Environment.CurrentDirectory, "remoteIps.ini");
                 FileInfo f = new FileInfo(logname);
                 StreamWriter test = f.CreateText();
                 foreach (RemoteFarmAgentInfo s in list)

@@ -399,7 +399,7 @@ namespace FarmAgent
 			// cannot change it mid-loop.
 			lock(nodes)
 			{
-				foreach(Miridex.OOBase.PDBServer pdb in nodes.Values)
+				foreach(PDBServer pdb in nodes.Values)
 				{
                     if (!pdb.Disconnected && !pdb.Ghost)
                     {

@@ -1,0 +1,221 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Threading;
+using Belikov.GenuineChannels.BroadcastEngine;
+using Belikov.GenuineChannels.GenuineUdp;
+using FarmAgent;
+using FarmAgentEngine;
+using FarmAgentInterface;
+using Xunit;
+
+namespace FarmAgentTests
+{
+    /// <summary>
+    /// The farm agent as FarmAgent.exe starts it (FarmAgentObjectHolder.Instance: TCP 10000, UDP 11000),
+    /// reached over remoting on 127.0.0.1 as a PDB server reaches it. GENUINECHANNELS_SENDTO points
+    /// every address the code sends to (multicast group, remote agents) at 127.0.0.1.
+    /// </summary>
+    public class FarmAgentTests
+    {
+        static FarmAgentTests()
+        {
+            Environment.SetEnvironmentVariable("GENUINECHANNELS_SENDTO", "127.0.0.1");
+        }
+
+        private static FarmAgentObjectHolder Holder
+        {
+            get { return FarmAgentObjectHolder.Instance; }
+        }
+
+        private static IFarmAgent Agent()
+        {
+            FarmAgentObjectHolder started = Holder; // the agent's TCP server starts with it
+            return (IFarmAgent)Activator.GetObject(typeof(IFarmAgent), "gtcp://127.0.0.1:10000/FarmAgentTCP");
+        }
+
+        private static PDBServer Find(int port)
+        {
+            lock (Holder.NodeList)
+                foreach (PDBServer pdb in Holder.NodeList.Values)
+                    if (pdb.Port == port)
+                        return pdb;
+            return null;
+        }
+
+        // ages a node by the given milliseconds and lets the agent run its timeouts
+        private static void Age(PDBServer pdb, long ms)
+        {
+            pdb.RecievedAtTime -= ms;
+            pdb.DisconnectedAtTime -= ms;
+            Holder.sendCurrentRegistered();
+        }
+
+        // a farm agent of another farm (address 127.0.0.2) multicasts its node list, as createSender does
+        private static void BroadcastFromOtherFarm(Hashtable nodes)
+        {
+            FarmAgentObjectHolder listening = Holder; // the agent's UDP receiver starts with it
+            Hashtable prop = new Hashtable();
+            prop["name"] = "OtherFarmSender" + Guid.NewGuid();
+            prop["Address"] = "gudp://127.0.0.2:0";
+            prop["MulticastTo"] = "gbudp://227.37.37.37:11000";
+            GenuineUdpChannel sender = new GenuineUdpChannel(prop, null, null);
+            Dispatcher dispatcher = new Dispatcher(typeof(IFarmAgentMulticast));
+            dispatcher.Add(sender.GetBroadcastSender("FarmAgentCourt250b-pcName"));
+            ((IFarmAgentMulticast)dispatcher.TransparentProxy).synchronizeNodeList(nodes);
+        }
+
+        private static PDBServer WaitFor(string key)
+        {
+            for (int i = 0; i < 50 && !Holder.NodeList.ContainsKey(key); i++)
+                Thread.Sleep(100);
+            return (PDBServer)Holder.NodeList[key];
+        }
+
+        [Fact]
+        public void ConnectedPdbIsListedWithItsData()
+        {
+            bool changed = false;
+            Holder.connectedPDBsChanged += delegate { changed = true; };
+
+            Assert.True(Agent().connect("PDB", 7101, 101, "Farm A", true, 5, "pc101"));
+
+            PDBServer pdb = Find(7101);
+            Assert.Equal(Holder.PrimaryIp, pdb.Ip);
+            Assert.Equal("PDB", pdb.Type.ToString());
+            Assert.False(string.IsNullOrEmpty(pdb.Hostname));
+            Assert.Equal(PDB_ALARM_STATUS.NONE, pdb.AlarmStatus);
+            Assert.Equal("Farm A", pdb.FarmName);
+            Assert.Equal(5, pdb.FarmId);
+            Assert.Equal(101, pdb.Id);
+            Assert.Equal(SERVER_TYPE.PDB, pdb.ServerType);
+            Assert.True(pdb.LocalPdb && !pdb.Ghost && !pdb.Disconnected);
+            Assert.True(changed);
+        }
+
+        [Fact]
+        public void SetAlarmStatusChangesTheCallersPdb()
+        {
+            IFarmAgent agent = Agent();
+            agent.connect("PDB", 7102, 102, "Farm A", false, 5, "pc102");
+
+            agent.setAlarmStatus(PDB_ALARM_STATUS.HARD_ALARM);
+
+            Assert.Equal(PDB_ALARM_STATUS.HARD_ALARM, Find(7102).AlarmStatus);
+        }
+
+        [Fact]
+        public void DisconnectedPdbIsRemovedAfterItsTimeToLive()
+        {
+            IFarmAgent agent = Agent();
+            agent.connect("PDB", 7103, 103, "Farm A", false, 5, "pc103");
+            PDBServer pdb = Find(7103);
+
+            agent.disconnect();
+            Assert.True(pdb.Disconnected);
+
+            Age(pdb, 30000);
+            Assert.Same(pdb, Find(7103));
+            Age(pdb, 15000);
+            Assert.Null(Find(7103));
+            Assert.False(Holder.LocalPdbs.ContainsKey(pdb.Key));
+        }
+
+        [Fact]
+        public void SecondPdbWithTheSameIdBecomesAGhost()
+        {
+            IFarmAgent agent = Agent();
+            Assert.True(agent.connect("PDB", 7104, 104, "Farm A", false, 5, "pc104"));
+
+            Assert.False(agent.connect("PDB", 7105, 104, "Farm A", false, 5, "pc104"));
+
+            PDBServer ghost = Find(7105);
+            Assert.True(ghost.Ghost);
+            Assert.Equal(-1, ghost.Id);
+            Assert.False(Find(7104).Ghost);
+        }
+
+        // the PDB server's callback, as it subscribes before it connects
+        private class PdbCallback : MarshalByRefObject, IFarmAgentPdbListCallback
+        {
+            public string FarmName;
+            public void updatedPdbList(Hashtable nodeList) { }
+            public void setFarmName(string farmName) { FarmName = farmName; }
+            public void setToGhost() { }
+        }
+
+        [Fact]
+        public void FarmNameSentToTheLanReachesTheLocalPdbsOfThatFarm()
+        {
+            IFarmAgent agent = Agent();
+            PdbCallback callback = new PdbCallback();
+            agent.subscribeOnPdbChanges(callback);
+            agent.connect("PDB", 7106, 106, "Farm A", false, 6, "pc106");
+
+            Holder.sendFarmNameToLanFarmAgents("Farm C", 6);
+
+            for (int i = 0; i < 50 && callback.FarmName != "Farm C"; i++)
+                Thread.Sleep(100);
+            Assert.Equal("Farm C", callback.FarmName);
+            Assert.Equal("Farm C", Find(7106).FarmName);
+        }
+
+        [Fact]
+        public void RemoteAgentListIsSavedAndReadBack()
+        {
+            string file = Path.Combine(Environment.CurrentDirectory, "remoteIps.ini");
+            RemoteFarmAgentHandler handler = RemoteFarmAgentHandler.Instance;
+            ArrayList list = new ArrayList();
+            list.Add(new RemoteFarmAgentInfo("127.0.0.1"));
+            try
+            {
+                handler.persistremoteFarmAgentList(list);
+                Assert.Equal("127.0.0.1#", File.ReadAllText(file));
+
+                handler.RemoteFarmAgents.Clear();
+                handler.loadRemoteIps();
+
+                Assert.Single(handler.RemoteFarmAgents);
+                Assert.Equal("127.0.0.1", ((RemoteFarmAgentInfo)handler.RemoteFarmAgents[0]).Ip);
+            }
+            finally
+            {
+                handler.RemoteFarmAgents.Clear();
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void NodeListBroadcastOfAnotherFarmIsReceived()
+        {
+            PDBServer remote = new PDBServer("127.0.0.2", 7201, "PDB", "otherhost", "Farm B", 201, 0, SERVER_TYPE.PDB);
+            remote.AlarmStatus = PDB_ALARM_STATUS.SOFT_ALARM;
+            Hashtable nodes = new Hashtable();
+            nodes[remote.Key] = remote;
+
+            BroadcastFromOtherFarm(nodes);
+
+            PDBServer received = WaitFor(remote.Key);
+            Assert.NotNull(received);
+            Assert.Equal("Farm B", received.FarmName);
+            Assert.Equal(PDB_ALARM_STATUS.SOFT_ALARM, received.AlarmStatus);
+        }
+
+        [Fact]
+        public void RemoteNodeNotHeardFromIsDisconnectedThenRemoved()
+        {
+            PDBServer remote = new PDBServer("127.0.0.2", 7202, "PDB", "otherhost", "Farm B", 202, 0, SERVER_TYPE.PDB);
+            Hashtable nodes = new Hashtable();
+            nodes[remote.Key] = remote;
+            BroadcastFromOtherFarm(nodes);
+            PDBServer received = WaitFor(remote.Key);
+
+            Age(received, 46000);
+            Assert.True(received.Disconnected);
+            Assert.True(Holder.NodeList.ContainsKey(remote.Key));
+
+            Age(received, 45000);
+            Assert.False(Holder.NodeList.ContainsKey(remote.Key));
+        }
+    }
+}
