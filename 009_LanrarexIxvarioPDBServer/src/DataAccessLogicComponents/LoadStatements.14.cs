@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using FirebirdSql.Data.FirebirdClient;
-using BusinessEntities;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 using Lanrarex.Ixvario.PDBServer.BusinessComponents;
 

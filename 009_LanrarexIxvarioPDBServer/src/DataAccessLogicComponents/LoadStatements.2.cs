@@ -14,7 +14,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
     /// transaction, reopens the connection and rethrows. Callers therefore get either a complete
     /// result or an exception, and never a partly filled table.
     /// </summary>
-    public class LoadStatements
+    public partial class LoadStatements
     {
         /// <summary>
         /// Returns only the sections whose recstatus is VALID, keyed by Id. A second valid row with

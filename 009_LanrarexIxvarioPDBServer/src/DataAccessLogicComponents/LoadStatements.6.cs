@@ -12,7 +12,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
     /// opens a transaction, reads one table, commits, and on any error logs the failure, resets the
     /// connection and rethrows.
     /// </summary>
-    public class LoadStatements
+    public partial class LoadStatements
     {
         //load hardalarm
         public HardAlarm loadHardAlarm()

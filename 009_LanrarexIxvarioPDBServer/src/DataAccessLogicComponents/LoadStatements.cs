@@ -9,7 +9,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
     //------------------------------------------------------------------------------------
     /// DATA ACCESS CLASS LoadStatements
     //------------------------------------------------------------------------------------
-    public class LoadStatements	       
+    public partial class LoadStatements	       
     {
         public LoadStatements()
         {

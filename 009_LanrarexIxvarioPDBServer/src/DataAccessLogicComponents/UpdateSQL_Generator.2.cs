@@ -3,12 +3,9 @@ using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 using System;
 using System.Linq;
 using System.Text;
-using FarmAgentInterface.SetupClass;
-using FarmAgentInterface.States;
 
 using System.Data.OleDb;
 using FirebirdSql.Data.FirebirdClient;
-using ICSharpCode.SharpZipLib.Zip;
 using System.Xml.Serialization;
 using System.Data.Common;
 

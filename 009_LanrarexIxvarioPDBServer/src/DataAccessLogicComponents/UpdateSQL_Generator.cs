@@ -10,7 +10,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
     /// <summary>
     /// This class auto generates the SQL code for the different update methods
     /// </summary>
-    public class UpdateSQL_Generator
+    public partial class UpdateSQL_Generator
     {
         /// <summary>
         /// Creates one shared generator lazily on first access to Instance. The private constructor

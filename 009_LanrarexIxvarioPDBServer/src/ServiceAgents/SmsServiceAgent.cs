@@ -46,7 +46,7 @@ namespace Lanrarex.Ixvario.PDBServer.ServiceAgents
             {
                 HasSmsGateway = true;
                 smsGateWay = Main.Instance;
-                smsGateWay.InitCommunication("COM" + ((SystemSettings)result_com.EntityObject).Value1, ensureZero(((SystemSettings)result_baudrate.EntityObject).Value1, 4) ?? "");
+                smsGateWay.InitCommunication("COM" + ((SystemSettings)result_com.EntityObject).Value1, ensureZero(((SystemSettings)SystemSettingsHolder.Instance.getSystemSetting(LIQUID_SYSTEM_SETTINGS.SMS_MODULE_PIN).EntityObject).Value1, 4) ?? "");
                 smsGateWay.NewSmsEvent += new Main.NewSmsDelegate(smsGateWay_NewSmsEvent);
                 smsGateWay.CommandSendEvent += new Main.CommandObjectDelegate(smsGateWay_CommandSendEvent);
                 smsGateWay.IlligalPin += new Main.IlligalPinDelegate(smsGateWay_IlligalPin);
@@ -174,7 +174,7 @@ namespace Lanrarex.Ixvario.PDBServer.ServiceAgents
             }
         }
 
-        private void smsGateWay_CommandSendEvent(int id, bool status, ERROR_CODE error)
+        private void smsGateWay_CommandSendEvent(int id, bool status, SMSGateway.ERROR_CODE error)
         {
 
             if (smsCurrentlyBeingProcessed.ContainsKey(id))

@@ -4,12 +4,6 @@ using System.Collections;
 using Lanrarex.Ixvario.PDBServer.BusinessComponents;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 using Lanrarex.Ixvario.PDBServer.BusinessWorkflows;
-using Lanrarex.Ixvario.PDBServer.DataAccess;
-using Lanrarex.Ixvario.PDBServer.Services.ForwardServices;
-using Lanrarex.Ixvario.PDBServer.Services.StatusServices;
-using Lanrarex.Ixvario.PDBServer.Services.GetServices;
-using Lanrarex.Ixvario.PDBServer.Services.PollServices;
-using Lanrarex.Ixvario.PDBServer.Services.CommandServices;
 
 namespace Lanrarex.Ixvario.PDBServer.ServiceInterface
 {

@@ -75,17 +75,17 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 
             Console.WriteLine("");
             Console.WriteLine("Firebird database info:");
-            Console.WriteLine("number of active transction: " + databaseInfo.ActiveTransactions);
-            Console.WriteLine("number of database pages allocated: " + databaseInfo.AllocationPages);
-            Console.WriteLine("Amount of server memory (in bytes) currently in use: " + databaseInfo.CurrentMemory);
-            Console.WriteLine("database size in pages.: " + databaseInfo.DatabaseSizeInPages);
-            Console.WriteLine("ForcedWrites enabled: " + databaseInfo.ForcedWrites);
-            Console.WriteLine("number of the next transction.: " + databaseInfo.NextTransaction);
-            Console.WriteLine("page size of the database.: " + databaseInfo.PageSize);
-            Console.WriteLine("number of page reads: " + databaseInfo.Reads);
-            Console.WriteLine("number of page writes.: " + databaseInfo.Writes);
-            Console.WriteLine("number of database updates since the database was last attached.: " + databaseInfo.UpdateCount);
-            Console.WriteLine("number of transactions that are committed between “sweeps” to remove database record versions that are no longer needed: " + databaseInfo.SweepInterval);
+            Console.WriteLine("number of active transction: " + databaseInfo.GetActiveTransactionsCount());
+            Console.WriteLine("number of database pages allocated: " + databaseInfo.GetAllocationPages());
+            Console.WriteLine("Amount of server memory (in bytes) currently in use: " + databaseInfo.GetCurrentMemory());
+            Console.WriteLine("database size in pages.: " + databaseInfo.GetDatabaseSizeInPages());
+            Console.WriteLine("ForcedWrites enabled: " + databaseInfo.GetForcedWrites());
+            Console.WriteLine("number of the next transction.: " + databaseInfo.GetNextTransaction());
+            Console.WriteLine("page size of the database.: " + databaseInfo.GetPageSize());
+            Console.WriteLine("number of page reads: " + databaseInfo.GetReads());
+            Console.WriteLine("number of page writes.: " + databaseInfo.GetWrites());
+            Console.WriteLine("number of database updates since the database was last attached.: " + databaseInfo.GetUpdateCount());
+            Console.WriteLine("number of transactions that are committed between “sweeps” to remove database record versions that are no longer needed: " + databaseInfo.GetSweepInterval());
             Console.WriteLine("");
         }
 
@@ -151,14 +151,14 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                     try
                     {
                         FbDatabaseInfo databaseInfo = new FbDatabaseInfo(Connection.Instance.MyConnection);
-                        Console.WriteLine("Sweep interval (before): {0}", databaseInfo.SweepInterval);
+                        Console.WriteLine("Sweep interval (before): {0}", databaseInfo.GetSweepInterval());
                         // A sweep interval of 0 turns off the server's automatic sweep, so old
                         // record versions are removed only when sweepDatabase runs.
                         int sweepIntervalValue = 0;
                         Console.WriteLine("SetSweepInterval begin");
                         fbConfiguration.SetSweepInterval(sweepIntervalValue);
                         Console.WriteLine("SetSweepInterval end");
-                        Console.WriteLine("Sweep interval (After): {0}", databaseInfo.SweepInterval);
+                        Console.WriteLine("Sweep interval (After): {0}", databaseInfo.GetSweepInterval());
                     }
                     catch (Exception e3)
                     {
@@ -192,7 +192,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 try
                 {
                     validationSvc = new FbValidation();
-                    validationSvc.ServiceOutput += new ServiceOutputEventHandler(validationSvc_ServiceOutput);
+                    validationSvc.ServiceOutput += new EventHandler<ServiceOutputEventArgs>(validationSvc_ServiceOutput);
                     validationSvc.ConnectionString = "Database=" + url + ";" +
                                         "User=" + user + ";" +
                                         "Password=" + password + ";" +
@@ -372,13 +372,13 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 
                 string[] objOptionalArguments = null;
                 metaData = Connection.Instance.MyConnection.GetSchema("Tables", objOptionalArguments);
-                foreach (DataTable dt in metaData.DataSet.Tables)
+                foreach (DataTable dt in new DataTable[] { metaData })
                 {
                     foreach (DataRow row in dt.Rows)
                     {
-                        if (row.ItemArray.Length > 0 && !row[0].ToString().ToUpper().StartsWith("RDB"))
+                        if (row.ItemArray.Length > 0 && !row["TABLE_NAME"].ToString().ToUpper().StartsWith("RDB"))
                         {
-                            result.Add(row[0].ToString().ToUpper());
+                            result.Add(row["TABLE_NAME"].ToString().ToUpper());
                         }
                     }
                 }
@@ -490,7 +490,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                         dirInfo.Create();
                         System.Threading.Thread.Sleep(100);
                     }
-                    backFileName = backupPath + @"\" + backupName + ".bak";
+                    backFileName = Path.Combine(backupPath, backupName + ".bak");
 
                     fb = new FbBackup();
                     if (fb != null)
@@ -611,6 +611,23 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                     }
                 }
                 return result;
+            }
+        }
+
+        /// <summary>
+        /// Backs up the live database beside it and restores the backup over it, which rebuilds
+        /// the database file. The caller closes its connection first.
+        /// </summary>
+        public void AutoBackupRestoreDatabase()
+        {
+            lock (DatabaseLock.Instance)
+            {
+                Result backupResult = backupDb(Path.GetDirectoryName(url), AUTO_BACKUP_NAME);
+                if (backupResult.Succeed)
+                {
+                    FbConnection.ClearAllPools();
+                    restoreDb((string)backupResult.EntityObject, url);
+                }
             }
         }
 

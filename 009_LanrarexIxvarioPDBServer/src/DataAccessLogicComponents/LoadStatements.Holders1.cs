@@ -1,0 +1,84 @@
+using System;
+using System.Collections;
+using System.Data;
+using Lanrarex.Ixvario.PDBServer.BusinessEntities;
+
+namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
+{
+    /// <summary>
+    /// Loads of the IO, scale and related holders. Each SELECT names its columns in the order of
+    /// the entity's database constructor (StatementHelper.create).
+    /// </summary>
+    public partial class LoadStatements
+    {
+        internal const string SCALE_COLUMNS = "id, name, maxintank, minintank, alarmmin, stopagitator, stopagitatorduringhardalarm, minweighingkg, " +
+            "minweighingsec, afterflowbalancing, alarmafterflow, loglineper, pumpstartdelay, pumpstopdelay, cloffvalbfst, flowbalancing, flowactive, " +
+            "flowhysterese, actualmaxkg, actualmaxad, actualnullad, fk_logicio_id, maxinscale, maxintake, leakingpipealarmlimit, maxindicationtime, " +
+            "scaleprerinsetime, scalepostrinsetime, tankprerinsetime, tankpostrinsetime, scaleposttransferpausetime, tankposttransferpausetime, " +
+            "scalerinseflowrategpersec, tankrinseflowrategpersec, scalewithloadcell, analogchangefactor, scalepostintakepausetime, secondaryscaleid, " +
+            "actualphmax, actualphmaxad, actualphnullad, phbalancing, millpowerconsumptionmaxadsignal, millpowerconsumptionzeroadsignal, " +
+            "millpowerconsumptionmaxvalue, optimummillpowerconsumption, millpowerconsumptionhysterese, intakeratechangefactor, maxmillpowerconsumption, " +
+            "outletid, orderid, orderiddeliveryplantonebuffercontainer, orderiddeliveryplanttwobuffercontainer, subcontaineronebatchid, subcontainertwobatchid";
+
+        /// <summary>
+        /// Every row of the table built through the entity's database constructor, keyed by
+        /// keyOf.
+        /// </summary>
+        private delegate object Holders1Key(object entity);
+
+        private static Hashtable loadAllHolders1(Type type, string sql, Holders1Key keyOf)
+        {
+            Hashtable result = new Hashtable();
+            foreach (DataRow row in StatementHelper.select(sql).Rows)
+            {
+                object entity = StatementHelper.create(type, row);
+                result.Add(keyOf(entity), entity);
+            }
+            return result;
+        }
+
+        public Hashtable loadAllPhysicIO()
+        {
+            return loadAllHolders1(typeof(PhysicIO), "SELECT tid, physicid, exittype, fk_iomodule_id, isinverted, analoginmode, digitalinmode FROM physicio",
+                delegate(object e) { return ((PhysicIO)e).Tid; });
+        }
+
+        public Hashtable loadAllLogicIO()
+        {
+            return loadAllHolders1(typeof(LogicIO), "SELECT logicid, name, logicstate, fk_physicio_tid FROM logicio",
+                delegate(object e) { return ((LogicIO)e).LogicId; });
+        }
+
+        public Hashtable loadAllIsHeavyThreaded()
+        {
+            return loadAllHolders1(typeof(IsHeavyThreaded), "SELECT id, physicio_tid, heavythreadphysicio_tid, alloctype FROM isheavythreaded",
+                delegate(object e) { return ((IsHeavyThreaded)e).Id; });
+        }
+
+        public Hashtable loadAllScales()
+        {
+            return loadAllHolders1(typeof(Scale), "SELECT " + SCALE_COLUMNS + " FROM scale",
+                delegate(object e) { return ((Scale)e).Id; });
+        }
+
+        public Hashtable loadAllScaleSettings()
+        {
+            return loadAllHolders1(typeof(ScaleSettings), "SELECT scaleid, timeconstant, notchfilter, nominalsensitivity, bridgevoltage, " +
+                "inputoutputresistance, numberofloadcelles FROM scalesettings",
+                delegate(object e) { return ((ScaleSettings)e).ScaleId; });
+        }
+
+        /// <summary>
+        /// The measurements in time order.
+        /// </summary>
+        public ArrayList loadAllScaleValues()
+        {
+            ArrayList result = new ArrayList();
+            foreach (DataRow row in StatementHelper.select("SELECT scaleid, measuretime, phvalue FROM scalevalues ORDER BY measuretime").Rows)
+            {
+                result.Add(StatementHelper.create(typeof(ScaleValues), row));
+            }
+            return result;
+        }
+    }
+}
