@@ -203,6 +203,22 @@ CREATE TABLE deliveryequipment (
   receiverid                      INTEGER DEFAULT 0
 );
 
+CREATE TABLE deliveryplant (
+  id                              INTEGER DEFAULT 0,
+  speedindiscprmin                INTEGER DEFAULT 0,
+  name                            VARCHAR(50) DEFAULT '',
+  minimumspeedindisc              INTEGER DEFAULT 0,
+  minimumspeedinsec               INTEGER DEFAULT 0
+);
+
+CREATE TABLE deliveryplantoutlet (
+  id                              INTEGER DEFAULT 0,
+  deliveryplantid                 INTEGER DEFAULT 0,
+  deliveryplantlevelid            INTEGER DEFAULT 0,
+  distanceindiscstooutlet         INTEGER DEFAULT 0,
+  outlettype                      INTEGER DEFAULT 0
+);
+
 CREATE TABLE dualpipesettings (
   pumpstartuptime                 INTEGER DEFAULT 0,
   pumpspeedincreasementinpercent  INTEGER DEFAULT 0,
@@ -259,6 +275,24 @@ CREATE TABLE feedhopper (
   taringlowanalogamountprmin      DOUBLE PRECISION DEFAULT 0,
   taringhighanalogamountprmin     DOUBLE PRECISION DEFAULT 0,
   runningas                       INTEGER DEFAULT 0
+);
+
+CREATE TABLE feedingvalve (
+  id                              INTEGER DEFAULT 0,
+  name                            VARCHAR(50) DEFAULT '',
+  afterflowinkg                   DOUBLE PRECISION DEFAULT 0,
+  maxafterflow                    DOUBLE PRECISION DEFAULT 0,
+  secondaryafterflowinkg          DOUBLE PRECISION DEFAULT 0,
+  analogpumpspeedmix1             INTEGER DEFAULT 0,
+  analogpumpspeedmix2             INTEGER DEFAULT 0,
+  fk_feedingvalvegroup_id         INTEGER DEFAULT 0,
+  logicioonesout                  INTEGER DEFAULT 0,
+  logiciotensout                  INTEGER DEFAULT 0,
+  logiciohundredsout              INTEGER DEFAULT 0,
+  logiciosensorout                INTEGER DEFAULT 0,
+  logicioonesformix1out           INTEGER DEFAULT 0,
+  logicioonesformix2out           INTEGER DEFAULT 0,
+  df_discposition                 INTEGER DEFAULT 0
 );
 
 CREATE TABLE feedingvalvegroups (

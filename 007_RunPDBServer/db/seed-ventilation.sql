@@ -104,3 +104,13 @@ INSERT INTO idgenerator (generatorkey, generatorid) VALUES ('batchconsistof', 1)
 INSERT INTO idgenerator (generatorkey, generatorid) VALUES ('batchconsistoftemp', 1);
 INSERT INTO idgenerator (generatorkey, generatorid) VALUES ('physicio_tid', 1);
 INSERT INTO idgenerator (generatorkey, generatorid) VALUES ('transferid', 1);
+INSERT INTO idgenerator (generatorkey, generatorid) VALUES ('logevent', 1);
+INSERT INTO idgenerator (generatorkey, generatorid) VALUES ('pen_tid', 1);
+INSERT INTO idgenerator (generatorkey, generatorid) VALUES ('logorder', 1);
+INSERT INTO idgenerator (generatorkey, generatorid) VALUES ('backgroundrefillparams', 1);
+
+/* The single rows the program interpreter, the program clock and the program lines keep their
+   state in: their updates change the one row there is (no WHERE), so each table needs one. */
+INSERT INTO persistentprogramlinestate DEFAULT VALUES;
+INSERT INTO persistentprogramclockstate DEFAULT VALUES;
+INSERT INTO persistentinterpreterstate DEFAULT VALUES;

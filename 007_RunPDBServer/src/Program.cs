@@ -10,10 +10,6 @@ using System.Runtime.Serialization.Formatters.Binary;
 
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 using Lanrarex.Ixvario.PDBServer.BusinessComponents;
-using Lanrarex.Ixvario.PDBServer.BusinessComponents.PreLoggingRules;
-using Lanrarex.Ixvario.PDBServer.BusinessComponents.PDBFileClasses;
-using Lanrarex.Ixvario.PDBServer.BusinessComponents.RemoteClasses;
-using Lanrarex.Ixvario.PDBServer.BusinessComponents.Resources;
 
 namespace RunPDBServer
 {

@@ -3,12 +3,6 @@ using System.Net.Sockets;
 using System.Reflection;
 
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
-using Lanrarex.Ixvario.PDBServer.Data;
-using Lanrarex.Ixvario.PDBServer.Communication;
-using Lanrarex.Ixvario.PDBServer.Events;
-using Lanrarex.Ixvario.PDBServer.Exceptions;
-using Lanrarex.Ixvario.PDBServer.Facade;
-using Lanrarex.Ixvario.PDBServer.Processing;
 
 
 namespace RunPDBServer

@@ -3,7 +3,6 @@ using System.Reflection;
 
 
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
-using BusinessEntities;
 using Lanrarex.Ixvario.PDBServer.ServiceAgents;
 using FirebirdSql.Data.Services;
 using FirebirdSql.Data.FirebirdClient;

@@ -7,7 +7,6 @@ using Lanrarex.Ixvario.PDBServer.BusinessWorkflows;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 using Lanrarex.Ixvario.PDBServer.BusinessComponents;
 using Lanrarex.Ixvario.PDBServer.ServiceAgents;
-using Lanrarex.Ixvario.PDBServer.DataAccessComponents;
 using Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents;
 using FirebirdSql.Data.Services;
 using FirebirdSql.Data.Isql;
