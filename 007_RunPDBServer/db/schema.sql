@@ -344,6 +344,13 @@ CREATE TABLE iomodule (
   fk_canbus_port                  INTEGER DEFAULT 0
 );
 
+CREATE TABLE isheavythreaded (
+  id                              INTEGER DEFAULT 0,
+  physicio_tid                    INTEGER DEFAULT 0,
+  heavythreadphysicio_tid         INTEGER DEFAULT 0,
+  alloctype                       INTEGER DEFAULT 0
+);
+
 CREATE TABLE logbatch (
   tid                             INTEGER DEFAULT 0,
   retaf                           SMALLINT DEFAULT 0,
@@ -398,6 +405,13 @@ CREATE TABLE logevent (
   smsnumber                       VARCHAR(30) DEFAULT '',
   string1                         VARCHAR(255) DEFAULT '',
   string2                         VARCHAR(255) DEFAULT ''
+);
+
+CREATE TABLE logicio (
+  logicid                         INTEGER DEFAULT 0,
+  name                            VARCHAR(50) DEFAULT '',
+  logicstate                      INTEGER DEFAULT 0,
+  fk_physicio_tid                 INTEGER DEFAULT 0
 );
 
 CREATE TABLE logonoff (
@@ -792,7 +806,60 @@ CREATE TABLE remotescale (
 
 CREATE TABLE scale (
   id                              INTEGER DEFAULT 0,
-  name                            VARCHAR(50) DEFAULT ''
+  name                            VARCHAR(50) DEFAULT '',
+  maxintank                       INTEGER DEFAULT 0,
+  minintank                       INTEGER DEFAULT 0,
+  alarmmin                        INTEGER DEFAULT 0,
+  stopagitator                    INTEGER DEFAULT 0,
+  stopagitatorduringhardalarm     INTEGER DEFAULT 0,
+  minweighingkg                   INTEGER DEFAULT 0,
+  minweighingsec                  INTEGER DEFAULT 0,
+  afterflowbalancing              INTEGER DEFAULT 0,
+  alarmafterflow                  INTEGER DEFAULT 0,
+  loglineper                      INTEGER DEFAULT 0,
+  pumpstartdelay                  INTEGER DEFAULT 0,
+  pumpstopdelay                   INTEGER DEFAULT 0,
+  cloffvalbfst                    INTEGER DEFAULT 0,
+  flowbalancing                   INTEGER DEFAULT 0,
+  flowactive                      DOUBLE PRECISION DEFAULT 0,
+  flowhysterese                   DOUBLE PRECISION DEFAULT 0,
+  actualmaxkg                     INTEGER DEFAULT 0,
+  actualmaxad                     INTEGER DEFAULT 0,
+  actualnullad                    INTEGER DEFAULT 0,
+  fk_logicio_id                   INTEGER DEFAULT 0,
+  maxinscale                      INTEGER DEFAULT 0,
+  maxintake                       INTEGER DEFAULT 0,
+  leakingpipealarmlimit           DOUBLE PRECISION DEFAULT 0,
+  maxindicationtime               INTEGER DEFAULT 0,
+  scaleprerinsetime               INTEGER DEFAULT 0,
+  scalepostrinsetime              INTEGER DEFAULT 0,
+  tankprerinsetime                INTEGER DEFAULT 0,
+  tankpostrinsetime               INTEGER DEFAULT 0,
+  scaleposttransferpausetime      INTEGER DEFAULT 0,
+  tankposttransferpausetime       INTEGER DEFAULT 0,
+  scalerinseflowrategpersec       INTEGER DEFAULT 0,
+  tankrinseflowrategpersec        INTEGER DEFAULT 0,
+  scalewithloadcell               INTEGER DEFAULT 0,
+  analogchangefactor              INTEGER DEFAULT 0,
+  scalepostintakepausetime        INTEGER DEFAULT 0,
+  secondaryscaleid                INTEGER DEFAULT 0,
+  actualphmax                     DOUBLE PRECISION DEFAULT 0,
+  actualphmaxad                   INTEGER DEFAULT 0,
+  actualphnullad                  INTEGER DEFAULT 0,
+  phbalancing                     INTEGER DEFAULT 0,
+  millpowerconsumptionmaxadsignal INTEGER DEFAULT 0,
+  millpowerconsumptionzeroadsig   INTEGER DEFAULT 0,
+  millpowerconsumptionmaxvalue    DOUBLE PRECISION DEFAULT 0,
+  optimummillpowerconsumption     DOUBLE PRECISION DEFAULT 0,
+  millpowerconsumptionhysterese   DOUBLE PRECISION DEFAULT 0,
+  intakeratechangefactor          INTEGER DEFAULT 0,
+  maxmillpowerconsumption         DOUBLE PRECISION DEFAULT 0,
+  outletid                        INTEGER DEFAULT 0,
+  orderid                         INTEGER DEFAULT 0,
+  orderiddponebuffercontainer     INTEGER DEFAULT 0,
+  orderiddptwobuffercontainer     INTEGER DEFAULT 0,
+  subcontaineronebatchid          INTEGER DEFAULT 0,
+  subcontainertwobatchid          INTEGER DEFAULT 0
 );
 
 CREATE TABLE scalecomponents (
@@ -801,6 +868,16 @@ CREATE TABLE scalecomponents (
   iotype                          INTEGER DEFAULT 0,
   logicio_id                      INTEGER DEFAULT 0,
   scale_id                        INTEGER DEFAULT 0
+);
+
+CREATE TABLE scalesettings (
+  scaleid                         INTEGER DEFAULT 0,
+  timeconstant                    INTEGER DEFAULT 0,
+  notchfilter                     INTEGER DEFAULT 0,
+  nominalsensitivity              INTEGER DEFAULT 0,
+  bridgevoltage                   INTEGER DEFAULT 0,
+  inputoutputresistance           INTEGER DEFAULT 0,
+  numberofloadcelles              INTEGER DEFAULT 0
 );
 
 CREATE TABLE scalevalues (

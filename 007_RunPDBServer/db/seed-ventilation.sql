@@ -108,6 +108,8 @@ INSERT INTO idgenerator (generatorkey, generatorid) VALUES ('logevent', 1);
 INSERT INTO idgenerator (generatorkey, generatorid) VALUES ('pen_tid', 1);
 INSERT INTO idgenerator (generatorkey, generatorid) VALUES ('logorder', 1);
 INSERT INTO idgenerator (generatorkey, generatorid) VALUES ('backgroundrefillparams', 1);
+INSERT INTO idgenerator (generatorkey, generatorid) VALUES ('logbatch', 1);
+INSERT INTO idgenerator (generatorkey, generatorid) VALUES ('componentpersection', 1);
 
 /* The single rows the program interpreter, the program clock and the program lines keep their
    state in: their updates change the one row there is (no WHERE), so each table needs one. */

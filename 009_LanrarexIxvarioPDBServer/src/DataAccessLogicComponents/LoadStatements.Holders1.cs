@@ -16,9 +16,9 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             "flowhysterese, actualmaxkg, actualmaxad, actualnullad, fk_logicio_id, maxinscale, maxintake, leakingpipealarmlimit, maxindicationtime, " +
             "scaleprerinsetime, scalepostrinsetime, tankprerinsetime, tankpostrinsetime, scaleposttransferpausetime, tankposttransferpausetime, " +
             "scalerinseflowrategpersec, tankrinseflowrategpersec, scalewithloadcell, analogchangefactor, scalepostintakepausetime, secondaryscaleid, " +
-            "actualphmax, actualphmaxad, actualphnullad, phbalancing, millpowerconsumptionmaxadsignal, millpowerconsumptionzeroadsignal, " +
+            "actualphmax, actualphmaxad, actualphnullad, phbalancing, millpowerconsumptionmaxadsignal, millpowerconsumptionzeroadsig, " +
             "millpowerconsumptionmaxvalue, optimummillpowerconsumption, millpowerconsumptionhysterese, intakeratechangefactor, maxmillpowerconsumption, " +
-            "outletid, orderid, orderiddeliveryplantonebuffercontainer, orderiddeliveryplanttwobuffercontainer, subcontaineronebatchid, subcontainertwobatchid";
+            "outletid, orderid, orderiddponebuffercontainer, orderiddptwobuffercontainer, subcontaineronebatchid, subcontainertwobatchid";
 
         /// <summary>
         /// Every row of the table built through the entity's database constructor, keyed by
