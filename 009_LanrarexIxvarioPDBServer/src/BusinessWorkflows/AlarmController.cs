@@ -326,7 +326,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                                 }
                             }
 
-                            StartClientServiceInterface.Instance.setAlarmStatus(FarmAgent.PDB_ALARM_STATUS.ACTIVE_HARD_ALARM);
+                            StartClientServiceInterface.Instance.setAlarmStatus(FarmAgent.PDB_ALARM_STATUS.HARD_ALARM);
                             createLogToHardAlarm(m_hardAlarm);
                             AlarmHandler.Instance.notifyHardAlarmObservers(hardAlarm);
                             ClientServiceAgent.Instance.sendHardAlarmToClients(hardAlarm);
@@ -379,7 +379,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                             }
                         }
 
-                        StartClientServiceInterface.Instance.setAlarmStatus(FarmAgent.PDB_ALARM_STATUS.ACTIVE_HARD_ALARM);
+                        StartClientServiceInterface.Instance.setAlarmStatus(FarmAgent.PDB_ALARM_STATUS.HARD_ALARM);
                         createLogToHardAlarm(m_hardAlarm);
                         AlarmHandler.Instance.notifyHardAlarmObservers(hardAlarm);
                         LogToFile.Instance.logALineToFile("sendHardAlarmToClients", true);
@@ -544,11 +544,11 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                                         new HardAlarm(0, HARD_ALARM_TYPE.SCALE_ALARM, HARD_ALARM_DESCRIPTION.HARD_ALARM_RESET, 0, HARD_ALARM_STATUS.RESET, new DateTime(), new DateTime(), 0, 0, 0, 0, 0, 0, 0));
 
                                     // With soft alarms still stored, the status drops only to the
-                                    // soft alarm level. With none, it becomes NO_ALARM.
+                                    // soft alarm level. With none, it becomes NONE.
                                     if (((System.Collections.Hashtable)AlarmHolder.Instance.getAllSoftAlarms().EntityObject).Count == 0)
-                                        StartClientServiceInterface.Instance.setAlarmStatus(FarmAgent.PDB_ALARM_STATUS.NO_ALARM);
+                                        StartClientServiceInterface.Instance.setAlarmStatus(FarmAgent.PDB_ALARM_STATUS.NONE);
                                     else
-                                        StartClientServiceInterface.Instance.setAlarmStatus(FarmAgent.PDB_ALARM_STATUS.ACTIVE_SOFT_ALARM);
+                                        StartClientServiceInterface.Instance.setAlarmStatus(FarmAgent.PDB_ALARM_STATUS.SOFT_ALARM);
 
                                     double actualContentKg = 0;
                                     if (scaleIdToTriggerPump > 0)
@@ -672,7 +672,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                         // The client status is not lowered while an unreset hard alarm is held.
                         if (m_hardAlarm == null || m_hardAlarm.AlarmStatus == HARD_ALARM_STATUS.RESET)
                         {
-                            StartClientServiceInterface.Instance.setAlarmStatus(FarmAgent.PDB_ALARM_STATUS.ACTIVE_SOFT_ALARM);
+                            StartClientServiceInterface.Instance.setAlarmStatus(FarmAgent.PDB_ALARM_STATUS.SOFT_ALARM);
                         }
 
                         createLogToSoftAlarm(softAlarm);
@@ -749,12 +749,12 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 
                             ClientServiceAgent.Instance.sendSoftAlarmToClients(softAlarm);
 
-                            // NO_ALARM is set only when no unreset hard alarm is held and no soft
+                            // NONE is set only when no unreset hard alarm is held and no soft
                             // alarms remain. Otherwise the status is left as it is.
                             if (m_hardAlarm == null || m_hardAlarm.AlarmStatus == HARD_ALARM_STATUS.RESET)
                             {
                                 if (((System.Collections.Hashtable)AlarmHolder.Instance.getAllSoftAlarms().EntityObject).Count == 0)
-                                    StartClientServiceInterface.Instance.setAlarmStatus(FarmAgent.PDB_ALARM_STATUS.NO_ALARM);
+                                    StartClientServiceInterface.Instance.setAlarmStatus(FarmAgent.PDB_ALARM_STATUS.NONE);
                             }
 
                             double actualContentKg = 0;

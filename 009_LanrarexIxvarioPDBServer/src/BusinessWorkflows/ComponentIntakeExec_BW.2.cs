@@ -38,7 +38,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             m_flowTimerInterval = checkIntervalInMsec;
             // The timer is one-shot: the first tick comes after 1 s whatever the check interval
             // is, and each tick re-arms it at its end, so ticks never overlap.
-            m_flowTimer = new Timer(timerCallBack, null, 1000, 0);
+            m_flowTimer = new System.Threading.Timer(timerCallBack, null, 1000, 0);
         }
         /// <summary>
         /// Fires the flow timer with the given interval. Reads the current content of the scale.
@@ -236,7 +236,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             if (m_pauseTimer == null) 
             {
                 TimerCallback pauseTimerCall = new TimerCallback(updatePauseTime);
-                m_pauseTimer = new Timer(pauseTimerCall, null, m_pauseTimerInterval, 0);
+                m_pauseTimer = new System.Threading.Timer(pauseTimerCall, null, m_pauseTimerInterval, 0);
             }
             else
             {

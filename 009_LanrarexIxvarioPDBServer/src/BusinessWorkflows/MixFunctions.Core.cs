@@ -9,6 +9,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
     {
         private static readonly MixFunctions instance = new MixFunctions();
         private LogToFile m_log = LogToFile.Instance;
+        private Hashtable m_cachedBatchValuesHT = Hashtable.Synchronized(new Hashtable());
+        private volatile bool m_shouldBeRunning = true;
 
         private MixFunctions()
         {
@@ -96,6 +98,234 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 }
             }
             return returnHT;
+        }
+        /// <summary>
+        /// The intake's share of the pens' daily amounts of the mixture. Where maxIntakeAtPen (a
+        /// percent of the daily amount) is set, a pen gets at most what that leaves after the part
+        /// of its day already fed (PercentOfMaxDailyQuantity).
+        /// </summary>
+        public double calcMixtureQuantity(int fromPen, int toPen, int intakeNumber, int maxIntakeAtPen, int mixture,
+            double intakeInPercentOfDailyQuantity, bool residueFree)
+        {
+            double total = 0;
+            for (int penId = fromPen; penId <= toPen; penId++)
+            {
+                Result result = PenHolder.Instance.getPen(penId);
+                if (!result.Succeed)
+                    continue;
+                Pen pen = (Pen)result.EntityObject;
+                double percent = intakeInPercentOfDailyQuantity;
+                if (maxIntakeAtPen > 0)
+                    percent = Math.Min(percent, Math.Max(0, maxIntakeAtPen - pen.PercentOfMaxDailyQuantity));
+                total += calcPenAmountInKg(pen, intakeNumber, mixture) * percent / 100.0;
+            }
+            m_log.logALineToFile("calcMixtureQuantity pens " + fromPen + "-" + toPen + " mixture " + mixture + ": " + total + " kg", true);
+            return total;
+        }
+
+        /// <summary>
+        /// A mix made of percent1 of mix1 and percent2 of mix2: each component's amount is its
+        /// share of its own mix times that mix's percent, summed over both.
+        /// </summary>
+        public Mixes MPCreateWantedBatchMix(double percent1, double percent2, Mixes mix1, Mixes mix2)
+        {
+            Mixes template = mix1 != null ? mix1 : mix2;
+            if (template == null)
+                return null;
+            Mixes wanted = template.clone();
+            wanted.MixesConsistOfHT.Clear();
+            addMixShare(wanted, mix1, percent1);
+            addMixShare(wanted, mix2, percent2);
+            return wanted;
+        }
+
+        private void addMixShare(Mixes wanted, Mixes mix, double percent)
+        {
+            if (mix == null || percent <= 0)
+                return;
+            double total = getTotalOfMix(mix);
+            if (total <= 0)
+                return;
+            foreach (DictionaryEntry de in mix.MixesConsistOfHT)
+            {
+                MixesConsistOf mc = (MixesConsistOf)de.Value;
+                MixesConsistOf part = (MixesConsistOf)wanted.MixesConsistOfHT[mc.FK_Component_ID];
+                if (part == null)
+                {
+                    part = mc.clone();
+                    part.ComponentAmount = 0;
+                    part.FK_Mixes_ID = wanted.MixId;
+                    wanted.MixesConsistOfHT.Add(part.FK_Component_ID, part);
+                }
+                part.ComponentAmount += mc.ComponentAmount / total * percent;
+            }
+        }
+
+        /// <summary>
+        /// Multiphase intake for the pens fromPen..toPen: each pen's curve point gives its daily
+        /// amount and the shares of the curve's two mixes. Returns the intake's share of the
+        /// amounts (capped per pen as in calcMixtureQuantity), with the resulting two-mix
+        /// percentages, mix ids and the wanted mix.
+        /// </summary>
+        public double MPCalcTotalPenAmountInKg(int fromPen, int toPen, int maxIntakeAtPen, double intakeInPercentOfDailyQuantity,
+            out Mixes wantedMix, out int percentMix1, out int percentMix2, out int mix1Id, out int mix2Id, bool residueFree)
+        {
+            double total = 0, totalMix1 = 0, totalMix2 = 0;
+            Mixes mix1 = null, mix2 = null;
+            for (int penId = fromPen; penId <= toPen; penId++)
+            {
+                Result result = PenHolder.Instance.getPen(penId);
+                if (!result.Succeed || ((Pen)result.EntityObject).Curve_ID == 0)
+                    continue;
+                Pen pen = (Pen)result.EntityObject;
+                Mixes mix, curveMix1, curveMix2;
+                double curvePercent1, curvePercent2, pigKgPerDay, sowKgPerDay;
+                determineTheValueForCurvePoint(pen, out mix, out curvePercent1, out curvePercent2, out curveMix1, out curveMix2,
+                    0, pen.Curve_ID, out pigKgPerDay, out sowKgPerDay, 0.0);
+                double percent = intakeInPercentOfDailyQuantity;
+                if (maxIntakeAtPen > 0)
+                    percent = Math.Min(percent, Math.Max(0, maxIntakeAtPen - pen.PercentOfMaxDailyQuantity));
+                double amount = updatePenQuantityAccordingToPenDeviation(pen, pen.NoOfPigs * pigKgPerDay + pen.NoOfSows * sowKgPerDay) * percent / 100.0;
+                total += amount;
+                if (curveMix1 != null && curvePercent1 > 0)
+                {
+                    if (mix1 == null)
+                        mix1 = curveMix1;
+                    if (curveMix1.MixId == mix1.MixId)
+                        totalMix1 += amount * curvePercent1 / 100.0;
+                    else
+                        m_log.logALineToFile("MPCalcTotalPenAmountInKg: pen " + penId + " uses mix " + curveMix1.MixId + " besides " + mix1.MixId, true);
+                }
+                if (curveMix2 != null && curvePercent2 > 0)
+                {
+                    if (mix2 == null)
+                        mix2 = curveMix2;
+                    if (curveMix2.MixId == mix2.MixId)
+                        totalMix2 += amount * curvePercent2 / 100.0;
+                    else
+                        m_log.logALineToFile("MPCalcTotalPenAmountInKg: pen " + penId + " uses mix " + curveMix2.MixId + " besides " + mix2.MixId, true);
+                }
+            }
+            percentMix1 = totalMix1 + totalMix2 > 0 ? (int)Math.Round(totalMix1 / (totalMix1 + totalMix2) * 100.0) : (mix1 != null ? 100 : 0);
+            percentMix2 = mix2 != null ? 100 - percentMix1 : 0;
+            mix1Id = mix1 != null ? mix1.MixId : 0;
+            mix2Id = mix2 != null ? mix2.MixId : 0;
+            wantedMix = MPCreateWantedBatchMix(percentMix1, percentMix2, mix1, mix2);
+            m_log.logALineToFile("MPCalcTotalPenAmountInKg pens " + fromPen + "-" + toPen + ": " + total + " kg, mix " + mix1Id + " " + percentMix1 + "% / mix " + mix2Id + " " + percentMix2 + "%", true);
+            return total;
+        }
+
+        /// <summary>
+        /// The batch the mix gives for amount kg: each component its share of the mix. The
+        /// batch total is handed out as batchAmount.
+        /// </summary>
+        public Batch createWantedBatch(double amount, Mixes mix, double totalAmount, out double batchAmount)
+        {
+            Batch batch = new Batch();
+            batch.FK_ifMix_ID = mix.MixId;
+            double mixTotal = getTotalOfMix(mix);
+            batchAmount = 0;
+            foreach (DictionaryEntry de in mix.MixesConsistOfHT)
+            {
+                MixesConsistOf mc = (MixesConsistOf)de.Value;
+                BatchConsistOf bc = new BatchConsistOf();
+                bc.FK_Component_ID = mc.FK_Component_ID;
+                bc.ComponentAmount = mixTotal > 0 ? mc.ComponentAmount / mixTotal * totalAmount : 0;
+                bc.CalculatedAmount = bc.ComponentAmount;
+                batch.BatchConsistOfHT[bc.FK_Component_ID] = bc;
+                batchAmount += bc.ComponentAmount;
+            }
+            batch.Amount = batchAmount;
+            m_log.logALineToFile("createWantedBatch mix " + mix.MixId + ": " + batchAmount + " kg (" + amount + " asked)", true);
+            return batch;
+        }
+
+        public bool isThereSpaceInTank(double quantity, int scaleId)
+        {
+            Scale scale = (Scale)ScaleHolder.Instance.getScale(scaleId).EntityObject;
+            return scale.MaxInTank - scale.ActualContentKg >= quantity;
+        }
+
+        /// <summary>
+        /// What is still to be taken in when the rest left in the tank (its weight before the
+        /// intake) counts towards the quantity.
+        /// </summary>
+        public double minusRestAmountInTank(double quantity, double weightBeforeIntake, int scaleId)
+        {
+            double rest = Math.Max(0, weightBeforeIntake);
+            m_log.logALineToFile("Rest amount in tank of scale " + scaleId + ": " + rest, true);
+            return Math.Max(0, quantity - rest);
+        }
+
+        public double updateMixQuantityAccordingToRegulationquantity(ADD_QUANTITY addQuantity, double quantity, double regulationQuantity)
+        {
+            switch (addQuantity)
+            {
+                case ADD_QUANTITY.ADD:
+                    return quantity + regulationQuantity;
+                case ADD_QUANTITY.DECREMENT:
+                    return Math.Max(0, quantity - regulationQuantity);
+                case ADD_QUANTITY.MIN_QUANTITY:
+                    return Math.Max(quantity, regulationQuantity);
+                default:
+                    return quantity;
+            }
+        }
+
+        /// <summary>
+        /// Set by the distributions while they run; cleared when they stop.
+        /// </summary>
+        public bool ShouldBeRunning
+        {
+            get { return m_shouldBeRunning; }
+            set { m_shouldBeRunning = value; }
+        }
+
+        /// <summary>
+        /// The amount in the section's summation unit, from the batch's average values per kg
+        /// (ANA_V_3 is a percentage). A unit without a batch value gives 0.
+        /// </summary>
+        public double convertAmountIntoUnit(double amountKg, Batch batch, SECTION_SUMMATION_UNIT unit)
+        {
+            switch (unit)
+            {
+                case SECTION_SUMMATION_UNIT.KG:
+                case SECTION_SUMMATION_UNIT.TRANSFERED_AMOUNT:
+                    return amountKg;
+                case SECTION_SUMMATION_UNIT.PRICE:
+                case SECTION_SUMMATION_UNIT.FINANCIAL_VALUE:
+                    return amountKg * batch.Price;
+                case SECTION_SUMMATION_UNIT.ANA_V_1:
+                    return amountKg * batch.Ana_v_1;
+                case SECTION_SUMMATION_UNIT.ANA_V_2:
+                    return amountKg * batch.Ana_v_2;
+                case SECTION_SUMMATION_UNIT.ANA_V_3:
+                    return amountKg * batch.Ana_v_3 / 100.0;
+                default:
+                    m_log.logALineToFile("convertAmountIntoUnit: no batch value for unit " + unit, true);
+                    return 0.0;
+            }
+        }
+
+        /// <summary>
+        /// Keeps the batch's values as they are before feeding, so summation during the feeding
+        /// is not changed by intakes into the same batch.
+        /// </summary>
+        public void cacheComponentValuesBeforeFeeding(Batch batch)
+        {
+            if (batch != null)
+                m_cachedBatchValuesHT[batch.BatchNo] = batch.clone();
+        }
+
+        public void emptyCacheOfComponentValues()
+        {
+            m_cachedBatchValuesHT.Clear();
+        }
+
+        public double convertAmountIntoUnitFromCachedComponentValues(double amountKg, Batch batch, SECTION_SUMMATION_UNIT unit)
+        {
+            Batch cached = (Batch)m_cachedBatchValuesHT[batch.BatchNo];
+            return convertAmountIntoUnit(amountKg, cached != null ? cached : batch, unit);
         }
     }
 }

@@ -6,7 +6,7 @@ using System.Diagnostics;
 
 namespace Lanrarex.Ixvario.PDBServer.ServiceInterface
 {
-    public class GuiServiceInterface : MarshalByRefObject, ComInterfaces.IGuiServiceInterface
+    public partial class GuiServiceInterface : MarshalByRefObject, ComInterfaces.IGuiServiceInterface
     {
         #region IGuiServiceInterface Members
 

@@ -3,17 +3,7 @@ using ComInterfaces;
 using Lanrarex.Ixvario.PDBServer.BusinessComponents;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 using Lanrarex.Ixvario.PDBServer.BusinessWorkflows;
-using Lanrarex.Ixvario.PDBServer.DataAccess;
-using Lanrarex.Ixvario.PDBServer.IO;
-using Lanrarex.Ixvario.PDBServer.MainServer;
-using Lanrarex.Ixvario.PDBServer.MainServer.Status;
 using Lanrarex.Ixvario.PDBServer.ServiceInterface;
-using Lanrarex.Ixvario.PDBServer.DataAccess.MonitoringCommands;
-using Lanrarex.PDB.ServerRoleChangeMain;
-using HardwireTool.BusinessEntities;
-using HardConfigurator2.Interface;
-using Lanrarex.Ixvario.PDBServer.DataAccess.Shared;
-using Lanrarex.Ixvario.PDBServer.ServiceInterface.Widzets;
 
 namespace Lanrarex.Ixvario.PDBServer.ServiceInterface
 {
@@ -150,6 +140,11 @@ namespace Lanrarex.Ixvario.PDBServer.ServiceInterface
             returnResult.setResult(true, ViewLogicPhysicIOsList);
 
             return returnResult;
+        }
+
+        private string GetViewLogicPhysicIOName(ViewLogicPhysicIOs view, LogicIO logicIO)
+        {
+            return logicIO.Name;
         }
     }
 }

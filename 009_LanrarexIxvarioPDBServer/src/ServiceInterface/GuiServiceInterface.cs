@@ -16,7 +16,7 @@ namespace Lanrarex.Ixvario.PDBServer.ServiceInterface
     /// Remoting service object that builds the start-up package a control client loads for one
     /// plant type. Each call reads the current session, so the result depends on who is logged in.
     /// </summary>
-    public class GuiServiceInterface : MarshalByRefObject,IGuiServiceInterface
+    public partial class GuiServiceInterface : MarshalByRefObject,IGuiServiceInterface
     {
         /// <summary>
         /// Returns an ArrayList whose entries are added in a fixed order per plant type. Most

@@ -1,0 +1,420 @@
+using System;
+using System.Collections;
+using System.Reflection;
+using CenterCom;
+using Lanrarex.Ixvario.PDBServer.BusinessEntities;
+using Lanrarex.Ixvario.PDBServer.ServiceAgents;
+
+namespace Lanrarex.Ixvario.PDBServer.BusinessComponents
+{
+    /// <summary>
+    /// Between the GUI service and the holders: the GUI's reads and changes of plant data go to
+    /// the holders, and the holders' changes go on to the subscribed GUI clients. The ventilation
+    /// controller's tables are read and written through PigCenterAgent.
+    /// </summary>
+    public partial class GuiHelperComponent
+    {
+        private static GuiHelperComponent instance;
+        private static object instanceLock = new object();
+
+        private GuiHelperComponent()
+        {
+        }
+
+        public static GuiHelperComponent Instance
+        {
+            get
+            {
+                lock (instanceLock)
+                {
+                    if (instance == null)
+                        instance = new GuiHelperComponent();
+                    return instance;
+                }
+            }
+        }
+
+        private static Result succeeded(object entity)
+        {
+            Result result = new Result();
+            result.setResult(true, entity);
+            return result;
+        }
+
+        /// <summary>Tells the subscribers of the type, except the client whose call made the change.</summary>
+        private static void toClients(EntityType type, object entity, Status status)
+        {
+            ClientServiceAgent.Instance.updateEntitySubscribers(type, entity, status);
+        }
+
+        #region Start-up package and plant data
+        public Result getAllScales() { return ScaleHolder.Instance.getAllScales(); }
+        public Result getAllScaleSettingsHT() { return ScaleHolder.Instance.getAllScaleSettingsHT(); }
+        public Result getAllCurves() { return CurveHolder.Instance.getAllCurves(); }
+        public Result getAllLogProgramProcesses() { return LogProgramProcessHolder.Instance.getAllLogProgramProcesses(); }
+        public Result getAllMixes() { return MixesHolder.Instance.getAllMixes(); }
+        public Result getAllReferences() { return ReferenceHolder.Instance.getAllReference(); }
+        public Result getAllSections() { return SectionHolder.Instance.getAllSections(); }
+        public Result getSectionValues() { return SectionHolder.Instance.getAllSectionValuesHT(); }
+        public Result getPlantDefinitionSetting() { return PlantDefinitionSettingHolder.Instance.getPlantDefinitionSetting(); }
+        public Result getAllProgramProcesses() { return ProgramProcessHolder.Instance.getAllProgramProcesses(); }
+        public Result getAllDeliveryPlantsHT() { return DF_DeliveryPlantHolder.Instance.getAllDeliveryPlantsHT(); }
+        public Result getAllPens() { return PenHolder.Instance.getAllPens(); }
+        public Result getAllLogOrders() { return LogOrderHolder.Instance.getAllLogOrders(); }
+        public Result getAllBackgroundRefillParams() { return BackgroundRefillParamsHolder.Instance.getAllBackgroundRefillParams(); }
+        public Result getAllMixsilo() { return MP_MixsiloHolder.Instance.getAllMixsilo(); }
+        public Result getMixsilo(int mixsiloId) { return MP_MixsiloHolder.Instance.getMixsilo(mixsiloId); }
+        public Result getAllSectionSilos() { return DF_SectionSiloHolder.Instance.getAllSectionSilos(); }
+        public Result getSectionSilo(int sectionSiloId) { return DF_SectionSiloHolder.Instance.getSectionSilo(sectionSiloId); }
+        public Result getMPOutlet(int outletId) { return MP_OutletHolder.Instance.getOutlet(outletId); }
+        public Result getAllActiveDeliveries() { return DF_ActiveDeliveryHolder.Instance.getAllActiveDeliveries(); }
+        public Result getAllDeliveryEquipment() { return DF_DeliveryEquipmentHolder.Instance.getAllDeliveryEquipmentHT(); }
+        public Result getAllDeliveryPlantOutlet() { return DF_DeliveryPlantOutletHolder.Instance.getAllDeliveryPlantOutlet(); }
+        public Result getPDBSummary() { return PDBSummaryHolder.Instance.getPDBSummary(); }
+        public Result getLanrarexSys() { return LanrarexSysHolder.Instance.getLanrarexSys(); }
+        public Result getDualPipeSettings() { return DualPipeSettingsHolder.Instance.getDualPipeSettings(); }
+        public Result getTaskSchedule() { return TaskScheduleHolder.Instance.getTaskSchedule(); }
+        public Result getAllLogorderContentBatches() { return succeeded(LogOrderHolder.Instance.getAllLogorderContentBatches()); }
+        public FDBContainer FDB_GetAllFDBObjects(DateTime fromDate, DateTime toDate) { return FDBCallHandler.Instance.getAllFDBObjects(fromDate, toDate); }
+        public bool FDB_SaveLastRetreivalDate(DateTime time) { return SystemSettingsHolder.Instance.FDB_SaveLastRetreivalDate(time); }
+        public void savePCIdName(string pcIdName) { ProcessControllerHolder.Instance.savePCIdName(pcIdName); }
+
+        public Result getServerVersionInfo()
+        {
+            return succeeded(Assembly.GetExecutingAssembly().GetName().Version.ToString());
+        }
+
+        /// <summary>The pipes with an Id from firstPipeId to lastPipeId.</summary>
+        public Result getPipeRange(int firstPipeId, int lastPipeId)
+        {
+            Result result = PipeHolder.Instance.getAllPipes();
+            if (!result.Succeed)
+                return result;
+            PipeList_Adv pipes = new PipeList_Adv();
+            foreach (Pipe pipe in (PipeList_Adv)result.EntityObject)
+            {
+                if (pipe.Id >= firstPipeId && pipe.Id <= lastPipeId)
+                    pipes.Add(pipe);
+            }
+            return succeeded(pipes);
+        }
+
+        /// <summary>The silos (Hashtable of the holder) as a SiloList ordered by Id.</summary>
+        public Result getAllSilos()
+        {
+            SiloList silos = new SiloList();
+            silos.List.AddRange(new SortedList(SiloHolder.Instance.getAllSilosHT()).Values);
+            return succeeded(silos);
+        }
+
+        /// <summary>The silos whose component is a liquid mineral, as a SiloList ordered by Id.</summary>
+        public Result getAllMineralSilos()
+        {
+            SiloList silos = new SiloList();
+            foreach (Silo silo in new SortedList(SiloHolder.Instance.getAllSilosHT()).Values)
+            {
+                Result component = ComponentHolder.Instance.getComponentBySiloId(silo.Id);
+                if (component.Succeed && ((Component)component.EntityObject).ComponentType >= COMPONENT_TYPE.LIQUID_MINERALS1 &&
+                    ((Component)component.EntityObject).ComponentType <= COMPONENT_TYPE.LIQUID_MINERALS10)
+                    silos.List.Add(silo);
+            }
+            return succeeded(silos);
+        }
+
+        /// <summary>What each scale holds (scale id to its batch) and each pipe holds (pipe id to its contents).</summary>
+        public Result getContentOfScalesAndPipes()
+        {
+            Hashtable scales = new Hashtable();
+            foreach (Scale scale in ((ScaleList)ScaleHolder.Instance.getAllScales().EntityObject).List)
+            {
+                Result content = LogBatchHolder.Instance.getBatchContensOfScale(scale.Id);
+                if (content != null && content.Succeed)
+                    scales[scale.Id] = content.EntityObject;
+            }
+            Hashtable pipes = new Hashtable();
+            foreach (Pipe pipe in (PipeList_Adv)PipeHolder.Instance.getAllPipes().EntityObject)
+            {
+                pipes[pipe.Id] = PipeContents_BC.Instance.getPipeContents(pipe);
+            }
+            Hashtable contents = new Hashtable();
+            contents["scales"] = scales;
+            contents["pipes"] = pipes;
+            return succeeded(contents);
+        }
+        #endregion
+
+        #region Logic/physic IO views
+        public Result getIOForSectionWater() { return SectionHolder.Instance.getIOForSectionWater(); }
+        public Result getIOForSectionTemperature() { return SectionHolder.Instance.getIOForSectionTemperature(); }
+        public Result viewIOModulesLogicPhysicIOs() { return IOModuleHolder.Instance.viewIOModulesLogicPhysicIOs(); }
+        public Result viewMixsiloLogicPhysicIO() { return MP_MixsiloHolder.Instance.viewAllMixsiloLogicPhysicIO(); }
+        public Result viewAllScaleComponents() { return viewAllScaleComponents(0); }
+        public Result viewAllScaleComponentsDryfeedPlant() { return viewAllScaleComponents(0); }
+        public Result viewAllScaleComponentsMillPlant() { return viewAllScaleComponents(0); }
+
+        /// <summary>One view row per component (logic IO) of the scale, or of every scale for scaleId 0.</summary>
+        public Result viewAllScaleComponents(int scaleId)
+        {
+            ViewLogicPhysicIOsList_Adv list = new ViewLogicPhysicIOsList_Adv();
+            foreach (Scale scale in ((ScaleList)ScaleHolder.Instance.getAllScales().EntityObject).List)
+            {
+                if (scaleId != 0 && scale.Id != scaleId)
+                    continue;
+                foreach (ScaleComponents component in new SortedList(scale.ScaleComponentsHT).Values)
+                {
+                    ViewLogicPhysicIOs view = new ViewLogicPhysicIOs();
+                    view.Id = scale.Id;
+                    view.Name = scale.Name;
+                    view.View_logic_physic_io_type = VIEW_LOGIC_PHYSIC_IO_TYPE.SCALE;
+                    list.Add(LogicalToPhysicalHolder.Instance.setViewLogicPhysicIOValues(view,
+                        (LogicIO)LogicalToPhysicalHolder.Instance.getLogicIO(component.FK_LogicIO_ID).EntityObject));
+                }
+            }
+            return succeeded(list);
+        }
+        public Result df_viewDeliveryPlantOneLogicPhysicIO() { return DF_DeliveryPlantHolder.Instance.viewAllDeliveryPlantOneLogicPhysicIO(); }
+        public Result df_viewDeliveryPlantTwoLogicPhysicIO() { return DF_DeliveryPlantHolder.Instance.viewAllDeliveryPlantTwoLogicPhysicIO(); }
+        public Result df_viewMixsiloLogicPhysicIO() { return MP_MixsiloHolder.Instance.df_viewAllMixsiloLogicPhysicIO(); }
+        public Result df_viewSectionLogicPhysicIO() { return SectionHolder.Instance.df_viewSectionLogicPhysicIO(); }
+        public Result df_viewSectionSiloLogicPhysicIO() { return DF_SectionSiloHolder.Instance.df_viewSectionSiloLogicPhysicIO(); }
+        #endregion
+
+        #region Changes from the GUI
+        public Result updateReference(Result inResult) { return ReferenceHolder.Instance.updateReference(inResult); }
+        public Result updateLanrarexSys(Result inResult) { return LanrarexSysHolder.Instance.updateLanrarexSys(inResult); }
+        public Result updateDualPipeSettings(Result inResult) { return DualPipeSettingsHolder.Instance.updateDualPipeSettings(inResult); }
+        public Result updateTaskSchedule(Result inResult) { return TaskScheduleHolder.Instance.updateTaskSchedule(inResult); }
+        public Result updateMixsilo(Result inResult) { return MP_MixsiloHolder.Instance.updateMixsilo(inResult); }
+        public Result updateSectionSilo(Result inResult) { return DF_SectionSiloHolder.Instance.updateSectionSilo(inResult); }
+        public Result updateFeedHopper(Result inResult) { return DF_FeedhopperHolder.Instance.updateFeedhopper((DF_Feedhopper)inResult.EntityObject); }
+        public Result updateDeliveryPlantOutlet(Result inResult) { return DF_DeliveryPlantOutletHolder.Instance.updateDeliveryPlantOutlet(inResult); }
+        public Result updateDeliveryPlant(Result inResult) { return DF_DeliveryPlantHolder.Instance.updateDeliveryPlant(inResult); }
+        public Result shortenPowerline(int deliveryplantId, int deliveryplantLevelId, int discsRemovedFromPowerline) { return DF_DeliveryPlantHolder.Instance.shortenPowerline(deliveryplantId, deliveryplantLevelId, discsRemovedFromPowerline); }
+
+        /// <summary>A changed manual operation goes to the other clients.</summary>
+        public void updateManualOperation(Result result) { toClients(EntityType.ManualOperation, result.EntityObject, Status.UPDATE); }
+
+        /// <summary>Sends the SMS text and its parameters to the SMS gateway's receivers.</summary>
+        public Result sendSms(SmsText smsText, string[] listOfParams)
+        {
+            Result result = new Result();
+            if (!SmsServiceAgent.HasSmsGateway)
+            {
+                result.setResult(false, null);
+                result.ErrorCode = ERROR_CODE.PARAMETER_INVALID;
+                return result;
+            }
+            SmsServiceAgent.Instance.sendSms(smsText + (listOfParams == null ? "" : " " + string.Join(" ", listOfParams)));
+            result.setResult(true, smsText);
+            return result;
+        }
+        #endregion
+
+        #region Ventilation controller (through PigCenterAgent)
+        /// <summary>Controller value names that the business entities name otherwise.</summary>
+        private static readonly Hashtable ventilationNames = createVentilationNames();
+
+        private static Hashtable createVentilationNames()
+        {
+            Hashtable names = new Hashtable();
+            names["Add"] = "AddMortality";
+            names["Placed"] = "AnimalPlaced";
+            names["Compensation"] = "Compensate";
+            names["HighTemp"] = "HighTemperature";
+            names["MinSpeed"] = "Min";
+            names["Rooms"] = "NumberOfRooms";
+            names["Outside"] = "OutdoorTemperature";
+            return names;
+        }
+
+        /// <summary>
+        /// Copies the values of the properties both sides have (by name, or as ventilationNames
+        /// pairs them) from a controller row to an entity, or back. A value the other side cannot
+        /// hold is left out.
+        /// </summary>
+        private static object copyValues(object from, object to, bool toController)
+        {
+            foreach (PropertyInfo source in from.GetType().GetProperties())
+            {
+                string name = source.Name;
+                if (!toController && ventilationNames.ContainsKey(name))
+                    name = (string)ventilationNames[name];
+                foreach (DictionaryEntry pair in ventilationNames)
+                {
+                    if (toController && (string)pair.Value == name)
+                        name = (string)pair.Key;
+                }
+                PropertyInfo target = to.GetType().GetProperty(name);
+                if (target == null || !target.CanWrite || !source.CanRead || source.GetIndexParameters().Length > 0)
+                    continue;
+                try
+                {
+                    object value = source.GetValue(from, null);
+                    if (target.PropertyType.IsEnum)
+                        value = Enum.ToObject(target.PropertyType, Convert.ToInt32(value));
+                    else if (value is IConvertible && !target.PropertyType.IsInstanceOfType(value))
+                        value = Convert.ChangeType(value, target.PropertyType);
+                    target.SetValue(to, value, null);
+                }
+                catch (Exception)
+                {
+                }
+            }
+            return to;
+        }
+
+        private static Array rowsOf(DataStruct table)
+        {
+            return (Array)table.GetType().GetProperty("DataArray").GetValue(table, null);
+        }
+
+        /// <summary>Reads the table from the controller; each row becomes an entity of entityType in list.</summary>
+        private static Result fetchList(DataStruct table, byte center, byte room, IList list, Type entityType)
+        {
+            Result result = PigCenterAgent.Instance.fetchData(table, center, room);
+            if (!result.Succeed)
+                return result;
+            foreach (object row in rowsOf(table))
+            {
+                V_Changed entity = (V_Changed)copyValues(row, Activator.CreateInstance(entityType), false);
+                entity.Changed = false;
+                list.Add(entity);
+            }
+            return succeeded(list);
+        }
+
+        /// <summary>Reads the table, puts the list's values on its rows in order and writes it back.</summary>
+        private static Result storeList(DataStruct table, byte center, byte room, IList list)
+        {
+            Result result = PigCenterAgent.Instance.fetchData(table, center, room);
+            if (!result.Succeed)
+                return result;
+            Array rows = rowsOf(table);
+            for (int i = 0; i < rows.Length && i < list.Count; i++)
+                rows.SetValue(copyValues(list[i], rows.GetValue(i), true), i);
+            return PigCenterAgent.Instance.storeData(table, center, room);
+        }
+
+        public Result getAnimalTableList(byte center) { return fetchList(new AnimalTable(), center, 0, new ArrayList(), typeof(V_Animal)); }
+        public Result setAnimalTable(ArrayList list, byte center) { return storeList(new AnimalTable(), center, 0, list); }
+        public Result getTemperatureCurveList(byte center, byte room) { return fetchList(new TemperatureCurve(), center, room, new V_TemperatureCurveList_Adv(), typeof(V_TemperatureCurve)); }
+        public Result setTemperatureCurve(V_TemperatureCurveList_Adv list, byte center, byte room) { return storeList(new TemperatureCurve(), center, room, list); }
+        public Result getHumidityCurveList(byte center, byte room) { return fetchList(new HumidityCurve(), center, room, new V_HumidityCurveList_Adv(), typeof(V_HumidityCurve)); }
+        public Result setHumidityCurve(V_HumidityCurveList_Adv list, byte center, byte room) { return storeList(new HumidityCurve(), center, room, list); }
+        public Result getMinimumVentList(byte center, byte room) { return fetchList(new MinVentTable(), center, room, new V_MinimumVentList_Adv(), typeof(V_MinimumVent)); }
+        public Result setMiniumVent(V_MinimumVentList_Adv list, byte center, byte room) { return storeList(new MinVentTable(), center, room, list); }
+        public Result getSprinklingList(byte center, byte room) { return fetchList(new SprinklerTable(), center, room, new V_SprinklingList_Adv(), typeof(V_Sprinkling)); }
+        public Result setSprinkling(V_SprinklingList_Adv list, byte center, byte room) { return storeList(new SprinklerTable(), center, room, list); }
+        public Result getCoolingList(byte center, byte room) { return fetchList(new CoolingTable(), center, room, new V_CoolingList_Adv(), typeof(V_Cooling)); }
+        public Result setCooling(V_CoolingList_Adv list, byte center, byte room) { return storeList(new CoolingTable(), center, room, list); }
+        public Result getPressureList(byte center, byte roomCount) { return fetchList(new PressureTable(), center, 0, new V_PressureList_Adv(), typeof(V_Pressure)); }
+        public Result setPressureList(V_PressureList_Adv list, byte center) { return storeList(new PressureTable(), center, 0, list); }
+        public Result getExtraSystemList(byte center, byte room) { return fetchList(new ExtraSystemTable(), center, room, new V_ExtraSystemList_Adv(), typeof(V_ExtraSystem)); }
+        public Result setExtraSystem(V_ExtraSystemList_Adv list, byte center, byte room) { return storeList(new ExtraSystemTable(), center, room, list); }
+        public Result getRoomViewList(byte center) { return fetchList(new MainTable(), center, 0, new V_RoomViewList_Adv(), typeof(V_RoomView)); }
+        public Result getIOList(byte center) { return fetchList(new DigitalInputTable(), center, 0, new V_IOList_Adv(), typeof(V_IO)); }
+        public Result setIO(V_IOList_Adv list, byte center) { return storeList(new DigitalInputTable(), center, 0, list); }
+        public Result getAOList(byte center, byte room) { return fetchList(new AnalogOutputTable(), center, room, new V_AOList_Adv(), typeof(V_AO)); }
+        public Result setAO(V_AOList_Adv list, byte center, byte room) { return storeList(new AnalogOutputTable(), center, room, list); }
+        public Result getAlarmSettingsList(byte center) { return fetchList(new AlarmTable(), center, 0, new V_AlarmSettingsList_Adv(), typeof(V_AlarmSettings)); }
+        public Result setAlarmSettings(ArrayList list, byte center) { return storeList(new AlarmTable(), center, 0, list); }
+        public Result getSystemParametersList(byte center) { return fetchList(new SystemParametersTable(), center, 0, new V_SystemParametersList_Adv(), typeof(V_SystemParameters)); }
+        public Result setSystemParameters(ArrayList list, byte center) { return storeList(new SystemParametersTable(), center, 0, list); }
+        public Result getCombinationList(byte center, byte room) { return fetchList(new CombinationTable(), center, room, new V_CombinationList_Adv(), typeof(V_Combination)); }
+        public Result setCombination(V_CombinationList_Adv list, byte center, byte room) { return storeList(new CombinationTable(), center, room, list); }
+        public Result getLevelList(byte center, byte room) { return fetchList(new LevelTable(), center, room, new V_LevelList_Adv(), typeof(V_Level)); }
+        public Result setLevel(V_LevelList_Adv list, byte center, byte room) { return storeList(new LevelTable(), center, room, list); }
+        public Result getClimateList(byte center, byte room) { return fetchList(new ClimateTable(), center, room, new V_ClimateList_Adv(), typeof(V_Climate)); }
+        public Result setClimate(V_ClimateList_Adv list, byte center) { return storeList(new ClimateTable(), center, 0, list); }
+        public Result getControlModeList(byte center, byte room) { return fetchList(new ControlModeTable(), center, room, new V_ControlModeList_Adv(), typeof(V_ControlMode)); }
+        public Result setControlMode(V_ControlModeList_Adv list, byte center, byte room) { return storeList(new ControlModeTable(), center, room, list); }
+        public Result getViewControlModeList(byte center) { return fetchList(new Sys_ModeTable(), center, 0, new V_ViewControlModeList_Adv(), typeof(V_ViewControlMode)); }
+        public Result setViewControlMode(V_ViewControlModeList_Adv list, byte center, byte exhaust) { return storeList(new Sys_ModeTable(), center, exhaust, list); }
+        public Result getServiceList(byte center) { return fetchList(new MainTable(), center, 0, new V_ServiceList_Adv(), typeof(V_Service)); }
+        public Result getHistoryTemperatureList(byte center) { return fetchList(new HistoryTemperatureHumidityTable(HISTORY_TEMPERATURE_HUMIDITY_TYPE.TEMPERATURE), center, 0, new ArrayList(), typeof(V_HistoryTemperatureHumidity)); }
+        public Result getHistoryHumidityList(byte center) { return fetchList(new HistoryTemperatureHumidityTable(HISTORY_TEMPERATURE_HUMIDITY_TYPE.HUMIDITY), center, 0, new ArrayList(), typeof(V_HistoryTemperatureHumidity)); }
+        public Result getHistoryAlarmEventList(byte center) { return fetchList(new HistoryAlarmEventTable(HISTORY_ALARM_EVENT_TYPE.ALARM), center, 0, new V_AlarmList_Adv(), typeof(V_Alarm)); }
+
+        public Result getCenterSetup(byte center)
+        {
+            SetupCenter table = new SetupCenter();
+            Result result = PigCenterAgent.Instance.fetchData(table, center, 0);
+            if (!result.Succeed)
+                return result;
+            V_CenterSetup setup = (V_CenterSetup)copyValues(table.SETUP, new V_CenterSetup(), false);
+            setup.Changed = false;
+            return succeeded(setup);
+        }
+
+        public Result setCenterSetup(V_CenterSetup v_CenterSetup, byte center)
+        {
+            SetupCenter table = new SetupCenter();
+            Result result = PigCenterAgent.Instance.fetchData(table, center, 0);
+            if (!result.Succeed)
+                return result;
+            table.SETUP = (SETUP_CENTER)copyValues(v_CenterSetup, table.SETUP, true);
+            return PigCenterAgent.Instance.storeData(table, center, 0);
+        }
+
+        /// <summary>The controller's communication and software versions, each as "major.minor".</summary>
+        public Result getCenterVersion(byte center)
+        {
+            V_CenterVersion version = new V_CenterVersion();
+            foreach (VERSION_TYPE type in new VERSION_TYPE[] { VERSION_TYPE.COMMUNICATION, VERSION_TYPE.SOFTWARE })
+            {
+                VersionTable table = new VersionTable(type);
+                Result result = PigCenterAgent.Instance.fetchData(table, center, 0);
+                if (!result.Succeed)
+                    return result;
+                string text = table.DataArray[0].Val1 + "." + table.DataArray[0].Val2;
+                if (type == VERSION_TYPE.COMMUNICATION)
+                    version.Communication = text;
+                else
+                    version.Software = text;
+            }
+            return succeeded(version);
+        }
+
+        public Result resetAlarm(byte center, byte room)
+        {
+            ResetAlarm reset = new ResetAlarm();
+            reset.Reset = 1;
+            return PigCenterAgent.Instance.storeData(reset, center, room);
+        }
+        #endregion
+
+        #region Changes from the holders, sent on to the clients
+        public void insertLogEvent(LogEvent logEvent) { toClients(EntityType.LogEvent, logEvent, Status.INSERT); }
+        public void insertLogOrder(LogOrder logOrder) { toClients(EntityType.LogOrder, logOrder, Status.INSERT); }
+        public void updateLogOrder(LogOrder logOrder) { toClients(EntityType.LogOrder, logOrder, Status.UPDATE); }
+        public void insertLogProgramProcesses(LogProgramProcess logProgramProcess) { toClients(EntityType.LogProgramProcess, logProgramProcess, Status.INSERT); }
+        public void updatePen(Pen pen) { toClients(EntityType.Pen, pen, Status.UPDATE); }
+        public void updatePipe(Pipe pipe) { toClients(EntityType.Pipe, pipe, Status.UPDATE); }
+        public void updateScale(Scale scale) { toClients(EntityType.Scale, scale, Status.UPDATE); }
+        public void updateSilo(Silo silo) { toClients(EntityType.Silo, silo, Status.UPDATE); }
+        public void updateSectionSilo(DF_SectionSilo sectionSilo) { toClients(EntityType.DF_SectionSilo, sectionSilo, Status.UPDATE); }
+        public void updateMixesConsistOf(Mixes mixes) { toClients(EntityType.Mixes, mixes, Status.CHANGED); }
+        public void updateCurvePoint(CurvePoint curvePoint) { toClients(EntityType.CurvePoint, curvePoint, Status.UPDATE); }
+        public void updateBackgroundRefillParams(BackgroundRefillParams backgroundRefillParams) { toClients(EntityType.BackgroundRefillParams, backgroundRefillParams, Status.UPDATE); }
+        public void updateReference(Reference reference) { toClients(EntityType.Reference, reference, Status.UPDATE); }
+        public void updateMixsilo(MP_Mixsilo mixsilo) { toClients(EntityType.MP_Mixsilo, mixsilo, Status.UPDATE); }
+        public void updateProgramProcess(ProgramProcess programProcess) { toClients(EntityType.ProgramProcess, programProcess, Status.UPDATE); }
+        public void updateSection(Section section) { updateSection(section, true); }
+
+        /// <summary>Without includeTheCaller, the client whose call changed the section is not told.</summary>
+        public void updateSection(Section section, bool includeTheCaller)
+        {
+            if (includeTheCaller)
+                ClientServiceAgent.Instance.updateEntitySubscribersIncludeTheCaller(EntityType.Section, section, Status.UPDATE);
+            else
+                toClients(EntityType.Section, section, Status.UPDATE);
+        }
+
+        /// <summary>After a cleanup the clients get the lists that are left.</summary>
+        public void cleanupLogOrders() { ClientServiceAgent.Instance.updateEntitySubscribersIncludeTheCaller(EntityType.LogOrderArrayList, getAllLogOrders().EntityObject, Status.CHANGED); }
+        public void cleanupLogProgramProcesses() { ClientServiceAgent.Instance.updateEntitySubscribersIncludeTheCaller(EntityType.LogProgramProcessArrayList, getAllLogProgramProcesses().EntityObject, Status.CHANGED); }
+        public void cleanupSectionValues() { ClientServiceAgent.Instance.updateEntitySubscribersIncludeTheCaller(EntityType.SectionValues, getSectionValues().EntityObject, Status.CHANGED); }
+        public void cleanupLogOnOff() { ClientServiceAgent.Instance.updateEntitySubscribersIncludeTheCaller(EntityType.LogOnOffArrayList, null, Status.CHANGED); }
+        #endregion
+    }
+}
