@@ -16,9 +16,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessComponents
         public Result getSystemSettings() { return SystemSettingsHolder.Instance.getAllSystemSettings(); }
         public Result getDFContentOfScale(SCALE_CONTAINER container) { return ScaleHolder.Instance.getDFContentOfScale(container); }
         public ExpectedConsumptionOfCompList_Adv getExpectedConsumptionOfComp() { return ComponentHolder.Instance.getExpectedConsumptionOfComp(); }
-        public ExpectedConsumptionOfMixList_Adv getExpectedConsumptionOfMix() { return MixesHolder.Instance.getExpectedConsumptionOfMix(); }
+        public ExpectedConsumptionOfMixList_Adv getExpectedConsumptionOfMix() { return BusinessWorkflows.MixFunctions.Instance.getExpectedConsumptionOfMix(); }
         public ExpectedCriticalStockOfCompList_Adv getExpectedCriticalStockOfComp() { return ComponentHolder.Instance.getExpectedCriticalStockOfComp(); }
-        public ExpectedCriticalStockOfMixList_Adv getExpectedCriticalStockOfMix() { return MixesHolder.Instance.getExpectedCriticalStockOfMix(); }
+        public ExpectedCriticalStockOfMixList_Adv getExpectedCriticalStockOfMix() { return BusinessWorkflows.MixFunctions.Instance.getExpectedCriticalStockOfMixOld(); }
         public Result getAllPrep() { return ComponentHolder.Instance.getAllPrep(); }
         public Result getAllIntake() { return ComponentHolder.Instance.getAllIntake(); }
         public Result viewHaveEquipmentLogicPhysicIOs() { return ComponentHolder.Instance.viewHaveEquipmentLogicPhysicIOs(); }

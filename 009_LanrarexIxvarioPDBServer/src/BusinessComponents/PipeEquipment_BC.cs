@@ -42,7 +42,15 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessComponents
             {
                 if (pipeComponentsHT == null)
                 {
-                    pipeComponentsHT = loadPipeComponents();
+                    try
+                    {
+                        pipeComponentsHT = loadPipeComponents();
+                    }
+                    catch (Exception)
+                    {
+                        // Logged by the load; the pipes then have no valves to set.
+                        pipeComponentsHT = new Hashtable();
+                    }
                 }
                 return pipeComponentsHT;
             }

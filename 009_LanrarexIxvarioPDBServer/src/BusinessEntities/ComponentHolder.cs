@@ -205,6 +205,193 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
             result.setResult(true, list);
             return result;
         }
+
+        /// <summary>
+        /// All components ordered by Id, component 0 included.
+        /// </summary>
+        public Result getAllComponents()
+        {
+            Result result = new Result();
+            ComponentList components = new ComponentList();
+            lock (DatabaseLock.Instance)
+            {
+                components.List.AddRange(new SortedList(componentHT).Values);
+            }
+            result.setResult(true, components);
+            return result;
+        }
+
+        /// <summary>
+        /// The liquid-mineral components ordered by Id.
+        /// </summary>
+        public Result getAllMineralComponents()
+        {
+            Result result = new Result();
+            ComponentList components = new ComponentList();
+            lock (DatabaseLock.Instance)
+            {
+                foreach (Component component in new SortedList(componentHT).Values)
+                {
+                    if (component.ComponentType >= COMPONENT_TYPE.LIQUID_MINERALS1 && component.ComponentType <= COMPONENT_TYPE.LIQUID_MINERALS10)
+                        components.List.Add(component);
+                }
+            }
+            result.setResult(true, components);
+            return result;
+        }
+
+        /// <summary>
+        /// One view row per preparation IO (output, fail input) of each component, ordered by
+        /// component id.
+        /// </summary>
+        public Result getAllPrep()
+        {
+            return viewComponentIOs(VIEW_LOGIC_PHYSIC_IO_TYPE.COMP_PREP);
+        }
+
+        /// <summary>
+        /// One view row per intake IO (output, speed output, fail input) of each component,
+        /// ordered by component id.
+        /// </summary>
+        public Result getAllIntake()
+        {
+            return viewComponentIOs(VIEW_LOGIC_PHYSIC_IO_TYPE.COMP_INTAKE);
+        }
+
+        private Result viewComponentIOs(VIEW_LOGIC_PHYSIC_IO_TYPE type)
+        {
+            Result result = new Result();
+            ViewLogicPhysicIOsList_Adv list = new ViewLogicPhysicIOsList_Adv();
+            lock (DatabaseLock.Instance)
+            {
+                try
+                {
+                    foreach (Component component in new SortedList(componentHT).Values)
+                    {
+                        int[] logicIds = type == VIEW_LOGIC_PHYSIC_IO_TYPE.COMP_PREP
+                            ? new int[] { component.LogicIOPrepComponentOut, component.LogicIOPrepFailIn }
+                            : new int[] { component.LogicIOIntakeComponentOut, component.LogicIOIntakeSpeedOut, component.LogicIOIntakeFailIn };
+                        foreach (int logicId in logicIds)
+                        {
+                            list.Add(viewRow(component.Id, component.Name, type, logicId));
+                        }
+                    }
+                }
+                catch (Exception e)
+                {
+                    LogToFile.Instance.logALineToFile("viewComponentIOs: " + e.Message + ", " + e.StackTrace, true);
+                    result.setResult(false, null);
+                    result.ErrorCode = ERROR_CODE.GET_ALL_OBJECTS_ERROR;
+                    return result;
+                }
+            }
+            result.setResult(true, list);
+            return result;
+        }
+
+        /// <summary>
+        /// One view row per logic IO (equipment output, and its fail input when it has one) of
+        /// each equipment of the equipment lists; Id and Name are the equipment list's. Ordered by
+        /// equipment list id.
+        /// </summary>
+        public Result viewHaveEquipmentLogicPhysicIOs()
+        {
+            Result result = new Result();
+            ViewLogicPhysicIOsList_Adv list = new ViewLogicPhysicIOsList_Adv();
+            lock (DatabaseLock.Instance)
+            {
+                try
+                {
+                    foreach (EquipmentList equipmentList in new SortedList(equipmentListHT).Values)
+                    {
+                        foreach (HaveEquipment haveEquipment in new SortedList(equipmentList.HaveEquipmentHT).Values)
+                        {
+                            list.Add(viewRow(equipmentList.Id, equipmentList.Name, VIEW_LOGIC_PHYSIC_IO_TYPE.COMP_EQUIP, haveEquipment.FK_LogicIO_ID));
+                            if (haveEquipment.LogicIOFail != 0)
+                                list.Add(viewRow(equipmentList.Id, equipmentList.Name, VIEW_LOGIC_PHYSIC_IO_TYPE.COMP_EQUIP, haveEquipment.LogicIOFail));
+                        }
+                    }
+                }
+                catch (Exception e)
+                {
+                    LogToFile.Instance.logALineToFile("viewHaveEquipmentLogicPhysicIOs: " + e.Message + ", " + e.StackTrace, true);
+                    result.setResult(false, null);
+                    result.ErrorCode = ERROR_CODE.GET_ALL_OBJECTS_ERROR;
+                    return result;
+                }
+            }
+            result.setResult(true, list);
+            return result;
+        }
+
+        private static ViewLogicPhysicIOs viewRow(int id, string name, VIEW_LOGIC_PHYSIC_IO_TYPE type, int logicId)
+        {
+            ViewLogicPhysicIOs view = new ViewLogicPhysicIOs();
+            view.Id = id;
+            view.Name = name;
+            view.View_logic_physic_io_type = type;
+            return LogicalToPhysicalHolder.Instance.setViewLogicPhysicIOValues(view,
+                (LogicIO)LogicalToPhysicalHolder.Instance.getLogicIO(logicId).EntityObject);
+        }
+
+        /// <summary>
+        /// Each component with an Id above 0 and its expected daily use in kg (the use of the
+        /// last whole day), from its last change on.
+        /// </summary>
+        public ExpectedConsumptionOfCompList_Adv getExpectedConsumptionOfComp()
+        {
+            ExpectedConsumptionOfCompList_Adv list = new ExpectedConsumptionOfCompList_Adv();
+            lock (DatabaseLock.Instance)
+            {
+                foreach (Component component in new SortedList(componentHT).Values)
+                {
+                    if (component.Id <= 0)
+                        continue;
+                    ExpectedConsumptionOfComp consumption = new ExpectedConsumptionOfComp();
+                    consumption.Id = component.Id;
+                    consumption.ComponentNo = component.Id;
+                    consumption.ComponentName = component.Name;
+                    consumption.Kg = (int)component.ExpectedDailyUseOfComponent;
+                    consumption.StartDate = component.DatoTid;
+                    list.Add(consumption);
+                }
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// For each component with an Id above 0, the date its silo runs empty at the expected
+        /// daily use: the days the content lasts plus the part of a day already used since
+        /// midnight, counted from now. A component without silo or without expected use gets
+        /// DateTime.MaxValue.
+        /// </summary>
+        public ExpectedCriticalStockOfCompList_Adv getExpectedCriticalStockOfComp()
+        {
+            ExpectedCriticalStockOfCompList_Adv list = new ExpectedCriticalStockOfCompList_Adv();
+            DateTime now = DateTime.Now;
+            lock (DatabaseLock.Instance)
+            {
+                foreach (Component component in new SortedList(componentHT).Values)
+                {
+                    if (component.Id <= 0)
+                        continue;
+                    ExpectedCriticalStockOfComp criticalStock = new ExpectedCriticalStockOfComp();
+                    criticalStock.Id = component.Id;
+                    criticalStock.ComponentId = component.Id;
+                    criticalStock.ComponentName = component.Name;
+                    criticalStock.Date = DateTime.MaxValue;
+                    Silo silo = (Silo)SiloHolder.Instance.getSilo(component.FK_Silo_ID).EntityObject;
+                    double dailyUse = component.ExpectedDailyUseOfComponent;
+                    if (silo != null && dailyUse > 0)
+                    {
+                        double daysLeft = (silo.ActualContentKg + silo.UseSinceLastMidnightCalculation) / dailyUse;
+                        criticalStock.Date = daysLeft > 0 ? now.AddDays(Math.Min(daysLeft, (DateTime.MaxValue - now).TotalDays - 1)) : now;
+                    }
+                    list.Add(criticalStock);
+                }
+            }
+            return list;
+        }
         #endregion
 
         #region Change

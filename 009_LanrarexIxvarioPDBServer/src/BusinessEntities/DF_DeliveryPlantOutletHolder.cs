@@ -106,6 +106,51 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         }
 
         /// <summary>
+        /// One view row per outlet with an Id above 0 for its output (14100 + Id on delivery plant
+        /// 1, 14600 + Id on plant 2), with its level and, for a return outlet, the level + 10
+        /// description. Ordered by plant, then outlet id.
+        /// </summary>
+        public Result df_viewOutletLogicPhysicIO()
+        {
+            Result result = new Result();
+            SortedList rows = new SortedList();
+            lock (DatabaseLock.Instance)
+            {
+                try
+                {
+                    foreach (DF_DeliveryPlantOutlet curDF in m_deliveryPlantOutletsHT.Values)
+                    {
+                        if (curDF.Id <= 0)
+                            continue;
+                        ViewLogicPhysicIOs view = new ViewLogicPhysicIOs();
+                        view.Id = curDF.Id;
+                        view.View_logic_physic_io_type = VIEW_LOGIC_PHYSIC_IO_TYPE.DF_DELIVERY_OUTLET;
+                        view.DF_DeliveryPlantLevelId = (DF_DELIVERYPLANT_LEVEL_ID)curDF.DeliveryPlantLevelId;
+                        view.DeliveryPlantOutletDescription = (DELIVERYPLANT_OUTLET_DESCRIPTION)(curDF.DeliveryPlantLevelId +
+                            (curDF.OutletType == DF_DELIVERYPLANTOUTLET_TYPE.RETURN_OUTLET ? 10 : 0));
+                        int logicId = (curDF.DeliveryPlantId == 2 ? 14600 : 14100) + curDF.Id;
+                        rows.Add(curDF.DeliveryPlantId * 100000 + curDF.Id, LogicalToPhysicalHolder.Instance.setViewLogicPhysicIOValues(view,
+                            (LogicIO)LogicalToPhysicalHolder.Instance.getLogicIO(logicId).EntityObject));
+                    }
+                }
+                catch (Exception e)
+                {
+                    LogToFile.Instance.logALineToFile("df_viewOutletLogicPhysicIO: " + e.Message + ", " + e.StackTrace, true);
+                    result.setResult(false, null);
+                    result.ErrorCode = ERROR_CODE.GET_ALL_OBJECTS_ERROR;
+                    return result;
+                }
+            }
+            ViewLogicPhysicIOsList_Adv list = new ViewLogicPhysicIOsList_Adv();
+            foreach (ViewLogicPhysicIOs view in rows.Values)
+            {
+                list.Add(view);
+            }
+            result.setResult(true, list);
+            return result;
+        }
+
+        /// <summary>
         /// Persists first, then copies the stored values onto the cached outlet, leaving Id as it
         /// was. A lookup miss returns SECTION_NOT_FOUND without touching the database.
         /// </summary>

@@ -66,6 +66,19 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         }
 
         /// <summary>
+        /// The held feedhoppers, keyed by UniqueKey.
+        /// </summary>
+        public Result getAllFeedhoppersHT()
+        {
+            Result result = new Result();
+            lock (DatabaseLock.Instance)
+            {
+                result.setResult(true, m_feedhopperHT);
+            }
+            return result;
+        }
+
+        /// <summary>
         /// The running feedhoppers, in an ArrayList.
         /// </summary>
         public Result getAllActiveFeedhoppers()

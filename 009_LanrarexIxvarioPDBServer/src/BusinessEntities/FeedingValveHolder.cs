@@ -96,6 +96,78 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
             return getFrom(m_feedingValveGroupsHT, feedingValveGroupId);
         }
 
+        /// <summary>
+        /// All valve groups, with their valves, ordered by Id.
+        /// </summary>
+        public Result getAllFeedingValveGroups()
+        {
+            Result result = new Result();
+            FeedingValveGroupsList groups = new FeedingValveGroupsList();
+            lock (DatabaseLock.Instance)
+            {
+                groups.List.AddRange(new SortedList(m_feedingValveGroupsHT).Values);
+            }
+            result.setResult(true, groups);
+            return result;
+        }
+
+        /// <summary>
+        /// One view row per logic IO of the valves (digit outputs, sensor, mix outputs) and of the
+        /// valve groups (active, trough sensor and remote outputs, sensor and remote inputs),
+        /// ordered by logic IO id. Valves share their digit outputs, so each logic IO has one row,
+        /// named after the first valve (or else group) in id order that uses it.
+        /// </summary>
+        public Result viewAllFeedingValvesLogicPhysicIOs()
+        {
+            Result result = new Result();
+            SortedList rows = new SortedList();
+            lock (DatabaseLock.Instance)
+            {
+                try
+                {
+                    foreach (FeedingValve valve in new SortedList(m_feedingValveHT).Values)
+                    {
+                        addView(rows, valve.Id, valve.Name, new int[] { valve.LogicIOOnesOut, valve.LogicIOTensOut, valve.LogicIOHundredsOut,
+                            valve.LogicIOSensorOut, valve.LogicIOOnesForMix1Out, valve.LogicIOOnesForMix2Out });
+                    }
+                    foreach (FeedingValveGroups group in new SortedList(m_feedingValveGroupsHT).Values)
+                    {
+                        addView(rows, group.Id, group.ValveGroupName, new int[] { group.LogicIOFeedValveActiveOut, group.LogicIOTroughSensorActiveOut,
+                            group.LogicIORemoteOut, group.LogicIOSensorIn, group.LogicIORemoteIn });
+                    }
+                }
+                catch (Exception e)
+                {
+                    LogToFile.Instance.logALineToFile("viewAllFeedingValvesLogicPhysicIOs: " + e.Message + ", " + e.StackTrace, true);
+                    result.setResult(false, null);
+                    result.ErrorCode = ERROR_CODE.GET_ALL_OBJECTS_ERROR;
+                    return result;
+                }
+            }
+            ViewLogicPhysicIOsList_Adv list = new ViewLogicPhysicIOsList_Adv();
+            foreach (ViewLogicPhysicIOs view in rows.Values)
+            {
+                list.Add(view);
+            }
+            result.setResult(true, list);
+            return result;
+        }
+
+        private static void addView(SortedList rows, int id, string name, int[] logicIds)
+        {
+            foreach (int logicId in logicIds)
+            {
+                if (logicId == 0 || rows.ContainsKey(logicId))
+                    continue;
+                ViewLogicPhysicIOs view = new ViewLogicPhysicIOs();
+                view.Id = id;
+                view.Name = name;
+                view.View_logic_physic_io_type = VIEW_LOGIC_PHYSIC_IO_TYPE.FEEDINGVALVE;
+                rows.Add(logicId, LogicalToPhysicalHolder.Instance.setViewLogicPhysicIOValues(view,
+                    (LogicIO)LogicalToPhysicalHolder.Instance.getLogicIO(logicId).EntityObject));
+            }
+        }
+
         private Result getFrom(Hashtable table, int id)
         {
             Result result = new Result();

@@ -87,5 +87,89 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
             }
             return result;
         }
+
+        /// <summary>
+        /// The held outlets, keyed by OutletId.
+        /// </summary>
+        public Result getAllOutletsHT()
+        {
+            Result result = new Result();
+            lock (DatabaseLock.Instance)
+            {
+                result.setResult(true, m_outletHT);
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Writes the outlet of inResult (name, emptying time, type) and copies it onto the held
+        /// one. An unknown outlet fails with OBJECT_NOT_FOUND and nothing is written.
+        /// </summary>
+        public Result updateOutlet(Result inResult)
+        {
+            Result result = new Result();
+            lock (DatabaseLock.Instance)
+            {
+                MP_Outlet newOutlet = (MP_Outlet)inResult.EntityObject;
+                if (m_outletHT[newOutlet.OutletId] == null)
+                {
+                    result.setResult(false, null);
+                    result.ErrorCode = ERROR_CODE.OBJECT_NOT_FOUND;
+                    return result;
+                }
+                try
+                {
+                    StatementHelper.run(StatementHelper.update("outlet", "outletname, emptyingtime, outlettype", "id",
+                        newOutlet.OutletName, newOutlet.EmptyingTime, newOutlet.OutletType, newOutlet.OutletId));
+                }
+                catch (Exception e)
+                {
+                    LogToFile.Instance.logALineToFile("updateOutlet: " + e.Message + ", " + e.StackTrace, true);
+                    result.setResult(false, null);
+                    result.ErrorCode = ERROR_CODE.UPDATE_TO_DB_ERROR;
+                    return result;
+                }
+                return replaceOutlet(newOutlet);
+            }
+        }
+
+        /// <summary>
+        /// Three view rows per outlet with an OutletId above 0 (open output, open and closed
+        /// inputs), ordered by outlet id.
+        /// </summary>
+        public Result viewOutletLogicPhysicIO()
+        {
+            Result result = new Result();
+            ViewLogicPhysicIOsList_Adv list = new ViewLogicPhysicIOsList_Adv();
+            lock (DatabaseLock.Instance)
+            {
+                try
+                {
+                    foreach (MP_Outlet outlet in new SortedList(m_outletHT).Values)
+                    {
+                        if (outlet.OutletId <= 0)
+                            continue;
+                        foreach (int logicId in new int[] { outlet.OutletDigitalOutLogicId, outlet.OutletOpenDigitalInLogicId, outlet.OutletClosedDigitalInLogicId })
+                        {
+                            ViewLogicPhysicIOs view = new ViewLogicPhysicIOs();
+                            view.Id = outlet.OutletId;
+                            view.Name = outlet.OutletName;
+                            view.View_logic_physic_io_type = VIEW_LOGIC_PHYSIC_IO_TYPE.OUTLET;
+                            list.Add(LogicalToPhysicalHolder.Instance.setViewLogicPhysicIOValues(view,
+                                (LogicIO)LogicalToPhysicalHolder.Instance.getLogicIO(logicId).EntityObject));
+                        }
+                    }
+                }
+                catch (Exception e)
+                {
+                    LogToFile.Instance.logALineToFile("viewOutletLogicPhysicIO: " + e.Message + ", " + e.StackTrace, true);
+                    result.setResult(false, null);
+                    result.ErrorCode = ERROR_CODE.GET_ALL_OBJECTS_ERROR;
+                    return result;
+                }
+            }
+            result.setResult(true, list);
+            return result;
+        }
     }
 }

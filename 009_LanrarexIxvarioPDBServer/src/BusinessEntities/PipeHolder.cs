@@ -198,5 +198,84 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
             Pipe level = getDeliveryPlantLevelFromValve(deliveryPlantId, valveId);
             return level == null ? 0 : level.DF_DeliveryPlantLevelId;
         }
+
+        #region Views
+        /// <summary>
+        /// One view row per pipe (Id above 0) for its auger output, ordered by pipe id.
+        /// </summary>
+        public Result viewAugerLogicPhysicIO()
+        {
+            return viewPipeIOs(VIEW_LOGIC_PHYSIC_IO_TYPE.AUGER);
+        }
+
+        /// <summary>
+        /// One view row per pipe (Id above 0) for its light output, ordered by pipe id.
+        /// </summary>
+        public Result viewPipesLightLogicPhysicIO()
+        {
+            return viewPipeIOs(VIEW_LOGIC_PHYSIC_IO_TYPE.LIGHT);
+        }
+
+        /// <summary>
+        /// One view row per flow and recirculation valve (central and decentral, mix 1 and 2) that
+        /// a pipe (Id above 0) has in its pipe components, ordered by pipe id.
+        /// </summary>
+        public Result viewPipesLogicPhysicIOs()
+        {
+            return viewPipeIOs(VIEW_LOGIC_PHYSIC_IO_TYPE.PIPE);
+        }
+
+        private Result viewPipeIOs(VIEW_LOGIC_PHYSIC_IO_TYPE type)
+        {
+            Result result = new Result();
+            ViewLogicPhysicIOsList_Adv list = new ViewLogicPhysicIOsList_Adv();
+            lock (DatabaseLock.Instance)
+            {
+                try
+                {
+                    foreach (Pipe pipe in new SortedList(pipeHT).Values)
+                    {
+                        if (pipe.Id <= 0)
+                            continue;
+                        ArrayList logicIds = new ArrayList();
+                        if (type == VIEW_LOGIC_PHYSIC_IO_TYPE.AUGER)
+                            logicIds.Add(pipe.Auger_ActivateAugerDigitalOutLogicId);
+                        else if (type == VIEW_LOGIC_PHYSIC_IO_TYPE.LIGHT)
+                            logicIds.Add(pipe.LogicIOLightOut);
+                        else
+                        {
+                            foreach (PIPE_MIX_NUMBER mix in new PIPE_MIX_NUMBER[] { PIPE_MIX_NUMBER.MIX1, PIPE_MIX_NUMBER.MIX2 })
+                                foreach (PIPE_VALVE_TYPE valveType in new PIPE_VALVE_TYPE[] { PIPE_VALVE_TYPE.FLOW, PIPE_VALVE_TYPE.RECIRCULATION })
+                                    foreach (PIPE_VALVE_POSITION position in new PIPE_VALVE_POSITION[] { PIPE_VALVE_POSITION.CENTRAL, PIPE_VALVE_POSITION.DECENTRAL })
+                                    {
+                                        // The valve's logic IO is the one PipeEquipment_BC switches for it.
+                                        IOMsg msg = PipeEquipment_BC.Instance.addPipeValve(pipe.Id, valveType, position, mix, false, new IOMsg());
+                                        if (msg.Count > 0)
+                                            logicIds.Add(((IODataMessage)msg.MessagesAL[0]).LogicalId);
+                                    }
+                        }
+                        foreach (int logicId in logicIds)
+                        {
+                            ViewLogicPhysicIOs view = new ViewLogicPhysicIOs();
+                            view.Id = pipe.Id;
+                            view.Name = pipe.Name;
+                            view.View_logic_physic_io_type = type;
+                            list.Add(LogicalToPhysicalHolder.Instance.setViewLogicPhysicIOValues(view,
+                                (LogicIO)LogicalToPhysicalHolder.Instance.getLogicIO(logicId).EntityObject));
+                        }
+                    }
+                }
+                catch (Exception e)
+                {
+                    LogToFile.Instance.logALineToFile("viewPipeIOs: " + e.Message + ", " + e.StackTrace, true);
+                    result.setResult(false, null);
+                    result.ErrorCode = ERROR_CODE.GET_ALL_OBJECTS_ERROR;
+                    return result;
+                }
+            }
+            result.setResult(true, list);
+            return result;
+        }
+        #endregion
     }
 }

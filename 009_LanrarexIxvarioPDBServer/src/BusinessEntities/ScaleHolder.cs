@@ -232,6 +232,65 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
             result.setResult(true, scaleSettingsHT);
             return result;
         }
+
+        /// <summary>
+        /// The stored pH measurements of the scales, read from the database, keyed as the section
+        /// values are: "scaleId,d:m:yyyy,h:m:s".
+        /// </summary>
+        public Result getAllScaleValuesHT()
+        {
+            Result result = new Result();
+            Hashtable scaleValuesHT = new Hashtable();
+            lock (DatabaseLock.Instance)
+            {
+                try
+                {
+                    foreach (ScaleValues scaleValues in loadStatement.loadAllScaleValues())
+                    {
+                        DateTime time = scaleValues.Time;
+                        scaleValuesHT[scaleValues.ScaleId + "," + time.Day + ":" + time.Month + ":" + time.Year + "," +
+                            time.Hour + ":" + time.Minute + ":" + time.Second] = scaleValues;
+                    }
+                }
+                catch (Exception e)
+                {
+                    LogToFile.Instance.logALineToFile("getAllScaleValuesHT: " + e.Message + ", " + e.StackTrace, true);
+                    result.setResult(false, null);
+                    result.ErrorCode = ERROR_CODE.GET_ALL_OBJECTS_ERROR;
+                    return result;
+                }
+            }
+            result.setResult(true, scaleValuesHT);
+            return result;
+        }
+
+        /// <summary>
+        /// The batches in the dry-feed scale (scale 1), keyed by container: the main container,
+        /// one subcontainer, or all three for ALL.
+        /// </summary>
+        public Result getDFContentOfScale(SCALE_CONTAINER container)
+        {
+            Result result = new Result();
+            lock (DatabaseLock.Instance)
+            {
+                Scale scale = (Scale)scaleHT[1];
+                if (scale == null)
+                {
+                    result.setResult(false, null);
+                    result.ErrorCode = ERROR_CODE.OBJECT_NOT_FOUND;
+                    return result;
+                }
+                Hashtable content = new Hashtable();
+                if (container == SCALE_CONTAINER.MAIN || container == SCALE_CONTAINER.ALL)
+                    content[SCALE_CONTAINER.MAIN] = scale.ActualContentBatch;
+                if (container == SCALE_CONTAINER.SUBCONTAINER_1 || container == SCALE_CONTAINER.ALL)
+                    content[SCALE_CONTAINER.SUBCONTAINER_1] = scale.SubcontainerOneBatch;
+                if (container == SCALE_CONTAINER.SUBCONTAINER_2 || container == SCALE_CONTAINER.ALL)
+                    content[SCALE_CONTAINER.SUBCONTAINER_2] = scale.SubcontainerTwoBatch;
+                result.setResult(true, content);
+            }
+            return result;
+        }
         #endregion
 
         #region Change

@@ -99,6 +99,41 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         }
 
         /// <summary>
+        /// One view row per silo (Id above 0) for its alarm input, ordered by silo id.
+        /// </summary>
+        public Result viewSilosLogicPhysicIO()
+        {
+            Result result = new Result();
+            ViewLogicPhysicIOsList_Adv list = new ViewLogicPhysicIOsList_Adv();
+            lock (DatabaseLock.Instance)
+            {
+                try
+                {
+                    foreach (Silo silo in new SortedList(siloHT).Values)
+                    {
+                        if (silo.Id <= 0)
+                            continue;
+                        ViewLogicPhysicIOs view = new ViewLogicPhysicIOs();
+                        view.Id = silo.Id;
+                        view.Name = silo.Name;
+                        view.View_logic_physic_io_type = VIEW_LOGIC_PHYSIC_IO_TYPE.SILO;
+                        list.Add(LogicalToPhysicalHolder.Instance.setViewLogicPhysicIOValues(view,
+                            (LogicIO)LogicalToPhysicalHolder.Instance.getLogicIO(silo.LogicIOSiloAlarmIn).EntityObject));
+                    }
+                }
+                catch (Exception e)
+                {
+                    LogToFile.Instance.logALineToFile("viewSilosLogicPhysicIO: " + e.Message + ", " + e.StackTrace, true);
+                    result.setResult(false, null);
+                    result.ErrorCode = ERROR_CODE.GET_ALL_OBJECTS_ERROR;
+                    return result;
+                }
+            }
+            result.setResult(true, list);
+            return result;
+        }
+
+        /// <summary>
         /// Copies a stored silo (with its batch lists) onto the held one, so references to the
         /// held silo see it. Returns the held silo, or fails for an unknown Id.
         /// </summary>

@@ -68,6 +68,19 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
             return result;
         }
 
+        /// <summary>
+        /// The held settings, keyed by their LIQUID_SYSTEM_SETTINGS id.
+        /// </summary>
+        public Result getAllSystemSettings()
+        {
+            Result result = new Result();
+            lock (DatabaseLock.Instance)
+            {
+                result.setResult(true, systemSettingsHT);
+            }
+            return result;
+        }
+
         public bool loadSystemSettings()
         {
             lock (DatabaseLock.Instance)

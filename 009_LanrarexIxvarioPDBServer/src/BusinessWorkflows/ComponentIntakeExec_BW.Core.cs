@@ -3,6 +3,7 @@ using System.Collections;
 using System.Threading;
 using Lanrarex.Ixvario.PDBServer.BusinessComponents;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
+using Lanrarex.Ixvario.PDBServer.ServiceAgents;
 
 namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 {

@@ -69,7 +69,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
         /// </summary>
         public void updateLogicPhysic(IOMsg msg)
         {
-            int thisPc = ProcessControllerHolder.Instance.ThisMachine.Id;
+            bool fromRemote = msg.FromPcId > 0 && msg.FromPcId != ProcessControllerHolder.Instance.ThisMachine.Id;
             foreach (IODataMessage data in msg.MessagesAL)
             {
                 try
@@ -96,7 +96,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                         else
                             m_activatedIOs.Remove(data.LogicalId);
                     }
-                    if (msg.FromPcId > 0 && msg.FromPcId != thisPc)
+                    if (fromRemote)
                     {
                         if (data.TheValue != 0)
                             m_remoteActivatedEquipment[data.LogicalId] = msg.FromPcId;

@@ -240,6 +240,92 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             return batch;
         }
 
+        /// <summary>
+        /// The pen's curve points in key order (keys run from 1), or null without a usable curve.
+        /// </summary>
+        private ArrayList getCurvePoints(int curveId)
+        {
+            Curve curve = curveId != 0 ? (Curve)CurveHolder.Instance.getCurve(curveId).EntityObject : null;
+            if (curve == null || curve.CurvePointHT.Count < 2)
+                return null;
+            ArrayList points = new ArrayList();
+            CurvePoint cp;
+            for (int i = 1; (cp = (CurvePoint)curve.CurvePointHT[i]) != null; i++)
+                points.Add(cp);
+            return points.Count > 1 ? points : null;
+        }
+
+        /// <summary>
+        /// The weight on the pen's curve at the given age, between the points around it; -1 when
+        /// the curve does not cover it.
+        /// </summary>
+        public double getWeightFromAge(int days, Pen pen)
+        {
+            ArrayList points = getCurvePoints(pen.Curve_ID);
+            if (points == null)
+                return -1;
+            for (int i = 1; i < points.Count; i++)
+            {
+                CurvePoint low = (CurvePoint)points[i - 1], high = (CurvePoint)points[i];
+                if (low.DayNo <= days && days <= high.DayNo && high.DayNo > low.DayNo)
+                    return low.Weight + (high.Weight - low.Weight) * (days - low.DayNo) / (high.DayNo - low.DayNo);
+            }
+            return -1;
+        }
+
+        /// <summary>
+        /// The age on the pen's curve at the given weight, between the points around it; -1 when
+        /// the curve does not cover it.
+        /// </summary>
+        public int getAgeFromWeight(double weight, Pen pen)
+        {
+            ArrayList points = getCurvePoints(pen.Curve_ID);
+            if (points == null)
+                return -1;
+            for (int i = 1; i < points.Count; i++)
+            {
+                CurvePoint low = (CurvePoint)points[i - 1], high = (CurvePoint)points[i];
+                if (low.Weight <= weight && weight <= high.Weight && high.Weight > low.Weight)
+                    return (int)Math.Round(low.DayNo + (high.DayNo - low.DayNo) * (weight - low.Weight) / (high.Weight - low.Weight));
+            }
+            return -1;
+        }
+
+        /// <summary>
+        /// Daily growth in kg at the given weight: the slope of the curve between the points
+        /// around it; 0 when the curve does not cover it.
+        /// </summary>
+        public double getPigGrowthFromWeight(double weight, int curveId)
+        {
+            ArrayList points = getCurvePoints(curveId);
+            if (points == null)
+                return 0;
+            for (int i = 1; i < points.Count; i++)
+            {
+                CurvePoint low = (CurvePoint)points[i - 1], high = (CurvePoint)points[i];
+                if (low.Weight <= weight && weight <= high.Weight && high.DayNo > low.DayNo)
+                    return (high.Weight - low.Weight) / (high.DayNo - low.DayNo);
+            }
+            return 0;
+        }
+
+        /// <summary>
+        /// A positive amount is kept within the pen's section's MinKg and MaxKg (where set).
+        /// </summary>
+        public double updatePenAmountAccordingToSectionMinAndMaxAmountPerPen(double amount, Pen pen)
+        {
+            if (amount <= 0)
+                return amount;
+            Section section = (Section)SectionHolder.Instance.getSection(pen.Section_Id).EntityObject;
+            if (section == null)
+                return amount;
+            if (section.MinKg > 0 && amount < section.MinKg)
+                amount = section.MinKg;
+            if (section.MaxKg > 0 && amount > section.MaxKg)
+                amount = section.MaxKg;
+            return amount;
+        }
+
         public bool isThereSpaceInTank(double quantity, int scaleId)
         {
             Scale scale = (Scale)ScaleHolder.Instance.getScale(scaleId).EntityObject;

@@ -4,6 +4,7 @@ using System.Threading;
 using System.Timers;
 using Lanrarex.Ixvario.PDBServer.BusinessComponents;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
+using Lanrarex.Ixvario.PDBServer.ServiceAgents;
 
 namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 {
@@ -421,6 +422,43 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 msg.addDataMessage(createValveDataMessage(feedingValve.LogicIOOnesForMix2Out, IO_VALUE.OFF, eventIdMix2));
             if (msg.MessagesAL.Count > 0)
                 executeIOMsg(msg);
+        }
+
+        /// <summary>
+        /// Flow rates that let both mixes of a pen finish together: in the ratio of their
+        /// percentages, as fast as the slower pipe's distribution rate allows.
+        /// </summary>
+        private void calculateFlowRateForDualPipeDistribution(int mix1Percent, int mix2Percent, double feedDistributionRateMix1,
+            double feedDistributionRateMix2, out double wantedFlowRateMix1, out double wantedFlowRateMix2)
+        {
+            wantedFlowRateMix1 = mix1Percent > 0 ? feedDistributionRateMix1 : 0;
+            wantedFlowRateMix2 = mix2Percent > 0 ? feedDistributionRateMix2 : 0;
+            if (mix1Percent > 0 && mix2Percent > 0)
+            {
+                double factor = Math.Min(feedDistributionRateMix1 / mix1Percent, feedDistributionRateMix2 / mix2Percent);
+                wantedFlowRateMix1 = factor * mix1Percent;
+                wantedFlowRateMix2 = factor * mix2Percent;
+            }
+        }
+
+        /// <summary>
+        /// Waits the pause time between feeding valves while the afterflow runs into the pen.
+        /// </summary>
+        private void waitForAfterflowMeasuring()
+        {
+            m_continueMeasuringAfterflow = true;
+            m_afterflowMeasuringTimer = startFlagTimer(m_pauseTimeBetweenFeedingValve, new ElapsedEventHandler(m_afterflowMeasuringTimer_Elapsed));
+            while (m_continueMeasuringAfterflow)
+            {
+                if (!m_shouldBeRunning)
+                    throw new StopProgramLineException("ShouldBeRunning == false");
+                Thread.Sleep(100);
+            }
+        }
+
+        private void m_afterflowMeasuringTimer_Elapsed(object sender, ElapsedEventArgs e)
+        {
+            m_continueMeasuringAfterflow = false;
         }
 
         private bool KeepPumpMix1Running

@@ -163,7 +163,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 		/// The database file is looked up next to the executable, which the message in
 		/// openConnection relies on.
 		/// </summary>
-		private string database = AppDomain.CurrentDomain.BaseDirectory + "IXVARIO.GDB";
+		private string database = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "IXVARIO.GDB");
 		private string user = "SYSDBA";
 		private string password = "CHANGE_ME";
 		private string dialect = "1";
