@@ -712,6 +712,14 @@ CREATE TABLE pipe (
   postsafetymargin                INTEGER DEFAULT 0
 );
 
+CREATE TABLE pipecomponents (
+  id                              INTEGER DEFAULT 0,
+  description                     INTEGER DEFAULT 0,
+  iotype                          INTEGER DEFAULT 0,
+  logicio_id                      INTEGER DEFAULT 0,
+  pipe_id                         INTEGER DEFAULT 0
+);
+
 CREATE TABLE plantdefinition (
   id                              INTEGER DEFAULT 0,
   scaleno                         INTEGER DEFAULT 0,

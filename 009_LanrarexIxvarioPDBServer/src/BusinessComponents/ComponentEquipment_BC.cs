@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Lanrarex.Ixvario.PDBServer.AccessLayer;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 
 namespace Lanrarex.Ixvario.PDBServer.BusinessComponents

@@ -1,7 +1,4 @@
-using Lanrarex.Ixvario.PDBServer.DataComponents;
-using Lanrarex.Ixvario.PDBServer.Common;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
-using Lanrarex.Ixvario.PDBServer.HardwareEntities;
 
 namespace Lanrarex.Ixvario.PDBServer.BusinessComponents
 {

@@ -100,7 +100,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 					    Mixes lowMix = null;
 					    Mixes highMix = null;
                         Mixes resultMix = null;
-                        Curve curve = null;
+                        Mixes curve = null;
                         double percentLowCurve = 0;
                         double percentHighCurve = 0;
                         double NewPigWeight = 0;

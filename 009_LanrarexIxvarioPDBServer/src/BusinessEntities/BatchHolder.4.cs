@@ -6,7 +6,6 @@ using Lanrarex.Ixvario.PDBServer.BusinessWorkflows;
 using Lanrarex.Ixvario.PDBServer.BusinessComponents;
 using Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents;
 using Lanrarex.Ixvario.PDBServer.ServiceAgents;
-using Lanrarex.Ixvario.PDBServer.BusinessComponents.ConstantsAndSetups;
 
 
 namespace Lanrarex.Ixvario.PDBServer.BusinessEntities

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-using Lanrarex.Ixvario.PDBServer.Util;
 using Lanrarex.Ixvario.PDBServer.BusinessComponents;
 using Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents;
 using Lanrarex.Ixvario.PDBServer.BusinessWorkflows;

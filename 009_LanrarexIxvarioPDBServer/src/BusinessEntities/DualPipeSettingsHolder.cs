@@ -133,7 +133,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                 if (outDatedDualPipeSettings == null)
                 {
                     inResult.setResult(false, null);
-                    inResult.ErrorCode = Result.ERROR_CODE.RECORD_HAS_BEEN_DELETED;
+                    inResult.ErrorCode = ERROR_CODE.RECORD_HAS_BEEN_DELETED;
                     return inResult;
                 }
 
@@ -149,7 +149,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                 {
                     //Unexpected error occurred
                     inResult.setResult(false, null);
-                    inResult.ErrorCode = Result.ERROR_CODE.OPERATION_COULD_NOT_BE_COMPLETED;
+                    inResult.ErrorCode = ERROR_CODE.OPERATION_COULD_NOT_BE_COMPLETED;
                     return inResult;
                 }
 
@@ -229,7 +229,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                     {
                         //Unexpected error occurred
                         result.setResult(false, null);
-                        result.ErrorCode = Result.ERROR_CODE.NO_ERROR;
+                        result.ErrorCode = ERROR_CODE.NO_ERROR;
                         return result;
                     }
                 }
@@ -290,7 +290,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                 if (outDatedThrottleTablePoint == null)
                 {
                     inResult.setResult(false, null);
-                    inResult.ErrorCode = Result.ERROR_CODE.RECORD_HAS_BEEN_DELETED;
+                    inResult.ErrorCode = ERROR_CODE.RECORD_HAS_BEEN_DELETED;
                     return inResult;
                 }
 
@@ -307,7 +307,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                 {
                     //Unexpected error occurred
                     inResult.setResult(false, null);
-                    inResult.ErrorCode = Result.ERROR_CODE.OPERATION_COULD_NOT_BE_COMPLETED;
+                    inResult.ErrorCode = ERROR_CODE.OPERATION_COULD_NOT_BE_COMPLETED;
                     return inResult;
                 }
 

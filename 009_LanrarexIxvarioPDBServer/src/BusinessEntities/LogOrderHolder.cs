@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
 using System.Data.Common;
-using Lanrarex.Ixvario.FarmAgentInterface;
 using System.Diagnostics;
-using Lanrarex.Ixvario.BusinessEntities;
 using Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 using Lanrarex.Ixvario.PDBServer.BusinessComponents;
@@ -134,7 +132,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /**
          * This methode is used to get the next order for execution on a plant.
          */
-        public Result getOrderForExecution(Lanrarex.Ixvario.BusinessEntities.LOG_ORDER_STATUS status)
+        public Result getOrderForExecution(Lanrarex.Ixvario.PDBServer.BusinessEntities.LOG_ORDER_STATUS status)
         {
             // If no order has the status, the result is false with a null entity and no error
             // code. The error code is set only when an exception occurs.
@@ -266,7 +264,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /**
   * Is there an open dry feed order that should be transfer now 
   */
-        public bool doesAnActiveDryFeedOrderExist(Lanrarex.Ixvario.BusinessEntities.DF_DELIVERY_FOR deliveryFor, int deliveryPlantId, int receiverId)
+        public bool doesAnActiveDryFeedOrderExist(Lanrarex.Ixvario.PDBServer.BusinessEntities.DF_DELIVERY_FOR deliveryFor, int deliveryPlantId, int receiverId)
         {
 
             // WAITING is not in the list of active statuses, and neither are FINISHED or
@@ -307,9 +305,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /* Get the next dryfeed order for execution for a mill plant
          */
         public Result getDryfeedOrdersForExecution(
-            Lanrarex.Ixvario.BusinessEntities.DF_DELIVERY_FOR deliveryFor, 
+            Lanrarex.Ixvario.PDBServer.BusinessEntities.DF_DELIVERY_FOR deliveryFor, 
             int deliveryPlantId, 
-            Lanrarex.Ixvario.BusinessEntities.DF_ORDER_FOR orderFor,			// fra ventil eller fra skala eller hele systemet?
+            Lanrarex.Ixvario.PDBServer.BusinessEntities.DF_ORDER_FOR orderFor,			// fra ventil eller fra skala eller hele systemet?
             int receiverIdFrom,
             int receiverIdTo)												// spænd af silo/kopi for denne plantType
         {
@@ -819,12 +817,12 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                         // counter gets WAITING, and mill and dry feed plants get
                         // WAITING_FOR_MIXTURE_OR_IN_MIXING. For any other plant type the caller's
                         // status is kept.
-                        newLogOrder.Status = Lanrarex.Ixvario.BusinessEntities.LOG_ORDER_STATUS.WAITING;
+                        newLogOrder.Status = Lanrarex.Ixvario.PDBServer.BusinessEntities.LOG_ORDER_STATUS.WAITING;
                     }
                     //For mill plant and dry feed plant
                     else if (thisMachine.PlantType == PLANT_TYPE.MILL_PLANT || thisMachine.PlantType == PLANT_TYPE.DRY_FEED_SYSTEM)
                     {
-                        newLogOrder.Status = Lanrarex.Ixvario.BusinessEntities.LOG_ORDER_STATUS.WAITING_FOR_MIXTURE_OR_IN_MIXING;
+                        newLogOrder.Status = Lanrarex.Ixvario.PDBServer.BusinessEntities.LOG_ORDER_STATUS.WAITING_FOR_MIXTURE_OR_IN_MIXING;
                     }
 
                 
@@ -1237,7 +1235,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                                                              double percentOfMixSiloId2,
                                                              int deliveryPlantId,
                                                              int mixtureId,
-                                                             Lanrarex.Ixvario.BusinessEntities.DF_DELIVERY_FOR orderFor,
+                                                             Lanrarex.Ixvario.PDBServer.BusinessEntities.DF_DELIVERY_FOR orderFor,
                                                              int receiverId,
                                                              double amount,
                                                              LOGORDER_ORDERED_AS orderedAs
@@ -1606,7 +1604,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /**
          * Get a log order for a transfer
          */
-        public LogOrder getLogOrder(int transferFromScaleId, Lanrarex.Ixvario.BusinessEntities.LOG_ORDER_STATUS logOrderStatus)
+        public LogOrder getLogOrder(int transferFromScaleId, Lanrarex.Ixvario.PDBServer.BusinessEntities.LOG_ORDER_STATUS logOrderStatus)
         {
             // The first match in Hashtable enumeration order is returned, so with several matches
             // the choice is not fixed. Null means none matched. This locks only the table's
@@ -1632,7 +1630,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 	     * Get array of logorders for a scale that is in wait queue
 	     */
         public System.Collections.Hashtable getLogOrdersForScale(int scaleId,
-                                                                 Lanrarex.Ixvario.BusinessEntities.LOG_ORDER_STATUS logOrderStatus,
+                                                                 Lanrarex.Ixvario.PDBServer.BusinessEntities.LOG_ORDER_STATUS logOrderStatus,
                                                                  int fromId,
                                                                  int toId)
         {
@@ -1671,7 +1669,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /**
 	     * Get array of logorders that has a specific status
 	     */
-        public System.Collections.ArrayList getAllLogOrdersWithStatus(Lanrarex.Ixvario.BusinessEntities.LOG_ORDER_STATUS logOrderStatus)
+        public System.Collections.ArrayList getAllLogOrdersWithStatus(Lanrarex.Ixvario.PDBServer.BusinessEntities.LOG_ORDER_STATUS logOrderStatus)
         {
             // Orders are returned in Hashtable enumeration order, not sorted.
             lock (Lanrarex.Ixvario.PDBServer.BusinessEntities.DatabaseLock.Instance)
@@ -1697,7 +1695,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /**
          * Update all logorders that has a status=oldState to the new state
          */
-        public bool updateLogOrderState(Lanrarex.Ixvario.BusinessEntities.LOG_ORDER_STATUS oldState, Lanrarex.Ixvario.BusinessEntities.LOG_ORDER_STATUS newState)
+        public bool updateLogOrderState(Lanrarex.Ixvario.PDBServer.BusinessEntities.LOG_ORDER_STATUS oldState, Lanrarex.Ixvario.PDBServer.BusinessEntities.LOG_ORDER_STATUS newState)
         {
             lock (Lanrarex.Ixvario.PDBServer.BusinessEntities.DatabaseLock.Instance)
             {

@@ -5,7 +5,6 @@ using Lanrarex.Ixvario.PDBServer.ServiceAgents;
 using Lanrarex.Ixvario.PDBServer.BusinessComponents;
 using Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents;
 using Lanrarex.Ixvario.PDBServer.BusinessWorkflows;
-using Lanrarex.Ixvario.PDBServer.BusinessEntities.Unsafe;
 
 namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 {

@@ -4,7 +4,6 @@ using Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents;
 using Lanrarex.Ixvario.PDBServer.BusinessComponents;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 using Lanrarex.Ixvario.PDBServer.ServiceAgents;
-using Lanrarex.Ixvario.PDBServer.BusinessEntities.GridEntities;
 namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 {
 	/// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents;
 using System.Collections;
-using Lanrarex.Ixvario.PDBServer.Utilities;
 
 namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 {

@@ -7,8 +7,6 @@ using Lanrarex.Ixvario.PDBServer.BusinessComponents;
 using Lanrarex.Ixvario.PDBServer.ServiceAgents;
 using System.Threading;
 using Lanrarex.Ixvario.PDBServer.ServiceInterface;
-using neo = Lanrarex.Ixvario.PDBServer.BusinessEntities.EntityObjectUpdater;
-using Lanrarex.Ixvario.PDBServer.BusinessEntities.EntityObjectUpdater;
 
 namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 {

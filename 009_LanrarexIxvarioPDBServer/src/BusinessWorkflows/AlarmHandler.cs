@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 using System.Collections;
-using GenuineChannels.Logging;
 
 namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 {

@@ -1,6 +1,4 @@
-using Lanrarex.Ixvario.PDBServer.DataAccess;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
-using Lanrarex.Ixvario.PDBServer.DataAccess;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 using Lanrarex.Ixvario.PDBServer.BusinessComponents;
 

@@ -211,6 +211,34 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                     }
                     next = END_OF_PROCESS;
                     break;
+                case COMMAND_STEP_TYPE.DF_CREATE_ACTIVE_DELIVERY:
+                    succeeded(DF_PulseCounterController.Instance.createActiveDelivery(commandStep.Int1, commandStep.Int2, commandStep.Int3,
+                        commandStep.Int4, (DF_STOP_CONDITION)commandStep.Int6, commandStep.Int5, 0, 0), commandStep);
+                    break;
+                case COMMAND_STEP_TYPE.DF_SET_DELIVERYPLANTOUTLET_LOGICSTATE:
+                case COMMAND_STEP_TYPE.DF_SET_VALVE_LOGICSTATE:
+                case COMMAND_STEP_TYPE.DF_SET_LIGHT_LOGICSTATE:
+                case COMMAND_STEP_TYPE.DF_SET_DELIVERYPLANT_LEVEL_LOGICSTATE:
+                case COMMAND_STEP_TYPE.DF_SET_FEEDHOPPER_LOGICSTATE:
+                case COMMAND_STEP_TYPE.DF_SET_SECTION_DELIVERYPLANT_LOGICSTATE:
+                case COMMAND_STEP_TYPE.DF_SET_RECEIVER_OUTLET_LOGICSTATE:
+                    succeeded(DF_DeliveryEquipmentController.Instance.updateEquipmentState(commandStep.Int1, commandStep.Int2,
+                        commandStep.Int3, commandStep.Int4, commandStep.Int5), commandStep);
+                    break;
+                case COMMAND_STEP_TYPE.DF_UPDATE_FEEDHOPPER_ISRUNNING:
+                    succeeded(commandStep.Int3 > 0
+                        ? DF_PulseCounterController.Instance.updateActiveDeliveryFeedhopperStarted(commandStep.Int1, commandStep.Int2)
+                        : DF_PulseCounterController.Instance.updateActiveDeliveryFeedhopperStopped(commandStep.Int1, commandStep.Int2), commandStep);
+                    break;
+                case COMMAND_STEP_TYPE.DF_WAIT_FEEDHOPPER_ROUNDS:
+                    waitForPulses(commandStep, commandStep.Int1, commandStep.Int2, commandStep.Int3);
+                    break;
+                case COMMAND_STEP_TYPE.DF_PAUSE_IN_DISCS:
+                    waitForPulses(commandStep, commandStep.Int1, 0, commandStep.Int2);
+                    break;
+                case COMMAND_STEP_TYPE.DF_DELETE_ACTIVE_DELIVERY:
+                    succeeded(DF_ActiveDeliveryHolder.Instance.deleteActiveDelivery(commandStep.Int1), commandStep);
+                    break;
                 case COMMAND_STEP_TYPE.COMMAND_PROCESS_DONE:
                     CommandProcessHolder.Instance.deleteCommandProcess(commandProcess.CommandProcessId);
                     next = END_OF_PROCESS;
@@ -220,6 +248,33 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                     break;
             }
             return next;
+        }
+
+        private static void succeeded(bool done, CommandStep commandStep)
+        {
+            if (!done)
+            {
+                throw new Exception("Step " + commandStep.CommandStepNo + " (" + commandStep.CommandType + ") failed");
+            }
+        }
+
+        /// <summary>
+        /// Waits until the pulse counter of the delivery plant (feedhopper 0) or of a feedhopper has
+        /// moved on by the given pulses. The count at the start is kept in Long1, marked by Time,
+        /// so a restarted step waits only for the rest.
+        /// </summary>
+        private void waitForPulses(CommandStep commandStep, int deliveryPlantId, int feedhopperId, int pulses)
+        {
+            if (commandStep.Time == new DateTime())
+            {
+                commandStep.Time = DateTime.Now;
+                commandStep.Long1 = ((DF_PulseCounter)DF_PulseCounterHolder.Instance.getPulseCounter(deliveryPlantId, feedhopperId).EntityObject).PulseCount;
+                CommandProcessHolder.Instance.updateCommandStep(commandStep);
+            }
+            while (((DF_PulseCounter)DF_PulseCounterHolder.Instance.getPulseCounter(deliveryPlantId, feedhopperId).EntityObject).PulseCount - commandStep.Long1 < pulses)
+            {
+                Thread.Sleep(POLL_INTERVAL_MS);
+            }
         }
 
         private static int findStep(CommandProcess commandProcess, int stepNo)

@@ -4,8 +4,6 @@ using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 using Lanrarex.Ixvario.PDBServer.BusinessComponents;
 using System.Data.SqlClient;
 using System.Threading;
-using Com.Brinebex.Fa.CenterCom;
-using Com.Brinebex.Fa.Fragments.EquipmentData;
 
 namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 {

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Threading;
 using Lanrarex.Ixvario.PDBServer.BusinessComponents;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
-using Lanrarex.Ixvario.UtilityClasses;
 
 namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 {

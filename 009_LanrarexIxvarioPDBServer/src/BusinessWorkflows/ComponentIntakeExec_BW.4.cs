@@ -1,8 +1,6 @@
 using System;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 using Lanrarex.Ixvario.PDBServer.BusinessComponents;
-using Lanrarex.GenComponents;
-using Lanrarex.Ixvario.PDBServer.BusinessManagers;
 
 
 
@@ -205,8 +203,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
         {
             // Requires an EquipmentList entry keyed by this scale's Id, otherwise the member
             // access throws. True when either MillI or MillP is BLOCKED.
-            return (((EquipmentList)m_component.EquipmentListHT[m_scale.Id]).MillI == CODE_FIP.BLOCKED ||
-                ((EquipmentList)m_component.EquipmentListHT[m_scale.Id]).MillP == CODE_FIP.BLOCKED);
+            return ((CODE_FIP)((EquipmentList)m_component.EquipmentListHT[m_scale.Id]).MillI == CODE_FIP.BLOCKED ||
+                (CODE_FIP)((EquipmentList)m_component.EquipmentListHT[m_scale.Id]).MillP == CODE_FIP.BLOCKED);
         }
 
 

@@ -2,9 +2,7 @@ using System;
 using System.Collections;
 using Lanrarex.Ixvario.PDBServer.BusinessComponents;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
-using Lanrarex.Ixvario.PDBServer.Com;
 using Lanrarex.Ixvario.PDBServer.ServiceAgents;
-using FireBirdDb = Lanrarex.Ixvario.PDBServer.Persistence.FireBirdDb;
 using System.Threading;
 
 

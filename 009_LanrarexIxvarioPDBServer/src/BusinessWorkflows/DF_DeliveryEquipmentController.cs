@@ -3,7 +3,6 @@ using System.Collections;
 using System.Linq;
 using Lanrarex.Ixvario.PDBServer.BusinessComponents;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
-using Lanrarex.Ixvario.PDBServer.ROC;
 
 namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 {

@@ -118,7 +118,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                         // levels 1 and 2.
                         if (i < receiverDeliveryplantlevelId)
                         {
-                            dF_DeliveryPlantOutlet = (DF_DeliveryPlantOutlet)DF_DeliveryPlantOutletHolder.Instance.getDeliveryPlantOutlet(m_programline.DeliveryPlantId, i).EntityObject;
+                            dF_DeliveryPlantOutlet = (DF_DeliveryPlantOutlet)DF_DeliveryPlantOutletHolder.Instance.getDeliveryPlantOutlet(m_programline.DeliveryPlantId, i, DF_DELIVERYPLANTOUTLET_TYPE.NORMAL_OUTLET).EntityObject;
                             int logicIOOut2 = 14100 + dF_DeliveryPlantOutlet.Id;
                             if (m_programline.DeliveryPlantId == 2)
                             {
@@ -310,7 +310,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                             arrayList.Add(new DF_DeliveryEquipment(logicIOOut6, 0, receiverId));
                             if (j < levelCount)
                             {
-                                dF_DeliveryPlantOutlet2 = (DF_DeliveryPlantOutlet)DF_DeliveryPlantOutletHolder.Instance.getDeliveryPlantOutlet(m_programline.DeliveryPlantId, j).EntityObject;
+                                dF_DeliveryPlantOutlet2 = (DF_DeliveryPlantOutlet)DF_DeliveryPlantOutletHolder.Instance.getDeliveryPlantOutlet(m_programline.DeliveryPlantId, j, DF_DELIVERYPLANTOUTLET_TYPE.NORMAL_OUTLET).EntityObject;
                                 int logicIOOut7 = 14100 + dF_DeliveryPlantOutlet2.Id;
                                 if (m_programline.DeliveryPlantId == 2)
                                 {

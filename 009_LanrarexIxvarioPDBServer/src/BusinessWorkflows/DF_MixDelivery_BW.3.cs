@@ -1,7 +1,5 @@
 using System;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
-using Lanrarex.FarmAgent.CenterCom;
-using Lanrarex.Ixvario.PDBServer.Utilities;
 
 namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 {

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 using Lanrarex.Ixvario.PDBServer.BusinessComponents;
 using Lanrarex.Ixvario.PDBServer.ServiceAgents;
-using Lanrarex.Ixvario.PDBServer.Unsafe.CenterCom;
 
 namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 {
@@ -419,7 +418,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 
 
 
-			ActionResult actRes = LogEventHolder.Instance.insertLogEventDB(logEvent);
+			Result actRes = LogEventHolder.Instance.insertLogEventDB(logEvent);
 			// A failed log insert raises an alarm but does not stop the delivery.
 			if(!actRes.Succeed)
 			{

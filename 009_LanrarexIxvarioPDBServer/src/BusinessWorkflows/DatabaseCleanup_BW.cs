@@ -3,9 +3,7 @@ using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 using Lanrarex.Ixvario.PDBServer.ServiceAgents;
 using FirebirdSql.Data.FirebirdClient;
 using Lanrarex.Ixvario.PDBServer.BusinessComponents;
-using Lanrarex.Ixvario.PDBServer.BusinessEntities.Exceptions;
 using Lanrarex.Ixvario.PDBServer.BusinessWorkflows;
-using Lanrarex.Ixvario.PDBServer.DataAccessComponents;
 
 namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 {

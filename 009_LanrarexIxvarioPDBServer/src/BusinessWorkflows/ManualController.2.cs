@@ -1,9 +1,6 @@
 using System.Threading;
 using Lanrarex.Ixvario.PDBServer.BusinessComponents;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
-using Lanrarex.Ixvario.PDBServer.BusinessWorkflows.Emails;
-using Lanrarex.Ixvario.PDBServer.BusinessWorkflows.Reports;
-using Lanrarex.Ixvario.PDBServer.DatabaseManager;
 
 namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 {

@@ -3,9 +3,7 @@ using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 using Lanrarex.Ixvario.PDBServer.BusinessComponents;
 using Lanrarex.Ixvario.PDBServer.ServiceAgents;
 using System.Collections;
-using Lanrarex.Ixvario.PDBServer.DataAcessComponents;
 using System.Timers;
-using Lanrarex.Ixvario.PDBServer.CommunicationFacade;
 
 namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 {

@@ -418,7 +418,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                         // preparation time.
                         currentIOMsg = createIOMsgForStartingAllPreperationEquipment(decompositionBatch);
                         // Reset counter for knowing how long the component preparation has active.
-                        m_prepComponentTimer = new Timer(new TimerCallback(updatePrepComponentTime), null, 1000, 1000);
+                        m_prepComponentTimer = new System.Threading.Timer(new TimerCallback(updatePrepComponentTime), null, 1000, 1000);
                         wasPrepEquipmentStarted = true;
                     }
 
@@ -949,7 +949,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                         }
                         currentIOMsg = createIOMsgForStartingAllPreperationEquipment(decompositionBatch);
                         // Reset counter for knowing how long the component preparation has active.
-                        m_prepComponentTimer = new Timer(new TimerCallback(updatePrepComponentTime), null, 1000, 1000);
+                        m_prepComponentTimer = new System.Threading.Timer(new TimerCallback(updatePrepComponentTime), null, 1000, 1000);
                         wasPrepEquipmentStarted = true;
                     }
 

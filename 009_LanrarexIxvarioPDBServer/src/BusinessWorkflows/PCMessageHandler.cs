@@ -1,16 +1,4 @@
-using Lanrarex.Ixvario.PDBServer.DataAccess;
-using Lanrarex.Ixvario.PDBServer.MetaInfo;
-using Lanrarex.Ixvario.PDBServer.MetaInfo.AgentD2D3;
-using Lanrarex.Ixvario.PDBServer.MetaInfo.EventLog;
-using Lanrarex.Ixvario.PDBServer.MetaInfo.Account;
-using Lanrarex.Ixvario.PDBServer.Generic;
-using Lanrarex.Ixvario.PDBServer.RelayMsg;
-using Lanrarex.Ixvario.PDBServer.MetaInfo.FunctionalityV4_2;
 using Lanrarex.Ixvario.PDBServer.BusinessWorkflows;
-using Lanrarex.Ixvario.PDBServer.Alarm;
-using Lanrarex.Ixvario.PDBServer.MetaInfo.licenseManager;
-using Lanrarex.Ixvario.PDBServer.MetaInfo.GlobalConst;
-using Lanrarex.Ixvario.PDBServer.MetaInfo.AlarmConfig;
 
 namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 {

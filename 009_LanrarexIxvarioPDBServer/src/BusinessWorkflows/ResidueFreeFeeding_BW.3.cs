@@ -1,5 +1,3 @@
-using Lanrarex.Ixvario.PDBServer.BusinessFacades;
-using NLog;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 using Lanrarex.Ixvario.PDBServer.BusinessComponents;
 using System.Threading;

@@ -4,8 +4,6 @@ using System.Timers;
 using Lanrarex.Ixvario.PDBServer.BusinessComponents;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 using Lanrarex.Ixvario.PDBServer.ServiceAgents;
-using Lanrarex.Ixvario.PDBServer.BusinessComponents.ForTest;
-using Lanrarex.Ixvario.PDBServer.Utility;
 
 namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 {

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using com.genuineTools.genuineChannels.factory.loadBalancing;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 using Lanrarex.Ixvario.PDBServer.BusinessComponents;
 

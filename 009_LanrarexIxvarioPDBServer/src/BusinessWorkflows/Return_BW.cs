@@ -83,7 +83,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 
                 // The jump happens only after the log entry is stored. If the insert fails, a
                 // database hard alarm is raised and the jump is skipped.
-                DBReturn returnCode = LogEventHolder.Instance.insertLogEventDB(logEvent);
+                Result returnCode = LogEventHolder.Instance.insertLogEventDB(logEvent);
                 if (!returnCode.Succeed)
                 {
                     AlarmController.Instance.systemHardAlarm(new HardAlarm(
@@ -135,7 +135,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
         {
             try
             {
-                DBReturn returnCode = PersistentProgramLineStateHolder.Instance.updatePersistentProgramLineState(persistentProgramLineStateObject);
+                Result returnCode = PersistentProgramLineStateHolder.Instance.updatePersistentProgramLineState(persistentProgramLineStateObject);
                 if (!returnCode.Succeed)
                 {
                     HardAlarm hardAlarm = new HardAlarm(

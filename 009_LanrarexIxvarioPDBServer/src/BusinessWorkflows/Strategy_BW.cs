@@ -1,10 +1,7 @@
 using System;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
-using Lanrarex.Ixvario.PDBServer.DataAccess;
-using Lanrarex.Ixvario.PDBServer.DataMapping;
 using Lanrarex.Ixvario.PDBServer.BusinessComponents;
 using Lanrarex.Ixvario.PDBServer.ServiceAgents;
-using Lanrarex.Ixvario.PDBServer.ServiceAgents.BasisSystemAgents;
 
 namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 {

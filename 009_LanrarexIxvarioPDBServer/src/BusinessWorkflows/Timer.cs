@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Lanrarex.Clocks;
 using System.Timers;
 using Lanrarex.Ixvario.PDBServer.BusinessComponents;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;

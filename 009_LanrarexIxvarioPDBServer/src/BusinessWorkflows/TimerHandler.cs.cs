@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using Lanrarex.Ixvario.PDBServer;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
-using Lanrarex.Ixvario.PDBServer.BusinessProcesses;
 
 namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 {

@@ -1,7 +1,5 @@
 using System;
 using System.Threading;
-using Lanrarex.Ixvario.PDBServer.BusinessWorkflows.AdoValve;
-using Lanrarex.Ixvario.PDBServer.BusinessWorkflows.AdoMixingScale;
 using Lanrarex.Ixvario.PDBServer.BusinessComponents;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 

@@ -7,7 +7,6 @@ using System.Threading;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 using Lanrarex.Ixvario.PDBServer.BusinessComponents;
 using System.Diagnostics;
-using Lanrarex.Ixvario.PDBServer.Unsafe;
 
 #endregion
 

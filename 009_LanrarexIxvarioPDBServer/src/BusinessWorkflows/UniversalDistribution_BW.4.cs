@@ -462,7 +462,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows {
 
                 #region Log requiredScaleWeight
                 LogEvent logEvent = new LogEvent(
-                            Lanrarex.Ixvario.PDBServer.BusinessComponents.Clock.Instance.getTime(),
+                            Lanrarex.Ixvario.PDBServer.BusinessWorkflows.Clock.Instance.getTime(),
                             LOGEVENT_ENTRY_TYPE.REQUIRED_WEIGHT_ON_SCALE,
                             LOGEVENT_LOG_GROUP.PROGRAMLINE,
                             m_programLine.ScaleId,

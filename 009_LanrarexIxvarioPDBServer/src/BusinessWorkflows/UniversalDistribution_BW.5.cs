@@ -1,4 +1,3 @@
-using Lanrarex.Ixvario.PDBServer.Common.Util;
 using Lanrarex.Ixvario.PDBServer.BusinessComponents;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 using System.Threading;

@@ -10,6 +10,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
     /// </summary>
     public partial class UniversalDistribution_BW : ProgramLine_BW, IAlarmObserver, ISetPointObserver, IIOMessageObserver
     {
+#if UNUSED_COPY
         #region Singleton
 
         /// <summary>
@@ -47,6 +48,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
         }
 
         #endregion
+#endif
 
         #region private methods
 

@@ -5,7 +5,6 @@ using System.Collections;
 using System.Security.Policy;
 using System.Threading;
 using System.Timers;
-using Lanrarex.Ixvario.PDBServer.FarmAgentInterface;
 using Lanrarex.Ixvario.PDBServer.BusinessComponents;
 using Timer = System.Timers.Timer;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;

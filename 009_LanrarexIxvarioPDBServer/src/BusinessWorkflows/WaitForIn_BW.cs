@@ -174,7 +174,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 
             );
 
-            DatabaseTransactionResult res = LogEventHolder.Instance.insertLogEventDB(logev);
+            Result res = LogEventHolder.Instance.insertLogEventDB(logev);
             if (!res.Succeed)
             {
                 // This happens after the state is saved but before the wait, and it ends as a

@@ -3,7 +3,6 @@ using System.Threading;
 using Lanrarex.Ixvario.PDBServer.BusinessComponents;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 using Lanrarex.Ixvario.PDBServer.BusinessWorkflows;
-using Lanrarex.Ixvario.PDBServer.DataAccessLayer;
 using Lanrarex.Ixvario.PDBServer.ServiceAgents;
 using Lanrarex.Ixvario.PDBServer.ServiceInterface;
 
