@@ -1,0 +1,102 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+using System.Threading;
+
+namespace Server.Tests
+{
+    /// <summary>
+    /// RunPDBServer.exe started as the README says, in a copy of the build folder with its own
+    /// database (create-db.sh with a seed), its own ProcessController.xml and its own GUI port.
+    /// </summary>
+    public class ServerProcess : IDisposable
+    {
+        public readonly string Folder;
+        public readonly int Port;
+        private readonly Process process;
+        private readonly StringBuilder output = new StringBuilder();
+
+        public ServerProcess(int pcType, string seed, int port, string options = "")
+        {
+            Port = port;
+            string bin = AppDomain.CurrentDomain.BaseDirectory;
+            string repo = Path.GetFullPath(Path.Combine(bin, ".."));
+            Folder = Path.Combine(Path.GetTempPath(), "ixvario-server-" + Guid.NewGuid().ToString("N"));
+            Run("cp", "-r \"" + bin.TrimEnd('/') + "\" \"" + Folder + "\"");
+            foreach (string old in Directory.GetDirectories(Folder, "logs*"))
+                Directory.Delete(old, true);
+            Run("bash", "\"" + repo + "/007_RunPDBServer/db/create-db.sh\" \"" + Folder + "\" " + seed);
+            File.WriteAllText(Path.Combine(Folder, "ProcessController.xml"),
+                "<PC><PCId>1</PCId><PCType>" + pcType + "</PCType><PCIdName>Test</PCIdName><FarmId>1</FarmId><FarmName>Farm</FarmName></PC>");
+            string config = Path.Combine(Folder, "RunPDBServer.exe.config");
+            File.WriteAllText(config, File.ReadAllText(config).Replace("<value>True</value>", "<value>False</value>"));
+
+            ProcessStartInfo psi = new ProcessStartInfo("mono", "RunPDBServer.exe " + options);
+            psi.WorkingDirectory = Folder;
+            psi.UseShellExecute = false;
+            psi.RedirectStandardInput = true;
+            psi.RedirectStandardOutput = true;
+            psi.RedirectStandardError = true;
+            psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+            psi.EnvironmentVariables["IXVARIO_PDB_PORT"] = port.ToString();
+            psi.EnvironmentVariables["GENUINECHANNELS_SENDTO"] = "127.0.0.1";
+            process = new Process();
+            process.StartInfo = psi;
+            process.OutputDataReceived += delegate(object s, DataReceivedEventArgs e) { lock (output) output.AppendLine(e.Data); };
+            process.ErrorDataReceived += delegate(object s, DataReceivedEventArgs e) { lock (output) output.AppendLine(e.Data); };
+            process.Start();
+            process.BeginOutputReadLine();
+            process.BeginErrorReadLine();
+        }
+
+        /// <summary>What the server printed so far.</summary>
+        public string Output
+        {
+            get { lock (output) return output.ToString(); }
+        }
+
+        /// <summary>Waits until the server printed the text (or ended, or the time ran out).</summary>
+        public bool WaitFor(string text, int seconds)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (DateTime.Now < end && !process.HasExited)
+            {
+                if (Output.Contains(text))
+                    return true;
+                Thread.Sleep(200);
+            }
+            return Output.Contains(text);
+        }
+
+        public void Dispose()
+        {
+            try
+            {
+                if (!process.HasExited)
+                {
+                    process.StandardInput.WriteLine();
+                    if (!process.WaitForExit(10000))
+                        process.Kill();
+                }
+            }
+            catch (InvalidOperationException) { }
+            Run("rm", "-rf \"" + Folder + "\"");
+        }
+
+        private static void Run(string file, string args)
+        {
+            ProcessStartInfo psi = new ProcessStartInfo(file, args);
+            psi.UseShellExecute = false;
+            psi.RedirectStandardOutput = true;
+            psi.RedirectStandardError = true;
+            using (Process p = Process.Start(psi))
+            {
+                string err = p.StandardError.ReadToEnd() + p.StandardOutput.ReadToEnd();
+                p.WaitForExit();
+                if (p.ExitCode != 0)
+                    throw new InvalidOperationException(file + " " + args + ": " + err);
+            }
+        }
+    }
+}
