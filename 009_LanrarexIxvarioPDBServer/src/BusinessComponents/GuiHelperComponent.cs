@@ -292,7 +292,13 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessComponents
             Array rows = rowsOf(table);
             for (int i = 0; i < rows.Length && i < list.Count; i++)
                 rows.SetValue(copyValues(list[i], rows.GetValue(i), true), i);
-            return PigCenterAgent.Instance.storeData(table, center, room);
+            return stored(PigCenterAgent.Instance.storeData(table, center, room), list);
+        }
+
+        /// <summary>The controller's tables stay on the server: a stored change answers with the client's entity.</summary>
+        private static Result stored(Result result, object entity)
+        {
+            return result.Succeed ? succeeded(entity) : result;
         }
 
         public Result getAnimalTableList(byte center) { return fetchList(new AnimalTable(), center, 0, new ArrayList(), typeof(V_Animal)); }
@@ -353,7 +359,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessComponents
             if (!result.Succeed)
                 return result;
             table.SETUP = (SETUP_CENTER)copyValues(v_CenterSetup, table.SETUP, true);
-            return PigCenterAgent.Instance.storeData(table, center, 0);
+            return stored(PigCenterAgent.Instance.storeData(table, center, 0), v_CenterSetup);
         }
 
         /// <summary>The controller's communication and software versions, each as "major.minor".</summary>
@@ -379,7 +385,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessComponents
         {
             ResetAlarm reset = new ResetAlarm();
             reset.Reset = 1;
-            return PigCenterAgent.Instance.storeData(reset, center, room);
+            return stored(PigCenterAgent.Instance.storeData(reset, center, room), room);
         }
         #endregion
 

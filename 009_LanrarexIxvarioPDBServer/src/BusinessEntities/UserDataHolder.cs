@@ -70,5 +70,27 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
             }
             return result;
         }
+
+        /// <summary>
+        /// The active user with the login's name and password; fails with INVALID_USER if none.
+        /// </summary>
+        public Result getUserData(ClientLogin login)
+        {
+            Result result = new Result();
+            lock (DatabaseLock.Instance)
+            {
+                foreach (UserData user in m_userDataHT.Values)
+                {
+                    if (user.UserName == login.Username && user.UserPassword == login.Password && user.IsActive == 1)
+                    {
+                        result.setResult(true, user);
+                        return result;
+                    }
+                }
+            }
+            result.setResult(false, null);
+            result.ErrorCode = ERROR_CODE.INVALID_USER;
+            return result;
+        }
     }
 }

@@ -8,6 +8,7 @@ namespace ComInterfaces
 {
     public interface IGuiServiceInterface
     {
+        Result login(ClientLogin clientLogin, IGuiClientCallback callback, EntityType[] subscriptions);
         ArrayList getStartupPackage(PLANT_TYPE type);
         Result updateReference(Reference newReference);
         Result getLanrarexSys();

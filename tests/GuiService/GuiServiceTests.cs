@@ -1,0 +1,266 @@
+using System;
+using System.Collections;
+using System.Linq;
+using System.IO;
+using System.Runtime.Remoting.Channels;
+using System.Threading;
+using Belikov.GenuineChannels.GenuineTcp;
+using ComInterfaces;
+using FirebirdSql.Data.FirebirdClient;
+using Lanrarex.Ixvario.PDBServer.BusinessEntities;
+using Server.Tests;
+using SMSGateway.Tests;
+using Xunit;
+
+namespace GuiService.Tests
+{
+    /// <summary>The GUI service of a server process, reached over loopback as the README's example client reaches it.</summary>
+    public class GuiClient : MarshalByRefObject, IGuiClientCallback
+    {
+        private static bool registered;
+        public readonly ArrayList Times = ArrayList.Synchronized(new ArrayList());
+
+        public static IGuiServiceInterface Connect(int port)
+        {
+            lock (typeof(GuiClient))
+            {
+                if (!registered)
+                {
+                    IDictionary props = new Hashtable();
+                    props["name"] = "GTCPGuiClient";
+                    props["port"] = "0";
+                    ChannelServices.RegisterChannel(new GenuineTcpChannel(props, null, null), false);
+                    registered = true;
+                }
+            }
+            return (IGuiServiceInterface)Activator.GetObject(typeof(IGuiServiceInterface), "gtcp://127.0.0.1:" + port + "/GuiServiceInterface");
+        }
+
+        /// <summary>The seed file with the rows a test needs added, as a file create-db.sh takes.</summary>
+        public static string Seed(string seed, string extraSql)
+        {
+            string repo = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ".."));
+            string file = Path.Combine(Path.GetTempPath(), "gui-seed-" + Guid.NewGuid().ToString("N") + ".sql");
+            File.WriteAllText(file, File.ReadAllText(Path.Combine(repo, "007_RunPDBServer/db/" + seed)) + "\n" + extraSql + "\nCOMMIT;\n");
+            return file;
+        }
+
+        /// <summary>Waits for the server to run; one that does not is stopped with its fixture.</summary>
+        public static void WaitForStart(ServerProcess server, IDisposable fixture)
+        {
+            if (server.WaitFor("Press Return to close the server", 120))
+                return;
+            string output = server.Output;
+            fixture.Dispose();
+            Assert.True(false, output);
+        }
+
+        public static bool WaitFor(Func<bool> condition, int seconds)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (!condition() && DateTime.Now < end)
+                Thread.Sleep(200);
+            return condition();
+        }
+
+        public void updateEntity(EntityType type, object entity, Status status) { }
+        public void programLineStatus(OperationMessage operationMessage) { }
+        public void hardAlarm(HardAlarm hardAlarm) { }
+        public void softAlarm(SoftAlarm softAlarm) { }
+        public void forceGarbageCollection() { }
+        public void updateTime(DateTime time) { Times.Add(time); }
+        public void updateProgramClockTime(DateTime time) { }
+
+        public override object InitializeLifetimeService()
+        {
+            return null;
+        }
+    }
+
+    /// <summary>A mill plant on the IO simulation (-rfnas:true): the plain seed with the "none" scale (Id 0) the
+    /// start-up package needs and one digital input (module 1, channel 1) wired to logic IO 10001.</summary>
+    public class MillServer : IDisposable
+    {
+        public readonly ServerProcess Server;
+        public readonly IGuiServiceInterface Gui;
+        private readonly string seed;
+
+        public MillServer()
+        {
+            seed = GuiClient.Seed("seed-mill.sql",
+                "INSERT INTO scale (id, name) VALUES (0, '');\n" +
+                "INSERT INTO iomodule (id, modultype) VALUES (1, 1);\n" +
+                "INSERT INTO physicio (tid, physicid, exittype, fk_iomodule_id) VALUES (1, 1, 7, 1);\n" +
+                "INSERT INTO logicio (logicid, name, fk_physicio_tid) VALUES (10001, 'DI', 1);");
+            Server = new ServerProcess(1, seed, 18710, "-rfnas:true");
+            GuiClient.WaitForStart(Server, this);
+            Gui = GuiClient.Connect(18710);
+        }
+
+        public void Dispose()
+        {
+            Server.Dispose();
+            File.Delete(seed);
+        }
+    }
+
+    public class MillGuiServiceTests : IClassFixture<MillServer>
+    {
+        private readonly MillServer mill;
+
+        public MillGuiServiceTests(MillServer mill)
+        {
+            this.mill = mill;
+        }
+
+        [Fact]
+        public void LogsInAndGetsTheMillStartupPackage()
+        {
+            GuiClient callback = new GuiClient();
+            Result login = mill.Gui.login(new ClientLogin("admin", "CHANGE_ME"), callback, new EntityType[] { EntityType.ManualOperation });
+            Assert.True(login.Succeed);
+            Assert.Equal(0, ((ClientLogin)login.EntityObject).UserId);
+            Assert.True(GuiClient.WaitFor(() => callback.Times.Count > 0, 10), "no time update reached the client");
+
+            ArrayList package = mill.Gui.getStartupPackage(PLANT_TYPE.MILL);
+            Assert.Equal(18, package.Count);
+            Assert.IsType<ScaleList>(package[0]);
+            Assert.IsType<MP_MixsiloList_Adv>(package[17]);
+            Assert.Contains("comp_intake", ((Hashtable)package[11]).Keys.Cast<string>());
+        }
+
+        [Fact]
+        public void UpdatesPlantDataIntoTheDatabaseAndRefusesAnUnknownReference()
+        {
+            LanrarexSys sys = (LanrarexSys)mill.Gui.getLanrarexSys().EntityObject;
+            sys.DbNumberOfDayToStoreBackup = sys.DbNumberOfDayToStoreBackup + 4;
+            Assert.True(mill.Gui.updateLanrarexSys(sys).Succeed);
+            Assert.Equal(sys.DbNumberOfDayToStoreBackup, ((LanrarexSys)mill.Gui.getLanrarexSys().EntityObject).DbNumberOfDayToStoreBackup);
+            using (FbConnection db = new FbConnection("DataSource=127.0.0.1;Database=" + Path.Combine(mill.Server.Folder, "IXVARIO.GDB") + ";User=SYSDBA;Password=CHANGE_ME;Dialect=1"))
+            {
+                db.Open();
+                Assert.Equal(sys.DbNumberOfDayToStoreBackup, Convert.ToInt32(new FbCommand("SELECT dbnumberofdaytostorebackup FROM triconsys", db).ExecuteScalar()));
+            }
+
+            Reference unknown = new Reference();
+            unknown.ReferenceNo = 98;
+            Result refused = mill.Gui.updateReference(unknown);
+            Assert.False(refused.Succeed);
+            Assert.Equal(ERROR_CODE.REFERENCE_NOT_EXISTED, refused.ErrorCode);
+        }
+
+        [Fact]
+        public void ManualOperationTakesAChangeAndRefusesOthers()
+        {
+            int scaleNo = mill.Gui.getActiveScaleId();
+            ManualOperation manual = (ManualOperation)mill.Gui.getManualOperation(scaleNo).EntityObject;
+            manual.PenNo = 7;
+            Assert.True(mill.Gui.updateManualOperation(manual, MANUAL_OPERATION_CHANGED.PEN_NO).Succeed);
+            Assert.Equal(7, ((ManualOperation)mill.Gui.getManualOperation(scaleNo).EntityObject).PenNo);
+
+            Assert.Equal(ERROR_CODE.PARAMETER_INVALID, mill.Gui.getManualOperation(scaleNo + 1).ErrorCode);
+            Result refused = mill.Gui.updateManualOperation(manual, MANUAL_OPERATION_CHANGED.LIGHT_IS_ON);
+            Assert.False(refused.Succeed);
+            Assert.Equal(ERROR_CODE.PARAMETER_INVALID, refused.ErrorCode);
+        }
+
+        [Fact]
+        public void ASimulatedInputReachesItsLogicIO()
+        {
+            mill.Gui.SimSetDigitalInState(1, 1, 1);
+            Assert.True(GuiClient.WaitFor(delegate
+            {
+                foreach (ViewLogicPhysicIOs io in (ViewLogicPhysicIOsList_Adv)mill.Gui.GetAllUsedViewLogicPhysicIO().EntityObject)
+                    if (io.LogicIOId == 10001)
+                        return io.PhysicState == 1;
+                return false;
+            }, 10), mill.Server.Output);
+        }
+    }
+
+    /// <summary>A ventilation plant whose controller (COM1) is the stand-in on a pty and whose SMS gateway
+    /// (COM3, PIN 1234, one phone number) is the GSM modem stand-in on another.</summary>
+    public class VentilationServer : IDisposable
+    {
+        public readonly ServerProcess Server;
+        public readonly IGuiServiceInterface Gui;
+        public readonly GsmModem.Modem Modem;
+        private readonly Pty controllerLine = new Pty(), modemLine = new Pty();
+        private readonly string seed;
+
+        public VentilationServer()
+        {
+            seed = GuiClient.Seed("seed-ventilation.sql",
+                "UPDATE systemsettings SET value1 = 3 WHERE id = 40;\n" +
+                "UPDATE systemsettings SET value1 = 9600 WHERE id = 41;\n" +
+                "UPDATE systemsettings SET value1 = 1234 WHERE id = 15;\n" +
+                "INSERT INTO smsgateway (tid, phonenum) VALUES (1, '4512345678');");
+            Thread controller = new Thread(new VentilationController.Controller(controllerLine.B, 0).Run);
+            controller.IsBackground = true;
+            controller.Start();
+            Modem = new GsmModem.Modem(modemLine.B, "1234");
+            Modem.Start();
+            Environment.SetEnvironmentVariable("IXVARIO_PORT_COM1", controllerLine.A);
+            Environment.SetEnvironmentVariable("IXVARIO_PORT_COM3", modemLine.A);
+            try
+            {
+                Server = new ServerProcess(2, seed, 18711);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("IXVARIO_PORT_COM1", null);
+                Environment.SetEnvironmentVariable("IXVARIO_PORT_COM3", null);
+            }
+            GuiClient.WaitForStart(Server, this);
+            Gui = GuiClient.Connect(18711);
+        }
+
+        public void Dispose()
+        {
+            Server.Dispose();
+            Modem.Stop();
+            controllerLine.Dispose();
+            modemLine.Dispose();
+            File.Delete(seed);
+        }
+    }
+
+    public class VentilationGuiServiceTests : IClassFixture<VentilationServer>
+    {
+        private readonly VentilationServer ventilation;
+
+        public VentilationGuiServiceTests(VentilationServer ventilation)
+        {
+            this.ventilation = ventilation;
+        }
+
+        [Fact]
+        public void WritesAlarmSettingsToTheControllerAndReadsThemBack()
+        {
+            ArrayList settings = new ArrayList((V_AlarmSettingsList_Adv)ventilation.Gui.getAlarmSettingsList(1).EntityObject);
+            ((V_AlarmSettings)settings[0]).HighTemperature = 31.5f;
+            Result stored = ventilation.Gui.setAlarmSettings(settings, 1);
+            Assert.True(stored.Succeed, stored.ErrorCode.ToString());
+            V_AlarmSettingsList_Adv back = (V_AlarmSettingsList_Adv)ventilation.Gui.getAlarmSettingsList(1).EntityObject;
+            Assert.Equal(31.5f, ((V_AlarmSettings)back[0]).HighTemperature);
+        }
+
+        [Fact]
+        public void SendsAnSmsThroughTheModem()
+        {
+            Assert.True(ventilation.Gui.sendSms(SmsText.Test, new string[] { "from the GUI" }).Succeed);
+            Assert.True(GuiClient.WaitFor(() => ventilation.Modem.SentPdus.Count > 0, 60), ventilation.Server.Output);
+        }
+
+        [Fact]
+        public void ARefusedLoginLeavesTheClientWithoutUpdates()
+        {
+            GuiClient callback = new GuiClient();
+            Result refused = ventilation.Gui.login(new ClientLogin("admin", "wrong"), callback, new EntityType[0]);
+            Assert.False(refused.Succeed);
+            Assert.Equal(ERROR_CODE.INVALID_USER, refused.ErrorCode);
+            Thread.Sleep(3000);
+            Assert.Empty(callback.Times);
+        }
+    }
+}
