@@ -8,8 +8,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         ACTIVE = 0, 
 		REPLACED, 
 		DELETED,
-		VALID = 3,
 		// Other names the server uses for members above; each has that member's value.
+		VALID = ACTIVE,
 		Active = ACTIVE
     }
 }
