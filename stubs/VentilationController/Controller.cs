@@ -20,6 +20,7 @@ namespace VentilationController
         private string device;
         private int password;
         private Hashtable tables = new Hashtable();
+        private FileStream tx;	// writes apart from reads: mono's FileStream sends a small read back on the next write
 
         public Controller(string device, int password)
         {
@@ -34,7 +35,8 @@ namespace VentilationController
 
         public void Run()
         {
-            using (FileStream fs = new FileStream(device, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, 1))
+            using (FileStream fs = new FileStream(device, FileMode.Open, FileAccess.Read, FileShare.ReadWrite, 1))
+            using (tx = new FileStream(device, FileMode.Open, FileAccess.Write, FileShare.ReadWrite, 1))
             {
                 try
                 {
@@ -57,29 +59,29 @@ namespace VentilationController
             if (h == null)
                 return false;
             if (Sum(h, 12) != h[12])
-                return Answer(fs, h, ERR_HEADER);
+                return Answer(tx, h, ERR_HEADER);
             if (h[1] + (h[2] << 8) != password)
-                return Answer(fs, h, ERR_PASSWORD);
+                return Answer(tx, h, ERR_PASSWORD);
 
             int add = h[9] + (h[10] << 8), len = h[11];
             byte[] table = Table(h[5] + "/" + h[4] + "/" + h[7] + "/" + h[6], add + len);
-            Answer(fs, h, OK);
+            Answer(tx, h, OK);
             if (h[8] == 1)
             {
                 byte[] body = new byte[len + 1];
                 Array.Copy(table, add, body, 0, len);
                 body[len] = Sum(body, len);
-                fs.Write(body, 0, body.Length);
-                fs.Flush();
+                tx.Write(body, 0, body.Length);
+                tx.Flush();
                 return true;
             }
             byte[] block = ReadBytes(fs, len + 1);
             if (block == null)
                 return false;
             if (Sum(block, len) != block[len])
-                return Answer(fs, h, ERR_BLOCK);
+                return Answer(tx, h, ERR_BLOCK);
             Array.Copy(block, 0, table, add, len);
-            return Answer(fs, h, len == 255 ? OK : DONE);
+            return Answer(tx, h, len == 255 ? OK : DONE);
         }
 
         private byte[] Table(string key, int size)

@@ -5,6 +5,8 @@ using Xunit;
 
 namespace SMSGateway.Tests
 {
+	// SMSGateway has one serial port per process: one collection with the alarm SMS tests.
+	[Collection("IXVARIO.GDB")]
 	public class SmsGatewayTests
 	{
 		// 10 digits "27838890001" + "hellohello": the packing example of GSM 03.40.

@@ -64,8 +64,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
         /// <summary>
         /// An AD value is the weight of the scale whose weighing input it comes from (by logical
         /// id, or by the IO module in Node when the message has none); any other entry is the new
-        /// state of its logic IO. Entries a remote server sent (FromPcId another server) are
-        /// recorded in RemoteActivatedEquipment.
+        /// state of its logic IO, or, without a logical id (as a module reports), of each logic IO
+        /// on its channel (Node, PhysicalId, ExitType). Entries a remote server sent (FromPcId
+        /// another server) are recorded in RemoteActivatedEquipment.
         /// </summary>
         public void updateLogicPhysic(IOMsg msg)
         {
@@ -80,6 +81,23 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                         if (scale != null)
                         {
                             updateWeight(scale, data.TheValue);
+                        }
+                        continue;
+                    }
+                    if (data.LogicalId == 0)
+                    {
+                        Result channel = LogicalToPhysicalHolder.Instance.getPhysicIO(data.PhysicalId, data.Node, data.ExitType);
+                        if (channel.Succeed)
+                        {
+                            IOMsg onChannel = new IOMsg();
+                            onChannel.FromPcId = msg.FromPcId;
+                            foreach (LogicIO logicIO in ((PhysicIO)channel.EntityObject).LogicIoHT.Values)
+                            {
+                                IODataMessage one = data.clone();
+                                one.LogicalId = logicIO.LogicId;
+                                onChannel.addDataMessage(one);
+                            }
+                            updateLogicPhysic(onChannel);
                         }
                         continue;
                     }

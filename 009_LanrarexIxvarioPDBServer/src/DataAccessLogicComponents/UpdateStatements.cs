@@ -171,10 +171,11 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 
         public HardAlarm updateHardAlarm(HardAlarm h)
         {
-            StatementHelper.run(StatementHelper.update("hardalarm", "alarmtype, alarmdescription, scaleid, alarmstatus, programtime, actualtime, isactive, " +
-                "int1, int2, int3, double1, double2, double3, hardalarmno, string1, string2, string3", "id",
-                h.AlarmType, h.AlarmDescription, h.ScaleId, h.AlarmStatus, h.ProgramTime, h.ActualTime, h.IsActive,
-                h.Int1, h.Int2, h.Int3, h.Double1, h.Double2, h.Double3, h.HardAlarmNo, h.String1, h.String2, h.String3, h.Id));
+            // The table holds the one hard alarm (AlarmHolder): a new alarm replaces its row.
+            StatementHelper.run(StatementHelper.update("hardalarm", "id, alarmtype, alarmdescription, scaleid, alarmstatus, programtime, actualtime, isactive, " +
+                "int1, int2, int3, double1, double2, double3, hardalarmno, string1, string2, string3", "",
+                h.Id, h.AlarmType, h.AlarmDescription, h.ScaleId, h.AlarmStatus, h.ProgramTime, h.ActualTime, h.IsActive,
+                h.Int1, h.Int2, h.Int3, h.Double1, h.Double2, h.Double3, h.HardAlarmNo, h.String1, h.String2, h.String3));
             return h;
         }
 

@@ -1,0 +1,130 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+using Lanrarex.Ixvario.PDBServer.BusinessComponents;
+using Lanrarex.Ixvario.PDBServer.BusinessEntities;
+using Lanrarex.Ixvario.PDBServer.BusinessWorkflows;
+using Lanrarex.Ixvario.PDBServer.ServiceInterface;
+using Xunit;
+
+namespace AgentTests
+{
+    /// <summary>
+    /// Module 92: channel 9101 (physic id 1, digital out) with logic IO 19101, channel 9102 (physic
+    /// id 3, digital in, as the modules report them) with logic IO 29101.
+    /// </summary>
+    [Collection("IXVARIO.GDB")]
+    public class IOTests : AgentTest
+    {
+        public IOTests()
+        {
+            Insert("physicio", "tid, physicid, exittype, fk_iomodule_id", 9101, 1, (int)PHYSICIO_EXIT_TYPE.DIGITAL_OUT, 92);
+            Insert("physicio", "tid, physicid, exittype, fk_iomodule_id", 9102, 3, (int)PHYSICIO_EXIT_TYPE.DIGITAL_INPUT, 92);
+            Insert("logicio", "logicid, name, logicstate, fk_physicio_tid", 19101, "valve", 0, 9101);
+            Insert("logicio", "logicid, name, logicstate, fk_physicio_tid", 29101, "sensor", 0, 9102);
+            Assert.True(LogicalToPhysicalHolder.Instance.loadPhysicIO() && LogicalToPhysicalHolder.Instance.loadLogicIO());
+        }
+
+        public override void Dispose()
+        {
+            base.Dispose();
+            LogicalToPhysicalHolder.Instance.loadPhysicIO();
+            LogicalToPhysicalHolder.Instance.loadLogicIO();
+            EntityUpdater.Instance.ActivatedIOs.Remove(19101);
+        }
+
+        private static IOMsg SetOutput(int logicId, int value)
+        {
+            IODataMessage data = new IODataMessage();
+            data.LogicalId = logicId;
+            data.IoMessageType = IO_MESSAGE_TYPE.SET_ACTUATOR_VALUE;
+            data.TheValue = value;
+            IOMsg msg = new IOMsg();
+            msg.Id = UniqueIdCreater.Instance.getUniqueId();
+            msg.addDataMessage(LogicalToPhysicalHolder.Instance.getPhysicalId(data));
+            return msg;
+        }
+
+        private static int State(int logicId)
+        {
+            return ((LogicIO)LogicalToPhysicalHolder.Instance.getLogicIO(logicId).EntityObject).LogicState;
+        }
+
+        [Fact]
+        public void TheCanInterfaceAcknowledgesAnOutputAndReportsAnInput()
+        {
+            Environment.SetEnvironmentVariable("IXVARIO_CANIO_PORT", "19500");
+            using (CanInterface can = new CanInterface(19500))
+            {
+                Assert.True(ExecuteIOMsg.Instance.executeIOMsg(SetOutput(19101, 1)), can.Output);
+                Assert.True(WaitFor(() => can.Output.Contains("out 92 1 1 SET_ACTUATOR_VALUE"), 5), can.Output);
+
+                can.Type("di 92 3 1");
+                Assert.True(WaitFor(() => State(29101) == 1, 10), can.Output);
+            }
+        }
+
+        [Fact]
+        public void TheSimulationSwitchesAnOutputAndTakesASimulatedInput()
+        {
+            ExecuteIOMsg.Instance.UseSim = true;
+            Assert.True(ExecuteIOMsg.Instance.executeIOMsg(SetOutput(19101, 1)));
+            Assert.Equal(1, State(19101));
+            Assert.True(EntityUpdater.Instance.ActivatedIOs.ContainsKey(19101));
+
+            new GuiServiceInterface().SimSetDigitalInState(92, 3, 1);
+            Assert.True(WaitFor(() => State(29101) == 1, 10));
+        }
+
+        [Fact]
+        public void ACanInterfaceThatDoesNotAnswerRaisesTheCanInterfaceAlarm()
+        {
+            Environment.SetEnvironmentVariable("IXVARIO_CANIO_PORT", "19501");
+            Assert.False(ExecuteIOMsg.Instance.executeIOMsg(SetOutput(19101, 1)));
+            Assert.True(WaitFor(() => AlarmController.Instance.HasHardAlarm(), 20));
+            Assert.True(WaitFor(() => Value("SELECT alarmdescription FROM hardalarm") == (int)HARD_ALARM_DESCRIPTION.CAN_INTERFACE_FAILED, 10));
+            Assert.False(ExecuteIOMsg.Instance.executeIOMsg(SetOutput(19101, 1)));
+        }
+
+        /// <summary>The CAN IO interface stand-in (bin/CanIoInterface.exe) on a port; its output collected.</summary>
+        private class CanInterface : IDisposable
+        {
+            private readonly Process process;
+            private readonly StringBuilder output = new StringBuilder();
+
+            public CanInterface(int port)
+            {
+                ProcessStartInfo psi = new ProcessStartInfo("mono", "CanIoInterface.exe " + port);
+                psi.WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory;
+                psi.UseShellExecute = false;
+                psi.RedirectStandardInput = true;
+                psi.RedirectStandardOutput = true;
+                process = Process.Start(psi);
+                process.OutputDataReceived += delegate (object s, DataReceivedEventArgs e) { lock (output) output.AppendLine(e.Data); };
+                process.BeginOutputReadLine();
+                if (!WaitFor(() => Output.Contains("listening"), 20))
+                    throw new InvalidOperationException("CanIoInterface did not start: " + Output);
+            }
+
+            public string Output
+            {
+                get { lock (output) return output.ToString(); }
+            }
+
+            public void Type(string line)
+            {
+                process.StandardInput.WriteLine(line);
+                process.StandardInput.Flush();
+            }
+
+            public void Dispose()
+            {
+                process.StandardInput.Close();
+                if (!process.WaitForExit(5000))
+                    process.Kill();
+                process.Dispose();
+            }
+        }
+    }
+}
