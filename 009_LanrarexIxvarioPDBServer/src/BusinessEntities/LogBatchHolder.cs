@@ -454,9 +454,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities {
 
                     // The two deletes run before the cache is cleared and reloaded, so the reload
                     // sees the cleaned table.
-                    deleteStatement.cleanupLogBatch(CLEANUP_LOGBATCH.ACTIVE_BATCHES);
+                    deleteStatement.cleanupLogBatch(CLEANUP_LOGBATCH.IF_PENBATCH);
 
-                    deleteStatement.cleanupLogBatch(CLEANUP_LOGBATCH.NULL_AMOUNT);
+                    deleteStatement.cleanupLogBatch(CLEANUP_LOGBATCH.ERROR);
 
                     // If the reload fails before loadAllLogBatch returns, the cache stays empty
                     // rather than holding rows the deletes removed.
