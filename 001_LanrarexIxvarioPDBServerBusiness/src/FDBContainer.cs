@@ -5,7 +5,7 @@ using System.Runtime.Serialization;
 namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 {
 	/// <summary>
-	/// Everything the farm database tools fetch for one period (FromDate..ToDate) in one call;
+	/// Everything the farm database tools fetch for one period in one call;
 	/// Success tells that every list was loaded.
 	/// </summary>
 	[Serializable()]
@@ -36,18 +36,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		{
 			fromDate = dbFromDate;
 			toDate = dbToDate;
-		}
-
-		public DateTime FromDate
-		{
-			get { return fromDate; }
-			set { fromDate = value; }
-		}
-
-		public DateTime ToDate
-		{
-			get { return toDate; }
-			set { toDate = value; }
 		}
 
 		public bool Success

@@ -60,9 +60,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 			penPcid = dbPenPcid;
 		}
 
-		/// <summary>
-		/// Same as clone().
-		/// </summary>
 		public MP_Mixsilo cloneMixSilo()
 		{
 			return this.clone();

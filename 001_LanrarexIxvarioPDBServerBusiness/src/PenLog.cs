@@ -116,14 +116,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 			set { timeStamp_DateTime = value; }
 		}
 
-		/// <summary>
-		/// Returns a shallow copy of this instance: lists and referenced objects are shared.
-		/// </summary>
-		public PenLog clone()
-		{
-			return (PenLog)this.MemberwiseClone();
-		}
-
 		public PenLog(SerializationInfo info, StreamingContext context)
 		{
 			SerializationHelper.deserializeObject(info, this);

@@ -61,20 +61,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 			set { plantType = value; }
 		}
 
-		public int CompType
-		{
-			get { return compType; }
-			set { compType = value; }
-		}
-
-		/// <summary>
-		/// Returns a shallow copy of this instance: lists and referenced objects are shared.
-		/// </summary>
-		public PlantDefinition clone()
-		{
-			return (PlantDefinition)this.MemberwiseClone();
-		}
-
 		public PlantDefinition(SerializationInfo info, StreamingContext context)
 		{
 			SerializationHelper.deserializeObject(info, this);

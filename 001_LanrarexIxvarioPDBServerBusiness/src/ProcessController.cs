@@ -59,14 +59,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 			set { farmName = value; }
 		}
 
-		/// <summary>
-		/// Returns a shallow copy of this instance: lists and referenced objects are shared.
-		/// </summary>
-		public ProcessController clone()
-		{
-			return (ProcessController)this.MemberwiseClone();
-		}
-
 		public ProcessController(SerializationInfo info, StreamingContext context)
 		{
 			SerializationHelper.deserializeObject(info, this);

@@ -3,8 +3,7 @@ using System;
 namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 {
 	/// <summary>
-	/// Thrown when a component of another PDB server has no silo to take it from; ComponentId
-	/// names the component.
+	/// Thrown when a component of another PDB server has no silo to take it from.
 	/// </summary>
 	public class RemoteComponentHasNoSiloException : Exception
 	{
@@ -14,11 +13,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 			: base(message, innerException)
 		{
 			this.componentId = componentId;
-		}
-
-		public int ComponentId
-		{
-			get { return componentId; }
 		}
 	}
 }

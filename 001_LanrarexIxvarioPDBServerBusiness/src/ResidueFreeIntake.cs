@@ -48,9 +48,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 			this.smallInt20 = smallint20 ? 1 : 0;
 		}
 
-		/// <summary>
-		/// Returns a copy holding the same values.
-		/// </summary>
 		public override ProgramLine clone()
 		{
 			return (ProgramLine)this.MemberwiseClone();

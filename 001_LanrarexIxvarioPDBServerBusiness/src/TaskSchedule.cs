@@ -76,14 +76,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 			set { mixingSpeed = value; }
 		}
 
-		/// <summary>
-		/// Returns a shallow copy of this instance: lists and referenced objects are shared.
-		/// </summary>
-		public TaskSchedule clone()
-		{
-			return (TaskSchedule)this.MemberwiseClone();
-		}
-
 		public TaskSchedule(SerializationInfo info, StreamingContext context)
 		{
 			SerializationHelper.deserializeObject(info, this);

@@ -18,11 +18,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		{
 		}
 
-		public void Add(V_Climate item)
-		{
-			List.Add(item);
-		}
-
 		public V_Climate this[int index]
 		{
 			get { return (V_Climate)List[index]; }

@@ -18,11 +18,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		{
 		}
 
-		public void Add(V_ControlMode item)
-		{
-			List.Add(item);
-		}
-
 		public V_ControlMode this[int index]
 		{
 			get { return (V_ControlMode)List[index]; }

@@ -18,11 +18,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		{
 		}
 
-		public void Add(V_ExtraSystem item)
-		{
-			List.Add(item);
-		}
-
 		public V_ExtraSystem this[int index]
 		{
 			get { return (V_ExtraSystem)List[index]; }

@@ -18,11 +18,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		{
 		}
 
-		public void Add(V_RoomView item)
-		{
-			List.Add(item);
-		}
-
 		public V_RoomView this[int index]
 		{
 			get { return (V_RoomView)List[index]; }

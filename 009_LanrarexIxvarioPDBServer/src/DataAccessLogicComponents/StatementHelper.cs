@@ -114,9 +114,6 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             }
         }
 
-        /// <summary>
-        /// Reads the rows of a SELECT.
-        /// </summary>
         internal static DataTable select(string sql)
         {
             FbConnection myConnection = Connection.Instance.MyConnection;

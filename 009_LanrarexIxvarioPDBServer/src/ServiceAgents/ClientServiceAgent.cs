@@ -53,11 +53,6 @@ namespace Lanrarex.Ixvario.PDBServer.ServiceAgents
             dispatcher.Add(client);
         }
 
-        public void detachClient(MarshalByRefObject client)
-        {
-            dispatcher.Remove(client);
-        }
-
         /// <summary>Tells the subscribers of the type about the entity, except the client whose call made the change.</summary>
         public void updateEntitySubscribers(EntityType type, object entity, Status status)
         {
