@@ -142,11 +142,16 @@ namespace SerialNET
         // Waits until input is there (at most until the given time) and adds it to pending.
         private bool Fill(DateTime until)
         {
-            int wait = (int)(until - DateTime.Now).TotalMilliseconds;
             PollFd[] fds = new PollFd[1];
             fds[0].fd = stream.SafeFileHandle.DangerousGetHandle().ToInt32();
             fds[0].events = 1; // POLLIN
-            if (poll(fds, 1, wait < 0 ? 0 : wait) <= 0 || (fds[0].revents & 1) == 0)
+            int ready;
+            do	// poll again when a signal (e.g. the runtime's garbage collector) interrupted it: EINTR
+            {
+                int wait = (int)(until - DateTime.Now).TotalMilliseconds;
+                ready = poll(fds, 1, wait < 0 ? 0 : wait);
+            } while (ready < 0 && Marshal.GetLastWin32Error() == 4);
+            if (ready <= 0 || (fds[0].revents & 1) == 0)
                 return false;
             byte[] buf = new byte[4096];
             int n = stream.Read(buf, 0, buf.Length);
