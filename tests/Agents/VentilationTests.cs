@@ -46,10 +46,7 @@ namespace AgentTests
         [Fact]
         public void AGuiClientWritesAndReadsBackAControllerTable()
         {
-            string repo = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ".."));
-            string seed = Path.Combine(dir, "seed.sql");
-            File.WriteAllText(seed, File.ReadAllText(Path.Combine(repo, "007_RunPDBServer/db/seed-ventilation.sql"))
-                .Replace("VALUES (64, 1, 0, 1)", "VALUES (64, 12, 0, 12)"));
+            string seed = ServerProcess.Seed("seed-ventilation.sql", "UPDATE systemsettings SET value1 = 12, doublevalue = 12 WHERE id = 64;");
             using (ServerProcess server = new ServerProcess(2, seed, 18720))
             {
                 Assert.True(server.WaitFor("Press Return to close the server", 120), server.Output);

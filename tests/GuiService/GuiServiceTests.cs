@@ -36,15 +36,6 @@ namespace GuiService.Tests
             return (IGuiServiceInterface)Activator.GetObject(typeof(IGuiServiceInterface), "gtcp://127.0.0.1:" + port + "/GuiServiceInterface");
         }
 
-        /// <summary>The seed file with the rows a test needs added, as a file create-db.sh takes.</summary>
-        public static string Seed(string seed, string extraSql)
-        {
-            string repo = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ".."));
-            string file = Path.Combine(Path.GetTempPath(), "gui-seed-" + Guid.NewGuid().ToString("N") + ".sql");
-            File.WriteAllText(file, File.ReadAllText(Path.Combine(repo, "007_RunPDBServer/db/" + seed)) + "\n" + extraSql + "\nCOMMIT;\n");
-            return file;
-        }
-
         /// <summary>Waits for the server to run; one that does not is stopped with its fixture.</summary>
         public static void WaitForStart(ServerProcess server, IDisposable fixture)
         {
@@ -87,7 +78,7 @@ namespace GuiService.Tests
 
         public MillServer()
         {
-            seed = GuiClient.Seed("seed-mill.sql",
+            seed = ServerProcess.Seed("seed-mill.sql",
                 "INSERT INTO scale (id, name) VALUES (0, '');\n" +
                 "INSERT INTO iomodule (id, modultype) VALUES (1, 1);\n" +
                 "INSERT INTO physicio (tid, physicid, exittype, fk_iomodule_id) VALUES (1, 1, 7, 1);\n" +
@@ -190,7 +181,7 @@ namespace GuiService.Tests
 
         public VentilationServer()
         {
-            seed = GuiClient.Seed("seed-ventilation.sql",
+            seed = ServerProcess.Seed("seed-ventilation.sql",
                 "UPDATE systemsettings SET value1 = 3 WHERE id = 40;\n" +
                 "UPDATE systemsettings SET value1 = 9600 WHERE id = 41;\n" +
                 "UPDATE systemsettings SET value1 = 1234 WHERE id = 15;\n" +

@@ -24,9 +24,7 @@ namespace Interpreter.Tests
         {
             DateTime now = DateTime.Now;
             DateTime start = now.Date.AddHours(now.Hour).AddMinutes(now.Minute + (now.Second < 30 ? 1 : 2));
-            string repo = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ".."));
-            string seed = Path.GetTempFileName();
-            File.WriteAllText(seed, File.ReadAllText(Path.Combine(repo, "007_RunPDBServer/db/seed-liquidfeeding.sql")) + Rows(start));
+            string seed = ServerProcess.Seed("seed-liquidfeeding.sql", Rows(start));
             try
             {
                 using (ServerProcess server = new ServerProcess(3, seed, 18730, "-rfnas:true"))

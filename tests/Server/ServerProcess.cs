@@ -50,6 +50,18 @@ namespace Server.Tests
             process.BeginErrorReadLine();
         }
 
+        /// <summary>
+        /// A seed file for create-db.sh: the repository's seed (by INPUT, which finds the files
+        /// that seed INPUTs beside it) and then the rows a test adds.
+        /// </summary>
+        public static string Seed(string seed, string extraSql)
+        {
+            string repo = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ".."));
+            string file = Path.Combine(Path.GetTempPath(), "seed-" + Guid.NewGuid().ToString("N") + ".sql");
+            File.WriteAllText(file, "INPUT '" + Path.Combine(repo, "007_RunPDBServer/db/" + seed) + "';\n" + extraSql + "\nCOMMIT;\n");
+            return file;
+        }
+
         /// <summary>What the server printed so far.</summary>
         public string Output
         {

@@ -7,99 +7,30 @@ using Lanrarex.Ixvario.PDBServer.ServiceAgents;
 
 namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 {
-    public partial class ResidueFreeFeeding_BW : ProgramLine_BW, IAlarmObserver, ISetPointObserver, IIOMessageObserver
+    public partial class ResidueFreeFeeding_BW : FeedDistributionBase_BW, ProgramLine_BW, IAlarmObserver, ISetPointObserver, IIOMessageObserver
     {
         private static ResidueFreeFeeding_BW instance = null;
         private static object m_instanceLock = new object();
 
-        private void informGui(OperationMessage operationMessage)
+        protected override bool ShouldBeRunning
         {
-            if (operationMessage != null)
-                ClientServiceAgent.Instance.programLineStatus(operationMessage);
+            get { return m_shouldBeRunning; }
         }
 
-        private void savePersistentProgramLineStateToDatabase(PersistentProgramLineState persistentProgramLineState)
+        protected override int LineScaleId
         {
-            if (!PersistentProgramLineStateHolder.Instance.updatePersistentProgramLineState(persistentProgramLineState).Succeed)
-                throw new DatabaseErrorException("Update persistentProgramLineState failed");
+            get { return m_programLine.ScaleId; }
         }
 
-        private void saveLogEventToDatabase(LogEvent logEvent)
+        protected override int LineMixId
         {
-            if (!LogEventHolder.Instance.insertLogEventDB(logEvent).Succeed)
-            {
-                createHardAlarm(HARD_ALARM_TYPE.HARD_ALARM_TYPE_DATABASE_ERROR, HARD_ALARM_DESCRIPTION.DATABASE_ERROR, m_programLine.ScaleId, 0, 0);
-                throw new DatabaseErrorException("insertLogEventDB failed");
-            }
+            get { return m_mixId; }
         }
 
-        private void savePenCloneToDataBase(Pen pen)
-        {
-            if (!PenHolder.Instance.updatePenWithOutLog(pen))
-                throw new DatabaseErrorException("updatePen failed for pen " + pen.Id);
-        }
-
-        /// <summary>
-        /// A stop cuts a sequence off before its next IO message.
-        /// </summary>
-        private void executeIOMsg(IOMsg msg)
-        {
-            if (!m_shouldBeRunning)
-                throw new StopProgramLineException("ShouldBeRunning == false");
-            if (!ExecuteIOMsg.Instance.executeIOMsg(msg))
-            {
-                if (OperationModeHandler.Instance.OperationMode == OperationMode.OP_FORCE)
-                    throw new ExecuteIOMsgFailedExeception("executeIOMsg failed");
-            }
-        }
-
-        private void createHardAlarm(HARD_ALARM_TYPE alarmType, HARD_ALARM_DESCRIPTION alarmDescription, int scaleId, int int1, int int2)
-        {
-            AlarmController.Instance.systemHardAlarm(new HardAlarm(UniqueIdCreater.Instance.getUniqueId(), alarmType, alarmDescription,
-                scaleId, HARD_ALARM_STATUS.NEW, ProgramClock.Instance.getTime(), Clock.Instance.getTime(), 0, int1, int2, 0, 0, 0, 0));
-        }
-
-        private void createHardAlarm(HARD_ALARM_TYPE alarmType, HARD_ALARM_DESCRIPTION alarmDescription, int scaleId, int int1,
-            HARD_ALARM_DESCRIPTION_ENUM enum1)
-        {
-            HardAlarm hardAlarm = new HardAlarm(UniqueIdCreater.Instance.getUniqueId(), alarmType, alarmDescription,
-                scaleId, HARD_ALARM_STATUS.NEW, ProgramClock.Instance.getTime(), Clock.Instance.getTime(), 0, int1, 0, 0, 0, 0, 0);
-            hardAlarm.Enum1 = enum1;
-            AlarmController.Instance.systemHardAlarm(hardAlarm);
-        }
-
-        private Pipe getPipeToPen(Pen pen)
-        {
-            Result result = PipeHolder.Instance.locatePipe(pen.Id);
-            if (!result.Succeed)
-                throw new GetObjectFailedException("locatePipe for pen " + pen.Id + " failed");
-            return (Pipe)result.EntityObject;
-        }
-
-        private double calculationPen100ProcentDistibutionAmountInKg(Pen pen)
-        {
-            return MixFunctions.Instance.calcPenAmountInKg(pen, 0, pen.Mixture);
-        }
-
-        /// <summary>
-        /// The scale raises eventId when its content passes thresholdInKg; eventOnCANSucceeded
-        /// receives it.
-        /// </summary>
         private void setThresholdToScale(Scale scale, double thresholdInKg, int eventId)
         {
             m_scalethresholdInKg = thresholdInKg;
-            IOMessageHandler.Instance.subscribeEvent(this, eventId);
-            IOMsg msg = new IOMsg();
-            msg.Id = UniqueIdCreater.Instance.getUniqueId();
-            IODataMessage threshold = new IODataMessage();
-            threshold.LogicalId = scale.FK_LogicIO_ID;
-            threshold = LogicalToPhysicalHolder.Instance.getPhysicalId(threshold);
-            threshold.IoMessageType = IO_MESSAGE_TYPE.SET_SCALE_THRESHOLD;
-            threshold.Threshold = MixFunctions.Instance.calculateScaleADSignalValue(scale.Id, thresholdInKg);
-            threshold.TheValue = threshold.Threshold;
-            threshold.EventID = eventId;
-            msg.addDataMessage(threshold);
-            executeIOMsg(msg);
+            sendScaleThreshold(scale, thresholdInKg, eventId);
         }
 
         private void clearEventOnCan(int eventId)
@@ -125,56 +56,15 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
         }
 
         /// <summary>
-        /// The lists are kept in feeding order: without a pen the first entry, else the entry after
-        /// that pen's; null at the end.
-        /// </summary>
-        private FeedingPenData getNextFeedingPenData(ArrayList feedingPenDataAL, Pen currentPen)
-        {
-            if (feedingPenDataAL == null || feedingPenDataAL.Count == 0)
-                return null;
-            if (currentPen == null)
-                return (FeedingPenData)feedingPenDataAL[0];
-            for (int i = 0; i < feedingPenDataAL.Count - 1; i++)
-            {
-                if (((FeedingPenData)feedingPenDataAL[i]).Pen.Id == currentPen.Id)
-                    return (FeedingPenData)feedingPenDataAL[i + 1];
-            }
-            return null;
-        }
-
-        private System.Timers.Timer startFlagTimer(double seconds, System.Timers.ElapsedEventHandler handler)
-        {
-            System.Timers.Timer timer = new System.Timers.Timer(Math.Max(1, seconds * 1000));
-            timer.AutoReset = false;
-            timer.Elapsed += handler;
-            timer.Start();
-            return timer;
-        }
-
-        private void waitForFlag(ref bool flag)
-        {
-            while (!flag)
-            {
-                if (!m_shouldBeRunning)
-                    throw new StopProgramLineException("ShouldBeRunning == false");
-                Thread.Sleep(100);
-            }
-        }
-
-        /// <summary>
         /// Drives the shutoff valve fully open (UP for the valve's running time) and stops it.
         /// </summary>
         private void openShutOffValve(int scaleId)
         {
-            IOMsg msg = new IOMsg();
-            msg.Id = UniqueIdCreater.Instance.getUniqueId();
-            executeIOMsg(ScaleEquipment_BC.Instance.addShutOffValve(scaleId, SHUTOFF_VALVE.UP, msg));
+            driveShutOffValve(scaleId, SHUTOFF_VALVE.UP);
             m_shutOffValveOpen = false;
             m_openShutOffValveTimer = startFlagTimer(shutOffValveOpenTimeInSec, new System.Timers.ElapsedEventHandler(m_openShutOffValveTimer_Elapsed));
             waitForFlag(ref m_shutOffValveOpen);
-            msg = new IOMsg();
-            msg.Id = UniqueIdCreater.Instance.getUniqueId();
-            executeIOMsg(ScaleEquipment_BC.Instance.addShutOffValve(scaleId, SHUTOFF_VALVE.STOP, msg));
+            driveShutOffValve(scaleId, SHUTOFF_VALVE.STOP);
             if (m_equipmentMessage != null)
             {
                 m_equipmentMessage.ShutOffValveActive = true;
@@ -192,23 +82,17 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             m_shutOffValveIsInPosition = false;
             if (downTime > 0)
             {
-                IOMsg msg = new IOMsg();
-                msg.Id = UniqueIdCreater.Instance.getUniqueId();
-                executeIOMsg(ScaleEquipment_BC.Instance.addShutOffValve(scaleId, SHUTOFF_VALVE.DOWN, msg));
+                driveShutOffValve(scaleId, SHUTOFF_VALVE.DOWN);
                 m_setShutOffValveInPositionTimer = startFlagTimer(downTime, new System.Timers.ElapsedEventHandler(m_setShutOffValveInPositionTimer_Elapsed));
                 waitForFlag(ref m_shutOffValveIsInPosition);
-                msg = new IOMsg();
-                msg.Id = UniqueIdCreater.Instance.getUniqueId();
-                executeIOMsg(ScaleEquipment_BC.Instance.addShutOffValve(scaleId, SHUTOFF_VALVE.STOP, msg));
+                driveShutOffValve(scaleId, SHUTOFF_VALVE.STOP);
             }
             m_shutOffValveIsInPosition = true;
         }
 
         private void closeShutOffValve(int scaleId)
         {
-            IOMsg msg = new IOMsg();
-            msg.Id = UniqueIdCreater.Instance.getUniqueId();
-            executeIOMsg(ScaleEquipment_BC.Instance.addShutOffValve(scaleId, SHUTOFF_VALVE.CLOSE, msg));
+            driveShutOffValve(scaleId, SHUTOFF_VALVE.CLOSE);
             m_shutOffValveOpen = false;
             if (m_equipmentMessage != null)
             {

@@ -288,17 +288,5 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             if (!BatchHolder.Instance.regNewBatchOnPipe(feedScale.ActualContentBatch, remainsOnPipeBatches, pushedOutBatches, 0, new LogEvent(), m_persistentProgramLineState.clone()).Succeed)
                 throw new DatabaseErrorException("regNewBatchOnPipe failed");
         }
-
-        private void createStartAtPenLogEvent(int penId)
-        {
-            saveLogEventToDatabase(new LogEvent(Clock.Instance.getTime(), LOGEVENT_ENTRY_TYPE.START_DISTRIBUTION_OF_MIX_int1_FROM_PEN_NO_int2,
-                LOGEVENT_LOG_GROUP.PERIODE_PROGRAM, m_programLine.ScaleId, 0, m_mixId, penId));
-        }
-
-        private void createStopAtPenLogEvent(int penId)
-        {
-            saveLogEventToDatabase(new LogEvent(Clock.Instance.getTime(), LOGEVENT_ENTRY_TYPE.STOP_DISTRIBUTION_OF_MIX_int1_AT_PEN_NO_int2,
-                LOGEVENT_LOG_GROUP.PERIODE_PROGRAM, m_programLine.ScaleId, 0, m_mixId, penId));
-        }
     }
 }

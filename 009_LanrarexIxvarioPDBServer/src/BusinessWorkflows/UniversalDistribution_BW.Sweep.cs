@@ -481,18 +481,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             m_penNoXXXXQuantityTooSmallMix2 = false;
         }
 
-        private void createStartAtPenLogEvent(int penId)
-        {
-            saveLogEventToDatabase(new LogEvent(Clock.Instance.getTime(), LOGEVENT_ENTRY_TYPE.START_DISTRIBUTION_OF_MIX_int1_FROM_PEN_NO_int2,
-                LOGEVENT_LOG_GROUP.PERIODE_PROGRAM, m_programLine.ScaleId, 0, m_mixId, penId));
-        }
-
-        private void createStopAtPenLogEvent(int penId)
-        {
-            saveLogEventToDatabase(new LogEvent(Clock.Instance.getTime(), LOGEVENT_ENTRY_TYPE.STOP_DISTRIBUTION_OF_MIX_int1_AT_PEN_NO_int2,
-                LOGEVENT_LOG_GROUP.PERIODE_PROGRAM, m_programLine.ScaleId, 0, m_mixId, penId));
-        }
-
         private IntakeParam createIntakeParam(int componentId, int alternativeComponentId, double quantity)
         {
             return new IntakeParam(m_scale.Id, m_programLine.DigitalAgitatorSpeed, m_programLine.AnalogAgitatorSpeed, componentId, alternativeComponentId,

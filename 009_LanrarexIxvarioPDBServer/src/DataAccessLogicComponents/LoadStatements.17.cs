@@ -19,24 +19,14 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 
         public Hashtable loadAllSystemSettings()
         {
-            Hashtable result = new Hashtable();
-            foreach (DataRow row in StatementHelper.select("SELECT id, value1, longvalue, doublevalue FROM systemsettings").Rows)
-            {
-                SystemSettings systemSettings = (SystemSettings)StatementHelper.create(typeof(SystemSettings), row);
-                result[systemSettings.Id] = systemSettings;
-            }
-            return result;
+            return loadAllKeyed(typeof(SystemSettings), "SELECT id, value1, longvalue, doublevalue FROM systemsettings",
+                delegate(object e) { return ((SystemSettings)e).Id; });
         }
 
         public Hashtable loadAllIOModuls()
         {
-            Hashtable result = new Hashtable();
-            foreach (DataRow row in StatementHelper.select("SELECT id, modultype, canbusmodultype, status, fk_canbus_port FROM iomodule").Rows)
-            {
-                IOModule ioModule = (IOModule)StatementHelper.create(typeof(IOModule), row);
-                result[ioModule.Id] = ioModule;
-            }
-            return result;
+            return loadAllKeyed(typeof(IOModule), "SELECT id, modultype, canbusmodultype, status, fk_canbus_port FROM iomodule",
+                delegate(object e) { return ((IOModule)e).Id; });
         }
 
         public PersistentProgramLineState loadPersistentProgramLineState()
@@ -69,15 +59,14 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
         /// </summary>
         public Hashtable loadPersistentParallelOutActivated()
         {
-            Hashtable result = new Hashtable();
-            foreach (DataRow row in StatementHelper.select("SELECT programprocessnumber, stepnumber, activationmode, timeleft, tuplestate, " +
+            return loadAllKeyed(typeof(PersistentParallelOutActivated), "SELECT programprocessnumber, stepnumber, activationmode, timeleft, tuplestate, " +
                 "logicalout1, logicalout2, logicalout3, logicalout4, logicalout5, logicalout6, logicalout7, logicalout8, logicalout9, logicalout10 " +
-                "FROM persistentparalleloutactivated").Rows)
-            {
-                PersistentParallelOutActivated p = (PersistentParallelOutActivated)StatementHelper.create(typeof(PersistentParallelOutActivated), row);
-                result[p.ProgramProcessNumber + "," + p.StepNumber] = p;
-            }
-            return result;
+                "FROM persistentparalleloutactivated",
+                delegate(object e)
+                {
+                    PersistentParallelOutActivated p = (PersistentParallelOutActivated)e;
+                    return p.ProgramProcessNumber + "," + p.StepNumber;
+                });
         }
 
         /// <summary>
@@ -85,71 +74,45 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
         /// </summary>
         public Hashtable loadAllSectionValues()
         {
-            Hashtable result = new Hashtable();
-            foreach (DataRow row in StatementHelper.select("SELECT sectionid, measuretime, temperature, waterusage FROM sectionvalues").Rows)
-            {
-                SectionValues v = (SectionValues)StatementHelper.create(typeof(SectionValues), row);
-                result[v.SectionId + "," + v.Time.Day + ":" + v.Time.Month + ":" + v.Time.Year + "," + v.Time.Hour + ":" + v.Time.Minute + ":" + v.Time.Second] = v;
-            }
-            return result;
+            return loadAllKeyed(typeof(SectionValues), "SELECT sectionid, measuretime, temperature, waterusage FROM sectionvalues",
+                delegate(object e)
+                {
+                    SectionValues v = (SectionValues)e;
+                    return v.SectionId + "," + v.Time.Day + ":" + v.Time.Month + ":" + v.Time.Year + "," + v.Time.Hour + ":" + v.Time.Minute + ":" + v.Time.Second;
+                });
         }
 
         public Hashtable loadAllProgramProcess()
         {
-            Hashtable result = new Hashtable();
-            foreach (DataRow row in StatementHelper.select("SELECT programprocessnumber, name, starttime, duration, actualstarttime FROM programprocess").Rows)
-            {
-                ProgramProcess p = (ProgramProcess)StatementHelper.create(typeof(ProgramProcess), row);
-                result[p.ProgramProcessNumber] = p;
-            }
-            return result;
+            return loadAllKeyed(typeof(ProgramProcess), "SELECT programprocessnumber, name, starttime, duration, actualstarttime FROM programprocess",
+                delegate(object e) { return ((ProgramProcess)e).ProgramProcessNumber; });
         }
 
         public Hashtable loadAllLogProgramProcesses()
         {
-            Hashtable result = new Hashtable();
-            foreach (DataRow row in StatementHelper.select("SELECT id, pcid, programprocessno, starttime, stoptime, startstep, stopstep, name FROM logprogramprocess").Rows)
-            {
-                LogProgramProcess l = (LogProgramProcess)StatementHelper.create(typeof(LogProgramProcess), row);
-                result[l.Id] = l;
-            }
-            return result;
+            return loadAllKeyed(typeof(LogProgramProcess), "SELECT id, pcid, programprocessno, starttime, stoptime, startstep, stopstep, name FROM logprogramprocess",
+                delegate(object e) { return ((LogProgramProcess)e).Id; });
         }
 
         public Hashtable loadAllLogOrders()
         {
-            Hashtable result = new Hashtable();
-            foreach (DataRow row in StatementHelper.select("SELECT id, retaf, datotid, pcidclient, pcid, scaleidclient, scaleid, ifcomponentid, ifmixesid, orderedamount, " +
+            return loadAllKeyed(typeof(LogOrder), "SELECT id, retaf, datotid, pcidclient, pcid, scaleidclient, scaleid, ifcomponentid, ifmixesid, orderedamount, " +
                 "ana_v_1, ana_v_2, ana_v_3, ana_v_4, ana_v_5, ana_v_6, ana_v_7, ana_v_8, ana_v_9, ana_v_10, ana_v_11, ana_v_12, status, siloid, priority, " +
-                "mixid, mixname, deliveryplantid, mixtureid, mixsiloid1, mixsiloid2, percentofmixsilo1, percentofmixsilo2, ordertype, receiverid, amount FROM logorder").Rows)
-            {
-                LogOrder l = (LogOrder)StatementHelper.create(typeof(LogOrder), row);
-                result[l.Id] = l;
-            }
-            return result;
+                "mixid, mixname, deliveryplantid, mixtureid, mixsiloid1, mixsiloid2, percentofmixsilo1, percentofmixsilo2, ordertype, receiverid, amount FROM logorder",
+                delegate(object e) { return ((LogOrder)e).Id; });
         }
 
         public Hashtable loadAllLogOnOffs()
         {
-            Hashtable result = new Hashtable();
-            foreach (DataRow row in StatementHelper.select("SELECT tid, userid, logtime, status FROM logonoff").Rows)
-            {
-                LogOnOff l = (LogOnOff)StatementHelper.create(typeof(LogOnOff), row);
-                result[l.Tid] = l;
-            }
-            return result;
+            return loadAllKeyed(typeof(LogOnOff), "SELECT tid, userid, logtime, status FROM logonoff",
+                delegate(object e) { return ((LogOnOff)e).Tid; });
         }
 
         public Hashtable loadAllLogBatch()
         {
-            Hashtable result = new Hashtable();
-            foreach (DataRow row in StatementHelper.select("SELECT tid, retaf, datotid, transactionno, transactiontype, status, actualamount, description, " +
-                "fk_logorder_tid, fk_ifpen_id, fk_ifpen_tid, fk_scale_id, fk_ifsilo_id, fk_batch_id, fk_tobatch_id, calcfeedamount, batchpcid FROM logbatch").Rows)
-            {
-                LogBatch l = (LogBatch)StatementHelper.create(typeof(LogBatch), row);
-                result[l.Tid] = l;
-            }
-            return result;
+            return loadAllKeyed(typeof(LogBatch), "SELECT tid, retaf, datotid, transactionno, transactiontype, status, actualamount, description, " +
+                "fk_logorder_tid, fk_ifpen_id, fk_ifpen_tid, fk_scale_id, fk_ifsilo_id, fk_batch_id, fk_tobatch_id, calcfeedamount, batchpcid FROM logbatch",
+                delegate(object e) { return ((LogBatch)e).Tid; });
         }
 
         /// <summary>
@@ -162,35 +125,20 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 
         public Hashtable loadAllDeliveryPlants()
         {
-            Hashtable result = new Hashtable();
-            foreach (DataRow row in StatementHelper.select("SELECT id, speedindiscprmin, name, minimumspeedindisc, minimumspeedinsec FROM deliveryplant").Rows)
-            {
-                DF_DeliveryPlant d = (DF_DeliveryPlant)StatementHelper.create(typeof(DF_DeliveryPlant), row);
-                result[d.Id] = d;
-            }
-            return result;
+            return loadAllKeyed(typeof(DF_DeliveryPlant), "SELECT id, speedindiscprmin, name, minimumspeedindisc, minimumspeedinsec FROM deliveryplant",
+                delegate(object e) { return ((DF_DeliveryPlant)e).Id; });
         }
 
         public Hashtable loadAllDeliveryPlantOutlet()
         {
-            Hashtable result = new Hashtable();
-            foreach (DataRow row in StatementHelper.select("SELECT id, deliveryplantid, deliveryplantlevelid, distanceindiscstooutlet, outlettype FROM deliveryplantoutlet").Rows)
-            {
-                DF_DeliveryPlantOutlet d = (DF_DeliveryPlantOutlet)StatementHelper.create(typeof(DF_DeliveryPlantOutlet), row);
-                result[d.getUniqueKey()] = d;
-            }
-            return result;
+            return loadAllKeyed(typeof(DF_DeliveryPlantOutlet), "SELECT id, deliveryplantid, deliveryplantlevelid, distanceindiscstooutlet, outlettype FROM deliveryplantoutlet",
+                delegate(object e) { return ((DF_DeliveryPlantOutlet)e).getUniqueKey(); });
         }
 
         public Hashtable loadAllActiveDeliveries()
         {
-            Hashtable result = new Hashtable();
-            foreach (DataRow row in StatementHelper.select("SELECT " + ACTIVEDELIVERY_COLUMNS + " FROM activedelivery").Rows)
-            {
-                DF_ActiveDelivery d = (DF_ActiveDelivery)StatementHelper.create(typeof(DF_ActiveDelivery), row);
-                result[d.ReceiverId] = d;
-            }
-            return result;
+            return loadAllKeyed(typeof(DF_ActiveDelivery), "SELECT " + ACTIVEDELIVERY_COLUMNS + " FROM activedelivery",
+                delegate(object e) { return ((DF_ActiveDelivery)e).ReceiverId; });
         }
 
         internal const string ACTIVEDELIVERY_COLUMNS = "receiverid, deliveryplantid, receivertype, dp_disccounter_fhstart, dp_disccounter_fhstop, " +

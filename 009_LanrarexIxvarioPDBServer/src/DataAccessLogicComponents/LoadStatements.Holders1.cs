@@ -24,46 +24,46 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
         /// Every row of the table built through the entity's database constructor, keyed by
         /// keyOf.
         /// </summary>
-        private delegate object Holders1Key(object entity);
+        private delegate object EntityKey(object entity);
 
-        private static Hashtable loadAllHolders1(Type type, string sql, Holders1Key keyOf)
+        private static Hashtable loadAllKeyed(Type type, string sql, EntityKey keyOf)
         {
             Hashtable result = new Hashtable();
             foreach (DataRow row in StatementHelper.select(sql).Rows)
             {
                 object entity = StatementHelper.create(type, row);
-                result.Add(keyOf(entity), entity);
+                result[keyOf(entity)] = entity;
             }
             return result;
         }
 
         public Hashtable loadAllPhysicIO()
         {
-            return loadAllHolders1(typeof(PhysicIO), "SELECT tid, physicid, exittype, fk_iomodule_id, isinverted, analoginmode, digitalinmode FROM physicio",
+            return loadAllKeyed(typeof(PhysicIO), "SELECT tid, physicid, exittype, fk_iomodule_id, isinverted, analoginmode, digitalinmode FROM physicio",
                 delegate(object e) { return ((PhysicIO)e).Tid; });
         }
 
         public Hashtable loadAllLogicIO()
         {
-            return loadAllHolders1(typeof(LogicIO), "SELECT logicid, name, logicstate, fk_physicio_tid FROM logicio",
+            return loadAllKeyed(typeof(LogicIO), "SELECT logicid, name, logicstate, fk_physicio_tid FROM logicio",
                 delegate(object e) { return ((LogicIO)e).LogicId; });
         }
 
         public Hashtable loadAllIsHeavyThreaded()
         {
-            return loadAllHolders1(typeof(IsHeavyThreaded), "SELECT id, physicio_tid, heavythreadphysicio_tid, alloctype FROM isheavythreaded",
+            return loadAllKeyed(typeof(IsHeavyThreaded), "SELECT id, physicio_tid, heavythreadphysicio_tid, alloctype FROM isheavythreaded",
                 delegate(object e) { return ((IsHeavyThreaded)e).Id; });
         }
 
         public Hashtable loadAllScales()
         {
-            return loadAllHolders1(typeof(Scale), "SELECT " + SCALE_COLUMNS + " FROM scale",
+            return loadAllKeyed(typeof(Scale), "SELECT " + SCALE_COLUMNS + " FROM scale",
                 delegate(object e) { return ((Scale)e).Id; });
         }
 
         public Hashtable loadAllScaleSettings()
         {
-            return loadAllHolders1(typeof(ScaleSettings), "SELECT scaleid, timeconstant, notchfilter, nominalsensitivity, bridgevoltage, " +
+            return loadAllKeyed(typeof(ScaleSettings), "SELECT scaleid, timeconstant, notchfilter, nominalsensitivity, bridgevoltage, " +
                 "inputoutputresistance, numberofloadcelles FROM scalesettings",
                 delegate(object e) { return ((ScaleSettings)e).ScaleId; });
         }
