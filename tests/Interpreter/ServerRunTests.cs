@@ -29,12 +29,11 @@ namespace Interpreter.Tests
             {
                 using (ServerProcess server = new ServerProcess(3, seed, 18730, "-rfnas:true"))
                 {
-                    string log = Path.Combine(server.Folder, "logs", "LOGS" + start.ToString("yyyyMMdd") + ".txt");
                     DateTime end = start.AddSeconds(60);
-                    while (DateTime.Now < end && !Read(log).Contains("Program process 1 done"))
+                    while (DateTime.Now < end && !server.Log(start).Contains("Program process 1 done"))
                         Thread.Sleep(500);
 
-                    string text = Read(log);
+                    string text = server.Log(start);
                     Assert.True(text.Contains("Program process 1 done at step 5"), server.Output + text);
                     Assert.Contains("Program process 3 step 2 resumes after breakdown", text);
                     Assert.Contains("Program clock " + start.ToShortTimeString() + " starts program process 1", text);
@@ -77,7 +76,7 @@ namespace Interpreter.Tests
             return sql.ToString();
         }
 
-        private static void Line(StringBuilder sql, int id, ProgramLineType type, int program, int step, params int[] values)
+        internal static void Line(StringBuilder sql, int id, ProgramLineType type, int program, int step, params int[] values)
         {
             string columns = "", list = "";
             for (int i = 0; i < values.Length; i++)
@@ -87,14 +86,6 @@ namespace Interpreter.Tests
             }
             sql.AppendFormat("INSERT INTO programline (id, programlinetype, stepnumber, fk_programprocess_number{0}) VALUES ({1}, {2}, {3}, {4}{5});\n",
                 columns, id, (int)type, step, program, list);
-        }
-
-        private static string Read(string file)
-        {
-            if (!File.Exists(file))
-                return "";
-            using (FileStream f = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
-                return new StreamReader(f).ReadToEnd();
         }
 
         /// <summary>"process:startstep-stopstep " of each logprogramprocess row, by process.</summary>

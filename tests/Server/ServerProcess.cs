@@ -17,7 +17,7 @@ namespace Server.Tests
         private readonly Process process;
         private readonly StringBuilder output = new StringBuilder();
 
-        public ServerProcess(int pcType, string seed, int port, string options = "")
+        public ServerProcess(int pcType, string seed, int port, string options = "", int canPort = 0)
         {
             Port = port;
             string bin = AppDomain.CurrentDomain.BaseDirectory;
@@ -41,6 +41,8 @@ namespace Server.Tests
             psi.EnvironmentVariables["MONO_IOMAP"] = "all";
             psi.EnvironmentVariables["IXVARIO_PDB_PORT"] = port.ToString();
             psi.EnvironmentVariables["GENUINECHANNELS_SENDTO"] = "127.0.0.1";
+            if (canPort > 0)
+                psi.EnvironmentVariables["IXVARIO_CANIO_PORT"] = canPort.ToString();
             process = new Process();
             process.StartInfo = psi;
             process.OutputDataReceived += delegate(object s, DataReceivedEventArgs e) { lock (output) output.AppendLine(e.Data); };
@@ -66,6 +68,16 @@ namespace Server.Tests
         public string Output
         {
             get { lock (output) return output.ToString(); }
+        }
+
+        /// <summary>The server's log file of that day (LogToFile), as far as it is written.</summary>
+        public string Log(DateTime day)
+        {
+            string file = Path.Combine(Folder, "logs", "LOGS" + day.ToString("yyyyMMdd") + ".txt");
+            if (!File.Exists(file))
+                return "";
+            using (FileStream f = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                return new StreamReader(f).ReadToEnd();
         }
 
         /// <summary>Waits until the server printed the text (or ended, or the time ran out).</summary>
