@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Text;
 using System.Threading;
 using Interpreter.Tests;
@@ -30,7 +31,7 @@ namespace AgentTests
             ServerRunTests.Line(sql, 102, ProgramLineType.WAITFORIN, 1, 2, 29101, 1);
             ServerRunTests.Line(sql, 103, ProgramLineType.Pause, 1, 3, 0);
 
-            using (IOTests.CanInterface can = new IOTests.CanInterface(19502))
+            using (CanInterface can = new CanInterface(19502))
             using (ServerProcess server = new ServerProcess(3, ServerProcess.Seed("seed-liquidfeeding.sql", sql.ToString()), 18721, "", 19502))
             {
                 Assert.True(server.WaitFor("Press Return to close the server", 120), server.Output);
@@ -44,6 +45,48 @@ namespace AgentTests
                 while (DateTime.Now < end && !server.Log(start).Contains("Program process 1 done"))
                     Thread.Sleep(500);
                 Assert.Contains("Program process 1 done at step 3", server.Log(start));
+            }
+        }
+
+        /// <summary>The CAN IO interface stand-in (bin/CanIoInterface.exe) on a port; its output collected.</summary>
+        private class CanInterface : IDisposable
+        {
+            private readonly Process process;
+            private readonly StringBuilder output = new StringBuilder();
+
+            public CanInterface(int port)
+            {
+                ProcessStartInfo psi = new ProcessStartInfo("mono", "CanIoInterface.exe " + port);
+                psi.WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory;
+                psi.UseShellExecute = false;
+                psi.RedirectStandardInput = true;
+                psi.RedirectStandardOutput = true;
+                process = Process.Start(psi);
+                process.OutputDataReceived += delegate (object s, DataReceivedEventArgs e) { lock (output) output.AppendLine(e.Data); };
+                process.BeginOutputReadLine();
+                for (int i = 0; i < 200 && !Output.Contains("listening"); i++)
+                    Thread.Sleep(100);
+                if (!Output.Contains("listening"))
+                    throw new InvalidOperationException("CanIoInterface did not start: " + Output);
+            }
+
+            public string Output
+            {
+                get { lock (output) return output.ToString(); }
+            }
+
+            public void Type(string line)
+            {
+                process.StandardInput.WriteLine(line);
+                process.StandardInput.Flush();
+            }
+
+            public void Dispose()
+            {
+                process.StandardInput.Close();
+                if (!process.WaitForExit(5000))
+                    process.Kill();
+                process.Dispose();
             }
         }
     }

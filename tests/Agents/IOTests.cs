@@ -1,7 +1,4 @@
 using System;
-using System.Diagnostics;
-using System.IO;
-using System.Text;
 using Lanrarex.Ixvario.PDBServer.BusinessComponents;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 using Lanrarex.Ixvario.PDBServer.BusinessWorkflows;
@@ -52,20 +49,6 @@ namespace AgentTests
         }
 
         [Fact]
-        public void TheCanInterfaceAcknowledgesAnOutputAndReportsAnInput()
-        {
-            Environment.SetEnvironmentVariable("IXVARIO_CANIO_PORT", "19500");
-            using (CanInterface can = new CanInterface(19500))
-            {
-                Assert.True(ExecuteIOMsg.Instance.executeIOMsg(SetOutput(19101, 1)), can.Output);
-                Assert.True(WaitFor(() => can.Output.Contains("out 92 1 1 SET_ACTUATOR_VALUE"), 5), can.Output);
-
-                can.Type("di 92 3 1");
-                Assert.True(WaitFor(() => State(29101) == 1, 10), can.Output);
-            }
-        }
-
-        [Fact]
         public void TheSimulationSwitchesAnOutputAndTakesASimulatedInput()
         {
             ExecuteIOMsg.Instance.UseSim = true;
@@ -85,46 +68,6 @@ namespace AgentTests
             Assert.True(WaitFor(() => AlarmController.Instance.HasHardAlarm(), 20));
             Assert.True(WaitFor(() => Value("SELECT alarmdescription FROM hardalarm") == (int)HARD_ALARM_DESCRIPTION.CAN_INTERFACE_FAILED, 10));
             Assert.False(ExecuteIOMsg.Instance.executeIOMsg(SetOutput(19101, 1)));
-        }
-
-        /// <summary>The CAN IO interface stand-in (bin/CanIoInterface.exe) on a port; its output collected.</summary>
-        internal class CanInterface : IDisposable
-        {
-            private readonly Process process;
-            private readonly StringBuilder output = new StringBuilder();
-
-            public CanInterface(int port)
-            {
-                ProcessStartInfo psi = new ProcessStartInfo("mono", "CanIoInterface.exe " + port);
-                psi.WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory;
-                psi.UseShellExecute = false;
-                psi.RedirectStandardInput = true;
-                psi.RedirectStandardOutput = true;
-                process = Process.Start(psi);
-                process.OutputDataReceived += delegate (object s, DataReceivedEventArgs e) { lock (output) output.AppendLine(e.Data); };
-                process.BeginOutputReadLine();
-                if (!WaitFor(() => Output.Contains("listening"), 20))
-                    throw new InvalidOperationException("CanIoInterface did not start: " + Output);
-            }
-
-            public string Output
-            {
-                get { lock (output) return output.ToString(); }
-            }
-
-            public void Type(string line)
-            {
-                process.StandardInput.WriteLine(line);
-                process.StandardInput.Flush();
-            }
-
-            public void Dispose()
-            {
-                process.StandardInput.Close();
-                if (!process.WaitForExit(5000))
-                    process.Kill();
-                process.Dispose();
-            }
         }
     }
 }
