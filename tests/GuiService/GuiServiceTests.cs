@@ -83,6 +83,9 @@ namespace GuiService.Tests
                 "INSERT INTO iomodule (id, modultype) VALUES (1, 1);\n" +
                 "INSERT INTO physicio (tid, physicid, exittype, fk_iomodule_id) VALUES (1, 1, 7, 1);\n" +
                 "INSERT INTO logicio (logicid, name, fk_physicio_tid) VALUES (10001, 'DI', 1);");
+            // The farm agent of this machine (TCP 10000), which the server registers with at its start.
+            Environment.SetEnvironmentVariable("GENUINECHANNELS_SENDTO", "127.0.0.1");
+            FarmAgentEngine.FarmAgentObjectHolder farmAgent = FarmAgentEngine.FarmAgentObjectHolder.Instance;
             Server = new ServerProcess(1, seed, 18710, "-rfnas:true");
             GuiClient.WaitForStart(Server, this);
             Gui = GuiClient.Connect(18710);
@@ -118,6 +121,19 @@ namespace GuiService.Tests
             Assert.IsType<ScaleList>(package[0]);
             Assert.IsType<MP_MixsiloList_Adv>(package[17]);
             Assert.Contains("comp_intake", ((Hashtable)package[11]).Keys.Cast<string>());
+        }
+
+        [Fact]
+        public void TheFarmAgentListsTheServer()
+        {
+            FarmAgent.PDBServer listed = null;
+            lock (FarmAgentEngine.FarmAgentObjectHolder.Instance.NodeList)
+                foreach (FarmAgent.PDBServer pdb in FarmAgentEngine.FarmAgentObjectHolder.Instance.NodeList.Values)
+                    if (pdb.Port == 18710)
+                        listed = pdb;
+            Assert.NotNull(listed);
+            Assert.Equal(PLANT_TYPE.MILL.ToString(), listed.Type.ToString());
+            Assert.Equal(1, listed.FarmId);
         }
 
         [Fact]
