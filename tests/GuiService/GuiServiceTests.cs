@@ -43,7 +43,7 @@ namespace GuiService.Tests
                 return;
             string output = server.Output;
             fixture.Dispose();
-            Assert.True(false, output);
+            Assert.Fail(output);
         }
 
         public static bool WaitFor(Func<bool> condition, int seconds)
