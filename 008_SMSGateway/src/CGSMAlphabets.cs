@@ -122,7 +122,7 @@ namespace SMSGateway
 						// character's extension code.
 						retVal += 
 							Convert.ToString((int)CGSMCharsetExtGSM.ESCAPE_CHAR, 16)+
-							Convert.ToString((int)CGSMCharsetExtGSM.FORM_FEED, 16);
+							"0" + Convert.ToString((int)CGSMCharsetExtGSM.FORM_FEED, 16);
 						// Skips the char2Hex fallback for this character.
 						continue;
 					}

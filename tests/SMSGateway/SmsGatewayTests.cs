@@ -54,11 +54,14 @@ namespace SMSGateway.Tests
 			}
 		}
 
-		[Fact]
-		public void ExtensionCharacterTakesEscapeAndCodeSeptets()
+		[Theory]
+		[InlineData("€", "9B32")]
+		[InlineData("\f", "1B05")]
+		public void ExtensionCharacterTakesEscapeAndCodeSeptets(string text, string packed)
 		{
-			// '€' is 0x1B 0x65 in the extension table: two septets, packed into 9B 32.
-			Assert.Equal("0011000B917238880900F10000AA029B32", new SmsMessageOut("€", "27838890001").getPDU());
+			// '€' is 0x1B 0x65 in the extension table: two septets, packed into 9B 32; a form
+			// feed (0x1B 0x0A) into 1B 05.
+			Assert.Equal("0011000B917238880900F10000AA02" + packed, new SmsMessageOut(text, "27838890001").getPDU());
 		}
 
 		delegate bool Condition();
