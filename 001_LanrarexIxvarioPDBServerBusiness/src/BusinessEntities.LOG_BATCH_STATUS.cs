@@ -9,14 +9,15 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         NOT_ACTIVE = 1,
         AT_DESTINATION = 2,
         BAT_DELETED = 3,
-        LOG_BATCH_STATUS_ACTIVE = 4,
-        LOG_BATCH_STATUS_NOT_ACTIVE = 5,
         FROM_BATCH = 6,
         TO_BATCH = 7,
-        INACTIVE = 8,
         DONE = 9,
         ACTIV_FEEDING = 10,
-        ACTIV = 11,
-        INACTIV = 12
+        // Other names the server uses for members above; each has that member's value.
+        LOG_BATCH_STATUS_ACTIVE = ACTIVE,
+        ACTIV = ACTIVE,
+        LOG_BATCH_STATUS_NOT_ACTIVE = NOT_ACTIVE,
+        INACTIVE = NOT_ACTIVE,
+        INACTIV = NOT_ACTIVE
     }
 }

@@ -18,10 +18,10 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		PipeToMixingTankSameDirection = 10,
 		MixingTankToPipeReverseDirection = 11,
 		PipeToMixingTankReverseDirection = 12,
-		FORWARD_BACKWARD = 13,
-		FORWARDS = 14,
-		BACKWARDS = 15,
 		// Other names the server uses for members above; each has that member's value.
-		BY_PASS = BYPASS
+		BY_PASS = BYPASS,
+		FORWARD_BACKWARD = FORWARD_AND_BACKWARD,
+		FORWARDS = FORWARD,
+		BACKWARDS = BACKWARD
 	}
 }
