@@ -11,8 +11,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 	[Serializable()]
 	public class FDBContainer : ISerializable
 	{
-		private DateTime fromDate;
-		private DateTime toDate;
 		private bool success;
 		private ArrayList batchList;
 		private ArrayList batchConsistOfList;
@@ -32,10 +30,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		{
 		}
 
+		/// <summary>The period is the caller's: the lists carry what was fetched for it.</summary>
 		public FDBContainer(DateTime dbFromDate, DateTime dbToDate)
 		{
-			fromDate = dbFromDate;
-			toDate = dbToDate;
 		}
 
 		public bool Success

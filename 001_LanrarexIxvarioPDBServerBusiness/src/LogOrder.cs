@@ -238,32 +238,10 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 			int dbIfMixesId, double dbOrderedAmount, double dbAna_v_1, double dbAna_v_2, double dbAna_v_3,
 			double dbAna_v_4, double dbAna_v_5, double dbAna_v_6, double dbAna_v_7, double dbAna_v_8, double dbAna_v_9, double dbAna_v_10,
 			double dbAna_v_11, double dbAna_v_12, LOG_ORDER_STATUS dbStatus, int siloId, int priority, String mixId, String mixName)
+			: this(dbPcIdClient, dbPcId, dbScaleIdClient, dbScaleId, dbIfMixesId, dbOrderedAmount, dbAna_v_1, dbAna_v_2, dbAna_v_3,
+				dbAna_v_4, dbAna_v_5, dbAna_v_6, dbAna_v_7, dbAna_v_8, dbAna_v_9, dbAna_v_10, dbAna_v_11, dbAna_v_12, dbStatus, siloId,
+				priority, mixId, mixName, 0, 0, 0, 0, 0, 0, DF_DELIVERY_FOR.PEN, 0, 0)
 		{
-			this.RetAf				= 0;
-			this.DatoTid			= System.DateTime.Now;
-			this.PcIdClient			= dbPcIdClient;
-			this.PcId				= dbPcId;
-			this.ScaleIdClient		= dbScaleIdClient;
-			this.ScaleId			= dbScaleId;
-			this.IfMixesId			= dbIfMixesId;
-			this.OrderedAmount		= dbOrderedAmount;
-			this.Ana_v_1			= dbAna_v_1;
-			this.Ana_v_2			= dbAna_v_2;
-			this.Ana_v_3			= dbAna_v_3;
-			this.Ana_v_4			= dbAna_v_4;
-			this.Ana_v_5			= dbAna_v_5;
-			this.Ana_v_6			= dbAna_v_6;
-			this.Ana_v_7			= dbAna_v_7;
-			this.Ana_v_8			= dbAna_v_8;
-			this.Ana_v_9			= dbAna_v_9;
-			this.Ana_v_10			= dbAna_v_10;
-			this.Ana_v_11			= dbAna_v_11;
-			this.Ana_v_12			= dbAna_v_12;
-			this.Status				= dbStatus;
-			this.SiloId				= siloId;
-			this.Priority			= priority;
-			this.MixId				= mixId;
-			this.MixName			= mixName;
 		}
 
 		/// <summary>

@@ -15,7 +15,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		private string componentName;
 		private int visible;
 		private PLANT_TYPE plantType;
-		private int compType;
 
 		public PlantDefinition()
 		{
@@ -28,7 +27,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 			componentName = dbComponentName;
 			visible = dbVisible;
 			plantType = dbPlantType;
-			compType = dbCompType;
 		}
 
 		public int Id

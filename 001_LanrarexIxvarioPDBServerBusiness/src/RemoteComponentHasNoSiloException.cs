@@ -7,12 +7,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 	/// </summary>
 	public class RemoteComponentHasNoSiloException : Exception
 	{
-		private int componentId;
-
 		public RemoteComponentHasNoSiloException(String message, Exception innerException, int componentId)
 			: base(message, innerException)
 		{
-			this.componentId = componentId;
 		}
 	}
 }

@@ -71,22 +71,11 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
             int strategyFromPenNo, int mix, int strategyToPenNo, long timeOfLastIntake, int smallestDistQuanInKgForStartUp,
             int maxWaitTimeInMinBeforeDist, int strategyPeriodEnd, int intakeNecessary, int directDistribution, int pausePeriod, int intakeMix,
             bool simpleCheck)
-            : base(id, type, stepNumber, scaleId, digitalAgitatorSpeed, analogAgitatorSpeed, fK_ProgramProcess_Number, isActive)
+            : this(id, (ProgramLineType)type, stepNumber, scaleId, (AgitatorSpeed)digitalAgitatorSpeed, analogAgitatorSpeed,
+                fK_ProgramProcess_Number, isActive, maxDistInPercentOfDailyQuan, portionQuanInPercentOfDailyQuan, intakeDistNo,
+                strategyFromPenNo, mix, strategyToPenNo, new DateTime(timeOfLastIntake), smallestDistQuanInKgForStartUp,
+                maxWaitTimeInMinBeforeDist, strategyPeriodEnd, intakeNecessary, directDistribution, pausePeriod, (INTAKE_MIX)intakeMix)
         {
-            this.MaxDistInPercentOfDailyQuan = maxDistInPercentOfDailyQuan;
-            this.PortionQuanInPercentOfDailyQuan = portionQuanInPercentOfDailyQuan;
-            this.IntakeDistNo = intakeDistNo;
-            this.StrategyFromPenNo = strategyFromPenNo;
-            this.Mix = mix;
-            this.StrategyToPenNo = strategyToPenNo;
-            this.TimeOfLastIntake = new DateTime(timeOfLastIntake);
-            this.SmallestDistQuanInKgForStartUp = smallestDistQuanInKgForStartUp;
-            this.MaxWaitTimeInMinBeforeDist = maxWaitTimeInMinBeforeDist;
-            this.StrategyPeriodEnd = strategyPeriodEnd;
-            this.IntakeNecessary = intakeNecessary;
-            this.DirectDistribution = directDistribution;
-            this.PausePeriod = pausePeriod;
-            this.IntakeMix = (INTAKE_MIX)intakeMix;
             this.SimpleCheck = simpleCheck;
         }
 
