@@ -6,7 +6,6 @@
 // removed and BroadcastReceiverHasBeenExcluded raised.
 using System;
 using System.Collections;
-using System.Reflection;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
@@ -46,11 +45,10 @@ namespace Belikov.GenuineChannels.BroadcastEngine
         public object Tag { get { return tag; } }
     }
 
-    /// <summary>What each receiver answered: receiver URI to return value, or to the exception.</summary>
+    /// <summary>Handed to the BroadcastCallFinishedHandler; the receivers' answers are not collected
+    /// (no caller reads them).</summary>
     public class ResultCollector
     {
-        public Hashtable Successful = Hashtable.Synchronized(new Hashtable());
-        public Hashtable Failed = Hashtable.Synchronized(new Hashtable());
     }
 
     public class Dispatcher
@@ -138,7 +136,7 @@ namespace Belikov.GenuineChannels.BroadcastEngine
             if (!CallIsAsync)
             {
                 foreach (ReceiverInfo info in infos)
-                    invoke(info, call, results);
+                    invoke(info, call);
                 finished(call, results);
                 return;
             }
@@ -150,28 +148,25 @@ namespace Belikov.GenuineChannels.BroadcastEngine
                 ReceiverInfo receiver = info;
                 ThreadPool.QueueUserWorkItem(delegate(object state)
                 {
-                    invoke(receiver, call, results);
+                    invoke(receiver, call);
                     if (Interlocked.Decrement(ref left) == 0)
                         finished(call, results);
                 });
             }
         }
 
-        private void invoke(ReceiverInfo info, IMethodCallMessage call, ResultCollector results)
+        private void invoke(ReceiverInfo info, IMethodCallMessage call)
         {
             try
             {
-                object answer = null;
                 if (info.GeneralBroadcastSender != null)
                     info.GeneralBroadcastSender.Send(call);
                 else
-                    answer = call.MethodBase.Invoke(info.MbrObject, call.Args);
+                    call.MethodBase.Invoke(info.MbrObject, call.Args);
                 info.ConsecutiveFails = 0;
-                results.Successful[info.Uri] = answer;
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                results.Failed[info.Uri] = e is TargetInvocationException ? e.InnerException : e;
                 int max = MaximumNumberOfConsecutiveFailsToExcludeReceiverAutomatically;
                 if (Interlocked.Increment(ref info.ConsecutiveFails) >= max && max > 0)
                 {
