@@ -53,7 +53,6 @@ namespace Belikov.GenuineChannels.BroadcastEngine
 
     public class Dispatcher
     {
-        private Type interfaceType;
         private Hashtable receivers = new Hashtable();
         private BroadcastProxy proxy;
         public bool CallIsAsync;
@@ -66,7 +65,6 @@ namespace Belikov.GenuineChannels.BroadcastEngine
 
         public Dispatcher(Type interfaceType)
         {
-            this.interfaceType = interfaceType;
             this.proxy = new BroadcastProxy(this, interfaceType);
         }
 
@@ -93,7 +91,7 @@ namespace Belikov.GenuineChannels.BroadcastEngine
             string uri = GenuineUtility.FetchDotNetUriFromMbr(receiver);
             lock (receivers)
             {
-                bool found = uri != null && receivers.ContainsKey(uri);
+                bool found = receivers.ContainsKey(uri);
                 receivers.Remove(uri);
                 return found;
             }
