@@ -91,15 +91,16 @@ namespace Belikov.GenuineChannels.GenuineUdp
         {
             name = ChannelSettings.GetString(properties, "name", "gudp");
             priority = ChannelSettings.GetInt(properties, "priority", 1);
-            string address = ChannelSettings.GetString(properties, "Address", ChannelSettings.GetString(properties, "UdpAddress", "gudp://0.0.0.0:0"));
+            string address = ChannelSettings.GetString(properties, "Address", "gudp://0.0.0.0:0");
             IPEndPoint local = ChannelSettings.ParseEndPoint(address);
-            string multicast = ChannelSettings.GetString(properties, "MulticastTo", ChannelSettings.GetString(properties, "UdpMulticastTo", null));
+            string multicast = ChannelSettings.GetString(properties, "MulticastTo", null);
+            string sendTo = ChannelSettings.SendTo;
             if (multicast != null)
             {
                 multicastTo = ChannelSettings.ParseEndPoint(multicast);
-                if (ChannelSettings.SendTo != null)
+                if (sendTo != null)
                 {
-                    multicastTo = ChannelSettings.ParseEndPoint("gbudp://" + ChannelSettings.SendTo + ":" + multicastTo.Port);
+                    multicastTo = ChannelSettings.ParseEndPoint("gbudp://" + sendTo + ":" + multicastTo.Port);
                     // sent from this host's own address, as the multicast would be, so that the
                     // receivers still know it for this host's
                     if (local.Address.Equals(IPAddress.Any))
@@ -113,10 +114,10 @@ namespace Belikov.GenuineChannels.GenuineUdp
             }
             socket = new UdpClient(local);
 
-            string joinTo = ChannelSettings.GetString(properties, "JoinTo", ChannelSettings.GetString(properties, "UdpJoinTo", null));
+            string joinTo = ChannelSettings.GetString(properties, "JoinTo", null);
             if (joinTo != null)
             {
-                IPAddress group = ChannelSettings.ParseEndPoint("gudp://" + ChannelSettings.MapHost(joinTo)).Address;
+                IPAddress group = ChannelSettings.ParseEndPoint("gudp://" + (sendTo == null ? joinTo : sendTo)).Address;
                 if ((group.GetAddressBytes()[0] & 0xF0) == 0xE0)
                     socket.JoinMulticastGroup(group);
             }
