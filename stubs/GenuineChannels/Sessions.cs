@@ -184,18 +184,18 @@ namespace Belikov.GenuineChannels.Messaging
     internal class ClientIdentitySinkProvider : IClientChannelSinkProvider
     {
         private IClientChannelSinkProvider next;
-        private ITransportContext context;
+        private Belikov.GenuineChannels.GenuineTcp.GenuineTcpChannel channel;
 
-        public ClientIdentitySinkProvider(ITransportContext context)
+        public ClientIdentitySinkProvider(Belikov.GenuineChannels.GenuineTcp.GenuineTcpChannel channel)
         {
-            this.context = context;
+            this.channel = channel;
         }
 
         public IClientChannelSinkProvider Next { get { return next; } set { next = value; } }
 
         public IClientChannelSink CreateSink(IChannelSender channel, string url, object remoteChannelData)
         {
-            return new ClientIdentitySink(next.CreateSink(channel, url, remoteChannelData), url, context);
+            return new ClientIdentitySink(next.CreateSink(channel, url, remoteChannelData), url, this.channel);
         }
     }
 
@@ -208,14 +208,13 @@ namespace Belikov.GenuineChannels.Messaging
         private string baseUrl;
         private ITransportContext context;
 
-        public ClientIdentitySink(IClientChannelSink next, string tcpUrl, ITransportContext context)
+        public ClientIdentitySink(IClientChannelSink next, string tcpUrl, Belikov.GenuineChannels.GenuineTcp.GenuineTcpChannel channel)
         {
             this.next = next;
-            this.context = context;
+            this.context = channel;
             // tcp://host:port/uri -> gtcp://host:port
-            string s = tcpUrl.Substring(tcpUrl.IndexOf("://") + 3);
-            int slash = s.IndexOf('/');
-            this.baseUrl = "gtcp://" + (slash < 0 ? s : s.Substring(0, slash));
+            string objectUri;
+            this.baseUrl = channel.Parse("g" + tcpUrl, out objectUri);
         }
 
         public IClientChannelSink NextChannelSink { get { return next; } }
