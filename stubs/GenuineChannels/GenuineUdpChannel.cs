@@ -117,7 +117,7 @@ namespace Belikov.GenuineChannels.GenuineUdp
             string joinTo = ChannelSettings.GetString(properties, "JoinTo", null);
             if (joinTo != null)
             {
-                IPAddress group = ChannelSettings.ParseEndPoint("gudp://" + (sendTo == null ? joinTo : sendTo)).Address;
+                IPAddress group = ChannelSettings.ParseEndPoint("gudp://" + ChannelSettings.MapHost(joinTo)).Address;
                 if ((group.GetAddressBytes()[0] & 0xF0) == 0xE0)
                     socket.JoinMulticastGroup(group);
             }
