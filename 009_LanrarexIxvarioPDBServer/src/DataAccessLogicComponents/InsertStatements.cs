@@ -92,14 +92,6 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             return values.ToArray();
         }
 
-        private static ArrayList related(params object[] nameObjectPairs)
-        {
-            ArrayList result = new ArrayList();
-            for (int i = 0; i < nameObjectPairs.Length; i += 2)
-                result.Add(new RelatedTable((string)nameObjectPairs[i], nameObjectPairs[i + 1]));
-            return result;
-        }
-
         #endregion
 
         public SoftAlarm insertSoftAlarm(SoftAlarm s)
@@ -204,7 +196,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             if (persistentProgramLineState != null)
                 commands.Add(UpdateSQL_Generator.Instance._updatePersistentProgramLineState(persistentProgramLineState));
             StatementHelper.run(commands);
-            return related("CommandProcess", commandProcessAL, "LogOrder", updatedLogOrdersAL == null ? new ArrayList() : updatedLogOrdersAL,
+            return StatementHelper.related("CommandProcess", commandProcessAL, "LogOrder", updatedLogOrdersAL == null ? new ArrayList() : updatedLogOrdersAL,
                 "LogEvent", insertLogEventsAL == null ? new ArrayList() : insertLogEventsAL);
         }
 
@@ -227,7 +219,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             if (transferId != null)
                 commands.Add(transferIdInsert(transferId));
             StatementHelper.run(commands);
-            ArrayList result = related("LogOrder", newLogOrder, "TransferId", transferId);
+            ArrayList result = StatementHelper.related("LogOrder", newLogOrder, "TransferId", transferId);
             if (newBatch != null)
                 result.Add(new RelatedTable("batch", newBatch));
             if (logEvent != null)
@@ -319,7 +311,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             if (section != null)
                 commands.Add(UpdateStatements.sectionUpdate(section));
             StatementHelper.run(commands);
-            ArrayList result = related("TempBatchConsistOf", tempBatchConsistOf, "insertLogBatchAL", insertLogBatchAL,
+            ArrayList result = StatementHelper.related("TempBatchConsistOf", tempBatchConsistOf, "insertLogBatchAL", insertLogBatchAL,
                 "PersistentProgramLineState", persistentProgramLineState, "updateLogBatchAL", deleteLogBatchAL, "TransferId", transferId);
             if (logEvent != null)
                 result.Add(new RelatedTable("LogEvent", logEvent));
@@ -341,7 +333,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             if (persistentProgramLineState != null)
                 commands.Add(UpdateSQL_Generator.Instance._updatePersistentProgramLineState(persistentProgramLineState));
             StatementHelper.run(commands);
-            ArrayList result = related("mixsilo", mixsilo);
+            ArrayList result = StatementHelper.related("mixsilo", mixsilo);
             if (logEvent != null)
                 result.Add(new RelatedTable("logevent", logEvent));
             if (persistentProgramLineState != null)

@@ -114,6 +114,17 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             }
         }
 
+        /// <summary>
+        /// One RelatedTable per name and object pair, in order.
+        /// </summary>
+        internal static ArrayList related(params object[] nameObjectPairs)
+        {
+            ArrayList result = new ArrayList();
+            for (int i = 0; i < nameObjectPairs.Length; i += 2)
+                result.Add(new RelatedTable((string)nameObjectPairs[i], nameObjectPairs[i + 1]));
+            return result;
+        }
+
         internal static DataTable select(string sql)
         {
             FbConnection myConnection = Connection.Instance.MyConnection;

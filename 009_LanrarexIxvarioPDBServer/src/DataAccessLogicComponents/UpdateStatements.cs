@@ -98,14 +98,6 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 c.Long1, c.Long2, c.Long3, c.Int6, c.Int7, c.Long4, c.CommandProcessId, c.CommandStepNo);
         }
 
-        private static ArrayList related(params object[] nameObjectPairs)
-        {
-            ArrayList result = new ArrayList();
-            for (int i = 0; i < nameObjectPairs.Length; i += 2)
-                result.Add(new RelatedTable((string)nameObjectPairs[i], nameObjectPairs[i + 1]));
-            return result;
-        }
-
         #endregion
 
         #region Settings and plant
@@ -196,7 +188,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
         {
             StatementHelper.run(StatementHelper.update("reference", "name, status", "referenceno", r.Name, r.Status, r.ReferenceNo),
                 UpdateSQL_Generator.Instance._updatePersistentProgramLineState(state));
-            return related("Reference", r, "PersistentProgramLineState", state);
+            return StatementHelper.related("Reference", r, "PersistentProgramLineState", state);
         }
 
         #endregion
@@ -226,7 +218,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
         public ArrayList updatePersistentProgramInterpreterState_PersistentProgramLineState(PersistentProgramInterpreterState s, PersistentProgramLineState state)
         {
             StatementHelper.run(interpreterStateUpdate(s), UpdateSQL_Generator.Instance._updatePersistentProgramLineState(state));
-            return related("persistentProgramInterpreterState", s, "persistentProgramLineState", state);
+            return StatementHelper.related("persistentProgramInterpreterState", s, "persistentProgramLineState", state);
         }
 
         public PersistentProgramClockState updatePersistentProgramClockState(PersistentProgramClockState s)
@@ -291,7 +283,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             if (logEvent != null)
                 commands.Add(StatementHelper.logEventInsert(logEvent));
             StatementHelper.run(commands);
-            return related("Curve", c, "LogEvent", logEvent);
+            return StatementHelper.related("Curve", c, "LogEvent", logEvent);
         }
 
         public ArrayList updateCurvePoint(CurvePoint p, LogEvent logEvent)
@@ -304,7 +296,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             if (logEvent != null)
                 commands.Add(StatementHelper.logEventInsert(logEvent));
             StatementHelper.run(commands);
-            return related("CurvePoint", p, "LogEvent", logEvent);
+            return StatementHelper.related("CurvePoint", p, "LogEvent", logEvent);
         }
 
         public MixesConsistOf updateMixesConsistOf(MixesConsistOf mixesConsistOf)
@@ -320,7 +312,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             if (logEvent != null)
                 commands.Add(StatementHelper.logEventInsert(logEvent));
             StatementHelper.run(commands);
-            return related("MixesConsistOf", mixesConsistOf, "LogEvent", logEvent);
+            return StatementHelper.related("MixesConsistOf", mixesConsistOf, "LogEvent", logEvent);
         }
 
         public ArrayList updateMixes_MixesConsistOf(Mixes mixes, ArrayList mixesConsistOfs, LogEvent logEvent)
@@ -332,7 +324,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             if (logEvent != null)
                 commands.Add(StatementHelper.logEventInsert(logEvent));
             StatementHelper.run(commands);
-            return related("Mixes", mixes, "MixesConsistOf", mixesConsistOfs, "LogEvent", logEvent);
+            return StatementHelper.related("Mixes", mixes, "MixesConsistOf", mixesConsistOfs, "LogEvent", logEvent);
         }
 
         public ArrayList updateComponentPerSection(ComponentPerSection c, LogEvent logEvent)
@@ -343,7 +335,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             if (logEvent != null)
                 commands.Add(StatementHelper.logEventInsert(logEvent));
             StatementHelper.run(commands);
-            return related("ComponentPerSection", c, "LogEvent", logEvent);
+            return StatementHelper.related("ComponentPerSection", c, "LogEvent", logEvent);
         }
 
         /// <summary>
@@ -371,7 +363,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             if (logEvent != null)
                 commands.Add(StatementHelper.logEventInsert(logEvent));
             StatementHelper.run(commands);
-            return related("Section", section, "Pen", pens, "LogEvent", logEvent);
+            return StatementHelper.related("Section", section, "Pen", pens, "LogEvent", logEvent);
         }
 
         public SectionValues updateSectionValues(SectionValues v)
@@ -453,7 +445,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             foreach (DF_SectionSilo sectionSilo in sectionSilos)
                 commands.Add(sectionSiloUpdate(sectionSilo));
             StatementHelper.run(commands);
-            return related("DeliveryPlantLevel", deliveryPlantLevel, "DeliveryPlantOutletsAL", deliveryPlantOutlets, "OutletsAL", deliveryPlantLevelOutlets,
+            return StatementHelper.related("DeliveryPlantLevel", deliveryPlantLevel, "DeliveryPlantOutletsAL", deliveryPlantOutlets, "OutletsAL", deliveryPlantLevelOutlets,
                 "FeedingValvesAL", deliveryPlantLevelFeedValves, "DF_MixsiloAL", mixsilos, "DF_SectionSiloAL", sectionSilos);
         }
 
@@ -469,7 +461,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
         public ArrayList regTransferToMixsilo(LogOrder logOrder, MP_Mixsilo mixsilo)
         {
             StatementHelper.run(logOrderUpdate(logOrder), mixsiloUpdate(mixsilo), siloUpdate(mixsilo));
-            return related("LogOrder", logOrder, "mixsilo", mixsilo);
+            return StatementHelper.related("LogOrder", logOrder, "mixsilo", mixsilo);
         }
 
         #endregion
