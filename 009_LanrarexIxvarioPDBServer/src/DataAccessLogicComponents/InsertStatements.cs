@@ -288,9 +288,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
         {
             ArrayList commands = new ArrayList();
             if (tempBatchConsistOf != null)
-                commands.Add(StatementHelper.insert("tempbatchconsistof", "id, componentamount, fk_component_id, fk_batch_id, fk_componentbatch_id, calculatedamount, remotepcid, showongui",
-                    tempBatchConsistOf.Id, tempBatchConsistOf.ComponentAmount, tempBatchConsistOf.FK_Component_ID, tempBatchConsistOf.FK_Batch_ID,
-                    tempBatchConsistOf.FK_ComponentBatch_ID, tempBatchConsistOf.CalculatedAmount, tempBatchConsistOf.RemotePcId, tempBatchConsistOf.ShowOnGUI));
+                commands.Add(batchLineInsert("tempbatchconsistof", tempBatchConsistOf));
             if (insertLogBatchAL != null)
                 foreach (LogBatch l in insertLogBatchAL)
                     commands.Add(logBatchInsert(l));
