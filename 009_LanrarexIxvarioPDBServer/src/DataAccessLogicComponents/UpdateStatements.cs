@@ -178,16 +178,20 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             return b;
         }
 
+        internal static FbCommand referenceUpdate(Reference r)
+        {
+            return StatementHelper.update("reference", "name, status", "referenceno", r.Name, r.Status, r.ReferenceNo);
+        }
+
         public Reference updateReference(Reference r)
         {
-            StatementHelper.run(StatementHelper.update("reference", "name, status", "referenceno", r.Name, r.Status, r.ReferenceNo));
+            StatementHelper.run(referenceUpdate(r));
             return r;
         }
 
         public ArrayList updateReference_PersistentProgramLineState(Reference r, PersistentProgramLineState state)
         {
-            StatementHelper.run(StatementHelper.update("reference", "name, status", "referenceno", r.Name, r.Status, r.ReferenceNo),
-                UpdateSQL_Generator.Instance._updatePersistentProgramLineState(state));
+            StatementHelper.run(referenceUpdate(r), UpdateSQL_Generator.Instance._updatePersistentProgramLineState(state));
             return StatementHelper.related("Reference", r, "PersistentProgramLineState", state);
         }
 
@@ -415,9 +419,14 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             return s;
         }
 
+        internal static FbCommand pulseCounterUpdate(DF_PulseCounter p)
+        {
+            return StatementHelper.update("pulsecounter", "pulsecount", "deliveryplantid, feedhopperid", p.PulseCount, p.DeliveryPlantId, p.FeedhopperId);
+        }
+
         public DF_PulseCounter updatePulseCounter(DF_PulseCounter p)
         {
-            StatementHelper.run(StatementHelper.update("pulsecounter", "pulsecount", "deliveryplantid, feedhopperid", p.PulseCount, p.DeliveryPlantId, p.FeedhopperId));
+            StatementHelper.run(pulseCounterUpdate(p));
             return p;
         }
 
@@ -425,7 +434,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
         {
             ArrayList commands = new ArrayList();
             foreach (DF_PulseCounter p in pulseCounters)
-                commands.Add(StatementHelper.update("pulsecounter", "pulsecount", "deliveryplantid, feedhopperid", p.PulseCount, p.DeliveryPlantId, p.FeedhopperId));
+                commands.Add(pulseCounterUpdate(p));
             StatementHelper.run(commands);
             return pulseCounters;
         }
