@@ -13,7 +13,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
     /// Connection.Instance.updateTransaction_Command as one list, so they run in a single
     /// transaction. A failure is logged with its stack trace and then rethrown to the caller.
     /// </summary>
-    public partial class DeleteStatements
+    public class DeleteStatements
     {
         #region Local Variables
 

@@ -207,7 +207,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
     /// One entry of the list a combined statement returns: the table (or list) name the
     /// holders dispatch on and the object stored for it.
     /// </summary>
-    public partial class RelatedTable
+    public class RelatedTable
     {
         private string tableName;
         private object returnObject;
