@@ -1,6 +1,6 @@
 using System;
 using System.Collections;
-
+using System.Data;
 using FirebirdSql.Data.FirebirdClient;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 using Lanrarex.Ixvario.PDBServer.BusinessComponents;
@@ -9,54 +9,14 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 {
     public partial class LoadStatements
     {
-        private delegate void Holders2RowReader(FbDataReader reader, Hashtable table);
-
-        /// <summary>
-        /// Reads one table in its own transaction; on failure logs, resets the connection and
-        /// rethrows, as the other loads do.
-        /// </summary>
-        private Hashtable loadAllHolders2(string sql, FbParameter parameter, Holders2RowReader rowReader)
-        {
-            FbTransaction transaction = null;
-            FbCommand command = null;
-            Hashtable table = new Hashtable();
-            FbConnection conn = Connection.Instance.MyConnection;
-            try
-            {
-                transaction = conn.BeginTransaction();
-                Connection.incrementTransactionCount();
-                command = new FbCommand(sql, conn, transaction);
-                if (parameter != null)
-                    command.Parameters.Add(parameter);
-                FbDataReader reader = command.ExecuteReader();
-                while (reader.Read())
-                    rowReader(reader, table);
-                reader.Close();
-                transaction.Commit();
-            }
-            catch (Exception ex)
-            {
-                LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-                if (transaction != null)
-                    transaction.Dispose();
-                Connection.Instance.closeConnection();
-                Connection.Instance.openConnection();
-                throw;
-            }
-            finally
-            {
-                if (command != null) command.Dispose();
-            }
-            return table;
-        }
-
         /// <summary>
         /// Every log event keyed by Id (a later row with the same Id replaces the earlier one);
         /// datotid and long1-5 are tick counts stored as doubles.
         /// </summary>
         public Hashtable loadAllLogEvents()
         {
-            return loadAllHolders2("SELECT * FROM logevent", null, delegate(FbDataReader r, Hashtable table)
+            Hashtable table = new Hashtable();
+            foreach (DataRow r in StatementHelper.select("SELECT * FROM logevent").Rows)
             {
                 LogEvent logEvent = new LogEvent((int)r["id"], Convert.ToInt64((double)r["datotid"]), (int)r["logentrytype"],
                     (int)r["retaf"], (int)r["loggroup"], (int)r["scaleno"], (int)r["programprocessno"], (int)r["stepno"],
@@ -69,7 +29,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                     (string)r["smsnumber"], (string)r["string1"], (string)r["string2"]);
                 logEvent.Username = (string)r["username"];
                 table[logEvent.Id] = logEvent;
-            });
+            }
+            return table;
         }
 
         /// <summary>
@@ -77,7 +38,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
         /// </summary>
         public Hashtable loadAllFeedingValves()
         {
-            return loadAllHolders2("SELECT * FROM feedingvalve", null, delegate(FbDataReader r, Hashtable table)
+            Hashtable table = new Hashtable();
+            foreach (DataRow r in StatementHelper.select("SELECT * FROM feedingvalve").Rows)
             {
                 FeedingValve valve = new FeedingValve((int)r["id"], (string)r["name"], (double)r["afterflowinkg"],
                     (double)r["maxafterflow"], (double)r["secondaryafterflowinkg"], (int)r["analogpumpspeedmix1"],
@@ -85,7 +47,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                     (int)r["logiciotensout"], (int)r["logiciohundredsout"], (int)r["logiciosensorout"],
                     (int)r["logicioonesformix1out"], (int)r["logicioonesformix2out"], (int)r["df_discposition"]);
                 table.Add(valve.Id, valve);
-            });
+            }
+            return table;
         }
 
         /// <summary>
@@ -95,13 +58,15 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
         {
             FbParameter recStatus = new FbParameter("@recstatus", FbDbType.Integer);
             recStatus.Value = Convert.ToInt32(RecStatus.Active);
-            return loadAllHolders2("SELECT * FROM sow WHERE recstatus = @recstatus", recStatus, delegate(FbDataReader r, Hashtable table)
+            Hashtable table = new Hashtable();
+            foreach (DataRow r in StatementHelper.select("SELECT * FROM sow WHERE recstatus = @recstatus", recStatus).Rows)
             {
                 Sow sow = new Sow((int)r["tid"], (int)r["recstatus"], (int)r["prevtid"], (int)r["nexttid"], (int)r["opraf"],
                     Convert.ToInt64((double)r["oprdatotid"]), (int)r["retaf"], Convert.ToInt64((double)r["retdatotid"]),
                     (int)r["penid"], (string)r["sowid"], ProcessControllerHolder.Instance.ThisMachine.Id);
                 table.Add(sow.Tid, sow);
-            });
+            }
+            return table;
         }
     }
 }

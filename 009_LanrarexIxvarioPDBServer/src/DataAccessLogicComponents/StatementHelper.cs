@@ -125,7 +125,11 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             return result;
         }
 
-        internal static DataTable select(string sql)
+        /// <summary>
+        /// The rows of the query, read in their own transaction; on failure logs, resets the
+        /// connection and rethrows.
+        /// </summary>
+        internal static DataTable select(string sql, FbParameter parameter = null)
         {
             FbConnection myConnection = Connection.Instance.MyConnection;
             FbTransaction myTransaction = null;
@@ -136,6 +140,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 myTransaction = myConnection.BeginTransaction();
                 Connection.incrementTransactionCount();
                 myCommand = new FbCommand(sql, myConnection, myTransaction);
+                if (parameter != null)
+                    myCommand.Parameters.Add(parameter);
                 FbDataAdapter adapter = new FbDataAdapter(myCommand);
                 adapter.Fill(table);
                 adapter.Dispose();
