@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Data;
+using System.Reflection;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 
 namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
@@ -29,9 +30,11 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
         private static Hashtable loadAllKeyed(Type type, string sql, EntityKey keyOf)
         {
             Hashtable result = new Hashtable();
-            foreach (DataRow row in StatementHelper.select(sql).Rows)
+            DataTable table = StatementHelper.select(sql);
+            ConstructorInfo constructor = StatementHelper.constructorFor(type, table.Columns.Count);
+            foreach (DataRow row in table.Rows)
             {
-                object entity = StatementHelper.create(type, row);
+                object entity = StatementHelper.create(constructor, row);
                 result[keyOf(entity)] = entity;
             }
             return result;
@@ -74,9 +77,11 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
         public ArrayList loadAllScaleValues()
         {
             ArrayList result = new ArrayList();
-            foreach (DataRow row in StatementHelper.select("SELECT scaleid, measuretime, phvalue FROM scalevalues ORDER BY measuretime").Rows)
+            DataTable table = StatementHelper.select("SELECT scaleid, measuretime, phvalue FROM scalevalues ORDER BY measuretime");
+            ConstructorInfo constructor = StatementHelper.constructorFor(typeof(ScaleValues), table.Columns.Count);
+            foreach (DataRow row in table.Rows)
             {
-                result.Add(StatementHelper.create(typeof(ScaleValues), row));
+                result.Add(StatementHelper.create(constructor, row));
             }
             return result;
         }

@@ -170,7 +170,14 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
         /// </summary>
         internal static object create(Type type, DataRow row)
         {
-            int count = row.Table.Columns.Count;
+            return create(constructorFor(type, row.Table.Columns.Count), row);
+        }
+
+        /// <summary>
+        /// The constructor of type that create uses for rows of count columns.
+        /// </summary>
+        internal static ConstructorInfo constructorFor(Type type, int count)
+        {
             ConstructorInfo chosen = null;
             foreach (ConstructorInfo ctor in type.GetConstructors())
             {
@@ -186,6 +193,15 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             }
             if (chosen == null)
                 throw new ArgumentException(type.Name + " has no constructor taking " + count + " columns");
+            return chosen;
+        }
+
+        /// <summary>
+        /// Builds an entity from a row through the constructor chosen by constructorFor.
+        /// </summary>
+        internal static object create(ConstructorInfo chosen, DataRow row)
+        {
+            int count = row.Table.Columns.Count;
             ParameterInfo[] parameters = chosen.GetParameters();
             object[] args = new object[count];
             for (int i = 0; i < count; i++)
