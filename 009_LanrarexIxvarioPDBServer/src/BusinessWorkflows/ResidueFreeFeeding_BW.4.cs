@@ -34,7 +34,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 if (feedingValveToClose.LogicIOOnesOut != feedingValveToOpen.LogicIOOnesOut)
                 {
                     IODataMessage ioDataMessages0Copy0 = new IODataMessage();
-                    ioDataMessages0Copy0.IoMessageType = IO_MESSAGE_TYPE.SET_DIGITAL_OUT;
+                    ioDataMessages0Copy0.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
                     ioDataMessages0Copy0.LogicalId = feedingValveToClose.LogicIOOnesOut;
                     ioDataMessages0Copy0.EventID = eventId;
                     // The returned message replaces the local one, so TheValue is assigned after
@@ -48,7 +48,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 // valve, so the batch always ends with every output of the new valve at 1. Each
                 // off command is listed before the matching on command.
                 IODataMessage ioDataMessages1Copy0 = new IODataMessage();
-                ioDataMessages1Copy0.IoMessageType = IO_MESSAGE_TYPE.SET_DIGITAL_OUT;
+                ioDataMessages1Copy0.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
                 ioDataMessages1Copy0.LogicalId = feedingValveToOpen.LogicIOOnesOut;
                 ioDataMessages1Copy0.EventID = eventId;
                 ioDataMessages1Copy0 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages1Copy0);
@@ -60,7 +60,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 if (feedingValveToClose.LogicIOTensOut != feedingValveToOpen.LogicIOTensOut)
                 {
                     IODataMessage ioDataMessages2Copy0 = new IODataMessage();
-                    ioDataMessages2Copy0.IoMessageType = IO_MESSAGE_TYPE.SET_DIGITAL_OUT;
+                    ioDataMessages2Copy0.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
                     ioDataMessages2Copy0.LogicalId = feedingValveToClose.LogicIOTensOut;
                     ioDataMessages2Copy0.EventID = eventId;
                     ioDataMessages2Copy0 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages2Copy0);
@@ -69,7 +69,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 }
 
                 IODataMessage ioDataMessages2Copy1 = new IODataMessage();
-                ioDataMessages2Copy1.IoMessageType = IO_MESSAGE_TYPE.SET_DIGITAL_OUT;
+                ioDataMessages2Copy1.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
                 ioDataMessages2Copy1.LogicalId = feedingValveToOpen.LogicIOTensOut;
                 ioDataMessages2Copy1.EventID = eventId;
                 ioDataMessages2Copy1 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages2Copy1);
@@ -80,7 +80,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 if (feedingValveToClose.LogicIOHundredsOut != feedingValveToOpen.LogicIOHundredsOut)
                 {
                     IODataMessage ioDataMessages3Copy0 = new IODataMessage();
-                    ioDataMessages3Copy0.IoMessageType = IO_MESSAGE_TYPE.SET_DIGITAL_OUT;
+                    ioDataMessages3Copy0.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
                     ioDataMessages3Copy0.LogicalId = feedingValveToClose.LogicIOHundredsOut;
                     ioDataMessages3Copy0.EventID = eventId;
                     ioDataMessages3Copy0 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages3Copy0);
@@ -89,7 +89,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 }
 
                 IODataMessage ioDataMessages3Copy1 = new IODataMessage();
-                ioDataMessages3Copy1.IoMessageType = IO_MESSAGE_TYPE.SET_DIGITAL_OUT;
+                ioDataMessages3Copy1.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
                 ioDataMessages3Copy1.LogicalId = feedingValveToOpen.LogicIOHundredsOut;
                 ioDataMessages3Copy1.EventID = eventId;
                 ioDataMessages3Copy1 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages3Copy1);
@@ -105,7 +105,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 if (feedingValveGroupToClose.LogicIOFeedValveActiveOut != feedingValveGroupToOpen.LogicIOFeedValveActiveOut)
                 {
                     IODataMessage ioDataMessages4Copy0 = new IODataMessage();
-                    ioDataMessages4Copy0.IoMessageType = IO_MESSAGE_TYPE.SET_DIGITAL_OUT;
+                    ioDataMessages4Copy0.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
                     ioDataMessages4Copy0.LogicalId = feedingValveGroupToClose.LogicIOFeedValveActiveOut;
                     ioDataMessages4Copy0.EventID = eventId;
                     ioDataMessages4Copy0 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages4Copy0);
@@ -114,7 +114,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 }
 
                 IODataMessage ioDataMessages4Copy1 = new IODataMessage();
-                ioDataMessages4Copy1.IoMessageType = IO_MESSAGE_TYPE.SET_DIGITAL_OUT;
+                ioDataMessages4Copy1.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
                 ioDataMessages4Copy1.LogicalId = feedingValveGroupToOpen.LogicIOFeedValveActiveOut;
                 ioDataMessages4Copy1.EventID = eventId;
                 ioDataMessages4Copy1 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages4Copy1);
@@ -147,7 +147,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             logIOMsg.Id = UniqueIdCreater.Instance.getUniqueId();
 
             IODataMessage ioDataMessages5 = new IODataMessage();
-            ioDataMessages5.IoMessageType = IO_MESSAGE_TYPE.SET_DIGITAL_OUT;
+            ioDataMessages5.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
             ioDataMessages5.EventID = eventId;
             ioDataMessages5.LogicalId = feedingValve.LogicIOOnesOut;
             ioDataMessages5 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages5);
@@ -170,7 +170,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             #region closing
 
             IODataMessage ioDataMessages6Copy0 = new IODataMessage();
-            ioDataMessages6Copy0.IoMessageType = IO_MESSAGE_TYPE.SET_DIGITAL_OUT;
+            ioDataMessages6Copy0.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
             ioDataMessages6Copy0.EventID = eventId;
             ioDataMessages6Copy0.LogicalId = feedingValve.LogicIOOnesOut;
             ioDataMessages6Copy0 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages6Copy0);
@@ -178,7 +178,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             logIOMsg.addDataMessage(ioDataMessages6Copy0);
 
             IODataMessage ioDataMessages7Copy0 = new IODataMessage();
-            ioDataMessages7Copy0.IoMessageType = IO_MESSAGE_TYPE.SET_DIGITAL_OUT;
+            ioDataMessages7Copy0.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
             ioDataMessages7Copy0.EventID = eventId;
             ioDataMessages7Copy0.LogicalId = feedingValve.LogicIOTensOut;
             ioDataMessages7Copy0 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages7Copy0);
@@ -186,7 +186,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             logIOMsg.addDataMessage(ioDataMessages7Copy0);
 
             IODataMessage ioDataMessages8Copy0 = new IODataMessage();
-            ioDataMessages8Copy0.IoMessageType = IO_MESSAGE_TYPE.SET_DIGITAL_OUT;
+            ioDataMessages8Copy0.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
             ioDataMessages8Copy0.EventID = eventId;
             ioDataMessages8Copy0.LogicalId = feedingValve.LogicIOHundredsOut;
             ioDataMessages8Copy0 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages8Copy0);
@@ -198,7 +198,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             FeedingValveGroups feedingValveGroup = (FeedingValveGroups)FeedingValveHolder.Instance.getFeedingValveGroups(feedingValve.FeedingValveGroup_ID).EntityObject;
 
             IODataMessage ioDataMessages9Copy0 = new IODataMessage();
-            ioDataMessages9Copy0.IoMessageType = IO_MESSAGE_TYPE.SET_DIGITAL_OUT;
+            ioDataMessages9Copy0.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
             ioDataMessages9Copy0.EventID = eventId;
             ioDataMessages9Copy0.LogicalId = feedingValveGroup.LogicIOFeedValveActiveOut;
             ioDataMessages9Copy0 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages9Copy0);
@@ -238,7 +238,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 if (feedingValveToClose.LogicIOOnesOut != feedingValveToOpen.LogicIOOnesOut)
                 {
                     IODataMessage ioDataMessages0Copy0 = new IODataMessage();
-                    ioDataMessages0Copy0.IoMessageType = IO_MESSAGE_TYPE.SET_DIGITAL_OUT;
+                    ioDataMessages0Copy0.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
                     ioDataMessages0Copy0.LogicalId = feedingValveToClose.LogicIOOnesOut;
                     ioDataMessages0Copy0 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages0Copy0);
                     ioDataMessages0Copy0.TheValue = 0;
@@ -246,7 +246,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 }
 
                 IODataMessage ioDataMessages1Copy0 = new IODataMessage();
-                ioDataMessages1Copy0.IoMessageType = IO_MESSAGE_TYPE.SET_DIGITAL_OUT;
+                ioDataMessages1Copy0.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
                 ioDataMessages1Copy0.LogicalId = feedingValveToOpen.LogicIOOnesOut;
                 ioDataMessages1Copy0 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages1Copy0);
                 ioDataMessages1Copy0.TheValue = 1;
@@ -255,7 +255,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 if (feedingValveToClose.LogicIOTensOut != feedingValveToOpen.LogicIOTensOut)
                 {
                     IODataMessage ioDataMessages2Copy0 = new IODataMessage();
-                    ioDataMessages2Copy0.IoMessageType = IO_MESSAGE_TYPE.SET_DIGITAL_OUT;
+                    ioDataMessages2Copy0.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
                     ioDataMessages2Copy0.LogicalId = feedingValveToClose.LogicIOTensOut;
                     ioDataMessages2Copy0 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages2Copy0);
                     ioDataMessages2Copy0.TheValue = 0;
@@ -263,7 +263,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 }
 
                 IODataMessage ioDataMessages2Copy1 = new IODataMessage();
-                ioDataMessages2Copy1.IoMessageType = IO_MESSAGE_TYPE.SET_DIGITAL_OUT;
+                ioDataMessages2Copy1.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
                 ioDataMessages2Copy1.LogicalId = feedingValveToOpen.LogicIOTensOut;
                 ioDataMessages2Copy1 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages2Copy1);
                 ioDataMessages2Copy1.TheValue = 1;
@@ -272,7 +272,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 if (feedingValveToClose.LogicIOHundredsOut != feedingValveToOpen.LogicIOHundredsOut)
                 {
                     IODataMessage ioDataMessages3Copy0 = new IODataMessage();
-                    ioDataMessages3Copy0.IoMessageType = IO_MESSAGE_TYPE.SET_DIGITAL_OUT;
+                    ioDataMessages3Copy0.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
                     ioDataMessages3Copy0.LogicalId = feedingValveToClose.LogicIOHundredsOut;
                     ioDataMessages3Copy0 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages3Copy0);
                     ioDataMessages3Copy0.TheValue = 0;
@@ -280,7 +280,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 }
 
                 IODataMessage ioDataMessages3Copy1 = new IODataMessage();
-                ioDataMessages3Copy1.IoMessageType = IO_MESSAGE_TYPE.SET_DIGITAL_OUT;
+                ioDataMessages3Copy1.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
                 ioDataMessages3Copy1.LogicalId = feedingValveToOpen.LogicIOHundredsOut;
                 ioDataMessages3Copy1 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages3Copy1);
                 ioDataMessages3Copy1.TheValue = 1;
@@ -292,7 +292,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 if (feedingValveGroupToClose.LogicIOFeedValveActiveOut != feedingValveGroupToOpen.LogicIOFeedValveActiveOut)
                 {
                     IODataMessage ioDataMessages4Copy0 = new IODataMessage();
-                    ioDataMessages4Copy0.IoMessageType = IO_MESSAGE_TYPE.SET_DIGITAL_OUT;
+                    ioDataMessages4Copy0.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
                     ioDataMessages4Copy0.LogicalId = feedingValveGroupToClose.LogicIOFeedValveActiveOut;
                     ioDataMessages4Copy0 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages4Copy0);
                     ioDataMessages4Copy0.TheValue = 0;
@@ -300,7 +300,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 }
 
                 IODataMessage ioDataMessages4Copy1 = new IODataMessage();
-                ioDataMessages4Copy1.IoMessageType = IO_MESSAGE_TYPE.SET_DIGITAL_OUT;
+                ioDataMessages4Copy1.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
                 ioDataMessages4Copy1.LogicalId = feedingValveGroupToOpen.LogicIOFeedValveActiveOut;
                 ioDataMessages4Copy1 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages4Copy1);
                 ioDataMessages4Copy1.TheValue = 1;
@@ -340,7 +340,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 if (feedingValveToClose.LogicIOOnesOut != feedingValveToOpen.LogicIOOnesOut)
                 {
                     IODataMessage ioDataMessages0Copy0 = new IODataMessage();
-                    ioDataMessages0Copy0.IoMessageType = IO_MESSAGE_TYPE.SET_DIGITAL_OUT;
+                    ioDataMessages0Copy0.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
                     ioDataMessages0Copy0.LogicalId = feedingValveToClose.LogicIOOnesOut;
                     ioDataMessages0Copy0 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages0Copy0);
                     ioDataMessages0Copy0.TheValue = 0;
@@ -349,7 +349,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 }
 
                 IODataMessage ioDataMessages1Copy0 = new IODataMessage();
-                ioDataMessages1Copy0.IoMessageType = IO_MESSAGE_TYPE.SET_DIGITAL_OUT;
+                ioDataMessages1Copy0.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
                 ioDataMessages1Copy0.LogicalId = feedingValveToOpen.LogicIOOnesOut;
                 ioDataMessages1Copy0 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages1Copy0);
                 ioDataMessages1Copy0.TheValue = 1;
@@ -359,7 +359,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 if (feedingValveToClose.LogicIOTensOut != feedingValveToOpen.LogicIOTensOut)
                 {
                     IODataMessage ioDataMessages2Copy0 = new IODataMessage();
-                    ioDataMessages2Copy0.IoMessageType = IO_MESSAGE_TYPE.SET_DIGITAL_OUT;
+                    ioDataMessages2Copy0.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
                     ioDataMessages2Copy0.LogicalId = feedingValveToClose.LogicIOTensOut;
                     ioDataMessages2Copy0 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages2Copy0);
                     ioDataMessages2Copy0.TheValue = 0;
@@ -368,7 +368,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 }
 
                 IODataMessage ioDataMessages2Copy1 = new IODataMessage();
-                ioDataMessages2Copy1.IoMessageType = IO_MESSAGE_TYPE.SET_DIGITAL_OUT;
+                ioDataMessages2Copy1.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
                 ioDataMessages2Copy1.LogicalId = feedingValveToOpen.LogicIOTensOut;
                 ioDataMessages2Copy1 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages2Copy1);
                 ioDataMessages2Copy1.TheValue = 1;
@@ -378,7 +378,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 if (feedingValveToClose.LogicIOHundredsOut != feedingValveToOpen.LogicIOHundredsOut)
                 {
                     IODataMessage ioDataMessages3Copy0 = new IODataMessage();
-                    ioDataMessages3Copy0.IoMessageType = IO_MESSAGE_TYPE.SET_DIGITAL_OUT;
+                    ioDataMessages3Copy0.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
                     ioDataMessages3Copy0.LogicalId = feedingValveToClose.LogicIOHundredsOut;
                     ioDataMessages3Copy0 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages3Copy0);
                     ioDataMessages3Copy0.TheValue = 0;
@@ -387,7 +387,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 }
 
                 IODataMessage ioDataMessages3Copy1 = new IODataMessage();
-                ioDataMessages3Copy1.IoMessageType = IO_MESSAGE_TYPE.SET_DIGITAL_OUT;
+                ioDataMessages3Copy1.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
                 ioDataMessages3Copy1.LogicalId = feedingValveToOpen.LogicIOHundredsOut;
                 ioDataMessages3Copy1 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages3Copy1);
                 ioDataMessages3Copy1.TheValue = 1;
@@ -400,7 +400,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 if (feedingValveGroupToClose.LogicIOFeedValveActiveOut != feedingValveGroupToOpen.LogicIOFeedValveActiveOut)
                 {
                     IODataMessage ioDataMessages4Copy0 = new IODataMessage();
-                    ioDataMessages4Copy0.IoMessageType = IO_MESSAGE_TYPE.SET_DIGITAL_OUT;
+                    ioDataMessages4Copy0.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
                     ioDataMessages4Copy0.LogicalId = feedingValveGroupToClose.LogicIOFeedValveActiveOut;
                     ioDataMessages4Copy0 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages4Copy0);
                     ioDataMessages4Copy0.TheValue = 0;
@@ -409,7 +409,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 }
 
                 IODataMessage ioDataMessages4Copy1 = new IODataMessage();
-                ioDataMessages4Copy1.IoMessageType = IO_MESSAGE_TYPE.SET_DIGITAL_OUT;
+                ioDataMessages4Copy1.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
                 ioDataMessages4Copy1.LogicalId = feedingValveGroupToOpen.LogicIOFeedValveActiveOut;
                 ioDataMessages4Copy1 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages4Copy1);
                 ioDataMessages4Copy1.TheValue = 1;
