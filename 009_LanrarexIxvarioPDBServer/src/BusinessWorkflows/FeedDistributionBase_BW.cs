@@ -95,7 +95,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
         /// The scale raises eventId when its content passes thresholdInKg; the line's
         /// eventOnCANSucceeded receives it.
         /// </summary>
-        protected void sendScaleThreshold(Scale scale, double thresholdInKg, int eventId)
+        protected void setThresholdToScale(Scale scale, double thresholdInKg, int eventId)
         {
             IOMessageHandler.Instance.subscribeEvent((IIOMessageObserver)this, eventId);
             IOMsg msg = new IOMsg();

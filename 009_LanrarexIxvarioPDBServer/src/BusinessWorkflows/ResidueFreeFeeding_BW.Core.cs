@@ -27,12 +27,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             get { return m_mixId; }
         }
 
-        private void setThresholdToScale(Scale scale, double thresholdInKg, int eventId)
-        {
-            m_scalethresholdInKg = thresholdInKg;
-            sendScaleThreshold(scale, thresholdInKg, eventId);
-        }
-
         private void clearEventOnCan(int eventId)
         {
             IOMessageHandler.Instance.unsubscribeEvent(this, eventId);

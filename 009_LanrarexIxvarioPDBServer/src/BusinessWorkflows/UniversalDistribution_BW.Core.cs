@@ -28,12 +28,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             get { return m_mixId; }
         }
 
-        private void setThresholdToScale(Scale scale, double thresholdInKg, int eventId)
-        {
-            m_scalethresholdInKg = thresholdInKg;
-            sendScaleThreshold(scale, thresholdInKg, eventId);
-        }
-
         /// <summary>
         /// On two pipes event 1 belongs to the scale of mix 1 and event 2 to that of mix 2.
         /// </summary>
