@@ -112,6 +112,20 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
         }
 
         /// <summary>
+        /// An IO data message setting the valve output logicId to value, tagged with eventId.
+        /// </summary>
+        protected IODataMessage createValveDataMessage(int logicId, IO_VALUE value, int eventId)
+        {
+            IODataMessage data = new IODataMessage();
+            data.IoMessageType = IO_MESSAGE_TYPE.IO_DATA_MESSAGE;
+            data.LogicalId = logicId;
+            data = LogicalToPhysicalHolder.Instance.getPhysicalId(data);
+            data.TheValue = (int)value;
+            data.EventID = eventId;
+            return data;
+        }
+
+        /// <summary>
         /// The lists are kept in feeding order: without a pen the first entry, else the entry after
         /// that pen's; null at the end.
         /// </summary>

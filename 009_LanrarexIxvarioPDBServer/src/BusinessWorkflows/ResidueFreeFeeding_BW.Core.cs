@@ -140,13 +140,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 feedingValveGroups.LogicIOFeedValveActiveOut };
             foreach (int logicId in logicIds)
             {
-                IODataMessage data = new IODataMessage();
-                data.IoMessageType = IO_MESSAGE_TYPE.IO_DATA_MESSAGE;
-                data.LogicalId = logicId;
-                data = LogicalToPhysicalHolder.Instance.getPhysicalId(data);
-                data.TheValue = (int)IO_VALUE.ON;
-                data.EventID = eventId;
-                msg.addDataMessage(data);
+                msg.addDataMessage(createValveDataMessage(logicId, IO_VALUE.ON, eventId));
             }
             executeIOMsg(msg);
         }

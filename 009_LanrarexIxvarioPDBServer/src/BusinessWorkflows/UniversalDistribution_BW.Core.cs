@@ -247,25 +247,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
         {
             IOMsg msg = new IOMsg();
             msg.Id = UniqueIdCreater.Instance.getUniqueId();
-            IODataMessage data = new IODataMessage();
-            data.IoMessageType = IO_MESSAGE_TYPE.IO_DATA_MESSAGE;
-            data.EventID = eventId;
-            data.LogicalId = feedingValve.LogicIOOnesOut;
-            data = LogicalToPhysicalHolder.Instance.getPhysicalId(data);
-            data.TheValue = (int)IO_VALUE.OFF;
-            msg.addDataMessage(data);
+            msg.addDataMessage(createValveDataMessage(feedingValve.LogicIOOnesOut, IO_VALUE.OFF, eventId));
             executeIOMsg(msg);
-        }
-
-        private IODataMessage createValveDataMessage(int logicId, IO_VALUE value, int eventId)
-        {
-            IODataMessage data = new IODataMessage();
-            data.IoMessageType = IO_MESSAGE_TYPE.IO_DATA_MESSAGE;
-            data.LogicalId = logicId;
-            data = LogicalToPhysicalHolder.Instance.getPhysicalId(data);
-            data.TheValue = (int)value;
-            data.EventID = eventId;
-            return data;
         }
 
         /// <summary>
