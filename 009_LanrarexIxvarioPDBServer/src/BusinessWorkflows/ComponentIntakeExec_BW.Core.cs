@@ -203,7 +203,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             {
                 m_curEventIdForThreshold = UniqueIdCreater.Instance.getUniqueId();
                 IOMessageHandler.Instance.subscribeEvent(this, m_curEventIdForThreshold);
-                onMsg.addDataMessage(createScaleThreshold(calcScaleValueFromQuantity(m_intakeQuantity), m_curEventIdForThreshold));
+                onMsg.addDataMessage(MixFunctions.Instance.createScaleThresholdMessage(m_scale, calcScaleValueFromQuantity(m_intakeQuantity),
+                    m_curEventIdForThreshold));
                 ComponentEquipment_BC.Instance.addIntakeEquipmentWithThreshold(m_component.Id, true, onMsg, m_curEventIdForThreshold);
                 executeIOMsg(onMsg);
                 stateChanged(COMPONENTINTAKE.RECIPE_EXECUTION);
@@ -211,18 +212,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 startFlowMonitoring(ComponentEquipment_BC.Instance.getStartUpTime(m_component.Id, m_scale.Id),
                     FLOW_CHECK_INTERVAL_MSEC, m_scale.MinWeighingSec, m_scale.MinWeighingKg);
             }
-        }
-
-        private IODataMessage createScaleThreshold(double thresholdKg, int eventId)
-        {
-            IODataMessage threshold = new IODataMessage();
-            threshold.LogicalId = m_scale.FK_LogicIO_ID;
-            threshold = LogicalToPhysicalHolder.Instance.getPhysicalId(threshold);
-            threshold.IoMessageType = IO_MESSAGE_TYPE.SET_SCALE_THRESHOLD;
-            threshold.Threshold = MixFunctions.Instance.calculateScaleADSignalValue(m_scale.Id, thresholdKg);
-            threshold.TheValue = threshold.Threshold;
-            threshold.EventID = eventId;
-            return threshold;
         }
 
         private void executeIOMsg(IOMsg msg)

@@ -100,14 +100,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             IOMessageHandler.Instance.subscribeEvent((IIOMessageObserver)this, eventId);
             IOMsg msg = new IOMsg();
             msg.Id = UniqueIdCreater.Instance.getUniqueId();
-            IODataMessage threshold = new IODataMessage();
-            threshold.LogicalId = scale.FK_LogicIO_ID;
-            threshold = LogicalToPhysicalHolder.Instance.getPhysicalId(threshold);
-            threshold.IoMessageType = IO_MESSAGE_TYPE.SET_SCALE_THRESHOLD;
-            threshold.Threshold = MixFunctions.Instance.calculateScaleADSignalValue(scale.Id, thresholdInKg);
-            threshold.TheValue = threshold.Threshold;
-            threshold.EventID = eventId;
-            msg.addDataMessage(threshold);
+            msg.addDataMessage(MixFunctions.Instance.createScaleThresholdMessage(scale, thresholdInKg, eventId));
             executeIOMsg(msg);
         }
 

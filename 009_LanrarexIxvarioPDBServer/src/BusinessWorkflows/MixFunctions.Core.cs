@@ -333,6 +333,22 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
         }
 
         /// <summary>
+        /// The SET_SCALE_THRESHOLD message for the scale: it raises eventId when the scale's
+        /// content passes thresholdInKg (as an AD value, see calculateScaleADSignalValue).
+        /// </summary>
+        public IODataMessage createScaleThresholdMessage(Scale scale, double thresholdInKg, int eventId)
+        {
+            IODataMessage threshold = new IODataMessage();
+            threshold.LogicalId = scale.FK_LogicIO_ID;
+            threshold = LogicalToPhysicalHolder.Instance.getPhysicalId(threshold);
+            threshold.IoMessageType = IO_MESSAGE_TYPE.SET_SCALE_THRESHOLD;
+            threshold.Threshold = calculateScaleADSignalValue(scale.Id, thresholdInKg);
+            threshold.TheValue = threshold.Threshold;
+            threshold.EventID = eventId;
+            return threshold;
+        }
+
+        /// <summary>
         /// What is still to be taken in when the rest left in the tank (its weight before the
         /// intake) counts towards the quantity.
         /// </summary>
