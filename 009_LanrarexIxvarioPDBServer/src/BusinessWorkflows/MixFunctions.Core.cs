@@ -114,9 +114,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 if (!result.Succeed)
                     continue;
                 Pen pen = (Pen)result.EntityObject;
-                double percent = intakeInPercentOfDailyQuantity;
-                if (maxIntakeAtPen > 0)
-                    percent = Math.Min(percent, Math.Max(0, maxIntakeAtPen - pen.PercentOfMaxDailyQuantity));
+                double percent = getPenIntakePercent(pen, maxIntakeAtPen, intakeInPercentOfDailyQuantity);
                 total += calcPenAmountInKg(pen, intakeNumber, mixture) * percent / 100.0;
             }
             m_log.logALineToFile("calcMixtureQuantity pens " + fromPen + "-" + toPen + " mixture " + mixture + ": " + total + " kg", true);
@@ -182,9 +180,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 double curvePercent1, curvePercent2, pigKgPerDay, sowKgPerDay;
                 determineTheValueForCurvePoint(pen, out mix, out curvePercent1, out curvePercent2, out curveMix1, out curveMix2,
                     0, pen.Curve_ID, out pigKgPerDay, out sowKgPerDay, 0.0);
-                double percent = intakeInPercentOfDailyQuantity;
-                if (maxIntakeAtPen > 0)
-                    percent = Math.Min(percent, Math.Max(0, maxIntakeAtPen - pen.PercentOfMaxDailyQuantity));
+                double percent = getPenIntakePercent(pen, maxIntakeAtPen, intakeInPercentOfDailyQuantity);
                 double amount = updatePenQuantityAccordingToPenDeviation(pen, pen.NoOfPigs * pigKgPerDay + pen.NoOfSows * sowKgPerDay) * percent / 100.0;
                 total += amount;
                 if (curveMix1 != null && curvePercent1 > 0)
