@@ -294,8 +294,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 double volume = 0;
                 foreach (Pipe pipe in ((Hashtable)seqPipesHT[seqId]).Values)
                     volume += pipe.PipeVolume;
-                FeedingSequence fs = new FeedingSequence(0, seqId, seqId, volume, (double)seqAmountHT[seqId]);
-                needed += fs.TotalFeedingAmountInKg + Math.Max(0, fs.TotalPipeVolInLiters * density - fs.TotalFeedingAmountInKg);
+                double amount = (double)seqAmountHT[seqId];
+                needed += amount + Math.Max(0, volume * density - amount);
             }
             m_log.logALineToFile("CalculateFeedingAmountForResidueFree3TankFeeding " + intakeMix + " pens " + fromPen + "-" + toPen + ": " + needed + " kg", true);
             return needed;
