@@ -302,9 +302,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
         #region Parallel outputs, lights, agitators, feed distribution
 
         /// <summary>
-        /// stop switches all parallel outputs off, resume switches them on again, reset switches
-        /// them off and drops them. Outputs whose time has run out are always switched off and
-        /// dropped.
+        /// reset switches all parallel outputs off and drops them. Outputs whose time has run out
+        /// are always switched off and dropped. stop and resume are not read.
         /// </summary>
         public void runThroughToBeExecutedList(bool stop, bool resume, bool reset)
         {
@@ -326,14 +325,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                         {
                             m_toBeExecutedList.Remove(toBeExecuted);
                         }
-                    }
-                    else if (stop)
-                    {
-                        toBeExecuted.stopExecuting();
-                    }
-                    else if (resume)
-                    {
-                        toBeExecuted.resumeExecuting();
                     }
                 }
                 catch (Exception e)
