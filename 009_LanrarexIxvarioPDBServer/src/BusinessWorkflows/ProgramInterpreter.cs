@@ -619,7 +619,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 else
                 {
                     LogToFile.Instance.logALineToFile("No workflow runs program line type " + programLine.Type + "; step " + programLine.StepNumber + " passed over", true);
-                    Default_programline_BW.Instance.execute(programLine);
                     programLineDone();
                 }
             }
