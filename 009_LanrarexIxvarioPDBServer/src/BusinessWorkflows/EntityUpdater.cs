@@ -62,6 +62,20 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
         }
 
         /// <summary>
+        /// An output set to a value other than 0 is kept in ActivatedIOs with its logic IO; set
+        /// to 0 it is dropped. Inputs are not kept.
+        /// </summary>
+        private void recordActivatedOutput(IODataMessage data, object logicIO)
+        {
+            if (!isOutput(data.LogicalId))
+                return;
+            if (data.TheValue != 0)
+                m_activatedIOs[data.LogicalId] = logicIO;
+            else
+                m_activatedIOs.Remove(data.LogicalId);
+        }
+
+        /// <summary>
         /// An AD value is the weight of the scale whose weighing input it comes from (by logical
         /// id, or by the IO module in Node when the message has none); any other entry is the new
         /// state of its logic IO, or, without a logical id (as a module reports), of each logic IO
@@ -107,13 +121,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                         continue;
                     }
                     LogicalToPhysicalHolder.Instance.setLogicIOState(data);
-                    if (isOutput(data.LogicalId))
-                    {
-                        if (data.TheValue != 0)
-                            m_activatedIOs[data.LogicalId] = r.EntityObject;
-                        else
-                            m_activatedIOs.Remove(data.LogicalId);
-                    }
+                    recordActivatedOutput(data, r.EntityObject);
                     if (fromRemote)
                     {
                         if (data.TheValue != 0)
@@ -305,14 +313,11 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             foreach (IODataMessage data in msg.MessagesAL)
             {
                 Result r = LogicalToPhysicalHolder.Instance.getLogicIO(data.LogicalId);
-                if (!r.Succeed || r.EntityObject == null || !isOutput(data.LogicalId))
+                if (!r.Succeed || r.EntityObject == null)
                 {
                     continue;
                 }
-                if (data.TheValue != 0)
-                    m_activatedIOs[data.LogicalId] = r.EntityObject;
-                else
-                    m_activatedIOs.Remove(data.LogicalId);
+                recordActivatedOutput(data, r.EntityObject);
             }
         }
     }
