@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Reflection;
 using Lanrarex.Ixvario.PDBServer.BusinessComponents;
 using Lanrarex.Ixvario.PDBServer.BusinessWorkflows;
@@ -8,17 +7,14 @@ using Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents;
 namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 {
     /// <summary>
-    /// Holds the log events of the database, keyed by Id.
+    /// Stores the log events in the database, shows them on the GUI clients and cleans up the old ones.
     /// </summary>
     public class LogEventHolder
     {
         private static LogEventHolder instance = null;
         private static object m_syncInstance = new object();
-        private LoadStatements loadStatement = new LoadStatements();
         private InsertStatements insertStatement = new InsertStatements();
         private DeleteStatements deleteStatement = new DeleteStatements();
-
-        private Hashtable m_logEventHT = new Hashtable();
 
         private LogEventHolder()
         {
@@ -39,33 +35,16 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 
         public bool loadLogEvents()
         {
-            lock (DatabaseLock.Instance)
-            {
-                try
-                {
-                    m_logEventHT = loadStatement.loadAllLogEvents();
-                }
-                catch (Exception)
-                {
-                    return false;
-                }
-            }
             return true;
         }
 
-        /// <summary>
-        /// Caches an event that is already stored in the database.
-        /// </summary>
         public void addNewLogEvent(LogEvent logEvent)
         {
-            lock (DatabaseLock.Instance)
-            {
-                m_logEventHT[logEvent.Id] = logEvent;
-            }
+            // nothing is held in memory: the events are in the database
         }
 
         /// <summary>
-        /// Stores the event, caches it and shows it on the GUI clients.
+        /// Stores the event and shows it on the GUI clients.
         /// </summary>
         public Result insertLogEventDB(LogEvent logEvent)
         {
@@ -75,7 +54,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                 try
                 {
                     logEvent = insertStatement.insertLogEvent(logEvent);
-                    m_logEventHT[logEvent.Id] = logEvent;
                 }
                 catch (Exception e)
                 {
@@ -91,7 +69,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         }
 
         /// <summary>
-        /// Deletes the events older than the cleanup limit and reloads the rest.
+        /// Deletes the events older than the cleanup limit.
         /// </summary>
         public bool cleanupLogEvent()
         {
@@ -100,7 +78,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                 try
                 {
                     deleteStatement.cleanupLogEvents();
-                    m_logEventHT = loadStatement.loadAllLogEvents();
                 }
                 catch (Exception e)
                 {
