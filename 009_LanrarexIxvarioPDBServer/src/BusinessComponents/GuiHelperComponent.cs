@@ -114,8 +114,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessComponents
             foreach (Silo silo in new SortedList(SiloHolder.Instance.getAllSilosHT()).Values)
             {
                 Result component = ComponentHolder.Instance.getComponentBySiloId(silo.Id);
-                if (component.Succeed && ((Component)component.EntityObject).ComponentType >= COMPONENT_TYPE.LIQUID_MINERALS1 &&
-                    ((Component)component.EntityObject).ComponentType <= COMPONENT_TYPE.LIQUID_MINERALS10)
+                if (component.Succeed && ComponentHolder.isLiquidMineral(((Component)component.EntityObject).ComponentType))
                     silos.List.Add(silo);
             }
             return succeeded(silos);
@@ -162,12 +161,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessComponents
                     continue;
                 foreach (ScaleComponents component in new SortedList(scale.ScaleComponentsHT).Values)
                 {
-                    ViewLogicPhysicIOs view = new ViewLogicPhysicIOs();
-                    view.Id = scale.Id;
-                    view.Name = scale.Name;
-                    view.View_logic_physic_io_type = VIEW_LOGIC_PHYSIC_IO_TYPE.SCALE;
-                    list.Add(LogicalToPhysicalHolder.Instance.setViewLogicPhysicIOValues(view,
-                        (LogicIO)LogicalToPhysicalHolder.Instance.getLogicIO(component.FK_LogicIO_ID).EntityObject));
+                    list.Add(LogicalToPhysicalHolder.Instance.viewRow(scale.Id, scale.Name, VIEW_LOGIC_PHYSIC_IO_TYPE.SCALE, component.FK_LogicIO_ID));
                 }
             }
             return succeeded(list);

@@ -175,8 +175,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                 SortedList sortedList = new SortedList();
                 foreach (Component component in componentHT.Values)
                 {
-                    if (component.Id > 0 && component.ComponentType >= COMPONENT_TYPE.LIQUID_MINERALS1 &&
-                        component.ComponentType <= COMPONENT_TYPE.LIQUID_MINERALS10)
+                    if (component.Id > 0 && isLiquidMineral(component.ComponentType))
                         sortedList.Add(component.Id, component);
                 }
                 foreach (Component component in sortedList.Values)
@@ -186,12 +185,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                         component.LM_logicIO_PumpSpeed_AOut };
                     foreach (int logicId in logicIds)
                     {
-                        ViewLogicPhysicIOs view = new ViewLogicPhysicIOs();
-                        view.Id = component.Id;
-                        view.Name = component.Name;
-                        view.View_logic_physic_io_type = VIEW_LOGIC_PHYSIC_IO_TYPE.LIQUID_MINERALS;
-                        list.Add(LogicalToPhysicalHolder.Instance.setViewLogicPhysicIOValues(view,
-                            (LogicIO)LogicalToPhysicalHolder.Instance.getLogicIO(logicId).EntityObject));
+                        list.Add(LogicalToPhysicalHolder.Instance.viewRow(component.Id, component.Name, VIEW_LOGIC_PHYSIC_IO_TYPE.LIQUID_MINERALS, logicId));
                     }
                 }
             }
@@ -232,7 +226,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
             {
                 foreach (Component component in new SortedList(componentHT).Values)
                 {
-                    if (component.ComponentType >= COMPONENT_TYPE.LIQUID_MINERALS1 && component.ComponentType <= COMPONENT_TYPE.LIQUID_MINERALS10)
+                    if (isLiquidMineral(component.ComponentType))
                         components.List.Add(component);
                 }
             }
@@ -273,7 +267,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                             : new int[] { component.LogicIOIntakeComponentOut, component.LogicIOIntakeSpeedOut, component.LogicIOIntakeFailIn };
                         foreach (int logicId in logicIds)
                         {
-                            list.Add(viewRow(component.Id, component.Name, type, logicId));
+                            list.Add(LogicalToPhysicalHolder.Instance.viewRow(component.Id, component.Name, type, logicId));
                         }
                     }
                 }
@@ -306,9 +300,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                     {
                         foreach (HaveEquipment haveEquipment in new SortedList(equipmentList.HaveEquipmentHT).Values)
                         {
-                            list.Add(viewRow(equipmentList.Id, equipmentList.Name, VIEW_LOGIC_PHYSIC_IO_TYPE.COMP_EQUIP, haveEquipment.FK_LogicIO_ID));
+                            list.Add(LogicalToPhysicalHolder.Instance.viewRow(equipmentList.Id, equipmentList.Name, VIEW_LOGIC_PHYSIC_IO_TYPE.COMP_EQUIP, haveEquipment.FK_LogicIO_ID));
                             if (haveEquipment.LogicIOFail != 0)
-                                list.Add(viewRow(equipmentList.Id, equipmentList.Name, VIEW_LOGIC_PHYSIC_IO_TYPE.COMP_EQUIP, haveEquipment.LogicIOFail));
+                                list.Add(LogicalToPhysicalHolder.Instance.viewRow(equipmentList.Id, equipmentList.Name, VIEW_LOGIC_PHYSIC_IO_TYPE.COMP_EQUIP, haveEquipment.LogicIOFail));
                         }
                     }
                 }
@@ -324,14 +318,12 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
             return result;
         }
 
-        private static ViewLogicPhysicIOs viewRow(int id, string name, VIEW_LOGIC_PHYSIC_IO_TYPE type, int logicId)
+        /// <summary>
+        /// True for the liquid-mineral component types.
+        /// </summary>
+        public static bool isLiquidMineral(COMPONENT_TYPE componentType)
         {
-            ViewLogicPhysicIOs view = new ViewLogicPhysicIOs();
-            view.Id = id;
-            view.Name = name;
-            view.View_logic_physic_io_type = type;
-            return LogicalToPhysicalHolder.Instance.setViewLogicPhysicIOValues(view,
-                (LogicIO)LogicalToPhysicalHolder.Instance.getLogicIO(logicId).EntityObject);
+            return componentType >= COMPONENT_TYPE.LIQUID_MINERALS1 && componentType <= COMPONENT_TYPE.LIQUID_MINERALS10;
         }
 
         /// <summary>

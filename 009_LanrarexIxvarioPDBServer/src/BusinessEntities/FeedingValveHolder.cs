@@ -159,12 +159,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
             {
                 if (logicId == 0 || rows.ContainsKey(logicId))
                     continue;
-                ViewLogicPhysicIOs view = new ViewLogicPhysicIOs();
-                view.Id = id;
-                view.Name = name;
-                view.View_logic_physic_io_type = VIEW_LOGIC_PHYSIC_IO_TYPE.FEEDINGVALVE;
-                rows.Add(logicId, LogicalToPhysicalHolder.Instance.setViewLogicPhysicIOValues(view,
-                    (LogicIO)LogicalToPhysicalHolder.Instance.getLogicIO(logicId).EntityObject));
+                rows.Add(logicId, LogicalToPhysicalHolder.Instance.viewRow(id, name, VIEW_LOGIC_PHYSIC_IO_TYPE.FEEDINGVALVE, logicId));
             }
         }
 

@@ -414,6 +414,18 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
             return view;
         }
 
+        /// <summary>
+        /// A view row of the unit with this id and name for the logic IO logicId.
+        /// </summary>
+        public ViewLogicPhysicIOs viewRow(int id, string name, VIEW_LOGIC_PHYSIC_IO_TYPE type, int logicId)
+        {
+            ViewLogicPhysicIOs view = new ViewLogicPhysicIOs();
+            view.Id = id;
+            view.Name = name;
+            view.View_logic_physic_io_type = type;
+            return setViewLogicPhysicIOValues(view, (LogicIO)getLogicIO(logicId).EntityObject);
+        }
+
         private void setPhysicValues(ViewLogicPhysicIOs view, PhysicIO physicIO, int logicId)
         {
             view.ExitType = findPhysicIO_ExitType(logicId);

@@ -151,12 +151,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                             continue;
                         foreach (int logicId in new int[] { outlet.OutletDigitalOutLogicId, outlet.OutletOpenDigitalInLogicId, outlet.OutletClosedDigitalInLogicId })
                         {
-                            ViewLogicPhysicIOs view = new ViewLogicPhysicIOs();
-                            view.Id = outlet.OutletId;
-                            view.Name = outlet.OutletName;
-                            view.View_logic_physic_io_type = VIEW_LOGIC_PHYSIC_IO_TYPE.OUTLET;
-                            list.Add(LogicalToPhysicalHolder.Instance.setViewLogicPhysicIOValues(view,
-                                (LogicIO)LogicalToPhysicalHolder.Instance.getLogicIO(logicId).EntityObject));
+                            list.Add(LogicalToPhysicalHolder.Instance.viewRow(outlet.OutletId, outlet.OutletName, VIEW_LOGIC_PHYSIC_IO_TYPE.OUTLET, logicId));
                         }
                     }
                 }

@@ -256,12 +256,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                         }
                         foreach (int logicId in logicIds)
                         {
-                            ViewLogicPhysicIOs view = new ViewLogicPhysicIOs();
-                            view.Id = pipe.Id;
-                            view.Name = pipe.Name;
-                            view.View_logic_physic_io_type = type;
-                            list.Add(LogicalToPhysicalHolder.Instance.setViewLogicPhysicIOValues(view,
-                                (LogicIO)LogicalToPhysicalHolder.Instance.getLogicIO(logicId).EntityObject));
+                            list.Add(LogicalToPhysicalHolder.Instance.viewRow(pipe.Id, pipe.Name, type, logicId));
                         }
                     }
                 }

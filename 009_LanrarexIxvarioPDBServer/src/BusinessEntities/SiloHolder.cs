@@ -113,12 +113,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                     {
                         if (silo.Id <= 0)
                             continue;
-                        ViewLogicPhysicIOs view = new ViewLogicPhysicIOs();
-                        view.Id = silo.Id;
-                        view.Name = silo.Name;
-                        view.View_logic_physic_io_type = VIEW_LOGIC_PHYSIC_IO_TYPE.SILO;
-                        list.Add(LogicalToPhysicalHolder.Instance.setViewLogicPhysicIOValues(view,
-                            (LogicIO)LogicalToPhysicalHolder.Instance.getLogicIO(silo.LogicIOSiloAlarmIn).EntityObject));
+                        list.Add(LogicalToPhysicalHolder.Instance.viewRow(silo.Id, silo.Name, VIEW_LOGIC_PHYSIC_IO_TYPE.SILO, silo.LogicIOSiloAlarmIn));
                     }
                 }
                 catch (Exception e)
