@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents;
 
 namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
@@ -20,6 +21,33 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         protected ProcessController thisMachine
         {
             get { return ProcessControllerHolder.Instance.ThisMachine; }
+        }
+
+        /// <summary>
+        /// The entity held under key; fails with OBJECT_NOT_FOUND and a null entity when there is
+        /// none. Takes no lock: callers lock as their table needs.
+        /// </summary>
+        internal static Result getFrom(Hashtable table, object key)
+        {
+            Result result = new Result();
+            object entity = table[key];
+            result.setResult(entity != null, entity);
+            if (entity == null)
+                result.ErrorCode = ERROR_CODE.OBJECT_NOT_FOUND;
+            return result;
+        }
+
+        /// <summary>
+        /// Copies newEntity, but for its keyProperty, onto the entity held under key, so references
+        /// to the held one see the change. Returns the held entity, or fails as getFrom does. Takes
+        /// no lock: callers lock as their table needs.
+        /// </summary>
+        internal static Result replaceHeld(Hashtable table, object key, object newEntity, string keyProperty)
+        {
+            Result result = getFrom(table, key);
+            if (result.Succeed)
+                BusinessEntitiesHelper.Instance.copyPropertiesOnEntityObject(newEntity, result.EntityObject, keyProperty);
+            return result;
         }
     }
 }

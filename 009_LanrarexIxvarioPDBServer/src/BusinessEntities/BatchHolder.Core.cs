@@ -126,26 +126,12 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// </summary>
         public Result getBatchFromBatchHT(int batchNo, int remotePcId)
         {
-            Result result = new Result();
-            Batch batch = (Batch)batchHT[batchNo + "," + remotePcId];
-            result.setResult(batch != null, batch);
-            if (batch == null)
-            {
-                result.ErrorCode = ERROR_CODE.OBJECT_NOT_FOUND;
-            }
-            return result;
+            return BaseEntityHolder.getFrom(batchHT, batchNo + "," + remotePcId);
         }
 
         public Result getBatchFromMixesBatchHT(int batchNo)
         {
-            Result result = new Result();
-            Batch batch = (Batch)mixesBatchHT[batchNo];
-            result.setResult(batch != null, batch);
-            if (batch == null)
-            {
-                result.ErrorCode = ERROR_CODE.OBJECT_NOT_FOUND;
-            }
-            return result;
+            return BaseEntityHolder.getFrom(mixesBatchHT, batchNo);
         }
 
         public Result getAllBatchesHT()

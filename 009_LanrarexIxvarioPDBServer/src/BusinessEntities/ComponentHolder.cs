@@ -104,14 +104,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         #region Get
         public Result getComponent(int componentId)
         {
-            Result result = new Result();
-            Component component = (Component)componentHT[componentId];
-            result.setResult(component != null, component);
-            if (component == null)
-            {
-                result.ErrorCode = ERROR_CODE.OBJECT_NOT_FOUND;
-            }
-            return result;
+            return BaseEntityHolder.getFrom(componentHT, componentId);
         }
 
         public Result getComponentBySiloId(int siloId)
@@ -421,22 +414,17 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// </summary>
         public Result replaceComponent(Component newComponent)
         {
-            Result result = new Result();
             lock (DatabaseLock.Instance)
             {
-                Component component = (Component)componentHT[newComponent.Id];
-                if (component == null)
-                {
-                    result.setResult(false, null);
-                    result.ErrorCode = ERROR_CODE.OBJECT_NOT_FOUND;
+                Result result = BaseEntityHolder.getFrom(componentHT, newComponent.Id);
+                if (!result.Succeed)
                     return result;
-                }
+                Component component = (Component)result.EntityObject;
                 Hashtable equipmentLists = component.EquipmentListHT;
                 BusinessEntitiesHelper.Instance.copyPropertiesOnEntityObject(newComponent, component, "Id");
                 component.EquipmentListHT = equipmentLists;
-                result.setResult(true, component);
+                return result;
             }
-            return result;
         }
 
         /// <summary>

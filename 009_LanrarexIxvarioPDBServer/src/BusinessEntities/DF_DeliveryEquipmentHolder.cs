@@ -60,15 +60,10 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// </summary>
         public Result getDeliveryEquipment(int logicId, int receiverId)
         {
-            Result result = new Result();
             lock (DatabaseLock.Instance)
             {
-                DF_DeliveryEquipment deliveryEquipment = (DF_DeliveryEquipment)m_deliveryEquipmentHT[key(logicId, receiverId)];
-                result.setResult(deliveryEquipment != null, deliveryEquipment);
-                if (deliveryEquipment == null)
-                    result.ErrorCode = ERROR_CODE.OBJECT_NOT_FOUND;
+                return BaseEntityHolder.getFrom(m_deliveryEquipmentHT, key(logicId, receiverId));
             }
-            return result;
         }
 
         /// <summary>

@@ -54,15 +54,10 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// </summary>
         public Result getFeedhopper(int feedhopperId, int deliveryPlantId)
         {
-            Result result = new Result();
             lock (DatabaseLock.Instance)
             {
-                DF_Feedhopper feedhopper = (DF_Feedhopper)m_feedhopperHT[deliveryPlantId + "-" + feedhopperId];
-                result.setResult(feedhopper != null, feedhopper);
-                if (feedhopper == null)
-                    result.ErrorCode = ERROR_CODE.OBJECT_NOT_FOUND;
+                return BaseEntityHolder.getFrom(m_feedhopperHT, deliveryPlantId + "-" + feedhopperId);
             }
-            return result;
         }
 
         /// <summary>

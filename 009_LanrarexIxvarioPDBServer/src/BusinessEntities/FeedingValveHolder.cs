@@ -85,7 +85,10 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// </summary>
         public Result getFeedingValve(int feedingValveId)
         {
-            return getFrom(m_feedingValveHT, feedingValveId);
+            lock (DatabaseLock.Instance)
+            {
+                return BaseEntityHolder.getFrom(m_feedingValveHT, feedingValveId);
+            }
         }
 
         /// <summary>
@@ -93,7 +96,10 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// </summary>
         public Result getFeedingValveGroups(int feedingValveGroupId)
         {
-            return getFrom(m_feedingValveGroupsHT, feedingValveGroupId);
+            lock (DatabaseLock.Instance)
+            {
+                return BaseEntityHolder.getFrom(m_feedingValveGroupsHT, feedingValveGroupId);
+            }
         }
 
         /// <summary>
@@ -161,19 +167,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                     continue;
                 rows.Add(logicId, LogicalToPhysicalHolder.Instance.viewRow(id, name, VIEW_LOGIC_PHYSIC_IO_TYPE.FEEDINGVALVE, logicId));
             }
-        }
-
-        private Result getFrom(Hashtable table, int id)
-        {
-            Result result = new Result();
-            lock (DatabaseLock.Instance)
-            {
-                object entity = table[id];
-                result.setResult(entity != null, entity);
-                if (entity == null)
-                    result.ErrorCode = ERROR_CODE.OBJECT_NOT_FOUND;
-            }
-            return result;
         }
 
         /// <summary>

@@ -121,26 +121,12 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// </summary>
         public Result getLogicIO(int logicId)
         {
-            Result result = new Result();
-            LogicIO logicIO = (LogicIO)logicIOHT[logicId];
-            result.setResult(logicIO != null, logicIO);
-            if (logicIO == null)
-            {
-                result.ErrorCode = ERROR_CODE.OBJECT_NOT_FOUND;
-            }
-            return result;
+            return BaseEntityHolder.getFrom(logicIOHT, logicId);
         }
 
         public Result getPhysicIOWithTid(int tid)
         {
-            Result result = new Result();
-            PhysicIO physicIO = (PhysicIO)physicIOHT[tid];
-            result.setResult(physicIO != null, physicIO);
-            if (physicIO == null)
-            {
-                result.ErrorCode = ERROR_CODE.OBJECT_NOT_FOUND;
-            }
-            return result;
+            return BaseEntityHolder.getFrom(physicIOHT, tid);
         }
 
         /// <summary>

@@ -54,15 +54,10 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// </summary>
         public Result getOutlet(int outletId)
         {
-            Result result = new Result();
             lock (DatabaseLock.Instance)
             {
-                MP_Outlet outlet = (MP_Outlet)m_outletHT[outletId];
-                result.setResult(outlet != null, outlet);
-                if (outlet == null)
-                    result.ErrorCode = ERROR_CODE.OBJECT_NOT_FOUND;
+                return BaseEntityHolder.getFrom(m_outletHT, outletId);
             }
-            return result;
         }
 
         /// <summary>
@@ -71,21 +66,13 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// </summary>
         public Result replaceOutlet(MP_Outlet newOutlet)
         {
-            Result result = new Result();
             lock (DatabaseLock.Instance)
             {
-                MP_Outlet curOutlet = (MP_Outlet)m_outletHT[newOutlet.OutletId];
-                if (curOutlet == null)
-                {
-                    result.setResult(false, null);
-                    result.ErrorCode = ERROR_CODE.OBJECT_NOT_FOUND;
-                    return result;
-                }
-                BusinessEntitiesHelper.Instance.copyPropertiesOnEntityObject(newOutlet, curOutlet, "OutletId");
-                result.setResult(true, curOutlet);
-                ClientServiceAgent.Instance.updateEntitySubscribersIncludeTheCaller(EntityType.MP_Outlet, curOutlet, Status.UPDATED);
+                Result result = BaseEntityHolder.replaceHeld(m_outletHT, newOutlet.OutletId, newOutlet, "OutletId");
+                if (result.Succeed)
+                    ClientServiceAgent.Instance.updateEntitySubscribersIncludeTheCaller(EntityType.MP_Outlet, result.EntityObject, Status.UPDATED);
+                return result;
             }
-            return result;
         }
 
         /// <summary>

@@ -88,15 +88,10 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// </summary>
         public Result getPen(int penId)
         {
-            Result result = new Result();
             lock (DatabaseLock.Instance)
             {
-                Pen pen = (Pen)m_penHT[penId];
-                result.setResult(pen != null, pen);
-                if (pen == null)
-                    result.ErrorCode = ERROR_CODE.OBJECT_NOT_FOUND;
+                return BaseEntityHolder.getFrom(m_penHT, penId);
             }
-            return result;
         }
 
         /// <summary>

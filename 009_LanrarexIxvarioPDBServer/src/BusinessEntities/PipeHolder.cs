@@ -56,14 +56,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 
         public Result getPipe(int pipeId)
         {
-            Result result = new Result();
-            Pipe pipe = (Pipe)pipeHT[pipeId];
-            result.setResult(pipe != null, pipe);
-            if (pipe == null)
-            {
-                result.ErrorCode = ERROR_CODE.OBJECT_NOT_FOUND;
-            }
-            return result;
+            return BaseEntityHolder.getFrom(pipeHT, pipeId);
         }
 
         public Result getAuger(int augerId)
@@ -101,20 +94,10 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// </summary>
         public Result replacePipe(Pipe newPipe)
         {
-            Result result = new Result();
             lock (DatabaseLock.Instance)
             {
-                Pipe pipe = (Pipe)pipeHT[newPipe.Id];
-                if (pipe == null)
-                {
-                    result.setResult(false, null);
-                    result.ErrorCode = ERROR_CODE.OBJECT_NOT_FOUND;
-                    return result;
-                }
-                BusinessEntitiesHelper.Instance.copyPropertiesOnEntityObject(newPipe, pipe, "Id");
-                result.setResult(true, pipe);
+                return BaseEntityHolder.replaceHeld(pipeHT, newPipe.Id, newPipe, "Id");
             }
-            return result;
         }
 
         /// <summary>

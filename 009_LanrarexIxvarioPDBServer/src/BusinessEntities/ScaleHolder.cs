@@ -181,14 +181,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// </summary>
         public Result getScale(int scaleId)
         {
-            Result result = new Result();
-            Scale scale = (Scale)scaleHT[scaleId];
-            result.setResult(scale != null, scale);
-            if (scale == null)
-            {
-                result.ErrorCode = ERROR_CODE.OBJECT_NOT_FOUND;
-            }
-            return result;
+            return BaseEntityHolder.getFrom(scaleHT, scaleId);
         }
 
         /// <summary>
@@ -300,20 +293,10 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// </summary>
         public Result replaceScale(Scale newScale)
         {
-            Result result = new Result();
             lock (DatabaseLock.Instance)
             {
-                Scale scale = (Scale)scaleHT[newScale.Id];
-                if (scale == null)
-                {
-                    result.setResult(false, null);
-                    result.ErrorCode = ERROR_CODE.OBJECT_NOT_FOUND;
-                    return result;
-                }
-                BusinessEntitiesHelper.Instance.copyPropertiesOnEntityObject(newScale, scale, "Id");
-                result.setResult(true, scale);
+                return BaseEntityHolder.replaceHeld(scaleHT, newScale.Id, newScale, "Id");
             }
-            return result;
         }
 
         public Result updateScale(Scale newScale)

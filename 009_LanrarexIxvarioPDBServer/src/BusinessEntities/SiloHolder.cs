@@ -83,14 +83,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 
         public Result getSilo(int siloId)
         {
-            Result result = new Result();
-            Silo silo = (Silo)siloHT[siloId];
-            result.setResult(silo != null, silo);
-            if (silo == null)
-            {
-                result.ErrorCode = ERROR_CODE.OBJECT_NOT_FOUND;
-            }
-            return result;
+            return BaseEntityHolder.getFrom(siloHT, siloId);
         }
 
         public Hashtable getAllSilosHT()
@@ -134,20 +127,10 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// </summary>
         public Result replaceSilo(Silo newSilo)
         {
-            Result result = new Result();
             lock (DatabaseLock.Instance)
             {
-                Silo silo = (Silo)siloHT[newSilo.Id];
-                if (silo == null)
-                {
-                    result.setResult(false, null);
-                    result.ErrorCode = ERROR_CODE.OBJECT_NOT_FOUND;
-                    return result;
-                }
-                BusinessEntitiesHelper.Instance.copyPropertiesOnEntityObject(newSilo, silo, "Id");
-                result.setResult(true, silo);
+                return BaseEntityHolder.replaceHeld(siloHT, newSilo.Id, newSilo, "Id");
             }
-            return result;
         }
 
         /// <summary>
