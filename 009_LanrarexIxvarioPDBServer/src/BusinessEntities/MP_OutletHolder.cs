@@ -106,8 +106,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                 }
                 try
                 {
-                    StatementHelper.run(StatementHelper.update("outlet", "outletname, emptyingtime, outlettype", "id",
-                        newOutlet.OutletName, newOutlet.EmptyingTime, newOutlet.OutletType, newOutlet.OutletId));
+                    new UpdateStatements().updateOutlet(newOutlet);
                 }
                 catch (Exception e)
                 {

@@ -73,6 +73,12 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             return d;
         }
 
+        public MP_Outlet updateOutlet(MP_Outlet o)
+        {
+            StatementHelper.run(StatementHelper.update("outlet", "outletname, emptyingtime, outlettype", "id", o.OutletName, o.EmptyingTime, o.OutletType, o.OutletId));
+            return o;
+        }
+
         /// <summary>
         /// The task schedule table holds a single row.
         /// </summary>
