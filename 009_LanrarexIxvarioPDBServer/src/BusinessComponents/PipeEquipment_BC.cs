@@ -1,6 +1,6 @@
 using System;
 using System.Collections;
-using FirebirdSql.Data.FirebirdClient;
+using System.Data;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 using Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents;
 
@@ -59,33 +59,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessComponents
         private Hashtable loadPipeComponents()
         {
             Hashtable result = new Hashtable();
-            FbTransaction transaction = null;
-            FbCommand cmd = null;
-            FbConnection conn = Connection.Instance.MyConnection;
-            try
+            foreach (DataRow row in StatementHelper.select("SELECT pipe_id, description, logicio_id FROM pipecomponents").Rows)
             {
-                transaction = conn.BeginTransaction();
-                Connection.incrementTransactionCount();
-                cmd = new FbCommand("SELECT pipe_id, description, logicio_id FROM pipecomponents", conn, transaction);
-                FbDataReader reader = cmd.ExecuteReader();
-                while (reader.Read())
-                {
-                    result[(int)reader["pipe_id"] + "," + (int)reader["description"]] = (int)reader["logicio_id"];
-                }
-                reader.Close();
-                transaction.Commit();
-            }
-            catch (Exception ex)
-            {
-                LogToFile.Instance.logALineToFile("PipeEquipment_BC.loadPipeComponents : Error " + ex.Message, true);
-                if (transaction != null) transaction.Dispose();
-                Connection.Instance.closeConnection();
-                Connection.Instance.openConnection();
-                throw ex;
-            }
-            finally
-            {
-                if (cmd != null) cmd.Dispose();
+                result[(int)row["pipe_id"] + "," + (int)row["description"]] = (int)row["logicio_id"];
             }
             return result;
         }
