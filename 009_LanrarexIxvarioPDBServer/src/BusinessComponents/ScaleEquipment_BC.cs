@@ -60,13 +60,13 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessComponents
             return addOutput(scaleId, description, active ? 1 : 0, IO_MESSAGE_TYPE.DIGITAL_OUT, msg);
         }
 
-        private IOMsg addTwoBitSpeed(int scaleId, SCALE_DESCRIPTION middleOut, SCALE_DESCRIPTION lowOut, int speed, IOMsg msg)
+        private IOMsg addTwoBitSpeed(int scaleId, SCALE_DESCRIPTION middleOut, SCALE_DESCRIPTION lowOut, int speed, IO_MESSAGE_TYPE type, IOMsg msg)
         {
             // 1 LOW, 2 MIDDLE, 3 HIGH; anything else stops.
             bool middle = speed == 2 || speed == 3;
             bool low = speed == 1 || speed == 3;
-            msg = addDigital(scaleId, middleOut, middle, msg);
-            return addDigital(scaleId, lowOut, low, msg);
+            msg = addOutput(scaleId, middleOut, middle ? 1 : 0, type, msg);
+            return addOutput(scaleId, lowOut, low ? 1 : 0, type, msg);
         }
 
         public IOMsg addScaleEquipment(int scaleId, SCALE_DESCRIPTION description, bool active, IOMsg msg)
@@ -78,7 +78,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessComponents
 
         public IOMsg addDigitalAgitator(int scaleId, AgitatorSpeed speed, IOMsg msg)
         {
-            return addTwoBitSpeed(scaleId, SCALE_DESCRIPTION.AGITATOR_MIDDLE_SPEED_D_OUT, SCALE_DESCRIPTION.AGITATOR_LOW_SPEED_D_OUT, (int)speed, msg);
+            return addTwoBitSpeed(scaleId, SCALE_DESCRIPTION.AGITATOR_MIDDLE_SPEED_D_OUT, SCALE_DESCRIPTION.AGITATOR_LOW_SPEED_D_OUT, (int)speed, IO_MESSAGE_TYPE.DIGITAL_OUT, msg);
         }
 
         /// <summary>
@@ -97,7 +97,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessComponents
         {
             // STANDARD is the pump's normal running speed, the highest of the two-bit code.
             int code = speed == FEED_PUMP_SPEED.STANDARD ? (int)FEED_PUMP_SPEED.HIGH : (int)speed;
-            return addTwoBitSpeed(scaleId, SCALE_DESCRIPTION.FEEDPUMP_MIDDLE_SPEED_D_OUT, SCALE_DESCRIPTION.FEEDPUMP_LOW_SPEED_D_OUT, code, msg);
+            return addTwoBitSpeed(scaleId, SCALE_DESCRIPTION.FEEDPUMP_MIDDLE_SPEED_D_OUT, SCALE_DESCRIPTION.FEEDPUMP_LOW_SPEED_D_OUT, code, IO_MESSAGE_TYPE.DIGITAL_OUT, msg);
         }
 
         public IOMsg addDigitalFeedPumpSpeed(int scaleId, FEED_PUMP_SPEED speed, IOMsg msg)
@@ -177,7 +177,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessComponents
 
         public IOMsg addDigitalMill(int scaleId, MILL_SPEED speed, IOMsg msg)
         {
-            return addTwoBitSpeed(scaleId, SCALE_DESCRIPTION.MILL_MIDDLE_SPEED_D_OUT, SCALE_DESCRIPTION.MILL_LOW_SPEED_D_OUT, (int)speed, msg);
+            return addTwoBitSpeed(scaleId, SCALE_DESCRIPTION.MILL_MIDDLE_SPEED_D_OUT, SCALE_DESCRIPTION.MILL_LOW_SPEED_D_OUT, (int)speed, IO_MESSAGE_TYPE.DIGITAL_OUT, msg);
         }
 
         public IOMsg addAnalogMill(int scaleId, int speed, IOMsg msg)
@@ -210,11 +210,17 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessComponents
             return codeFip != (int)CODE_FIP.NOT_ACTIVE;
         }
 
+        /// <summary>
+        /// True when the component runs the mill in any phase (preparation, intake or pause).
+        /// </summary>
+        private static bool usesMill(EquipmentList equipment)
+        {
+            return isUsed(equipment.MillF) || isUsed(equipment.MillI) || isUsed(equipment.MillP);
+        }
+
         private IOMsg addMillOutputs(int scaleId, EquipmentList equipment, IO_MESSAGE_TYPE digitalType, IOMsg msg)
         {
-            int speed = (int)equipment.MillSpeedDigital;
-            msg = addOutput(scaleId, SCALE_DESCRIPTION.MILL_MIDDLE_SPEED_D_OUT, speed == 2 || speed == 3 ? 1 : 0, digitalType, msg);
-            msg = addOutput(scaleId, SCALE_DESCRIPTION.MILL_LOW_SPEED_D_OUT, speed == 1 || speed == 3 ? 1 : 0, digitalType, msg);
+            msg = addTwoBitSpeed(scaleId, SCALE_DESCRIPTION.MILL_MIDDLE_SPEED_D_OUT, SCALE_DESCRIPTION.MILL_LOW_SPEED_D_OUT, (int)equipment.MillSpeedDigital, digitalType, msg);
             return addOutput(scaleId, SCALE_DESCRIPTION.MILL_SPEED_A_OUT, equipment.MillSpeedAnalog, IO_MESSAGE_TYPE.ANALOG_OUT, msg);
         }
 
@@ -226,7 +232,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessComponents
             try
             {
                 EquipmentList equipment = getEquipmentList(componentId, scaleId);
-                if (equipment != null && (isUsed(equipment.MillF) || isUsed(equipment.MillI) || isUsed(equipment.MillP)))
+                if (equipment != null && usesMill(equipment))
                 {
                     msg = addMillOutputs(scaleId, equipment, IO_MESSAGE_TYPE.R_ACTUATOR_ON, msg);
                 }
@@ -247,8 +253,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessComponents
             try
             {
                 EquipmentList equipment = getEquipmentList(componentId, scaleId);
-                if (started != DateTime.MinValue && equipment != null
-                    && (isUsed(equipment.MillF) || isUsed(equipment.MillI) || isUsed(equipment.MillP)))
+                if (started != DateTime.MinValue && equipment != null && usesMill(equipment))
                 {
                     msg = addMillOutputs(scaleId, equipment, IO_MESSAGE_TYPE.R_DEV_ACTIVE, msg);
                 }
