@@ -87,7 +87,6 @@ namespace RunPDBServer
 
         private static void readOptions(string[] args)
         {
-            LogToFile.enableLog();
             foreach (string arg in args)
             {
                 if (arg.StartsWith("-rfnas:"))

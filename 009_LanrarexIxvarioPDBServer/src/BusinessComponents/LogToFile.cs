@@ -23,10 +23,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessComponents
 		private static LogToFile instance = null;
 		private static object syncObj = new object();
 
-		// The general log is written while this is set; enableLog sets it.
-		private static bool logEnabled = true;
-		// NONE (0) until enableLog(mode) turns an extended log mode on.
-		private static EXTENDED_LOG_MODE logMode = (EXTENDED_LOG_MODE)0;
+		// NONE until enableLog(mode) turns an extended log mode on.
+		private static EXTENDED_LOG_MODE logMode = EXTENDED_LOG_MODE.NONE;
 
 		private string logFolder;
 		private ArrayList decompLines = new ArrayList();
@@ -50,26 +48,18 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessComponents
 			}
 		}
 
-		/// <summary>
-		/// Turns the general log on (used before a line that must reach the file).
-		/// </summary>
 		public static void enableLog()
 		{
-			lock (syncObj)
-			{
-				logEnabled = true;
-			}
+			// nothing to turn on: the general log is always written
 		}
 
 		/// <summary>
-		/// Turns the general log on and sets the extended log mode, so the extended trace lines
-		/// are written from now on.
+		/// Sets the extended log mode, so the extended trace lines are written from now on.
 		/// </summary>
 		public static void enableLog(EXTENDED_LOG_MODE mode)
 		{
 			lock (syncObj)
 			{
-				logEnabled = true;
 				logMode = mode;
 			}
 			Instance.logALineToFile("Extended logging: " + mode, false);
@@ -90,11 +80,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessComponents
 
 		public void logALineToFile(string text, bool toConsole)
 		{
-			lock (syncObj)
-			{
-				if (!logEnabled)
-					return;
-			}
 			writeLine("LOGS" + DateTime.Now.ToString("yyyyMMdd") + ".txt", text, toConsole);
 		}
 
@@ -105,7 +90,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessComponents
 		{
 			lock (syncObj)
 			{
-				if (Convert.ToInt32(logMode) == 0)
+				if (logMode == EXTENDED_LOG_MODE.NONE)
 					return;
 			}
 			writeLine("ExtendedLogs.txt", category + ";" + text, toConsole);
