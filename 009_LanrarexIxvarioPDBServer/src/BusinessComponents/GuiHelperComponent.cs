@@ -12,7 +12,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessComponents
     /// the holders, and the holders' changes go on to the subscribed GUI clients. The ventilation
     /// controller's tables are read and written through PigCenterAgent.
     /// </summary>
-    public partial class GuiHelperComponent
+    public class GuiHelperComponent
     {
         private static GuiHelperComponent instance;
         private static object instanceLock = new object();
@@ -78,6 +78,18 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessComponents
         public FDBContainer FDB_GetAllFDBObjects(DateTime fromDate, DateTime toDate) { return FDBCallHandler.Instance.getAllFDBObjects(fromDate, toDate); }
         public bool FDB_SaveLastRetreivalDate(DateTime time) { return SystemSettingsHolder.Instance.FDB_SaveLastRetreivalDate(time); }
         public void savePCIdName(string pcIdName) { ProcessControllerHolder.Instance.savePCIdName(pcIdName); }
+        public Result getScaleValues() { return ScaleHolder.Instance.getAllScaleValuesHT(); }
+        public Result getAllFeedingValveGroups() { return FeedingValveHolder.Instance.getAllFeedingValveGroups(); }
+        public Result getAllComponents() { return ComponentHolder.Instance.getAllComponents(); }
+        public Result getAllMineralComponents() { return ComponentHolder.Instance.getAllMineralComponents(); }
+        public Result getAllMPOutlets() { return MP_OutletHolder.Instance.getAllOutletsHT(); }
+        public Result getAllFeedhoppers() { return DF_FeedhopperHolder.Instance.getAllFeedhoppersHT(); }
+        public Result getSystemSettings() { return SystemSettingsHolder.Instance.getAllSystemSettings(); }
+        public Result getDFContentOfScale(SCALE_CONTAINER container) { return ScaleHolder.Instance.getDFContentOfScale(container); }
+        public ExpectedConsumptionOfCompList_Adv getExpectedConsumptionOfComp() { return ComponentHolder.Instance.getExpectedConsumptionOfComp(); }
+        public ExpectedConsumptionOfMixList_Adv getExpectedConsumptionOfMix() { return BusinessWorkflows.MixFunctions.Instance.getExpectedConsumptionOfMix(); }
+        public ExpectedCriticalStockOfCompList_Adv getExpectedCriticalStockOfComp() { return ComponentHolder.Instance.getExpectedCriticalStockOfComp(); }
+        public ExpectedCriticalStockOfMixList_Adv getExpectedCriticalStockOfMix() { return BusinessWorkflows.MixFunctions.Instance.getExpectedCriticalStockOfMixOld(); }
 
         public Result getServerVersionInfo()
         {
@@ -171,6 +183,16 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessComponents
         public Result df_viewMixsiloLogicPhysicIO() { return MP_MixsiloHolder.Instance.df_viewAllMixsiloLogicPhysicIO(); }
         public Result df_viewSectionLogicPhysicIO() { return SectionHolder.Instance.df_viewSectionLogicPhysicIO(); }
         public Result df_viewSectionSiloLogicPhysicIO() { return DF_SectionSiloHolder.Instance.df_viewSectionSiloLogicPhysicIO(); }
+        public Result getAllPrep() { return ComponentHolder.Instance.getAllPrep(); }
+        public Result getAllIntake() { return ComponentHolder.Instance.getAllIntake(); }
+        public Result viewHaveEquipmentLogicPhysicIOs() { return ComponentHolder.Instance.viewHaveEquipmentLogicPhysicIOs(); }
+        public Result viewOutletLogicPhysicIO() { return MP_OutletHolder.Instance.viewOutletLogicPhysicIO(); }
+        public Result viewAugerLogicPhysicIO() { return PipeHolder.Instance.viewAugerLogicPhysicIO(); }
+        public Result viewPipesLogicPhysicIOs() { return PipeHolder.Instance.viewPipesLogicPhysicIOs(); }
+        public Result viewPipesLightLogicPhysicIO() { return PipeHolder.Instance.viewPipesLightLogicPhysicIO(); }
+        public Result viewSilosLogicPhysicIO() { return SiloHolder.Instance.viewSilosLogicPhysicIO(); }
+        public Result viewAllFeedingValvesLogicPhysicIOs() { return FeedingValveHolder.Instance.viewAllFeedingValvesLogicPhysicIOs(); }
+        public Result df_viewOutletLogicPhysicIO() { return DF_DeliveryPlantOutletHolder.Instance.df_viewOutletLogicPhysicIO(); }
         #endregion
 
         #region Changes from the GUI
@@ -184,6 +206,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessComponents
         public Result updateDeliveryPlantOutlet(Result inResult) { return DF_DeliveryPlantOutletHolder.Instance.updateDeliveryPlantOutlet(inResult); }
         public Result updateDeliveryPlant(Result inResult) { return DF_DeliveryPlantHolder.Instance.updateDeliveryPlant(inResult); }
         public Result shortenPowerline(int deliveryplantId, int deliveryplantLevelId, int discsRemovedFromPowerline) { return DF_DeliveryPlantHolder.Instance.shortenPowerline(deliveryplantId, deliveryplantLevelId, discsRemovedFromPowerline); }
+        public Result updateMPOutlet(Result inResult) { return MP_OutletHolder.Instance.updateOutlet(inResult); }
 
         /// <summary>A changed manual operation goes to the other clients.</summary>
         public void updateManualOperation(Result result) { toClients(EntityType.ManualOperation, result.EntityObject, Status.UPDATE); }
