@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Reflection;
-using System.Threading;
 using HolderTests;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 using Lanrarex.Ixvario.PDBServer.BusinessWorkflows;
@@ -55,18 +54,6 @@ namespace AgentTests
         {
             lock (DatabaseLock.Instance)
                 return Convert.ToInt32(Scalar(sql, values));
-        }
-
-        protected static bool WaitFor(Func<bool> condition, int seconds)
-        {
-            DateTime end = DateTime.Now.AddSeconds(seconds);
-            while (!condition())
-            {
-                if (DateTime.Now > end)
-                    return false;
-                Thread.Sleep(100);
-            }
-            return true;
         }
     }
 }

@@ -5,6 +5,7 @@ using Lanrarex.Ixvario.PDBServer.BusinessComponents;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 using Lanrarex.Ixvario.PDBServer.BusinessWorkflows;
 using Lanrarex.Ixvario.PDBServer.ServiceAgents;
+using Server.Tests;
 using SMSGateway;
 using SMSGateway.Tests;
 using Xunit;
@@ -68,18 +69,18 @@ namespace AgentTests
                     AlarmController.Instance.systemHardAlarm(new HardAlarm(UniqueIdCreater.Instance.getUniqueId(), HARD_ALARM_TYPE.GENERAL_ALARM,
                         HARD_ALARM_DESCRIPTION.DB_ERROR, 0, HARD_ALARM_STATUS.AUTO_RESET, ProgramClock.Instance.getTime(), Clock.Instance.getTime(), 0, 0, 0, 0, 0, 0, 0));
                     Assert.True(AlarmController.Instance.HasHardAlarm());
-                    Assert.True(WaitFor(() => modem.SentPdus.Count == 1, 60));
-                    Assert.True(WaitFor(() => Value("SELECT COUNT(*) FROM logevent WHERE logentrytype = @p0 AND smsnumber = @p1",
+                    Assert.True(ServerProcess.WaitFor(() => modem.SentPdus.Count == 1, 60));
+                    Assert.True(ServerProcess.WaitFor(() => Value("SELECT COUNT(*) FROM logevent WHERE logentrytype = @p0 AND smsnumber = @p1",
                         (int)LOGEVENT_ENTRY_TYPE.SMS_SENT_CONCERNING_ALARM, Phone) > 0, 30));
 
                     // Another number of this machine leaves the alarm; "1-0" (what the SMS named) resets it.
                     Deliver(modem, "1-5");
-                    Assert.True(WaitFor(() => modem.StoredCount == 0, 60));
+                    Assert.True(ServerProcess.WaitFor(() => modem.StoredCount == 0, 60));
                     Thread.Sleep(1000);
                     Assert.True(AlarmController.Instance.HasHardAlarm());
                     Deliver(modem, "1-0");
-                    Assert.True(WaitFor(() => !AlarmController.Instance.HasHardAlarm(), 60));
-                    Assert.True(WaitFor(() => modem.SentPdus.Count == 2, 60));
+                    Assert.True(ServerProcess.WaitFor(() => !AlarmController.Instance.HasHardAlarm(), 60));
+                    Assert.True(ServerProcess.WaitFor(() => modem.SentPdus.Count == 2, 60));
                 }
                 finally
                 {

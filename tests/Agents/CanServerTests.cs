@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.Text;
-using System.Threading;
 using Interpreter.Tests;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 using Server.Tests;
@@ -19,8 +18,7 @@ namespace AgentTests
         [Fact]
         public void AStartedServerSetsAnOutputAndSeesAnInputOverTheCanInterface()
         {
-            DateTime now = DateTime.Now;
-            DateTime start = now.Date.AddHours(now.Hour).AddMinutes(now.Minute + (now.Second < 30 ? 1 : 2));
+            DateTime start = ServerRunTests.NextMinute();
             StringBuilder sql = new StringBuilder();
             sql.AppendFormat("INSERT INTO physicio (tid, physicid, exittype, fk_iomodule_id) VALUES (9101, 1, {0}, 92);\n", (int)PHYSICIO_EXIT_TYPE.DIGITAL_OUT);
             sql.AppendFormat("INSERT INTO physicio (tid, physicid, exittype, fk_iomodule_id) VALUES (9102, 3, {0}, 92);\n", (int)PHYSICIO_EXIT_TYPE.DIGITAL_INPUT);
@@ -35,15 +33,11 @@ namespace AgentTests
             using (ServerProcess server = new ServerProcess(3, ServerProcess.Seed("seed-liquidfeeding.sql", sql.ToString()), 18721, "", 19502))
             {
                 Assert.True(server.WaitFor("Press Return to close the server", 120), server.Output);
-                DateTime end = start.AddSeconds(60);
-                while (DateTime.Now < end && !can.Output.Contains("out 92 1 1 "))
-                    Thread.Sleep(500);
+                ServerProcess.WaitFor(() => can.Output.Contains("out 92 1 1 "), start.AddSeconds(60));
                 Assert.True(can.Output.Contains("out 92 1 1 "), can.Output + server.Log(start));
 
                 can.Type("di 92 3 1");
-                end = DateTime.Now.AddSeconds(20);
-                while (DateTime.Now < end && !server.Log(start).Contains("Program process 1 done"))
-                    Thread.Sleep(500);
+                ServerProcess.WaitFor(() => server.Log(start).Contains("Program process 1 done"), 20);
                 Assert.Contains("Program process 1 done at step 3", server.Log(start));
             }
         }
@@ -64,9 +58,7 @@ namespace AgentTests
                 process = Process.Start(psi);
                 process.OutputDataReceived += delegate (object s, DataReceivedEventArgs e) { lock (output) output.AppendLine(e.Data); };
                 process.BeginOutputReadLine();
-                for (int i = 0; i < 200 && !Output.Contains("listening"); i++)
-                    Thread.Sleep(100);
-                if (!Output.Contains("listening"))
+                if (!ServerProcess.WaitFor(() => Output.Contains("listening"), 20))
                     throw new InvalidOperationException("CanIoInterface did not start: " + Output);
             }
 

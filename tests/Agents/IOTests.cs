@@ -3,6 +3,7 @@ using Lanrarex.Ixvario.PDBServer.BusinessComponents;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 using Lanrarex.Ixvario.PDBServer.BusinessWorkflows;
 using Lanrarex.Ixvario.PDBServer.ServiceInterface;
+using Server.Tests;
 using Xunit;
 
 namespace AgentTests
@@ -57,7 +58,7 @@ namespace AgentTests
             Assert.True(EntityUpdater.Instance.ActivatedIOs.ContainsKey(19101));
 
             new GuiServiceInterface().SimSetDigitalInState(92, 3, 1);
-            Assert.True(WaitFor(() => State(29101) == 1, 10));
+            Assert.True(ServerProcess.WaitFor(() => State(29101) == 1, 10));
         }
 
         [Fact]
@@ -65,8 +66,8 @@ namespace AgentTests
         {
             Environment.SetEnvironmentVariable("IXVARIO_CANIO_PORT", "19501");
             Assert.False(ExecuteIOMsg.Instance.executeIOMsg(SetOutput(19101, 1)));
-            Assert.True(WaitFor(() => AlarmController.Instance.HasHardAlarm(), 20));
-            Assert.True(WaitFor(() => Value("SELECT alarmdescription FROM hardalarm") == (int)HARD_ALARM_DESCRIPTION.CAN_INTERFACE_FAILED, 10));
+            Assert.True(ServerProcess.WaitFor(() => AlarmController.Instance.HasHardAlarm(), 20));
+            Assert.True(ServerProcess.WaitFor(() => Value("SELECT alarmdescription FROM hardalarm") == (int)HARD_ALARM_DESCRIPTION.CAN_INTERFACE_FAILED, 10));
             Assert.False(ExecuteIOMsg.Instance.executeIOMsg(SetOutput(19101, 1)));
         }
     }

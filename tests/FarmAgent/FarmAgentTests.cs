@@ -1,12 +1,12 @@
 using System;
 using System.Collections;
 using System.IO;
-using System.Threading;
 using Belikov.GenuineChannels.BroadcastEngine;
 using Belikov.GenuineChannels.GenuineUdp;
 using FarmAgent;
 using FarmAgentEngine;
 using FarmAgentInterface;
+using Server.Tests;
 using Xunit;
 
 namespace FarmAgentTests
@@ -67,8 +67,7 @@ namespace FarmAgentTests
 
         private static PDBServer WaitFor(string key)
         {
-            for (int i = 0; i < 50 && !Holder.NodeList.ContainsKey(key); i++)
-                Thread.Sleep(100);
+            ServerProcess.WaitFor(() => Holder.NodeList.ContainsKey(key), 5);
             return (PDBServer)Holder.NodeList[key];
         }
 
@@ -154,8 +153,7 @@ namespace FarmAgentTests
 
             Holder.sendFarmNameToLanFarmAgents("Farm C", 6);
 
-            for (int i = 0; i < 50 && callback.FarmName != "Farm C"; i++)
-                Thread.Sleep(100);
+            ServerProcess.WaitFor(() => callback.FarmName == "Farm C", 5);
             Assert.Equal("Farm C", callback.FarmName);
             Assert.Equal("Farm C", Find(7106).FarmName);
         }

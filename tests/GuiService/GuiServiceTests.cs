@@ -46,14 +46,6 @@ namespace GuiService.Tests
             Assert.Fail(output);
         }
 
-        public static bool WaitFor(Func<bool> condition, int seconds)
-        {
-            DateTime end = DateTime.Now.AddSeconds(seconds);
-            while (!condition() && DateTime.Now < end)
-                Thread.Sleep(200);
-            return condition();
-        }
-
         public void updateEntity(EntityType type, object entity, Status status) { }
         public void programLineStatus(OperationMessage operationMessage) { }
         public void hardAlarm(HardAlarm hardAlarm) { }
@@ -114,7 +106,7 @@ namespace GuiService.Tests
             Result login = mill.Gui.login(new ClientLogin("admin", "CHANGE_ME"), callback, new EntityType[] { EntityType.ManualOperation });
             Assert.True(login.Succeed);
             Assert.Equal(0, ((ClientLogin)login.EntityObject).UserId);
-            Assert.True(GuiClient.WaitFor(() => callback.Times.Count > 0, 10), "no time update reached the client");
+            Assert.True(ServerProcess.WaitFor(() => callback.Times.Count > 0, 10), "no time update reached the client");
 
             ArrayList package = mill.Gui.getStartupPackage(PLANT_TYPE.MILL);
             Assert.Equal(18, package.Count);
@@ -175,7 +167,7 @@ namespace GuiService.Tests
         public void ASimulatedInputReachesItsLogicIO()
         {
             mill.Gui.SimSetDigitalInState(1, 1, 1);
-            Assert.True(GuiClient.WaitFor(delegate
+            Assert.True(ServerProcess.WaitFor(delegate
             {
                 foreach (ViewLogicPhysicIOs io in (ViewLogicPhysicIOsList_Adv)mill.Gui.GetAllUsedViewLogicPhysicIO().EntityObject)
                     if (io.LogicIOId == 10001)
@@ -256,7 +248,7 @@ namespace GuiService.Tests
         public void SendsAnSmsThroughTheModem()
         {
             Assert.True(ventilation.Gui.sendSms(SmsText.Test, new string[] { "from the GUI" }).Succeed);
-            Assert.True(GuiClient.WaitFor(() => ventilation.Modem.SentPdus.Count > 0, 60), ventilation.Server.Output);
+            Assert.True(ServerProcess.WaitFor(() => ventilation.Modem.SentPdus.Count > 0, 60), ventilation.Server.Output);
         }
 
         [Fact]

@@ -9,6 +9,7 @@ using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 using Lanrarex.Ixvario.PDBServer.BusinessWorkflows;
 using Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents;
 using Lanrarex.Ixvario.PDBServer.ServiceInterface;
+using Server.Tests;
 using Xunit;
 
 namespace Interpreter.Tests
@@ -250,10 +251,7 @@ namespace Interpreter.Tests
 
         private void WaitUntil(Func<bool> done)
         {
-            DateTime end = DateTime.Now.AddSeconds(10);
-            while (!done() && DateTime.Now < end)
-                Thread.Sleep(50);
-            Assert.True(done(), "timed out:\n" + NewLog());
+            Assert.True(ServerProcess.WaitFor(done, 10), "timed out:\n" + NewLog());
         }
 
         /// <summary>Start and stop steps of the logprogramprocess rows of the program.</summary>

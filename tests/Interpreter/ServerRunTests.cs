@@ -3,7 +3,6 @@ using System.Collections;
 using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Threading;
 using FirebirdSql.Data.FirebirdClient;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 using Server.Tests;
@@ -22,16 +21,13 @@ namespace Interpreter.Tests
         [Fact]
         public void TheServerResumesTheBrokenOffProcessAndRunsOneFromItsStartTimeToDone()
         {
-            DateTime now = DateTime.Now;
-            DateTime start = now.Date.AddHours(now.Hour).AddMinutes(now.Minute + (now.Second < 30 ? 1 : 2));
+            DateTime start = NextMinute();
             string seed = ServerProcess.Seed("seed-liquidfeeding.sql", Rows(start));
             try
             {
                 using (ServerProcess server = new ServerProcess(3, seed, 18730, "-rfnas:true"))
                 {
-                    DateTime end = start.AddSeconds(60);
-                    while (DateTime.Now < end && !server.Log(start).Contains("Program process 1 done"))
-                        Thread.Sleep(500);
+                    ServerProcess.WaitFor(() => server.Log(start).Contains("Program process 1 done"), start.AddSeconds(60));
 
                     string text = server.Log(start);
                     Assert.True(text.Contains("Program process 1 done at step 5"), server.Output + text);
@@ -74,6 +70,13 @@ namespace Interpreter.Tests
             sql.Append("UPDATE persistentinterpreterstate SET state = 1, activeprogramprocessnumber = 3, activeprogramlinenumber = 2;\n");
             sql.AppendFormat("UPDATE persistentprogramlinestate SET programlinetype = {0}, programprocessnumber = 3, stepnumber = 2;\n", (int)ProgramLineType.WAITFORIN);
             return sql.ToString();
+        }
+
+        /// <summary>The start of the next minute, or of the one after when less than 30 seconds are left to it.</summary>
+        internal static DateTime NextMinute()
+        {
+            DateTime now = DateTime.Now;
+            return now.Date.AddHours(now.Hour).AddMinutes(now.Minute + (now.Second < 30 ? 1 : 2));
         }
 
         internal static void Line(StringBuilder sql, int id, ProgramLineType type, int program, int step, params int[] values)

@@ -1,6 +1,6 @@
 using System;
 using System.Collections;
-using System.Threading;
+using Server.Tests;
 using Xunit;
 
 namespace SMSGateway.Tests
@@ -31,12 +31,12 @@ namespace SMSGateway.Tests
 				{
 					Main.Instance.InitCommunication("COM7", "1234");
 					int txId = CommandObject.SendSmsAsPDU("27838890001", "hellohello");
-					Assert.True(WaitFor(delegate { return sent.ContainsKey(txId); }, 60));
+					Assert.True(ServerProcess.WaitFor(delegate { return sent.ContainsKey(txId); }, 60));
 					Assert.Equal(true, sent[txId]);
 					Assert.Equal(new object[] { SubmitPdu }, modem.SentPdus.ToArray());
 
 					modem.Deliver(DeliverPdu);
-					Assert.True(WaitFor(delegate { return received.Count > 0 && modem.StoredCount == 0; }, 30));
+					Assert.True(ServerProcess.WaitFor(delegate { return received.Count > 0 && modem.StoredCount == 0; }, 30));
 					SmsMessageIn sms = (SmsMessageIn)received[0];
 					Assert.Equal("+27838890001", sms.PhoneNumber);
 					Assert.Equal("hellohello", sms.Message);
@@ -62,19 +62,6 @@ namespace SMSGateway.Tests
 			// '€' is 0x1B 0x65 in the extension table: two septets, packed into 9B 32; a form
 			// feed (0x1B 0x0A) into 1B 05.
 			Assert.Equal("0011000B917238880900F10000AA02" + packed, new SmsMessageOut(text, "27838890001").getPDU());
-		}
-
-		delegate bool Condition();
-
-		static bool WaitFor(Condition c, int seconds)
-		{
-			DateTime end = DateTime.Now.AddSeconds(seconds);
-			while (!c())
-			{
-				if (DateTime.Now > end) return false;
-				Thread.Sleep(200);
-			}
-			return true;
 		}
 	}
 }

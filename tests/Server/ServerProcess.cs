@@ -83,14 +83,26 @@ namespace Server.Tests
         /// <summary>Waits until the server printed the text (or ended, or the time ran out).</summary>
         public bool WaitFor(string text, int seconds)
         {
-            DateTime end = DateTime.Now.AddSeconds(seconds);
-            while (DateTime.Now < end && !process.HasExited)
-            {
-                if (Output.Contains(text))
-                    return true;
-                Thread.Sleep(200);
-            }
+            WaitFor(() => process.HasExited || Output.Contains(text), seconds);
             return Output.Contains(text);
+        }
+
+        /// <summary>Waits until the condition holds or the seconds have passed; whether it holds.</summary>
+        public static bool WaitFor(Func<bool> condition, int seconds)
+        {
+            return WaitFor(condition, DateTime.Now.AddSeconds(seconds));
+        }
+
+        /// <summary>Waits until the condition holds or the time has come; whether it holds.</summary>
+        public static bool WaitFor(Func<bool> condition, DateTime end)
+        {
+            while (!condition())
+            {
+                if (DateTime.Now > end)
+                    return false;
+                Thread.Sleep(100);
+            }
+            return true;
         }
 
         public void Dispose()
