@@ -80,7 +80,7 @@ namespace GuiService.Tests
             FarmAgentEngine.FarmAgentObjectHolder farmAgent = FarmAgentEngine.FarmAgentObjectHolder.Instance;
             Server = new ServerProcess(1, seed, 18710, "-rfnas:true");
             GuiClient.WaitForStart(Server, this);
-            Gui = GuiClient.Connect(18710);
+            Gui = GuiClient.Connect(Server.Port);
         }
 
         public void Dispose()
@@ -211,7 +211,7 @@ namespace GuiService.Tests
                 Environment.SetEnvironmentVariable("IXVARIO_PORT_COM3", null);
             }
             GuiClient.WaitForStart(Server, this);
-            Gui = GuiClient.Connect(18711);
+            Gui = GuiClient.Connect(Server.Port);
         }
 
         public void Dispose()
