@@ -66,11 +66,10 @@ namespace GuiService.Tests
     {
         public readonly ServerProcess Server;
         public readonly IGuiServiceInterface Gui;
-        private readonly string seed;
 
         public MillServer()
         {
-            seed = ServerProcess.Seed("seed-mill.sql",
+            string seed = ServerProcess.Seed("seed-mill.sql",
                 "INSERT INTO scale (id, name) VALUES (0, '');\n" +
                 "INSERT INTO iomodule (id, modultype) VALUES (1, 1);\n" +
                 "INSERT INTO physicio (tid, physicid, exittype, fk_iomodule_id) VALUES (1, 1, 7, 1);\n" +
@@ -86,7 +85,6 @@ namespace GuiService.Tests
         public void Dispose()
         {
             Server.Dispose();
-            File.Delete(seed);
         }
     }
 
@@ -185,11 +183,10 @@ namespace GuiService.Tests
         public readonly IGuiServiceInterface Gui;
         public readonly GsmModem.Modem Modem;
         private readonly Pty controllerLine = new Pty(), modemLine = new Pty();
-        private readonly string seed;
 
         public VentilationServer()
         {
-            seed = ServerProcess.Seed("seed-ventilation.sql",
+            string seed = ServerProcess.Seed("seed-ventilation.sql",
                 "UPDATE systemsettings SET value1 = 3 WHERE id = 40;\n" +
                 "UPDATE systemsettings SET value1 = 9600 WHERE id = 41;\n" +
                 "UPDATE systemsettings SET value1 = 1234 WHERE id = 15;\n" +
@@ -220,7 +217,6 @@ namespace GuiService.Tests
             Modem.Stop();
             controllerLine.Dispose();
             modemLine.Dispose();
-            File.Delete(seed);
         }
     }
 

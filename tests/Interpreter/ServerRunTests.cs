@@ -22,27 +22,19 @@ namespace Interpreter.Tests
         public void TheServerResumesTheBrokenOffProcessAndRunsOneFromItsStartTimeToDone()
         {
             DateTime start = NextMinute();
-            string seed = ServerProcess.Seed("seed-liquidfeeding.sql", Rows(start));
-            try
+            using (ServerProcess server = new ServerProcess(3, ServerProcess.Seed("seed-liquidfeeding.sql", Rows(start)), 18730, "-rfnas:true"))
             {
-                using (ServerProcess server = new ServerProcess(3, seed, 18730, "-rfnas:true"))
-                {
-                    ServerProcess.WaitFor(() => server.Log(start).Contains("Program process 1 done"), start.AddSeconds(60));
+                ServerProcess.WaitFor(() => server.Log(start).Contains("Program process 1 done"), start.AddSeconds(60));
 
-                    string text = server.Log(start);
-                    Assert.True(text.Contains("Program process 1 done at step 5"), server.Output + text);
-                    Assert.Contains("Program process 3 step 2 resumes after breakdown", text);
-                    Assert.Contains("Program clock " + start.ToShortTimeString() + " starts program process 1", text);
-                    ArrayList steps = new ArrayList();
-                    foreach (Match m in Regex.Matches(text, @"Program process (\d+) step (\d+): "))
-                        steps.Add(m.Groups[1].Value + ":" + m.Groups[2].Value);
-                    Assert.Equal(new string[] { "3:3", "1:1", "1:2", "1:3", "2:1", "2:2", "2:4", "1:5" }, steps.ToArray(typeof(string)));
-                    Assert.Equal("1:1-5 3:2-3 ", Logged(server.Folder));
-                }
-            }
-            finally
-            {
-                File.Delete(seed);
+                string text = server.Log(start);
+                Assert.True(text.Contains("Program process 1 done at step 5"), server.Output + text);
+                Assert.Contains("Program process 3 step 2 resumes after breakdown", text);
+                Assert.Contains("Program clock " + start.ToShortTimeString() + " starts program process 1", text);
+                ArrayList steps = new ArrayList();
+                foreach (Match m in Regex.Matches(text, @"Program process (\d+) step (\d+): "))
+                    steps.Add(m.Groups[1].Value + ":" + m.Groups[2].Value);
+                Assert.Equal(new string[] { "3:3", "1:1", "1:2", "1:3", "2:1", "2:2", "2:4", "1:5" }, steps.ToArray(typeof(string)));
+                Assert.Equal("1:1-5 3:2-3 ", Logged(server.Folder));
             }
         }
 

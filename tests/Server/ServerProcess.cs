@@ -12,6 +12,7 @@ namespace Server.Tests
     /// </summary>
     public class ServerProcess : IDisposable
     {
+        private static readonly string seedPrefix = Path.Combine(Path.GetTempPath(), "seed-");
         public readonly string Folder;
         public readonly int Port;
         private readonly Process process;
@@ -26,7 +27,15 @@ namespace Server.Tests
             Run("cp", "-r \"" + bin.TrimEnd('/') + "\" \"" + Folder + "\"");
             foreach (string old in Directory.GetDirectories(Folder, "logs*"))
                 Directory.Delete(old, true);
-            Run("bash", "\"" + repo + "/007_RunPDBServer/db/create-db.sh\" \"" + Folder + "\" " + seed);
+            try
+            {
+                Run("bash", "\"" + repo + "/007_RunPDBServer/db/create-db.sh\" \"" + Folder + "\" " + seed);
+            }
+            finally
+            {
+                if (seed.StartsWith(seedPrefix))
+                    File.Delete(seed);
+            }
             File.WriteAllText(Path.Combine(Folder, "ProcessController.xml"),
                 "<PC><PCId>1</PCId><PCType>" + pcType + "</PCType><PCIdName>Test</PCIdName><FarmId>1</FarmId><FarmName>Farm</FarmName></PC>");
             string config = Path.Combine(Folder, "RunPDBServer.exe.config");
@@ -54,12 +63,12 @@ namespace Server.Tests
 
         /// <summary>
         /// A seed file for create-db.sh: the repository's seed (by INPUT, which finds the files
-        /// that seed INPUTs beside it) and then the rows a test adds.
+        /// that seed INPUTs beside it) and then the rows a test adds. The server made with it deletes it.
         /// </summary>
         public static string Seed(string seed, string extraSql)
         {
             string repo = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ".."));
-            string file = Path.Combine(Path.GetTempPath(), "seed-" + Guid.NewGuid().ToString("N") + ".sql");
+            string file = seedPrefix + Guid.NewGuid().ToString("N") + ".sql";
             File.WriteAllText(file, "INPUT '" + Path.Combine(repo, "007_RunPDBServer/db/" + seed) + "';\n" + extraSql + "\nCOMMIT;\n");
             return file;
         }
