@@ -241,6 +241,21 @@ namespace GuiService.Tests
         }
 
         [Fact]
+        public void AGuiClientWritesAndReadsBackAControllerTable()
+        {
+            Result read = ventilation.Gui.getCenterSetup(1);
+            Assert.True(read.Succeed, read.ErrorCode + "\n" + ventilation.Server.Output);
+            V_CenterSetup setup = (V_CenterSetup)read.EntityObject;
+            setup.NumberOfRooms = 7;
+            setup.Exhaust = 3;
+            Result written = ventilation.Gui.setCenterSetup(setup, 1);
+            Assert.True(written.Succeed, written.ErrorCode.ToString());
+
+            V_CenterSetup back = (V_CenterSetup)ventilation.Gui.getCenterSetup(1).EntityObject;
+            Assert.Equal(new byte[] { 7, 3 }, new byte[] { back.NumberOfRooms, back.Exhaust });
+        }
+
+        [Fact]
         public void SendsAnSmsThroughTheModem()
         {
             Assert.True(ventilation.Gui.sendSms(SmsText.Test, new string[] { "from the GUI" }).Succeed);
