@@ -1,7 +1,7 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Threading;
+using SMSGateway.Tests;
 using Xunit;
 
 namespace CenterCom.Tests
@@ -9,29 +9,22 @@ namespace CenterCom.Tests
     /// <summary>SerialCom on COM5, joined by socat ptys to the ventilation-controller stand-in.</summary>
     public class SerialComTests : IDisposable
     {
-        private string dir = Path.Combine(Path.GetTempPath(), "centercom-" + Guid.NewGuid().ToString("N"));
-        private Process socat;
+        private Pty pty = new Pty();
         private Thread controller;
 
         public SerialComTests()
         {
-            Directory.CreateDirectory(dir);
             LogWriter.Instance.LogFolder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "centercom-log")).FullName + "/";
-            socat = Process.Start("socat", "pty,raw,echo=0,link=" + dir + "/com pty,raw,echo=0,link=" + dir + "/ctl");
-            for (int i = 0; i < 50 && !(File.Exists(dir + "/com") && File.Exists(dir + "/ctl")); i++)
-                Thread.Sleep(100);
-            Environment.SetEnvironmentVariable("IXVARIO_PORT_COM5", dir + "/com");
-            controller = new Thread(new VentilationController.Controller(dir + "/ctl", 0).Run);
+            Environment.SetEnvironmentVariable("IXVARIO_PORT_COM5", pty.A);
+            controller = new Thread(new VentilationController.Controller(pty.B, 0).Run);
             controller.IsBackground = true;
             controller.Start();
         }
 
         public void Dispose()
         {
-            socat.Kill();
-            socat.WaitForExit(5000);
+            pty.Dispose();
             controller.Join(5000);
-            Directory.Delete(dir, true);
         }
 
         [Fact]
