@@ -34,16 +34,15 @@ namespace AgentTests
             {
                 Exec("DELETE FROM logevent WHERE id > @p0", lastLogEvent);
                 Exec("DELETE FROM hardalarm");
-                foreach (DataRow row in hardAlarms.Rows)
+                string[] names = new string[hardAlarms.Columns.Count], parameters = new string[names.Length];
+                for (int i = 0; i < names.Length; i++)
                 {
-                    string[] names = new string[hardAlarms.Columns.Count], parameters = new string[names.Length];
-                    for (int i = 0; i < names.Length; i++)
-                    {
-                        names[i] = hardAlarms.Columns[i].ColumnName;
-                        parameters[i] = "@p" + i;
-                    }
-                    Exec("INSERT INTO hardalarm (" + string.Join(", ", names) + ") VALUES (" + string.Join(", ", parameters) + ")", row.ItemArray);
+                    names[i] = hardAlarms.Columns[i].ColumnName;
+                    parameters[i] = "@p" + i;
                 }
+                string insert = "INSERT INTO hardalarm (" + string.Join(", ", names) + ") VALUES (" + string.Join(", ", parameters) + ")";
+                foreach (DataRow row in hardAlarms.Rows)
+                    Exec(insert, row.ItemArray);
                 AlarmHolder.Instance.loadHardAlarms();
                 base.Dispose();
             }
