@@ -15,7 +15,10 @@ namespace FarmAgentTests
     /// The farm agent as FarmAgent.exe starts it (FarmAgentObjectHolder.Instance: TCP 10000, UDP 11000),
     /// reached over remoting on 127.0.0.1 as a PDB server reaches it. GENUINECHANNELS_SENDTO points
     /// every address the code sends to (multicast group, remote agents) at 127.0.0.1.
+    /// The farm agent is one per process and its first use starts it, so the classes that use it
+    /// share the collection "FarmAgent" and do not run at the same time.
     /// </summary>
+    [Collection("FarmAgent")]
     public class FarmAgentTests
     {
         static FarmAgentTests()

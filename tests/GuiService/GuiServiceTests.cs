@@ -88,6 +88,7 @@ namespace GuiService.Tests
         }
     }
 
+    [Collection("FarmAgent")]
     public class MillGuiServiceTests : IClassFixture<MillServer>
     {
         private readonly MillServer mill;
