@@ -8,16 +8,16 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         MIX1 = 0,
         MIX2 = 1,
         NUMBER_0 = 2,
-        A = 3,
-        B = 4,
-        FIRST_PIPE = 5,
-        SECOND_PIPE = 6,
-        MIX_ONE = 7,
-        Feedingpipe1 = 8,
-        Feedingpipe2 = 9,
         // Other names the server uses for members above; each has that member's value.
         MIX_1 = MIX1,
         MIX_2 = MIX2,
-        Mix1 = MIX1
+        Mix1 = MIX1,
+        MIX_ONE = MIX1,
+        A = MIX1,
+        B = MIX2,
+        FIRST_PIPE = MIX1,
+        SECOND_PIPE = MIX2,
+        Feedingpipe1 = MIX1,
+        Feedingpipe2 = MIX2
     }
 }

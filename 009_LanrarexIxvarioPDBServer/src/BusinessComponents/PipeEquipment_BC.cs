@@ -10,8 +10,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessComponents
     /// Builds IO messages for the flow and recirculation valves of a pipe. A pipe's valves are its
     /// rows in pipecomponents (description = PIPE_INPUT_OUTPUT, as scalecomponents is for a
     /// scale), read once on first use. Central, LowerValve and INLET name the central valve;
-    /// DECENTRAL, UpperValve and OUTLET the decentral one. MIX2, B, SECOND_PIPE and Feedingpipe2
-    /// name the mix 2 valves, every other PIPE_MIX_NUMBER those of mix 1.
+    /// DECENTRAL, UpperValve and OUTLET the decentral one. MIX2 (and its other names B,
+    /// SECOND_PIPE, Feedingpipe2) names the mix 2 valves, every other PIPE_MIX_NUMBER those of mix 1.
     /// </summary>
     public class PipeEquipment_BC
     {
@@ -66,18 +66,12 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessComponents
             return result;
         }
 
-        private static bool isMix2(PIPE_MIX_NUMBER mixNumber)
-        {
-            return mixNumber == PIPE_MIX_NUMBER.MIX2 || mixNumber == PIPE_MIX_NUMBER.B
-                || mixNumber == PIPE_MIX_NUMBER.SECOND_PIPE || mixNumber == PIPE_MIX_NUMBER.Feedingpipe2;
-        }
-
         private static PIPE_INPUT_OUTPUT getValve(PIPE_VALVE_TYPE type, PIPE_VALVE_POSITION position, PIPE_MIX_NUMBER mixNumber)
         {
             bool central = position == PIPE_VALVE_POSITION.CENTRAL || position == PIPE_VALVE_POSITION.LowerValve
                 || position == PIPE_VALVE_POSITION.INLET;
             bool recirculation = type == PIPE_VALVE_TYPE.RECIRCULATION;
-            if (isMix2(mixNumber))
+            if (mixNumber == PIPE_MIX_NUMBER.MIX2)
             {
                 if (recirculation)
                     return central ? PIPE_INPUT_OUTPUT.CENTRAL_RECIRCULATION_MIX2_OUT : PIPE_INPUT_OUTPUT.DECENTRAL_RECIRCULATION_MIX2_OUT;
