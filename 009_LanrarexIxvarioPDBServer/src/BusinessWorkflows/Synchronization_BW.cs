@@ -210,10 +210,11 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 throw new StopProgramLineException("m_shouldBeRunning == false");
             }
 
-            // The reference is cloned and changed here, and only the update call below writes SET
-            // back. If that update fails, the holder's copy stays unchanged.
+            // The reference is cloned and changed here, and only the update call below writes
+            // RESPONDED (the status checkReference reads as set) back. If that update fails, the
+            // holder's copy stays unchanged.
             Reference reference = ReferenceHolder.Instance.getReference(referenceNo).clone();
-            reference.Status = REFERENCE_STATUS.SET;
+            reference.Status = REFERENCE_STATUS.RESPONDED;
             // Passing false here is safe because the state is written a few lines later, together
             // with the reference, by updateReference_PersistentProgramLineState.
             stateChanged(SYNCHRONIZATION_STATE.ACTIVATING_REF_FINISHED, false);
