@@ -228,56 +228,166 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessComponents
         #endregion
 
         #region Ventilation controller (through PigCenterAgent)
-        /// <summary>Controller value names that the business entities name otherwise.</summary>
+        /// <summary>
+        /// Entity fields that name a controller value otherwise: the entity's name to the
+        /// controller's. A value of a group of the controller row (Main's Temp, ControlMode's
+        /// Heating) is named by the group and the value together (TempAverage, HeatingOutput). The
+        /// fields of an entity that holds every row of its tables (V_IO) name the row's value
+        /// followed by the row's number (DigitalIn1 for the first row's DigitalIn).
+        /// </summary>
         private static readonly Hashtable ventilationNames = createVentilationNames();
 
         private static Hashtable createVentilationNames()
         {
             Hashtable names = new Hashtable();
-            names["Add"] = "AddMortality";
-            names["Placed"] = "AnimalPlaced";
-            names["Compensation"] = "Compensate";
-            names["HighTemp"] = "HighTemperature";
-            names["MinSpeed"] = "Min";
-            names["Rooms"] = "NumberOfRooms";
-            names["Outside"] = "OutdoorTemperature";
+            names["AddMortality"] = "Add";
+            names["AnimalPlaced"] = "Placed";
+            names["AnimalUpdate"] = "Total";
+            names["GrowthDay"] = "Day";
+            names["GroupNumber"] = "Number";
+            names["Compensate"] = "Compensation";
+            names["HighTemperature"] = "HighTemp";
+            names["MaxWater"] = "Water";
+            names["MaxFood"] = "Feed";
+            names["VariableSpeedStop"] = "VSpeed";
+            names["Min"] = "MinSpeed";
+            names["NumberOfRooms"] = "Rooms";
+            names["OutdoorTemperature"] = "Outside";
+            names["TemperatureUnit"] = "TempUnit";
+            names["PressureUnit"] = "PressUnit";
+            names["WindspeedUnit"] = "WSpeedUnit";
+            names["AverageTemperature"] = "TempAverage";
+            names["TargetTemperature"] = "TempTarget";
+            names["OutsideTemperature"] = "TempOutTemp";
+            names["TemperatureSensor1"] = "TempSensor1";
+            names["TemperatureSensor2"] = "TempSensor2";
+            names["Temperature1"] = "TempSensor1";
+            names["Temperature2"] = "TempSensor2";
+            names["Humidity"] = "HumidPresent";
+            names["TargetHumidity"] = "HumidTarget";
+            names["Pressure"] = "PressPresent";
+            names["TargetPressure"] = "PressTarget";
+            names["ExtraFunction1"] = "Extra1";
+            names["ExtraFunction2"] = "Extra2";
+            names["ExtraFunction3"] = "Extra3";
+            names["ExtraFunction4"] = "Extra4";
+            names["FeedDailyChange"] = "FeedChange";
+            names["FeedDailyTotal"] = "FeedTotal";
+            names["WaterDailyChange"] = "WaterChange";
+            names["Mode"] = "SysMode";
+            foreach (string value in new string[] { "Output", "VSpeed", "Heat", "AlarmLow", "AlarmHigh", "WashOn", "WashOff", "Alarm" })
+                names["Heat" + value] = "Heating" + value;
+            names["AnalogOutput"] = "AnalogOut";
+            names["MinVoltage"] = "Low";
+            names["MaxVoltage"] = "High";
+            for (int i = 1; i <= 6; i++)
+            {
+                names["RelayType" + i] = "Function" + i;
+                names["RelayMode" + i] = "Mode" + i;
+            }
+            for (int i = 1; i <= 5; i++)
+                names["AnalogOutput" + i] = "AnalogOut" + i;
+            for (int i = 1; i <= 3; i++)
+                names["DigitalInput" + i] = "DigitalIn" + i;
+            names["AnalogInputTemperature1"] = "AnalogIn1";
+            names["AnalogInputTemperature2"] = "AnalogIn2";
+            names["AnalogInputHumidity"] = "AnalogIn3";
+            names["AnalogInput2"] = "AnalogIn4";
+            names["AnalogInput3"] = "AnalogIn5";
             return names;
         }
 
         /// <summary>
-        /// Copies the values of the properties both sides have (by name, or as ventilationNames
-        /// pairs them) from a controller row to an entity, or back. A value the other side cannot
-        /// hold is left out.
+        /// Copies the values of the entity's fields from a controller row to the entity, or back:
+        /// each field is paired with the controller value of its name, or of the name
+        /// ventilationNames gives it. A value the other side cannot hold is left out.
         /// </summary>
         private static object copyValues(object from, object to, bool toController)
         {
-            foreach (PropertyInfo source in from.GetType().GetProperties())
+            return copyValues(from, to, toController, 0);
+        }
+
+        /// <summary>With a row number, only the fields that name a value of that row (V_IO's) are copied.</summary>
+        private static object copyValues(object from, object to, bool toController, int rowNo)
+        {
+            object entity = toController ? from : to;
+            foreach (PropertyInfo field in entity.GetType().GetProperties())
             {
-                string name = source.Name;
-                if (!toController && ventilationNames.ContainsKey(name))
-                    name = (string)ventilationNames[name];
-                foreach (DictionaryEntry pair in ventilationNames)
+                if (!field.CanRead || !field.CanWrite || field.GetIndexParameters().Length > 0)
+                    continue;
+                object owner = toController ? to : from;
+                MemberInfo value = null;
+                if (rowNo > 0)
                 {
-                    if (toController && (string)pair.Value == name)
-                        name = (string)pair.Key;
+                    string numbered = (string)ventilationNames[field.Name];
+                    if (numbered != null && numbered.EndsWith(rowNo.ToString()))
+                        value = controllerValue(ref owner, numbered.Substring(0, numbered.Length - rowNo.ToString().Length));
                 }
-                PropertyInfo target = to.GetType().GetProperty(name);
-                if (target == null || !target.CanWrite || !source.CanRead || source.GetIndexParameters().Length > 0)
+                else if (ventilationNames.ContainsKey(field.Name))
+                    value = controllerValue(ref owner, (string)ventilationNames[field.Name]);
+                if (value == null && rowNo == 0)
+                    value = controllerValue(ref owner, field.Name);
+                if (value == null)
                     continue;
                 try
                 {
-                    object value = source.GetValue(from, null);
-                    if (target.PropertyType.IsEnum)
-                        value = Enum.ToObject(target.PropertyType, Convert.ToInt32(value));
-                    else if (value is IConvertible && !target.PropertyType.IsInstanceOfType(value))
-                        value = Convert.ChangeType(value, target.PropertyType);
-                    target.SetValue(to, value, null);
+                    if (toController)
+                    {
+                        if (value is PropertyInfo)
+                            ((PropertyInfo)value).SetValue(owner, convert(field.GetValue(from, null), ((PropertyInfo)value).PropertyType), null);
+                        else
+                            ((FieldInfo)value).SetValue(owner, convert(field.GetValue(from, null), ((FieldInfo)value).FieldType));
+                    }
+                    else
+                        field.SetValue(to, convert(value is PropertyInfo ? ((PropertyInfo)value).GetValue(owner, null) : ((FieldInfo)value).GetValue(owner), field.PropertyType), null);
                 }
                 catch (Exception)
                 {
                 }
             }
             return to;
+        }
+
+        /// <summary>
+        /// The controller value of the name on owner: its property, its field (named with a small
+        /// first letter, the rows that have no properties), or a value of one of its groups, named
+        /// group and value together; owner becomes the group. Null where there is none.
+        /// </summary>
+        private static MemberInfo controllerValue(ref object owner, string name)
+        {
+            Type type = owner.GetType();
+            PropertyInfo property = type.GetProperty(name);
+            if (property != null && property.CanRead && property.CanWrite && property.GetIndexParameters().Length == 0)
+                return property;
+            FieldInfo field = type.GetField(char.ToLower(name[0]) + name.Substring(1));
+            if (field != null)
+                return field;
+            foreach (PropertyInfo group in type.GetProperties())
+            {
+                if (group.PropertyType.IsClass && !group.PropertyType.IsArray && group.PropertyType.Namespace == type.Namespace
+                    && name.Length > group.Name.Length && name.StartsWith(group.Name) && group.GetIndexParameters().Length == 0)
+                {
+                    object inner = group.GetValue(owner, null);
+                    if (inner == null)
+                        continue;
+                    MemberInfo value = controllerValue(ref inner, name.Substring(group.Name.Length));
+                    if (value != null)
+                    {
+                        owner = inner;
+                        return value;
+                    }
+                }
+            }
+            return null;
+        }
+
+        private static object convert(object value, Type type)
+        {
+            if (type.IsEnum)
+                return Enum.ToObject(type, Convert.ToInt32(value));
+            if (value is IConvertible && !type.IsInstanceOfType(value))
+                return Convert.ChangeType(value, type);
+            return value;
         }
 
         private static Array rowsOf(DataStruct table)
@@ -293,11 +403,30 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessComponents
                 return result;
             foreach (object row in rowsOf(table))
             {
-                V_Changed entity = (V_Changed)copyValues(row, Activator.CreateInstance(entityType), false);
-                entity.Changed = false;
+                object entity = copyValues(row, Activator.CreateInstance(entityType), false);
+                if (entity is V_Changed)
+                    ((V_Changed)entity).Changed = false;
                 list.Add(entity);
             }
             return succeeded(list);
+        }
+
+        /// <summary>Reads a further table of the entities fetched: its rows fill their values in order.</summary>
+        private static Result fetchInto(DataStruct table, byte center, byte room, Result fetched)
+        {
+            if (!fetched.Succeed)
+                return fetched;
+            Result result = PigCenterAgent.Instance.fetchData(table, center, room);
+            if (!result.Succeed)
+                return result;
+            IList list = (IList)fetched.EntityObject;
+            Array rows = rowsOf(table);
+            for (int i = 0; i < rows.Length && i < list.Count; i++)
+            {
+                copyValues(rows.GetValue(i), list[i], false);
+                ((V_Changed)list[i]).Changed = false;
+            }
+            return fetched;
         }
 
         /// <summary>Reads the table, puts the list's values on its rows in order and writes it back.</summary>
@@ -312,14 +441,61 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessComponents
             return stored(PigCenterAgent.Instance.storeData(table, center, room), list);
         }
 
+        /// <summary>Reads the tables into the one entity of the list, each row into the fields that name its number.</summary>
+        private static Result fetchRows(DataStruct[] tables, byte center, byte room, V_Changed entity, IList list)
+        {
+            foreach (DataStruct table in tables)
+            {
+                Result result = PigCenterAgent.Instance.fetchData(table, center, room);
+                if (!result.Succeed)
+                    return result;
+                Array rows = rowsOf(table);
+                for (int i = 0; i < rows.Length; i++)
+                    copyValues(rows.GetValue(i), entity, false, i + 1);
+            }
+            entity.Changed = false;
+            list.Add(entity);
+            return succeeded(list);
+        }
+
+        /// <summary>Reads each table, puts the values of the list's one entity on the rows they name and writes it back.</summary>
+        private static Result storeRows(DataStruct[] tables, byte center, byte room, IList list)
+        {
+            foreach (DataStruct table in tables)
+            {
+                Result result = PigCenterAgent.Instance.fetchData(table, center, room);
+                if (!result.Succeed)
+                    return result;
+                Array rows = rowsOf(table);
+                for (int i = 0; i < rows.Length && list.Count > 0; i++)
+                    rows.SetValue(copyValues(list[0], rows.GetValue(i), true, i + 1), i);
+                result = PigCenterAgent.Instance.storeData(table, center, room);
+                if (!result.Succeed)
+                    return result;
+            }
+            return succeeded(list);
+        }
+
+        /// <summary>The tables of the controller's inputs and outputs V_IO's fields come from.</summary>
+        private static DataStruct[] ioTables()
+        {
+            return new DataStruct[] { new RelayLayoutTable(), new AnalogOutputTable(), new AnalogInputTable(), new DigitalInputTable() };
+        }
+
         /// <summary>The controller's tables stay on the server: a stored change answers with the client's entity.</summary>
         private static Result stored(Result result, object entity)
         {
             return result.Succeed ? succeeded(entity) : result;
         }
 
-        public Result getAnimalTableList(byte center) { return fetchList(new AnimalTable(), center, 0, new ArrayList(), typeof(V_Animal)); }
-        public Result setAnimalTable(ArrayList list, byte center) { return storeList(new AnimalTable(), center, 0, list); }
+        public Result getAnimalTableList(byte center) { return fetchInto(new GroupTable(), center, 0, fetchList(new AnimalTable(), center, 0, new ArrayList(), typeof(V_Animal))); }
+
+        public Result setAnimalTable(ArrayList list, byte center)
+        {
+            Result result = storeList(new AnimalTable(), center, 0, list);
+            return result.Succeed ? storeList(new GroupTable(), center, 0, list) : result;
+        }
+
         public Result getTemperatureCurveList(byte center, byte room) { return fetchList(new TemperatureCurve(), center, room, new V_TemperatureCurveList_Adv(), typeof(V_TemperatureCurve)); }
         public Result setTemperatureCurve(V_TemperatureCurveList_Adv list, byte center, byte room) { return storeList(new TemperatureCurve(), center, room, list); }
         public Result getHumidityCurveList(byte center, byte room) { return fetchList(new HumidityCurve(), center, room, new V_HumidityCurveList_Adv(), typeof(V_HumidityCurve)); }
@@ -335,10 +511,16 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessComponents
         public Result getExtraSystemList(byte center, byte room) { return fetchList(new ExtraSystemTable(), center, room, new V_ExtraSystemList_Adv(), typeof(V_ExtraSystem)); }
         public Result setExtraSystem(V_ExtraSystemList_Adv list, byte center, byte room) { return storeList(new ExtraSystemTable(), center, room, list); }
         public Result getRoomViewList(byte center) { return fetchList(new MainTable(), center, 0, new V_RoomViewList_Adv(), typeof(V_RoomView)); }
-        public Result getIOList(byte center) { return fetchList(new DigitalInputTable(), center, 0, new V_IOList_Adv(), typeof(V_IO)); }
-        public Result setIO(V_IOList_Adv list, byte center) { return storeList(new DigitalInputTable(), center, 0, list); }
-        public Result getAOList(byte center, byte room) { return fetchList(new AnalogOutputTable(), center, room, new V_AOList_Adv(), typeof(V_AO)); }
-        public Result setAO(V_AOList_Adv list, byte center, byte room) { return storeList(new AnalogOutputTable(), center, room, list); }
+        public Result getIOList(byte center) { return fetchRows(ioTables(), center, 0, new V_IO(), new V_IOList_Adv()); }
+        public Result setIO(V_IOList_Adv list, byte center) { return storeRows(ioTables(), center, 0, list); }
+        public Result getAOList(byte center, byte room) { return fetchInto(new D2ATable(), center, room, fetchList(new AnalogOutputTable(), center, room, new V_AOList_Adv(), typeof(V_AO))); }
+
+        public Result setAO(V_AOList_Adv list, byte center, byte room)
+        {
+            Result result = storeList(new AnalogOutputTable(), center, room, list);
+            return result.Succeed ? storeList(new D2ATable(), center, room, list) : result;
+        }
+
         public Result getAlarmSettingsList(byte center) { return fetchList(new AlarmTable(), center, 0, new V_AlarmSettingsList_Adv(), typeof(V_AlarmSettings)); }
         public Result setAlarmSettings(ArrayList list, byte center) { return storeList(new AlarmTable(), center, 0, list); }
         public Result getSystemParametersList(byte center) { return fetchList(new SystemParametersTable(), center, 0, new V_SystemParametersList_Adv(), typeof(V_SystemParameters)); }
@@ -351,32 +533,60 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessComponents
         public Result setClimate(V_ClimateList_Adv list, byte center) { return storeList(new ClimateTable(), center, 0, list); }
         public Result getControlModeList(byte center, byte room) { return fetchList(new ControlModeTable(), center, room, new V_ControlModeList_Adv(), typeof(V_ControlMode)); }
         public Result setControlMode(V_ControlModeList_Adv list, byte center, byte room) { return storeList(new ControlModeTable(), center, room, list); }
-        public Result getViewControlModeList(byte center) { return fetchList(new Sys_ModeTable(), center, 0, new V_ViewControlModeList_Adv(), typeof(V_ViewControlMode)); }
-        public Result setViewControlMode(V_ViewControlModeList_Adv list, byte center, byte exhaust) { return storeList(new Sys_ModeTable(), center, exhaust, list); }
+        public Result getViewControlModeList(byte center) { return fetchInto(new ControlModeTable(), center, 0, fetchList(new Sys_ModeTable(), center, 0, new V_ViewControlModeList_Adv(), typeof(V_ViewControlMode))); }
+
+        public Result setViewControlMode(V_ViewControlModeList_Adv list, byte center, byte exhaust)
+        {
+            Result result = storeList(new Sys_ModeTable(), center, exhaust, list);
+            return result.Succeed ? storeList(new ControlModeTable(), center, exhaust, list) : result;
+        }
+
         public Result getServiceList(byte center) { return fetchList(new MainTable(), center, 0, new V_ServiceList_Adv(), typeof(V_Service)); }
         public Result getHistoryTemperatureList(byte center) { return fetchList(new HistoryTemperatureHumidityTable(HISTORY_TEMPERATURE_HUMIDITY_TYPE.TEMPERATURE), center, 0, new ArrayList(), typeof(V_HistoryTemperatureHumidity)); }
         public Result getHistoryHumidityList(byte center) { return fetchList(new HistoryTemperatureHumidityTable(HISTORY_TEMPERATURE_HUMIDITY_TYPE.HUMIDITY), center, 0, new ArrayList(), typeof(V_HistoryTemperatureHumidity)); }
         public Result getHistoryAlarmEventList(byte center) { return fetchList(new HistoryAlarmEventTable(HISTORY_ALARM_EVENT_TYPE.ALARM), center, 0, new V_AlarmList_Adv(), typeof(V_Alarm)); }
 
+        /// <summary>
+        /// The setup tables V_CenterSetup's fields come from (rooms, outside and exhaust; language
+        /// and units; unit and baud rate), and the property of each that holds its one row.
+        /// </summary>
+        private static DataStruct[] setupTables()
+        {
+            return new DataStruct[] { new SetupCenter(), new SetupMain(), new SetupSerial() };
+        }
+
+        private static PropertyInfo setupRow(DataStruct table)
+        {
+            return table.GetType().GetProperty("SETUP");
+        }
+
         public Result getCenterSetup(byte center)
         {
-            SetupCenter table = new SetupCenter();
-            Result result = PigCenterAgent.Instance.fetchData(table, center, 0);
-            if (!result.Succeed)
-                return result;
-            V_CenterSetup setup = (V_CenterSetup)copyValues(table.SETUP, new V_CenterSetup(), false);
+            V_CenterSetup setup = new V_CenterSetup();
+            foreach (DataStruct table in setupTables())
+            {
+                Result result = PigCenterAgent.Instance.fetchData(table, center, 0);
+                if (!result.Succeed)
+                    return result;
+                copyValues(setupRow(table).GetValue(table, null), setup, false);
+            }
             setup.Changed = false;
             return succeeded(setup);
         }
 
         public Result setCenterSetup(V_CenterSetup v_CenterSetup, byte center)
         {
-            SetupCenter table = new SetupCenter();
-            Result result = PigCenterAgent.Instance.fetchData(table, center, 0);
-            if (!result.Succeed)
-                return result;
-            table.SETUP = (SETUP_CENTER)copyValues(v_CenterSetup, table.SETUP, true);
-            return stored(PigCenterAgent.Instance.storeData(table, center, 0), v_CenterSetup);
+            foreach (DataStruct table in setupTables())
+            {
+                Result result = PigCenterAgent.Instance.fetchData(table, center, 0);
+                if (!result.Succeed)
+                    return result;
+                setupRow(table).SetValue(table, copyValues(v_CenterSetup, setupRow(table).GetValue(table, null), true), null);
+                result = PigCenterAgent.Instance.storeData(table, center, 0);
+                if (!result.Succeed)
+                    return result;
+            }
+            return succeeded(v_CenterSetup);
         }
 
         /// <summary>The controller's communication and software versions, each as "major.minor".</summary>
