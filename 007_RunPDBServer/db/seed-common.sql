@@ -47,6 +47,7 @@ INSERT INTO idgenerator (generatorkey, generatorid) VALUES ('logorder', 1);
 INSERT INTO idgenerator (generatorkey, generatorid) VALUES ('backgroundrefillparams', 1);
 INSERT INTO idgenerator (generatorkey, generatorid) VALUES ('logbatch', 1);
 INSERT INTO idgenerator (generatorkey, generatorid) VALUES ('componentpersection', 1);
+INSERT INTO idgenerator (generatorkey, generatorid) VALUES ('softalarm', 1);
 
 /* The single rows the program interpreter, the program clock and the program lines keep their
    state in: their updates change the one row there is (no WHERE), so each table needs one. */

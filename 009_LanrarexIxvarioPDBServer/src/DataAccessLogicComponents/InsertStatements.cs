@@ -96,6 +96,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 
         public SoftAlarm insertSoftAlarm(SoftAlarm s)
         {
+            s.Id = Connection.Instance.generateIdNo("softalarm");
             StatementHelper.run(StatementHelper.insert("softalarm", "id, scaleid, programprocessno, stepno, programlinetype, softalarmcode, alarmstatus, alarmtime, " +
                 "alarmprogramtime, int1, int2, int3, double1, double2, double3, string1, string2, string3",
                 s.Id, s.ScaleId, s.ProgramProcessNo, s.StepNo, s.ProgramLineType, s.AlarmCode, s.AlarmStatus, s.AlarmTime,
