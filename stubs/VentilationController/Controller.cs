@@ -84,6 +84,12 @@ namespace VentilationController
             return Answer(tx, h, len == 255 ? OK : DONE);
         }
 
+        /// <summary>Puts a table as the device holds it, such as the readings of the main table, which no write sets.</summary>
+        public void Put(int center, int room, int command, int version, byte[] data)
+        {
+            data.CopyTo(Table(center + "/" + room + "/" + command + "/" + version, data.Length), 0);
+        }
+
         private byte[] Table(string key, int size)
         {
             byte[] table = (byte[])tables[key];

@@ -183,6 +183,7 @@ namespace GuiService.Tests
         public readonly ServerProcess Server;
         public readonly IGuiServiceInterface Gui;
         public readonly GsmModem.Modem Modem;
+        public readonly VentilationController.Controller Controller;
         private readonly Pty controllerLine = new Pty(), modemLine = new Pty();
 
         public VentilationServer()
@@ -192,7 +193,8 @@ namespace GuiService.Tests
                 "UPDATE systemsettings SET value1 = 9600 WHERE id = 41;\n" +
                 "UPDATE systemsettings SET value1 = 1234 WHERE id = 15;\n" +
                 "INSERT INTO smsgateway (tid, phonenum) VALUES (1, '4512345678');");
-            Thread controller = new Thread(new VentilationController.Controller(controllerLine.B, 0).Run);
+            Controller = new VentilationController.Controller(controllerLine.B, 0);
+            Thread controller = new Thread(Controller.Run);
             controller.IsBackground = true;
             controller.Start();
             Modem = new GsmModem.Modem(modemLine.B, "1234");
@@ -235,10 +237,12 @@ namespace GuiService.Tests
         {
             ArrayList settings = new ArrayList((V_AlarmSettingsList_Adv)ventilation.Gui.getAlarmSettingsList(1).EntityObject);
             ((V_AlarmSettings)settings[0]).HighTemperature = 31.5f;
+            ((V_AlarmSettings)settings[0]).MaxWater = 40;
             Result stored = ventilation.Gui.setAlarmSettings(settings, 1);
             Assert.True(stored.Succeed, stored.ErrorCode.ToString());
             V_AlarmSettingsList_Adv back = (V_AlarmSettingsList_Adv)ventilation.Gui.getAlarmSettingsList(1).EntityObject;
             Assert.Equal(31.5f, ((V_AlarmSettings)back[0]).HighTemperature);
+            Assert.Equal(40, ((V_AlarmSettings)back[0]).MaxWater);
         }
 
         [Fact]
@@ -249,11 +253,80 @@ namespace GuiService.Tests
             V_CenterSetup setup = (V_CenterSetup)read.EntityObject;
             setup.NumberOfRooms = 7;
             setup.Exhaust = 3;
+            setup.Language = LANGUAGE.DANISH;
+            setup.BaudRate = 2;
             Result written = ventilation.Gui.setCenterSetup(setup, 1);
             Assert.True(written.Succeed, written.ErrorCode.ToString());
 
             V_CenterSetup back = (V_CenterSetup)ventilation.Gui.getCenterSetup(1).EntityObject;
-            Assert.Equal(new byte[] { 7, 3 }, new byte[] { back.NumberOfRooms, back.Exhaust });
+            Assert.Equal(new byte[] { 7, 3, 2 }, new byte[] { back.NumberOfRooms, back.Exhaust, back.BaudRate });
+            Assert.Equal(LANGUAGE.DANISH, back.Language);
+        }
+
+        [Fact]
+        public void ControllerRowsReachTheirEntitiesAndGoBack()
+        {
+            V_TemperatureCurveList_Adv curve = (V_TemperatureCurveList_Adv)ventilation.Gui.getTemperatureCurveList(1, 2).EntityObject;
+            curve[0].Day = 1;
+            curve[0].Target = 32.5f;
+            curve[1].Day = 35;
+            curve[1].Target = 21f;
+            Assert.True(ventilation.Gui.setTemperatureCurve(curve, 1, 2).Succeed);
+            V_CoolingList_Adv cooling = (V_CoolingList_Adv)ventilation.Gui.getCoolingList(1, 2).EntityObject;
+            cooling[0].On = 120;
+            Assert.True(ventilation.Gui.setCooling(cooling, 1, 2).Succeed);
+            V_ControlModeList_Adv modes = (V_ControlModeList_Adv)ventilation.Gui.getControlModeList(1, 0).EntityObject;
+            modes[0].HeatingOutput = 60;
+            Assert.True(ventilation.Gui.setControlMode(modes, 1, 0).Succeed);
+            V_IOList_Adv io = (V_IOList_Adv)ventilation.Gui.getIOList(1).EntityObject;
+            io[0].DigitalInput3 = DIGITAL_INPUT.FOOD;
+            io[0].RelayMode2 = RELAY_MODE.NORM_CLOSED;
+            Assert.True(ventilation.Gui.setIO(io, 1).Succeed);
+
+            V_TemperatureCurveList_Adv back = (V_TemperatureCurveList_Adv)ventilation.Gui.getTemperatureCurveList(1, 2).EntityObject;
+            Assert.Equal(new object[] { (short)1, 32.5f, (short)35, 21f }, new object[] { back[0].Day, back[0].Target, back[1].Day, back[1].Target });
+            Assert.Equal(120, ((V_CoolingList_Adv)ventilation.Gui.getCoolingList(1, 2).EntityObject)[0].On);
+            Assert.Equal(60, ((V_ViewControlModeList_Adv)ventilation.Gui.getViewControlModeList(1).EntityObject)[0].HeatOutput);
+            V_IO ioBack = ((V_IOList_Adv)ventilation.Gui.getIOList(1).EntityObject)[0];
+            Assert.Equal(new object[] { DIGITAL_INPUT.FOOD, RELAY_MODE.NORM_CLOSED, RELAY_MODE.NORM_OPEN }, new object[] { ioBack.DigitalInput3, ioBack.RelayMode2, ioBack.RelayMode1 });
+        }
+
+        [Fact]
+        public void TheAnimalTotalAndGrowthDayGoThroughOneEntity()
+        {
+            ArrayList animals = (ArrayList)ventilation.Gui.getAnimalTableList(1).EntityObject;
+            ((V_Animal)animals[0]).AnimalUpdate = 950;
+            ((V_Animal)animals[0]).GrowthDay = 12;
+            Assert.True(ventilation.Gui.setAnimalTable(animals, 1).Succeed);
+            V_Animal back = (V_Animal)((ArrayList)ventilation.Gui.getAnimalTableList(1).EntityObject)[0];
+            Assert.Equal(new int[] { 950, 12 }, new int[] { back.AnimalUpdate, back.GrowthDay });
+        }
+
+        [Fact]
+        public void TheRoomViewAndAlarmHistoryShowTheControllerReadings()
+        {
+            CenterCom.MainTable main = new CenterCom.MainTable();
+            main.Fill(new byte[main.DataSize]);
+            main.DataArray[0].Temp.Average = 215;
+            ventilation.Controller.Put(1, 0, main.Command, main.Version, main.GetBytes());
+            Result rooms = ventilation.Gui.getRoomViewList(1);
+            Assert.True(rooms.Succeed, rooms.ErrorCode.ToString());
+            Assert.Equal(215, ((V_RoomViewList_Adv)rooms.EntityObject)[0].AverageTemperature);
+            Result alarms = ventilation.Gui.getHistoryAlarmEventList(1);
+            Assert.True(alarms.Succeed, alarms.ErrorCode.ToString());
+            Assert.IsType<V_Alarm>(((V_AlarmList_Adv)alarms.EntityObject)[0]);
+        }
+
+        [Fact]
+        public void TwoSoftAlarmsStandAtOnce()
+        {
+            ventilation.Gui.createSoftAlarm(SOFT_ALARM_CODE.RealTimeClock, "first", 0, 0, 0);
+            ventilation.Gui.createSoftAlarm(SOFT_ALARM_CODE.RealTimeClock, "second", 0, 0, 0);
+            using (FbConnection db = new FbConnection("DataSource=127.0.0.1;Database=" + Path.Combine(ventilation.Server.Folder, "IXVARIO.GDB") + ";User=SYSDBA;Password=CHANGE_ME;Dialect=1"))
+            {
+                db.Open();
+                Assert.Equal(2, Convert.ToInt32(new FbCommand("SELECT COUNT(DISTINCT id) FROM softalarm", db).ExecuteScalar()));
+            }
         }
 
         [Fact]
