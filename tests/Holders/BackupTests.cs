@@ -1,5 +1,11 @@
 using System;
 using System.IO;
+using System.Text;
+using ComInterfaces;
+using GuiService.Tests;
+using Interpreter.Tests;
+using Lanrarex.Ixvario.PDBServer.BusinessEntities;
+using Server.Tests;
 using Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents;
 using Xunit;
 
@@ -31,6 +37,45 @@ namespace HolderTests
             Assert.True(new FileInfo(backup).Length > 0);
             Assert.True(File.GetLastWriteTime(backup) >= before);
             Assert.Equal(1, Scalar("SELECT processcontroller.id FROM processcontroller WHERE id = @p0", 1));
+        }
+    }
+
+    /// <summary>
+    /// RunPDBServer as the README starts it, with its GUI service reached as the README's example
+    /// client reaches it.
+    /// </summary>
+    public class BackupServerTests
+    {
+        [Fact]
+        public void TheMidnightCalculationDeletesOldAutomaticBackupsAndBacksUpIntoTheAutomaticBackupFolder()
+        {
+            // Program process 1 runs a midnight calculation (which needs the plant's scale 0 and a mix).
+            DateTime start = ServerRunTests.NextMinute().AddMinutes(1);
+            StringBuilder sql = new StringBuilder("INSERT INTO scale (id, name) VALUES (0, 'Plant');\n");
+            sql.Append("INSERT INTO mixes (mixid, name, fk_pc_id, density) VALUES (1, 'Mix', 1, 1);\n");
+            sql.AppendFormat("INSERT INTO programprocess (programprocessnumber, name, starttime) VALUES (1, 'Midnight', {0});\n", start.TimeOfDay.Ticks);
+            ServerRunTests.Line(sql, 101, ProgramLineType.MIDNIGHT_CALCULATION, 1, 1);
+            using (ServerProcess server = new ServerProcess(3, ServerProcess.Seed("seed-liquidfeeding.sql", sql.ToString()), 18860, "-rfnas:true"))
+            {
+                Assert.True(server.WaitFor("Press Return to close the server", 120), server.Output);
+                string old = Path.Combine(server.Folder, "ObdeNixBackupAuto_1_1_2020_0_0_MIXES.XML");
+                string recent = Path.Combine(server.Folder, "ObdeNixBackupAuto_2_1_2020_0_0_MIXES.XML");
+                File.WriteAllText(old, "");
+                File.WriteAllText(recent, "");
+                File.SetLastWriteTime(old, DateTime.Now.AddDays(-3));
+                IGuiServiceInterface gui = GuiClient.Connect(server.Port);
+                LanrarexSys sys = (LanrarexSys)gui.getLanrarexSys().EntityObject;
+                sys.DbBackupAtMidnight = 1;
+                sys.DbBackupPathAuto = server.Folder;
+                sys.DbNumberOfDayToStoreBackup = 2;
+                Assert.True(gui.updateLanrarexSys(sys).Succeed);
+
+                // The per-table export reads a restored copy, which restoreDb makes with its own login.
+                Assert.True(ServerProcess.WaitFor(() => server.Output.Contains("Your user name and password are not defined"), start.AddSeconds(90)), server.Output + server.Log(start));
+                Assert.True(new FileInfo(Path.Combine(server.Folder, "temp.bak")).Length > 0);
+                Assert.False(File.Exists(old));
+                Assert.True(File.Exists(recent));
+            }
         }
     }
 }

@@ -216,8 +216,32 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
         {
             Console.WriteLine("asyncBackupHelperCallbackMethod...");
         }
+        /// <summary>
+        /// When the system settings ask for a backup at midnight, runs midnightBackupDB in the
+        /// background and returns at once.
+        /// </summary>
         public void startMidnightBackupDBAsync()
         {
+            LanrarexSys lanrarexSys = (LanrarexSys)LanrarexSysHolder.Instance.getLanrarexSys().EntityObject;
+            if (lanrarexSys.DbBackupAtMidnight == 1)
+            {
+                StartDatabaseBackupAsync startDatabaseBackupAsync = new StartDatabaseBackupAsync(midnightBackupDB);
+                startDatabaseBackupAsync.BeginInvoke(new AsyncCallback(asyncBackupHelperCallbackMethod), null);
+            }
+        }
+
+        /// <summary>
+        /// Deletes the automatic backups older than the days to keep, then backs up every table
+        /// into the automatic backup folder.
+        /// </summary>
+        private Result midnightBackupDB()
+        {
+            lock (DatabaseLock.Instance)
+            {
+                LanrarexSys lanrarexSys = (LanrarexSys)LanrarexSysHolder.Instance.getLanrarexSys().EntityObject;
+                deleteOldBackupFiles(lanrarexSys.DbNumberOfDayToStoreBackup, lanrarexSys.DbBackupPathAuto);
+                return backupEachTableInDatabase(lanrarexSys.DbBackupPathAuto, lanrarexSys, getDatabaseTableNames(), true);
+            }
         }
 
         public void startManualBackupDBAsync(string backupLocation, string backupName, bool oneFilePerDataGroup, ArrayList datagroupsAL)
