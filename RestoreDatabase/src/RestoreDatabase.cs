@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
+using FirebirdSql.Data.FirebirdClient;
 using FirebirdSql.Data.Services;
 
 namespace RestoreDatabase
@@ -35,8 +36,6 @@ namespace RestoreDatabase
                 }
             }
 
-            waitForServerToEnd();
-
             // The server writes the path for Windows (backslashes, "Ixvario.GDB"): the file of that
             // name in that folder, whatever its case, is the server's database.
             database = database.Replace('\\', Path.DirectorySeparatorChar);
@@ -47,17 +46,20 @@ namespace RestoreDatabase
                     database = file;
                 }
             }
+            // The login of the server's Connection.
+            string connectionString = "Database=" + database + ";" +
+                         "User=SYSDBA;" +
+                         "Password=CHANGE_ME;" +
+                         "Dialect=1;" +
+                         "Charset=NONE;" +
+                         "Server=localhost";
+
+            waitForServerToEnd(connectionString);
 
             try
             {
-                // The login of the server's Connection.
                 FbRestore fbRestore = new FbRestore();
-                fbRestore.ConnectionString = "Database=" + database + ";" +
-                             "User=SYSDBA;" +
-                             "Password=CHANGE_ME;" +
-                             "Dialect=1;" +
-                             "Charset=NONE;" +
-                             "Server=localhost";
+                fbRestore.ConnectionString = connectionString;
                 fbRestore.BackupFiles.Add(new FbBackupFile(backup, 2048));
                 fbRestore.Options = FbRestoreFlags.Create | FbRestoreFlags.Replace;
                 fbRestore.Execute();
@@ -73,22 +75,18 @@ namespace RestoreDatabase
         }
 
         /// <summary>
-        /// The server is the process that started this one (its parent); waits until it is gone.
+        /// The server has ended when no other connection holds its database any more.
         /// </summary>
-        private static void waitForServerToEnd()
+        private static void waitForServerToEnd(string connectionString)
         {
-            string stat = File.ReadAllText("/proc/self/stat");
-            int serverId = int.Parse(stat.Substring(stat.LastIndexOf(')') + 2).Split(' ')[1]);
-            try
+            using (FbConnection connection = new FbConnection(connectionString + ";Pooling=false"))
             {
-                while (true)
+                connection.Open();
+                FbCommand command = new FbCommand("SELECT COUNT(*) FROM MON$ATTACHMENTS WHERE MON$ATTACHMENT_ID <> CURRENT_CONNECTION AND MON$SYSTEM_FLAG = 0", connection);
+                while (Convert.ToInt32(command.ExecuteScalar()) > 0)
                 {
-                    Process.GetProcessById(serverId);
                     Thread.Sleep(100);
                 }
-            }
-            catch (ArgumentException)
-            {
             }
         }
     }

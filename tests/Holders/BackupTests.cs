@@ -1,7 +1,11 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
 using ComInterfaces;
+using FirebirdSql.Data.FirebirdClient;
+using FirebirdSql.Data.Services;
 using GuiService.Tests;
 using Interpreter.Tests;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
@@ -75,6 +79,43 @@ namespace HolderTests
                 Assert.True(new FileInfo(Path.Combine(server.Folder, "temp.bak")).Length > 0);
                 Assert.False(File.Exists(old));
                 Assert.True(File.Exists(recent));
+            }
+        }
+
+        [Fact]
+        public void RestoreDatabaseEndsTheServerRestoresTheBackupAndTheServerRunsAgain()
+        {
+            // A mill in MASTER operation mode (system setting 56), which restoreDatabase asks for.
+            string seed = ServerProcess.Seed("seed-mill.sql", "INSERT INTO scale (id, name) VALUES (0, '');\nUPDATE systemsettings SET value1 = 5 WHERE id = 56;");
+            using (ServerProcess server = new ServerProcess(1, seed, 18861, "-rfnas:true"))
+            {
+                Assert.True(server.WaitFor("Press Return to close the server", 120), server.Output);
+                string database = "Database=" + Path.Combine(server.Folder, "IXVARIO.GDB") + ";User=SYSDBA;Password=CHANGE_ME;Dialect=1;Charset=NONE;Server=localhost;Pooling=false";
+                string backup = Path.Combine(server.Folder, "before.bak");
+                FbBackup fbBackup = new FbBackup();
+                fbBackup.ConnectionString = database;
+                fbBackup.BackupFiles.Add(new FbBackupFile(backup, 2048));
+                fbBackup.Execute();
+                IGuiServiceInterface gui = GuiClient.Connect(server.Port);
+                int days = ((LanrarexSys)gui.getLanrarexSys().EntityObject).DbNumberOfDayToStoreBackup;
+                using (FbConnection c = new FbConnection(database))
+                {
+                    c.Open();
+                    new FbCommand("UPDATE triconsys SET dbnumberofdaytostorebackup = " + (days + 1), c).ExecuteNonQuery();
+                }
+
+                Assert.True(gui.restoreDatabase(backup).Succeed);
+                Match restarted = null;
+                Assert.True(ServerProcess.WaitFor(() => (restarted = Regex.Match(server.Output, @"RunPDBServer.exe started again, process (\d+)")).Success, 60), server.Output);
+                try
+                {
+                    Assert.True(ServerProcess.WaitFor(() => Regex.Matches(server.Output, "Press Return to close the server").Count == 2, 120), server.Output);
+                    Assert.Equal(days, ((LanrarexSys)GuiClient.Connect(server.Port).getLanrarexSys().EntityObject).DbNumberOfDayToStoreBackup);
+                }
+                finally
+                {
+                    Process.GetProcessById(int.Parse(restarted.Groups[1].Value)).Kill();
+                }
             }
         }
     }
