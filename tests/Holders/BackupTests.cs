@@ -54,7 +54,7 @@ namespace HolderTests
         public void TheMidnightCalculationDeletesOldAutomaticBackupsAndBacksUpIntoTheAutomaticBackupFolder()
         {
             // Program process 1 runs a midnight calculation (which needs the plant's scale 0 and a mix).
-            DateTime start = ServerRunTests.NextMinute().AddMinutes(1);
+            DateTime start = ServerRunTests.NextMinute();
             StringBuilder sql = new StringBuilder("INSERT INTO scale (id, name) VALUES (0, 'Plant');\n");
             sql.Append("INSERT INTO mixes (mixid, name, fk_pc_id, density) VALUES (1, 'Mix', 1, 1);\n");
             sql.AppendFormat("INSERT INTO programprocess (programprocessnumber, name, starttime) VALUES (1, 'Midnight', {0});\n", start.TimeOfDay.Ticks);
