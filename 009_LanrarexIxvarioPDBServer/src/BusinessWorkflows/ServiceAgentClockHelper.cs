@@ -53,6 +53,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 			LogToFile.Instance.logALineToFile("del;CO_up;bwSACHe;1", false, EXTENDED_LOGGING.ONE);
 			ClientServiceAgent.Instance.updateTime( time);
 			LogToFile.Instance.logALineToFile("del;CO_up;bwSACHe;-1", false, EXTENDED_LOGGING.ONE);
+			StartClientServiceInterface.Instance.updateTime(time);
 		}
 
 		#endregion

@@ -16,6 +16,9 @@ namespace Lanrarex.Ixvario.PDBServer.ServiceAgents
         private static StartClientServiceInterface instance;
         private static object instanceLock = new object();
         private IFarmAgent farmAgent;
+        private FarmAgentCallback callback = new FarmAgentCallback();
+        private int guiPort;
+        private bool farmAgentLost;
 
         private StartClientServiceInterface()
         {
@@ -37,14 +40,17 @@ namespace Lanrarex.Ixvario.PDBServer.ServiceAgents
         /// <summary>Registers this server with the farm agent; false when the agent is not there or refuses (another server has the id).</summary>
         public bool connectToFarmAgent(int guiPort)
         {
+            this.guiPort = guiPort;
             ProcessController thisMachine = ProcessControllerHolder.Instance.ThisMachine;
             try
             {
                 StartPDBServiceInterface clientChannel = StartPDBServiceInterface.Instance;
                 IFarmAgent agent = (IFarmAgent)Activator.GetObject(typeof(IFarmAgent), FarmAgentUrl);
+                agent.subscribeOnPdbChanges(callback);
                 bool connected = agent.connect(thisMachine.PlantType, guiPort, thisMachine.Id, thisMachine.FarmName,
                     SmsServiceAgent.HasSmsGateway, thisMachine.FK_Farm_ID, thisMachine.Name);
                 farmAgent = agent;
+                farmAgentLost = false;
                 return connected;
             }
             catch (Exception e)
@@ -52,6 +58,31 @@ namespace Lanrarex.Ixvario.PDBServer.ServiceAgents
                 LogToFile.Instance.logALineToFile("Connect to the farm agent failed: " + e.Message, true);
                 return false;
             }
+        }
+
+        /// <summary>
+        /// On the server's clock (each second, as ClientServiceAgent gets its time): asks the farm agent
+        /// registered with whether it is still there; one that is lost (stopped, restarted) is registered
+        /// with again, each second until it answers.
+        /// </summary>
+        public void updateTime(DateTime time)
+        {
+            if (farmAgent == null)
+                return;
+            try
+            {
+                if (!farmAgentLost)
+                {
+                    farmAgent.testConnection();
+                    return;
+                }
+            }
+            catch (Exception e)
+            {
+                LogToFile.Instance.logALineToFile("The farm agent is lost: " + e.Message, true);
+                farmAgentLost = true;
+            }
+            connectToFarmAgent(guiPort);
         }
 
         public void setAlarmStatus(FarmAgent.PDB_ALARM_STATUS alarmStatus)
