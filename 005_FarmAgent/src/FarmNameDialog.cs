@@ -76,7 +76,6 @@ namespace FarmAgent
 			// 
 			// btnOk
 			// 
-			this.btnOk.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.btnOk.Location = new System.Drawing.Point(116, 68);
 			this.btnOk.Name = "btnOk";
 			this.btnOk.TabIndex = 2;
@@ -124,6 +123,7 @@ namespace FarmAgent
 			}
 			lastFarmName = this.FarmName;
 			lastFarmId = farmId;
+			this.DialogResult = DialogResult.OK;
 		}
 	}
 }
