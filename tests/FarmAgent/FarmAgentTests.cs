@@ -1,11 +1,15 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Runtime.Remoting.Channels;
+using System.Threading;
+using System.Windows.Forms;
 using Belikov.GenuineChannels.BroadcastEngine;
 using Belikov.GenuineChannels.GenuineUdp;
 using FarmAgent;
 using FarmAgentEngine;
 using FarmAgentInterface;
+using MibeVoTests;
 using Server.Tests;
 using Xunit;
 
@@ -159,6 +163,55 @@ namespace FarmAgentTests
             ServerProcess.WaitFor(() => callback.FarmName == "Farm C", 5);
             Assert.Equal("Farm C", callback.FarmName);
             Assert.Equal("Farm C", Find(7106).FarmName);
+        }
+
+        [Fact]
+        public void StartedServerTakesTheFarmNameAndRegistersAgainWithARestartedFarmAgent()
+        {
+            FarmAgentObjectHolder started = Holder; // the farm agent the server registers with at its start
+            using (ServerProcess server = new ServerProcess(2, ServerProcess.Seed("seed-ventilation.sql",
+                "INSERT INTO farmlist (id, name, farmdbport, farmdbip) VALUES (17, 'Farm 17', 0, '127.0.0.1');\n" +
+                "UPDATE processcontroller SET fk_farm_id = 17 WHERE id = 1;"), 18840))
+            {
+                Assert.True(server.WaitFor("Press Return to close the server", 120), server.Output);
+                Assert.True(ServerProcess.WaitFor(() => Find(18840) != null, 10), server.Output);
+
+                Holder.sendFarmNameToLanFarmAgents("Farm A", 17);
+                string xml = Path.Combine(server.Folder, "ProcessController.xml");
+                Assert.True(ServerProcess.WaitFor(() => File.ReadAllText(xml).Contains("<FarmName>Farm A</FarmName>"), 10), server.Output);
+
+                // the farm agent stops and starts again with no servers listed
+                IChannelReceiver channel = (IChannelReceiver)ChannelServices.GetChannel("PDBServerWatcher");
+                channel.StopListening(null);
+                lock (Holder.NodeList)
+                {
+                    Holder.NodeList.Clear();
+                    Holder.LocalPdbs.Clear();
+                }
+                Thread.Sleep(3000);
+                channel.StartListening(null);
+                Assert.True(ServerProcess.WaitFor(() => Find(18840) != null, 60), server.Output);
+            }
+        }
+
+        [Fact]
+        public void FarmNameDialogStaysOpenAfterARefusedFarmId()
+        {
+            FarmNameDialog dialog = new FarmNameDialog();
+            dialog.Controls["txtFarmId"].Text = "abc";
+            bool openAfterTheMessage = false;
+            using (DialogDriver messages = new DialogDriver())
+            {
+                messages.Leave(dialog);
+                dialog.Shown += delegate
+                {
+                    ((Button)dialog.Controls["btnOk"]).PerformClick();
+                    dialog.BeginInvoke((MethodInvoker)delegate { openAfterTheMessage = dialog.Visible; dialog.Close(); });
+                };
+                dialog.ShowDialog();
+                Assert.Equal(new[] { "The farm id must be a number." }, messages.Messages);
+            }
+            Assert.True(openAfterTheMessage);
         }
 
         [Fact]

@@ -57,6 +57,12 @@ namespace MibeVoTests
             }
         }
 
+        /// <summary>A modal form the test answers itself.</summary>
+        public void Leave(Form form)
+        {
+            answered.Add(form);
+        }
+
         private string Next()
         {
             return answers.Count > 0 ? answers.Dequeue() : null;
