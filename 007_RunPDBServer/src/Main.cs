@@ -107,7 +107,8 @@ namespace RunPDBServer
         }
 
         /// <summary>
-        /// GuiServiceInterface as a well-known singleton on a GenuineChannels TCP server channel.
+        /// GuiServiceInterface, and PDBServiceInterface for the other PDB servers of the farm, as
+        /// well-known singletons on a GenuineChannels TCP server channel.
         /// </summary>
         private static void publishGuiService(int port)
         {
@@ -117,6 +118,7 @@ namespace RunPDBServer
             prop["port"] = port.ToString();
             ChannelServices.RegisterChannel(new GenuineTcpChannel(prop, null, null));
             RemotingConfiguration.RegisterWellKnownServiceType(new WellKnownServiceTypeEntry(typeof(GuiServiceInterface), GUI_SERVICE_URI, WellKnownObjectMode.Singleton));
+            RemotingConfiguration.RegisterWellKnownServiceType(new WellKnownServiceTypeEntry(typeof(PDBServiceInterface), PDBServiceAgent.OBJECT_URI, WellKnownObjectMode.Singleton));
         }
     }
 }

@@ -48,7 +48,8 @@ namespace Lanrarex.Ixvario.PDBServer.ServiceAgents
     /// <summary>
     /// Calls the other PDB servers of the farm over the GenuineChannels client channel
     /// "GTCPPdbToPDB" at gtcp://(process controller name):PORT/PDBServiceInterface, PORT being the
-    /// IXVARIO_PDB_PORT environment variable (default DEFAULT_PORT). The channel's
+    /// IXVARIO_PDB_PORT_(process controller id) environment variable where that is set (two servers
+    /// of a farm on one machine), else IXVARIO_PDB_PORT (default DEFAULT_PORT). The channel's
     /// GenuineChannels.SendTo setting points every such host at one address (127.0.0.1 here).
     /// A server that cannot be reached gives RemotePDBServerOfflineException.
     /// </summary>
@@ -96,7 +97,8 @@ namespace Lanrarex.Ixvario.PDBServer.ServiceAgents
             try
             {
                 ProcessController pc = (ProcessController)ProcessControllerHolder.Instance.getProcessController(pcId).EntityObject;
-                url = "gtcp://" + pc.Name + ":" + Port + "/" + OBJECT_URI;
+                string port = Environment.GetEnvironmentVariable("IXVARIO_PDB_PORT_" + pcId);
+                url = "gtcp://" + pc.Name + ":" + ((port == null || port.Length == 0) ? Port : int.Parse(port)) + "/" + OBJECT_URI;
                 IPDBServiceInterface remote = (IPDBServiceInterface)Activator.GetObject(typeof(IPDBServiceInterface), url);
                 return remote.sendMsg(msg);
             }
