@@ -2159,7 +2159,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                                 numberOfCentersWithFuture);
                             // A reply of any other type is ignored, and only the local count is
                             // used.
-                            if(tempOut.Type == REMOTE_RETURN_TYPE.T_NUMBER_OF_WAITING_ORDERS)
+                            if(tempOut.Type == REMOTE_RETURN_TYPE.REMOTE_NUMBER_OF_ORDERS_WAITING)
                             {
                                 if(((RemoteNumberOfWaitingOrders)tempOut).NumberOfWaitingOrders >= 0)
                                 {

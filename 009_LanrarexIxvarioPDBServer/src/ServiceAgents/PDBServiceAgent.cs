@@ -28,6 +28,11 @@ namespace Lanrarex.Ixvario.PDBServer.ServiceAgents
             Type = REMOTE_PARAM.REMOTE_REF;
             this.refId = refId;
         }
+
+        public int RefId
+        {
+            get { return refId; }
+        }
     }
 
     /// <summary>
@@ -42,6 +47,11 @@ namespace Lanrarex.Ixvario.PDBServer.ServiceAgents
         {
             Type = REMOTE_PARAM.GET_REMOTE_SILO;
             this.siloId = siloId;
+        }
+
+        public int SiloId
+        {
+            get { return siloId; }
         }
     }
 

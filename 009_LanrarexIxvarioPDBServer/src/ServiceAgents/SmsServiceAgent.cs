@@ -224,7 +224,7 @@ namespace Lanrarex.Ixvario.PDBServer.ServiceAgents
         }
 
 
-        private void resetAlarm(int pdbId, Int64 errorId)
+        internal void resetAlarm(int pdbId, Int64 errorId)
         {
             HardAlarm ha = null;
             if (pdbId == ProcessControllerHolder.Instance.ThisMachine.Id)
