@@ -22,7 +22,9 @@ namespace Lanrarex.Ixvario.PDBServer.ServiceInterface
             {
                 case REMOTE_PARAM.REMOTE_EXECUTE_IOMSG:
                     RemoteExecuteIOMsgStatus ioStatus = new RemoteExecuteIOMsgStatus();
-                    ioStatus.IOActionPerformed = ExecuteIOMsg.Instance.executeIOMsg(((RemoteExecuteIOMsg)msg).RemoteMsg);
+                    // The sender readdressed each command to this server's logical id (LogicalId); its
+                    // channel here comes from this server's logic IO.
+                    ioStatus.IOActionPerformed = ExecuteIOMsg.Instance.executeIOMsg(LogicalToPhysicalHolder.Instance.getPhysicalIds(((RemoteExecuteIOMsg)msg).RemoteMsg));
                     return ioStatus;
                 case REMOTE_PARAM.RESET_REMOTE_ALARM:
                     SmsServiceAgent.Instance.resetAlarm(ProcessControllerHolder.Instance.ThisMachine.Id, ((ResetRemoteAlarm)msg).ErrorId);
