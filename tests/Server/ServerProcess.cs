@@ -18,7 +18,7 @@ namespace Server.Tests
         private readonly Process process;
         private readonly StringBuilder output = new StringBuilder();
 
-        public ServerProcess(int pcType, string seed, int port, string options = "", int canPort = 0)
+        public ServerProcess(int pcType, string seed, int port, string options = "", int canPort = 0, int pcId = 1)
         {
             Port = port;
             string bin = AppDomain.CurrentDomain.BaseDirectory;
@@ -37,7 +37,7 @@ namespace Server.Tests
                     File.Delete(seed);
             }
             File.WriteAllText(Path.Combine(Folder, "ProcessController.xml"),
-                "<PC><PCId>1</PCId><PCType>" + pcType + "</PCType><PCIdName>Test</PCIdName><FarmId>1</FarmId><FarmName>Farm</FarmName></PC>");
+                "<PC><PCId>" + pcId + "</PCId><PCType>" + pcType + "</PCType><PCIdName>Test</PCIdName><FarmId>1</FarmId><FarmName>Farm</FarmName></PC>");
             string config = Path.Combine(Folder, "RunPDBServer.exe.config");
             File.WriteAllText(config, File.ReadAllText(config).Replace("<value>True</value>", "<value>False</value>"));
 
