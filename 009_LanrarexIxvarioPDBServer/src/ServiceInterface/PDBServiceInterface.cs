@@ -17,7 +17,6 @@ namespace Lanrarex.Ixvario.PDBServer.ServiceInterface
     {
         public PCComObj sendMsg(PCParam msg)
         {
-            LogToFile.Instance.logALineToFile("PDBServiceInterface: " + msg.Type + " received", false);
             switch (msg.Type)
             {
                 case REMOTE_PARAM.REMOTE_EXECUTE_IOMSG:
@@ -59,9 +58,7 @@ namespace Lanrarex.Ixvario.PDBServer.ServiceInterface
                 case REMOTE_PARAM.GET_REMOTE_SILO:
                     return new RemoteSilo((Silo)SiloHolder.Instance.getSilo(((GetRemoteSilo)msg).SiloId).EntityObject);
                 case REMOTE_PARAM.REMOTE_COMPONENT_SYNC:
-                    // Nothing on this server keeps the components the coming intake uses; they are logged.
-                    foreach (BatchConsistOf component in ((LMRemoteComponentSync)msg).RemoteComponents.BatchConsistOfHT.Values)
-                        LogToFile.Instance.logALineToFile("PDBServiceInterface: component " + component.FK_Component_ID + " in the coming intake", false);
+                    // Acknowledged only: nothing on this server reads the components the coming intake uses.
                     return new PCComObj();
                 case REMOTE_PARAM.GET_REMOTE_COMPONENT_BATCH:
                     GetRemoteComponentBatch componentBatch = (GetRemoteComponentBatch)msg;
