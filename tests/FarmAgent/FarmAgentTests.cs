@@ -171,7 +171,7 @@ namespace FarmAgentTests
             FarmAgentObjectHolder started = Holder; // the farm agent the server registers with at its start
             using (ServerProcess server = new ServerProcess(2, ServerProcess.Seed("seed-ventilation.sql",
                 "INSERT INTO farmlist (id, name, farmdbport, farmdbip) VALUES (17, 'Farm 17', 0, '127.0.0.1');\n" +
-                "UPDATE processcontroller SET fk_farm_id = 17 WHERE id = 1;"), 18840))
+                "UPDATE processcontroller SET id = 17, fk_farm_id = 17 WHERE id = 1;"), 18840, "", 0, 17))
             {
                 Assert.True(server.WaitFor("Press Return to close the server", 120), server.Output);
                 Assert.True(ServerProcess.WaitFor(() => Find(18840) != null, 10), server.Output);
