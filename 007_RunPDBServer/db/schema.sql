@@ -154,7 +154,10 @@ CREATE TABLE component (
   datotid                         DOUBLE PRECISION DEFAULT 0,
   componentgroup                  INTEGER DEFAULT 0,
   dailyuseofcomponent             DOUBLE PRECISION DEFAULT 0,
-  expecteddailyuseofcomponent     DOUBLE PRECISION DEFAULT 0
+  expecteddailyuseofcomponent     DOUBLE PRECISION DEFAULT 0,
+  logiciointakecomponentout       INTEGER DEFAULT 0,
+  logiciointakespeedout           INTEGER DEFAULT 0,
+  logicioprepcomponentout         INTEGER DEFAULT 0
 );
 
 CREATE TABLE componentpersection (

@@ -234,6 +234,9 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                         (int)dataReader[@"minratekg"], (int)dataReader[@"minratesec"], Convert.ToDouble((decimal)dataReader[@"intakerate"]), (int)dataReader[@"componenttype"],
                         (int)dataReader[@"extractspeed"], (int)dataReader[@"replacementcomponent"], Convert.ToDouble((decimal)dataReader[@"replacementfactor"]),
                         (int)dataReader[@"fk_scale_id"], (int)dataReader[@"fk_silo_id"], Convert.ToInt64((double)dataReader[@"datotid"]), (int)dataReader[@"componentgroup"], Convert.ToDouble((double)dataReader["dailyuseofcomponent"]), Convert.ToDouble((double)dataReader["expecteddailyuseofcomponent"]));
+                    tmpItem.LogicIOIntakeComponentOut = (int)dataReader[@"logiciointakecomponentout"];
+                    tmpItem.LogicIOIntakeSpeedOut = (int)dataReader[@"logiciointakespeedout"];
+                    tmpItem.LogicIOPrepComponentOut = (int)dataReader[@"logicioprepcomponentout"];
 
                     allComponents.Add(tmpItem.Id, tmpItem);
                 }
