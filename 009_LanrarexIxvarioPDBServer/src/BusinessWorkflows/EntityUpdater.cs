@@ -3,6 +3,7 @@ using System.Collections;
 using System.Threading;
 using Lanrarex.Ixvario.PDBServer.BusinessComponents;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
+using Lanrarex.Ixvario.PDBServer.ServiceAgents;
 
 namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 {
@@ -76,8 +77,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
         }
 
         /// <summary>
-        /// An AD value is the weight of the scale whose weighing input it comes from (by logical
-        /// id, or by the IO module in Node when the message has none); any other entry is the new
+        /// An AD value (or a simulated one, SIM_SCALE_AD_INPUT, which the simulated IO module also
+        /// checks against its threshold) is the weight of the scale whose weighing input it comes
+        /// from (by logical id, or by the IO module in Node when the message has none); any other entry is the new
         /// state of its logic IO, or, without a logical id (as a module reports), of each logic IO
         /// on its channel (Node, PhysicalId, ExitType). Entries a remote server sent (FromPcId
         /// another server) are recorded in RemoteActivatedEquipment.
@@ -89,13 +91,15 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             {
                 try
                 {
-                    if (data.IoMessageType == IO_MESSAGE_TYPE.AD_VALUE)
+                    if (data.IoMessageType == IO_MESSAGE_TYPE.AD_VALUE || data.IoMessageType == IO_MESSAGE_TYPE.SIM_SCALE_AD_INPUT)
                     {
                         Scale scale = findScale(data);
                         if (scale != null)
                         {
                             updateWeight(scale, data.TheValue);
                         }
+                        if (data.IoMessageType == IO_MESSAGE_TYPE.SIM_SCALE_AD_INPUT)
+                            IOServiceAgent_SIM.Instance.scaleAdValue(data);
                         continue;
                     }
                     if (data.LogicalId == 0)

@@ -1,3 +1,4 @@
+using System.Collections;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 using Lanrarex.Ixvario.PDBServer.ServiceInterface;
 
@@ -7,12 +8,16 @@ namespace Lanrarex.Ixvario.PDBServer.ServiceAgents
     /// The CAN IO interface simulated in the process (ExecuteIOMsg.UseSim): every message is
     /// performed at once; the outputs it sets are reported as changed (the simulation reads their
     /// states) and the message is acknowledged through IOServiceInterface. Simulated inputs come
-    /// from GuiServiceInterface.SimSet...InState and the start's simulation threads.
+    /// from GuiServiceInterface.SimSet...InState and the start's simulation threads. As a scale's IO
+    /// module, it keeps the threshold set on it (SET_SCALE_THRESHOLD, until RESET_EVENT) and raises
+    /// its event when a simulated AD value (SimScaleAdValue) passes it.
     /// </summary>
     public class IOServiceAgent_SIM
     {
         private static IOServiceAgent_SIM instance;
         private static object instanceLock = new object();
+        private Hashtable thresholds = new Hashtable();
+        private Hashtable adValues = new Hashtable();
 
         private IOServiceAgent_SIM()
         {
@@ -39,6 +44,13 @@ namespace Lanrarex.Ixvario.PDBServer.ServiceAgents
             outputs.Id = msg.Id;
             foreach (IODataMessage data in msg.MessagesAL)
             {
+                lock (thresholds)
+                {
+                    if (data.IoMessageType == IO_MESSAGE_TYPE.SET_SCALE_THRESHOLD)
+                        thresholds[data.Node] = data;
+                    else if (data.IoMessageType == IO_MESSAGE_TYPE.RESET_EVENT)
+                        thresholds.Remove(data.Node);
+                }
                 PHYSICIO_EXIT_TYPE exitType = LogicalToPhysicalHolder.Instance.findPhysicIO_ExitType(data.LogicalId);
                 if (exitType == PHYSICIO_EXIT_TYPE.DIGITAL_OUT || exitType == PHYSICIO_EXIT_TYPE.ANALOG_OUT)
                 {
@@ -51,6 +63,25 @@ namespace Lanrarex.Ixvario.PDBServer.ServiceAgents
             }
             msg.Succeed = true;
             IOServiceInterface.Instance.IOActionPerformed(msg);
+        }
+
+        /// <summary>
+        /// A simulated AD value of the scale module data.Node: its threshold's event is raised once
+        /// the value reaches or passes it from the side the previous value was on.
+        /// </summary>
+        public void scaleAdValue(IODataMessage data)
+        {
+            IODataMessage threshold;
+            lock (thresholds)
+            {
+                int before = adValues.Contains(data.Node) ? (int)adValues[data.Node] : 0;
+                adValues[data.Node] = data.TheValue;
+                threshold = (IODataMessage)thresholds[data.Node];
+                if (threshold == null || (before < threshold.Threshold ? data.TheValue < threshold.Threshold : data.TheValue > threshold.Threshold))
+                    return;
+                thresholds.Remove(data.Node);
+            }
+            IOServiceInterface.Instance.eventOnCANSucceeded(threshold.EventID);
         }
     }
 }
