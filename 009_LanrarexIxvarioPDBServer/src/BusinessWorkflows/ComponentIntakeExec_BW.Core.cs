@@ -111,6 +111,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 m_freezeState.Double5 = m_acceptableIntakeQuantity;
                 stateChanged(COMPONENTINTAKE.START_INTAKE);
                 logEvent(COMPONENT_INTAKE_OPERATION_MESSAGE.STARTED);
+                registerCurrentAmount();
                 preRegisterIntake();
                 restartIntake();
                 SuspendTheCallersThread();
@@ -187,7 +188,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             onMsg.Id = UniqueIdCreater.Instance.getUniqueId();
             onMsg.FromPcId = ProcessControllerHolder.Instance.ThisMachine.Id;
             ComponentEquipment_BC.Instance.addPreparationEquipment(m_component.Id, true, onMsg);
-            ComponentEquipment_BC.Instance.addCoFunctioningEquipmentThatShouldBeRunning(m_component.Id, m_scale.Id, COFUNCTIONING_EQUIPMENT_FLAG.OK, onMsg);
+            ComponentEquipment_BC.Instance.addCoFunctioningEquipmentThatShouldBeRunning(m_component.Id, m_scale.Id, COFUNCTIONING_EQUIPMENT_FLAG.Flux, onMsg);
             stateChanged(COMPONENTINTAKE.TURNING_ON_INTAKE_EQUIPMENT);
             if (isIntakeLessThanAfterflow())
             {
@@ -201,7 +202,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             }
             else
             {
-                m_curEventIdForThreshold = UniqueIdCreater.Instance.getUniqueId();
+                m_curEventIdForThreshold = m_scale.Id;
                 IOMessageHandler.Instance.subscribeEvent(this, m_curEventIdForThreshold);
                 onMsg.addDataMessage(MixFunctions.Instance.createScaleThresholdMessage(m_scale, calcScaleValueFromQuantity(m_intakeQuantity),
                     m_curEventIdForThreshold));
@@ -426,9 +427,13 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             resumeTheSuspendedCaller(COMPONENT_INTAKE_EXCEPTIONS.INTAKE_FAILED, false);
         }
 
+        /// <summary>
+        /// Raised on the IO queue thread, which must go on delivering the acknowledgements of the
+        /// outputs the intake's end switches, so the intake ends on a thread of its own.
+        /// </summary>
         public void CanEvent(object sender, CANEventArgs args)
         {
-            eventOnCANSucceeded(args.CanEventId);
+            new Thread(delegate() { eventOnCANSucceeded(args.CanEventId); }).Start();
         }
 
         #endregion

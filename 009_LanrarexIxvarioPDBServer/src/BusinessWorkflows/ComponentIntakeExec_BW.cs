@@ -161,6 +161,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 
                         // fix TD 3718
                         // register this intake on the source scale as intake to the mixture.
+                        m_freezeState.TransferId = HolderFacade_BC.Instance.getTransferId(silo.PcId);
                         regIntakeFromSiloResult = HolderFacade_BC.Instance.regIntakeFromSilo(temBatchConsist, 0, new LogEvent(), m_freezeState, silo);
 
                         if (regIntakeFromSiloResult.Succeed)
