@@ -79,8 +79,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
         /// <summary>
         /// An AD value (or a simulated one, SIM_SCALE_AD_INPUT, which the simulated IO module also
         /// checks against its threshold) is the weight of the scale whose weighing input it comes
-        /// from (by logical id, or by the IO module in Node when the message has none); any other entry is the new
-        /// state of its logic IO, or, without a logical id (as a module reports), of each logic IO
+        /// from (by logical id, or by the IO module in Node when the message has none); any other
+        /// entry is the new state of its logic IO, or, without a logical id (as a module reports), of each logic IO
         /// on its channel (Node, PhysicalId, ExitType). Entries a remote server sent (FromPcId
         /// another server) are recorded in RemoteActivatedEquipment.
         /// </summary>
