@@ -33,6 +33,9 @@ BEGIN
   END
 END^
 SET TERM ; ^
+/* OPERATION_MODE (56): AUTOMATIC (3), the mode OperationModeHandler starts in when none is
+   stored; 0 would be STOP, in which ExecuteIOMsg sends nothing. */
+UPDATE systemsettings SET value1 = 3 WHERE id = 56;
 
 /* Keys of Connection.generateIdNo. */
 INSERT INTO idgenerator (generatorkey, generatorid) VALUES ('batch', 1);
