@@ -43,7 +43,7 @@ namespace AgentTests
         }
 
         /// <summary>The CAN IO interface stand-in (bin/CanIoInterface.exe) on a port; its output collected.</summary>
-        private class CanInterface : IDisposable
+        internal class CanInterface : IDisposable
         {
             private readonly Process process;
             private readonly StringBuilder output = new StringBuilder();
