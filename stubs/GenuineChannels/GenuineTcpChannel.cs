@@ -103,14 +103,20 @@ namespace Belikov.GenuineChannels.GenuineTcp
             return server == null ? new string[0] : toGenuine(server.GetUrlsForUri(objectURI));
         }
 
+        // Stopped: the TCP server channel keeps serving the connections it has, so while stopped the
+        // session sink refuses their calls too, as a server that is gone would.
+        internal bool Stopped;
+
         public void StartListening(object data)
         {
+            Stopped = false;
             if (server != null)
                 server.StartListening(data);
         }
 
         public void StopListening(object data)
         {
+            Stopped = true;
             if (server != null)
                 server.StopListening(data);
         }

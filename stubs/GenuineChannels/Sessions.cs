@@ -282,6 +282,8 @@ namespace Belikov.GenuineChannels.Messaging
 
         public ServerProcessing ProcessMessage(IServerChannelSinkStack sinkStack, IMessage requestMsg, ITransportHeaders requestHeaders, Stream requestStream, out IMessage responseMsg, out ITransportHeaders responseHeaders, out Stream responseStream)
         {
+            if (channel.Stopped)
+                throw new RemotingException("The channel has stopped listening");
             // the TCP server sink leaves a gtcp request URI whole: gtcp://host:port/Uri -> Uri
             string requestUri = requestHeaders[CommonTransportKeys.RequestUri] as string;
             if (requestUri != null && requestUri.StartsWith("gtcp://"))

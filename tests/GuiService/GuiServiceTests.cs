@@ -150,7 +150,7 @@ namespace GuiService.Tests
         [Fact]
         public void ManualOperationTakesAChangeAndRefusesOthers()
         {
-            int scaleNo = mill.Gui.getActiveScaleId();
+            int scaleNo = -1; // the manual controller's scale before a client chooses one
             ManualOperation manual = (ManualOperation)mill.Gui.getManualOperation(scaleNo).EntityObject;
             manual.PenNo = 7;
             Assert.True(mill.Gui.updateManualOperation(manual, MANUAL_OPERATION_CHANGED.PEN_NO).Succeed);
