@@ -709,7 +709,13 @@ CREATE TABLE pipe (
   linkedpipe                      INTEGER DEFAULT 0,
   changefeedspeedatkgmissing      INTEGER DEFAULT 0,
   presafetymargin                 INTEGER DEFAULT 0,
-  postsafetymargin                INTEGER DEFAULT 0
+  postsafetymargin                INTEGER DEFAULT 0,
+  df_deliveryplantid              INTEGER DEFAULT 0,
+  df_deliveryplantlevelid         INTEGER DEFAULT 0,
+  df_powerlinelengthindiscs       INTEGER DEFAULT 0,
+  df_returnentranceposition       INTEGER DEFAULT 0,
+  df_firstvalveonlevel            INTEGER DEFAULT 0,
+  df_lastvalveonlevel             INTEGER DEFAULT 0
 );
 
 CREATE TABLE pipecomponents (

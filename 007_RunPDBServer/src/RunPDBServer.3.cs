@@ -1351,6 +1351,7 @@ namespace RunPDBServer
 			{
 				Console.Out.WriteLine("loadCommandProcess() returns true.");
 			}
+			CommandInterpreter_BW.Instance.startCommandProcessInterpreter();
 
 			// Background refill
 			result = BackgroundRefillParamsHolder.Instance.loadBackGroundRefillParams();

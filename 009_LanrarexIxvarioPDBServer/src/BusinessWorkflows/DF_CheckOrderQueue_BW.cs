@@ -163,7 +163,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 			Result result = LogOrderHolder.Instance.getDryfeedOrdersForExecution(
 				this.m_df_checkOrderQueue.CheckOrderFor, 
 				this.m_df_checkOrderQueue.DeliveryPlantId ,
-				this.m_df_checkOrderQueue.CheckForOrderStatus ,
+				this.m_df_checkOrderQueue.ScaleId > 0 ? DF_ORDER_FOR.SCALE : DF_ORDER_FOR.VALVE ,
 				this.m_df_checkOrderQueue.CheckFrom,
 				this.m_df_checkOrderQueue.CheckTo);
 

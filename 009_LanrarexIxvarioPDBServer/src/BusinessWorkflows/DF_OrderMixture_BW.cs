@@ -321,9 +321,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 
                 if (m_df_orderMixture.OrderType == DF_MIXTYPE.SINGLE_MIX)
                 {
-                    calcAmount = MixFunctions.Instance.calcMixtureQuantity(i,
-                        i,
-                        1, //i = first, i = last
+                    calcAmount = MixFunctions.Instance.calcMixtureQuantity(pen.Id,
+                        pen.Id,
+                        1, //pen.Id = first, pen.Id = last
                         (int)m_df_orderMixture.MaxDeliveryAmountInPercent,
                         getUsedMixtureIdForPen(pen),
                         m_df_orderMixture.PercentOfDailyDelivery,
@@ -331,8 +331,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 }
                 else if (m_df_orderMixture.OrderType == DF_MIXTYPE.MULTIPHASE_MIX)
                 {
-                    calcAmount = MixFunctions.Instance.MPCalcTotalPenAmountInKg(i,
-                        i,
+                    calcAmount = MixFunctions.Instance.MPCalcTotalPenAmountInKg(pen.Id,
+                        pen.Id,
                         (int)m_df_orderMixture.MaxDeliveryAmountInPercent,
                         m_df_orderMixture.PercentOfDailyDelivery,
                         out usedMix,
@@ -357,7 +357,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                     sendOrderForIntake(pen.Days, pen.Weight, calcAmount, pen.Id, m_df_orderMixture.Receiver, pen.Mixture, pen.Curve_ID, out doesAnActiveDryFeedOrderExist);
                 }
 
-                if (!doesAnActiveDryFeedOrderExist && m_shouldBeRunning)
+                if (calcAmount > 0 && !doesAnActiveDryFeedOrderExist && m_shouldBeRunning)
                 {
                     informgui(PROGRAMLINE_STATUS_MESSAGE.INFORMATION_EXECUTE_ORDER_MIXTURE_TO_PEN_NO_AND_HAS_BEEN_SENT, pen.Id);
                     logEvent(LOGEVENT_ENTRY_TYPE.ORDER_MIXTURE_TO_PEN, pen.Id);

@@ -259,6 +259,12 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                     (int)reader["changeFeedSpeedAtKgMissing"],
                     (int)reader["preSafetyMargin"],
                     (int)reader["postSafetyMargin"] );  
+                    pipe.DF_DeliveryPlantId = (int)reader["df_deliveryplantid"];
+                    pipe.DF_DeliveryPlantLevelId = (int)reader["df_deliveryplantlevelid"];
+                    pipe.DF_PowerlineLengthInDiscs = (int)reader["df_powerlinelengthindiscs"];
+                    pipe.DF_ReturnEntrancePosition = (int)reader["df_returnentranceposition"];
+                    pipe.DF_FirstValveOnLevel = (int)reader["df_firstvalveonlevel"];
+                    pipe.DF_LastValveOnLevel = (int)reader["df_lastvalveonlevel"];
                     
                     pipeTable.Add(pipe.Id, pipe);
                 }
