@@ -229,6 +229,25 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                     succeeded(commandStep.Int3 > 0
                         ? DF_PulseCounterController.Instance.updateActiveDeliveryFeedhopperStarted(commandStep.Int1, commandStep.Int2)
                         : DF_PulseCounterController.Instance.updateActiveDeliveryFeedhopperStopped(commandStep.Int1, commandStep.Int2), commandStep);
+                    updateFeedhopperIsRunning(commandStep, commandStep.Int1, (FEEDHOPPER_RUNNING_AS)commandStep.Int2, commandStep.Int3 > 0);
+                    break;
+                case COMMAND_STEP_TYPE.DF_UPDATE_FEEDHOPPER_NEW_DELIVERY_STARTED:
+                    succeeded(DF_DeliveryEquipmentController.Instance.updateFeedhopperNewDeliveryStarted(commandStep.Int1, commandStep.Int2,
+                        commandStep.Int3), commandStep);
+                    break;
+                case COMMAND_STEP_TYPE.DF_UPDATE_FEEDHOPPER_DELIVERY_DONE:
+                    succeeded(DF_DeliveryEquipmentController.Instance.updateFeedhopperDeliveryDone(commandStep.Int1, commandStep.Int2,
+                        commandStep.Int3, commandStep.Int4, (FEEDHOPPER_RUNNING_AS)commandStep.Int5), commandStep);
+                    break;
+                case COMMAND_STEP_TYPE.DF_REG_TRANSFER_FROM_MIXSILO:
+                    // The transfer id is kept in Long1, so a restarted step registers under the same id.
+                    if (commandStep.Long1 == 0)
+                    {
+                        commandStep.Long1 = HolderFacade_BC.Instance.getTransferId(ProcessControllerHolder.Instance.ThisMachine.Id);
+                        CommandProcessHolder.Instance.updateCommandStep(commandStep);
+                    }
+                    succeeded(DF_PulseCounterController.Instance.regTransferFromMixsilo(commandStep.Int1, commandStep.Int2, commandStep.Int3,
+                        commandStep.Int4, commandStep.Long1, commandStep.Long1, commandStep.Int5, commandStep.Int6), commandStep);
                     break;
                 case COMMAND_STEP_TYPE.DF_WAIT_FEEDHOPPER_ROUNDS:
                     waitForPulses(commandStep, commandStep.Int1, commandStep.Int2, commandStep.Int3);
@@ -275,6 +294,23 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             {
                 Thread.Sleep(POLL_INTERVAL_MS);
             }
+        }
+
+        /// <summary>
+        /// The feedhopper of the receiver's active delivery runs (or stops) as the step says, so
+        /// checkPulseCounters counts its pulses while it runs; at its stop its stop pulse value is
+        /// taken.
+        /// </summary>
+        private static void updateFeedhopperIsRunning(CommandStep commandStep, int receiverId, FEEDHOPPER_RUNNING_AS runningAs, bool running)
+        {
+            DF_ActiveDelivery activeDelivery = (DF_ActiveDelivery)DF_ActiveDeliveryHolder.Instance.getActiveDelivery(receiverId).EntityObject;
+            int feedhopperId = runningAs == FEEDHOPPER_RUNNING_AS.SECONDARY ? activeDelivery.SecondaryFeedhopperId : activeDelivery.FeedhopperId;
+            DF_Feedhopper feedhopper = ((DF_Feedhopper)DF_FeedhopperHolder.Instance.getFeedhopper(feedhopperId, activeDelivery.DeliveryPlantId).EntityObject).clone();
+            feedhopper.IsRunning = running;
+            feedhopper.RunningAs = runningAs;
+            if (!running)
+                feedhopper.StopPulseValue = ((DF_PulseCounter)DF_PulseCounterHolder.Instance.getPulseCounter(activeDelivery.DeliveryPlantId, feedhopperId).EntityObject).PulseCount;
+            succeeded(DF_FeedhopperHolder.Instance.updateFeedhopper(feedhopper).Succeed, commandStep);
         }
 
         private static int findStep(CommandProcess commandProcess, int stepNo)

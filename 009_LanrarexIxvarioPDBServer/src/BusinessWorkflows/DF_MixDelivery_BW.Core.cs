@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Threading;
 using Lanrarex.Ixvario.PDBServer.BusinessComponents;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 
@@ -19,7 +20,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
         /// <summary>
         /// The line is CLEANING from here on, with the first command process stored, so
         /// resumeExecuting restarts it after a breakdown; the command interpreter runs it from its
-        /// first step.
+        /// first step. Returns when the process is done (its COMMAND_PROCESS_DONE step deleted it).
         /// </summary>
         private void startCommandProcess(CommandProcess firstCommand)
         {
@@ -35,6 +36,12 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             }
             if (firstStep != null)
                 CommandInterpreter_BW.Instance.exeuteCommandProcess(firstStep);
+            while (CommandProcessHolder.Instance.getCommandProcess(firstCommand.CommandProcessId) != null)
+            {
+                if (!m_shouldBeRunning)
+                    throw new StopProgramLineException("ShouldBeRunning == false");
+                Thread.Sleep(50);
+            }
         }
 
         /// <summary>

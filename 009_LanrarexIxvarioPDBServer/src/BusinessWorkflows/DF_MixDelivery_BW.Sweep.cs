@@ -11,9 +11,10 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
         /// Builds the command process of the delivery and stores it, with the orders moved on to
         /// TRANSFER and the line's state, in one transaction. Per order, in delivery order: the
         /// active delivery is created, the route reserved for the receiver is opened, the
-        /// feedhopper runs the rounds the amount needs, the feed left in the passage is carried to
-        /// the receiver, the route is closed (freeing the reservation) and the active delivery
-        /// deleted. Without an order list the orders are read again. Returns null when there is
+        /// feedhopper runs the rounds the amount needs (its delivery done handed on to the next
+        /// receiver), the feed left in the passage is carried to the receiver and the transfer
+        /// from the mixsilo registered, the route is closed (freeing the reservation) and the
+        /// active delivery deleted. Without an order list the orders are read again. Returns null when there is
         /// nothing to deliver.
         /// </summary>
         private CommandProcess createCommandProcesses(Hashtable receiversOrder)
@@ -78,7 +79,11 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                         rounds = calcFeedhopperRoundsForAmount(logOrder);
                     }
                     addFeedhopperRunningSteps(commandProcess, logOrder, ACTIVATE);
+                    addStep(commandProcess, COMMAND_STEP_TYPE.DF_UPDATE_FEEDHOPPER_NEW_DELIVERY_STARTED, feedhopperId, plantId, receiverId, 0, 0, 0);
                     addStep(commandProcess, COMMAND_STEP_TYPE.DF_WAIT_FEEDHOPPER_ROUNDS, plantId, roundsFeedhopperId, rounds, 0, 0, 0);
+                    if (i < receiversOrder.Count)
+                        addStep(commandProcess, COMMAND_STEP_TYPE.DF_UPDATE_FEEDHOPPER_DELIVERY_DONE, feedhopperId, plantId, receiverId,
+                            ((LogOrder)receiversOrder[i + 1]).ReceiverId, (int)FEEDHOPPER_RUNNING_AS.PRIMARY, 0);
                 }
                 for (int j = feedhopperAL.Count - 1; j >= 0; j--)
                     addStep(commandProcess, COMMAND_STEP_TYPE.DF_SET_FEEDHOPPER_LOGICSTATE, (int)feedhopperAL[j], DEACTIVATE, 0, 0, receiverId, 0);
@@ -87,6 +92,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                     addFeedhopperRunningSteps(commandProcess, logOrder, DEACTIVATE);
                     addStep(commandProcess, COMMAND_STEP_TYPE.DF_PAUSE_IN_DISCS, plantId, DF_DeliveryEquipmentController.Instance.calcDeliveryPassageFlowDistanceInDiscs(
                         receiverId, plantId, m_programline.ReceiverUnit, feedhopperId), 0, 0, 0, 0);
+                    addStep(commandProcess, COMMAND_STEP_TYPE.DF_REG_TRANSFER_FROM_MIXSILO, receiverId, (int)m_programline.ReceiverUnit,
+                        feedhopperId, plantId, 0, logOrder.Id);
                 }
                 for (int j = routeAL.Count - 1; j >= 0; j--)
                     addStep(commandProcess, outputStepType((int)routeAL[j]), (int)routeAL[j], DEACTIVATE, 0, 0, receiverId, 0);

@@ -153,8 +153,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 						}
 					}				
 					
-					// Runs as soon as startCommandProcess returns, and also when no command was
-					// started.
+					// Runs once startCommandProcess returns with the delivery done, and also when
+					// no command was started.
 					programLineDone();
 				}
 			}				

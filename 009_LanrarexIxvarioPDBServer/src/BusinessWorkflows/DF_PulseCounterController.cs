@@ -965,6 +965,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 //find transfer
                 switch ((DF_DELIVERY_FOR) receivertype)
                 {
+                    case DF_DELIVERY_FOR.PEN:
                     case DF_DELIVERY_FOR.SILO:
                     {
                         // 40 rounds at 0.5 kg per round give 20 kg.
