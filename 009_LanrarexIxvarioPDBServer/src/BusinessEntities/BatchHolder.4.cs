@@ -940,9 +940,10 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
             #region set log order
 
             LogOrder logOrder = null;
-            // The receiver's active dry-feed log order is closed together with this transfer. With
-            // none active, logOrder stays null and is passed on as null.
-            Result logOrderResult = LogOrderHolder.Instance.getDryFeedLogOrder(receiverId, LOG_ORDER_STATUS.ACTIVE);
+            // The receiver's dry-feed log order under delivery (createActiveDelivery set it to
+            // WAITING_TILL_DELIVERY_SPECIFIED_AMOUNT) is closed together with this transfer. With
+            // none, logOrder stays null and is passed on as null.
+            Result logOrderResult = LogOrderHolder.Instance.getDryFeedLogOrder(receiverId, LOG_ORDER_STATUS.WAITING_TILL_DELIVERY_SPECIFIED_AMOUNT);
             if (logOrderResult.Succeed)
             {
                logOrder = (((LogOrder)logOrderResult.EntityObject).clone());
