@@ -1,0 +1,154 @@
+using System;
+using System.IO;
+using System.Text;
+using System.Text.RegularExpressions;
+using FirebirdSql.Data.FirebirdClient;
+using Lanrarex.Ixvario.PDBServer.BusinessEntities;
+using Server.Tests;
+using Xunit;
+
+namespace Interpreter.Tests
+{
+    /// <summary>
+    /// RunPDBServer on the IO simulation, on the smallest dry feeding plant: delivery plant 1 (run
+    /// out 14001, pulse counter 24401) with one level, mix silo 1 (mix 1, 1000 kg) and its
+    /// feedhopper 1 (1 kg a round, counter 24404), pens 1 and 2 (10 pigs of 1 kg and 2 kg a day) in
+    /// sections 1 and 2 on feeding valves 1 and 2. Program process 1 orders the mixture for both
+    /// pens, checks the queue and delivers it; the simulation turns the counters.
+    /// </summary>
+    public class DryFeedRunTests
+    {
+        [Fact]
+        public void AProgramProcessOrdersTheMixtureForTwoPensAndDeliversEachItsAmount()
+        {
+            DateTime start = ServerRunTests.NextMinute();
+            using (ServerProcess server = new ServerProcess(4, ServerProcess.Seed("seed-dryfeed.sql", Rows(start)), 18830, "-rfnas:true"))
+            {
+                ServerProcess.WaitFor(() => server.Log(start).Contains("Program process 1 done"), start.AddSeconds(90));
+
+                string text = server.Log(start);
+                string file = Path.Combine(server.Folder, "logs", "DRYFEEDLOG" + start.ToString("yyyyMMdd") + ".txt");
+                string dryfeed = File.Exists(file) ? File.ReadAllText(file) : "";
+                Assert.True(text.Contains("Program process 1 done at step 4"), server.Output + text + dryfeed);
+                Assert.Contains("calcMixtureQuantity pens 1-1 mixture 1: 10 kg", text);
+                Assert.Contains("calcMixtureQuantity pens 2-2 mixture 1: 20 kg", text);
+                // The run out, the feedhopper and each pen's valve switched on and off; the line
+                // is done only after the command process.
+                foreach (int output in new int[] { 14001, 15401, 17001, 17002 })
+                    foreach (int value in new int[] { 1, 0 })
+                        Assert.Matches("LogicalId :" + output + ";[^\n]*; Value : " + value + ";", text);
+                Assert.True(text.IndexOf("Program process 1 done") > text.LastIndexOf(": COMMAND_PROCESS_DONE"), text);
+                // The simulation moves a counter by one at each read, so a pen gets the rounds its
+                // amount needs (10 kg and 20 kg at 1 kg a round) and the few read while the
+                // feedhopper starts and stops.
+                string[] rounds = Matches(dryfeed, @"Feedhopper round from start to stop : (\d+)");
+                Assert.Equal(2, rounds.Length);
+                Assert.InRange(int.Parse(rounds[0]), 10, 25);
+                Assert.InRange(int.Parse(rounds[1]), 20, 35);
+                int delivered = int.Parse(rounds[0]) + int.Parse(rounds[1]);
+                Assert.Equal((1000 - delivered).ToString(), Query(server.Folder, "SELECT CAST(actualcontentkg AS INTEGER) FROM silo WHERE id = 101"));
+                Assert.Equal(((int)LOG_ORDER_STATUS.DEACTIVATED + " " + (int)LOG_ORDER_STATUS.DEACTIVATED),
+                    Query(server.Folder, "SELECT status FROM logorder ORDER BY receiverid"));
+                Assert.Equal("", Query(server.Folder, "SELECT logicid FROM deliveryequipment"));
+            }
+        }
+
+        private static string Rows(DateTime start)
+        {
+            StringBuilder sql = new StringBuilder("\n");
+            // Counters and outputs on the channels of IO module 1: the plants' counters, the
+            // feedhopper's, the run out, the mix silo's feedhopper out and the two feeding valves.
+            sql.Append("INSERT INTO iomodule (id, modultype) VALUES (1, 1);\n");
+            Channel(sql, 24401, 1, PHYSICIO_EXIT_TYPE.DIGITAL_INPUT);
+            Channel(sql, 24901, 2, PHYSICIO_EXIT_TYPE.DIGITAL_INPUT);
+            Channel(sql, 24404, 3, PHYSICIO_EXIT_TYPE.DIGITAL_INPUT);
+            Channel(sql, 14001, 4, PHYSICIO_EXIT_TYPE.DIGITAL_OUT);
+            Channel(sql, 15401, 5, PHYSICIO_EXIT_TYPE.DIGITAL_OUT);
+            Channel(sql, 17001, 6, PHYSICIO_EXIT_TYPE.DIGITAL_OUT);
+            Channel(sql, 17002, 7, PHYSICIO_EXIT_TYPE.DIGITAL_OUT);
+            // The mix silo's feedhopper valve, its empty sensor and the sections' overflow
+            // sensors, without a channel.
+            sql.Append("INSERT INTO logicio (logicid, name) VALUES (34401, '');\n");
+            sql.Append("INSERT INTO logicio (logicid, name) VALUES (25601, '');\n");
+            sql.Append("INSERT INTO logicio (logicid, name) VALUES (26101, '');\n");
+            sql.Append("INSERT INTO logicio (logicid, name) VALUES (26102, '');\n");
+            // Scale 1, whose LogLinePer the registration of a delivery reads, with the hard and
+            // soft alarm outs AlarmController sets for every scale.
+            sql.Append("INSERT INTO scale (id, name) VALUES (1, 'Scale');\n");
+            for (int i = 0; i < 4; i++)
+            {
+                sql.AppendFormat("INSERT INTO logicio (logicid, name) VALUES ({0}, '');\n", 19301 + i);
+                sql.AppendFormat("INSERT INTO scalecomponents (id, description, logicio_id, scale_id) VALUES ({0}, {1}, {2}, 1);\n",
+                    1 + i, (int)SCALE_DESCRIPTION.HARD_ELECTRIC_ACTIVE + i, 19301 + i);
+            }
+            // Delivery plant 1, its level 1 (valves 1-2), its counter, feedhopper 1 and its counter.
+            sql.Append("INSERT INTO deliveryplant (id, speedindiscprmin, name, minimumspeedindisc, minimumspeedinsec) VALUES (1, 100, 'Plant', 0, 60);\n");
+            sql.Append("INSERT INTO pipe (id, name, signforcorrection, df_deliveryplantid, df_deliveryplantlevelid, df_firstvalveonlevel, df_lastvalveonlevel) VALUES (1, 'Level 1', '+', 1, 1, 1, 2);\n");
+            sql.Append("INSERT INTO pulsecounter (deliveryplantid, pulsecount, feedhopperid) VALUES (1, 0, 0);\n");
+            sql.Append("INSERT INTO pulsecounter (deliveryplantid, pulsecount, feedhopperid) VALUES (1, 0, 1);\n");
+            sql.Append("INSERT INTO feedhopper (id, deliveryplantid, disccounttozeropoint, amountinkgprround) VALUES (1, 1, 2, 1);\n");
+            // Mix 1 of component 1, in mix silo 1 (silo 101) as one 1000 kg batch.
+            sql.Append("INSERT INTO component (id, name) VALUES (1, 'Grain');\n");
+            sql.Append("INSERT INTO mixes (mixid, name, fk_pc_id, density) VALUES (1, 'Mix', 1, 1);\n");
+            sql.Append("INSERT INTO mixesconsistof (id, componentamount, fk_mixes_id, fk_component_id) VALUES (1, 100, 1, 1);\n");
+            sql.Append("INSERT INTO mixsilo (mixsiloid, mixtureid) VALUES (1, 1);\n");
+            sql.Append("INSERT INTO silo (id, name, actualcontentkg, mixsiloid) VALUES (101, 'Mix silo', 1000, 1);\n");
+            sql.Append("INSERT INTO batch (batchno, amount, siloid, fk_ifmix_id, remotepcid, activeonsilo) VALUES (1, 1000, 101, 1, 1, 1);\n");
+            sql.Append("INSERT INTO logbatch (tid, fk_ifsilo_id, fk_batch_id, batchpcid) VALUES (100, 101, 1, 1);\n");
+            sql.Append("INSERT INTO batchconsistof (id, componentamount, fk_component_id, fk_batch_id) VALUES (1, 1000, 1, 1);\n");
+            // Pens 1 and 2 in sections 1 and 2 (summed in kg), on feeding valves (outlets) 1 and 2.
+            sql.Append("INSERT INTO feedingvalvegroups (id, valvegroupname, lastvalve) VALUES (1, 'Group', 2);\n");
+            for (int i = 1; i <= 2; i++)
+            {
+                sql.AppendFormat("INSERT INTO outlet (id, outletname) VALUES ({0}, 'Outlet {0}');\n", i);
+                sql.AppendFormat("INSERT INTO section (tid, id, name, summationunit, outletid) VALUES ({0}, {0}, 'Section {0}', {1}, {0});\n", i, (int)SECTION_SUMMATION_UNIT.KG);
+                sql.AppendFormat("INSERT INTO feedingvalve (id, name, fk_feedingvalvegroup_id, logicioonesout, df_discposition) VALUES ({0}, 'Valve {0}', 1, {1}, {2});\n", i, 17000 + i, 4 * i);
+                sql.AppendFormat("INSERT INTO pen (tid, id, name, noofpigs, mixture, deviation, fixedquantity, fk_feedingvalve_id, fk_section_id) VALUES ({0}, {0}, 'Pen {0}', 10, 1, '+', {0}, {0}, {0});\n", i);
+            }
+            // Program process 1: order mixture 1 for pens 1-2 (list positions 0-1) as delivery from
+            // plant 1; check the queue for completed orders (none: on to 3); deliver to pens 1-2
+            // from the mix silo by amount; pause.
+            sql.AppendFormat("INSERT INTO programprocess (programprocessnumber, name, starttime) VALUES (1, 'Dry feeding', {0});\n", start.TimeOfDay.Ticks);
+            ServerRunTests.Line(sql, 101, ProgramLineType.DF_ORDERMIXTURE, 1, 1, (int)DF_MIXTYPE.SINGLE_MIX, (int)DF_DELIVERY_FOR.PEN, 1,
+                (int)DF_ORDER_FOR.DELIVERY, (int)DF_ORDER_CONDITION.ORDER_FOR_OCCASION, 0, 100, 0, 0, 1);
+            ServerRunTests.Line(sql, 102, ProgramLineType.DF_CHECKORDERQUEUE, 1, 2, (int)DF_DELIVERY_FOR.PEN, 1,
+                (int)DF_ORDER_FOR.CHECK_FOR_ORDER_STATUS_COMPLETED, 4, 3, 1, 2);
+            ServerRunTests.Line(sql, 103, ProgramLineType.dosingfunction_mixdelivery, 1, 3, 1, (int)DF_DELIVERY_FOR.PEN, (int)DF_DELIVER_FROM.MIXSILO,
+                (int)DF_STOP_CONDITION.AMOUNT, 1, 2, 60);
+            ServerRunTests.Line(sql, 104, ProgramLineType.Pause, 1, 4, 0);
+            return sql.ToString();
+        }
+
+        private static void Channel(StringBuilder sql, int logicId, int channel, PHYSICIO_EXIT_TYPE type)
+        {
+            sql.AppendFormat("INSERT INTO physicio (tid, physicid, exittype, fk_iomodule_id) VALUES ({0}, {0}, {1}, 1);\n", channel, (int)type);
+            sql.AppendFormat("DELETE FROM logicio WHERE logicid = {0};\n", logicId);
+            sql.AppendFormat("INSERT INTO logicio (logicid, name, fk_physicio_tid) VALUES ({0}, '', {1});\n", logicId, channel);
+        }
+
+        private static string[] Matches(string text, string pattern)
+        {
+            MatchCollection matches = Regex.Matches(text, pattern);
+            string[] found = new string[matches.Count];
+            for (int i = 0; i < found.Length; i++)
+                found[i] = matches[i].Groups[1].Value;
+            return found;
+        }
+
+        /// <summary>The first column of every row, space-separated.</summary>
+        private static string Query(string folder, string select)
+        {
+            StringBuilder rows = new StringBuilder();
+            using (FbConnection c = new FbConnection("Database=" + Path.Combine(folder, "IXVARIO.GDB") +
+                ";User=SYSDBA;Password=CHANGE_ME;Dialect=1;Charset=NONE;Server=localhost;Pooling=false"))
+            {
+                c.Open();
+                using (FbCommand cmd = new FbCommand(select, c))
+                using (FbDataReader r = cmd.ExecuteReader())
+                    while (r.Read())
+                        rows.Append(rows.Length > 0 ? " " : "").Append(r[0]);
+            }
+            return rows.ToString();
+        }
+    }
+}
