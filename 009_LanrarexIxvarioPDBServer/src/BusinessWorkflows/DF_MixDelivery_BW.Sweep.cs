@@ -14,8 +14,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
         /// feedhopper runs the rounds the amount needs (its delivery done handed on to the next
         /// receiver), the feed left in the passage is carried to the receiver and the transfer
         /// from the mixsilo registered, the route is closed (freeing the reservation) and the
-        /// active delivery deleted. Without an order list the orders are read again. Returns null when there is
-        /// nothing to deliver.
+        /// active delivery deleted. Without an order list the orders are read again. Returns null
+        /// when there is nothing to deliver.
         /// </summary>
         private CommandProcess createCommandProcesses(Hashtable receiversOrder)
         {
