@@ -13,7 +13,7 @@ namespace Interpreter.Tests
     /// RunPDBServer on the IO simulation, on the smallest dry feeding plant: delivery plant 1 (run
     /// out 14001, pulse counter 24401) with one level, mix silo 1 (mix 1, 1000 kg) and its
     /// feedhopper 1 (1 kg a round, counter 24404), pens 1 and 2 (10 pigs of 1 kg and 2 kg a day) in
-    /// sections 1 and 2 on feeding valves 1 and 2. Program process 1 orders the mixture for both
+    /// section 1 on feeding valves 1 and 2. Program process 1 orders the mixture for both
     /// pens, checks the queue and delivers it; the simulation turns the counters.
     /// </summary>
     public class DryFeedRunTests
@@ -66,12 +66,11 @@ namespace Interpreter.Tests
             Channel(sql, 15401, 5, PHYSICIO_EXIT_TYPE.DIGITAL_OUT);
             Channel(sql, 17001, 6, PHYSICIO_EXIT_TYPE.DIGITAL_OUT);
             Channel(sql, 17002, 7, PHYSICIO_EXIT_TYPE.DIGITAL_OUT);
-            // The mix silo's feedhopper valve, its empty sensor and the sections' overflow
-            // sensors, without a channel.
+            // The mix silo's feedhopper valve, its empty sensor and the section's overflow
+            // sensor, without a channel.
             sql.Append("INSERT INTO logicio (logicid, name) VALUES (34401, '');\n");
             sql.Append("INSERT INTO logicio (logicid, name) VALUES (25601, '');\n");
             sql.Append("INSERT INTO logicio (logicid, name) VALUES (26101, '');\n");
-            sql.Append("INSERT INTO logicio (logicid, name) VALUES (26102, '');\n");
             // Scale 1, whose LogLinePer the registration of a delivery reads, with the hard and
             // soft alarm outs AlarmController sets for every scale.
             sql.Append("INSERT INTO scale (id, name) VALUES (1, 'Scale');\n");
@@ -96,14 +95,14 @@ namespace Interpreter.Tests
             sql.Append("INSERT INTO batch (batchno, amount, siloid, fk_ifmix_id, remotepcid, activeonsilo) VALUES (1, 1000, 101, 1, 1, 1);\n");
             sql.Append("INSERT INTO logbatch (tid, fk_ifsilo_id, fk_batch_id, batchpcid) VALUES (100, 101, 1, 1);\n");
             sql.Append("INSERT INTO batchconsistof (id, componentamount, fk_component_id, fk_batch_id) VALUES (1, 1000, 1, 1);\n");
-            // Pens 1 and 2 in sections 1 and 2 (summed in kg), on feeding valves (outlets) 1 and 2.
+            // Pens 1 and 2 in section 1 (summed in kg, on outlet 1), on feeding valves 1 and 2.
             sql.Append("INSERT INTO feedingvalvegroups (id, valvegroupname, lastvalve) VALUES (1, 'Group', 2);\n");
+            sql.Append("INSERT INTO outlet (id, outletname) VALUES (1, 'Outlet 1');\n");
+            sql.AppendFormat("INSERT INTO section (tid, id, name, summationunit, outletid) VALUES (1, 1, 'Section 1', {0}, 1);\n", (int)SECTION_SUMMATION_UNIT.KG);
             for (int i = 1; i <= 2; i++)
             {
-                sql.AppendFormat("INSERT INTO outlet (id, outletname) VALUES ({0}, 'Outlet {0}');\n", i);
-                sql.AppendFormat("INSERT INTO section (tid, id, name, summationunit, outletid) VALUES ({0}, {0}, 'Section {0}', {1}, {0});\n", i, (int)SECTION_SUMMATION_UNIT.KG);
                 sql.AppendFormat("INSERT INTO feedingvalve (id, name, fk_feedingvalvegroup_id, logicioonesout, df_discposition) VALUES ({0}, 'Valve {0}', 1, {1}, {2});\n", i, 17000 + i, 4 * i);
-                sql.AppendFormat("INSERT INTO pen (tid, id, name, noofpigs, mixture, deviation, fixedquantity, fk_feedingvalve_id, fk_section_id) VALUES ({0}, {0}, 'Pen {0}', 10, 1, '+', {0}, {0}, {0});\n", i);
+                sql.AppendFormat("INSERT INTO pen (tid, id, name, noofpigs, mixture, deviation, fixedquantity, fk_feedingvalve_id, fk_section_id) VALUES ({0}, {0}, 'Pen {0}', 10, 1, '+', {0}, {0}, 1);\n", i);
             }
             // Program process 1: order mixture 1 for pens 1-2 (list positions 0-1) as delivery from
             // plant 1; check the queue for completed orders (none: on to 3); deliver to pens 1-2

@@ -662,9 +662,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 }
                 int sectionId = 0;
                 DF_DELIVERY_FOR deliveryFor = (DF_DELIVERY_FOR) receiverType;
-                // For a silo the receiver id is a pen, and the section comes from that pen. For
-                // other receiver types the receiver id is used as the section id.
-                if(deliveryFor == DF_DELIVERY_FOR.SILO)
+                // For a pen (and a silo, whose receiver id is a pen) the section comes from that
+                // pen. For other receiver types the receiver id is used as the section id.
+                if(deliveryFor == DF_DELIVERY_FOR.SILO || deliveryFor == DF_DELIVERY_FOR.PEN)
                 {
                     sectionId = ((Pen) PenHolder.Instance.getPen(receiverId).EntityObject).Section_Id;
                 }
