@@ -109,20 +109,21 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		FIX_MIX = 0,
 		MULTIPHASE = 1,
 		DUAL_PIPE = 2,
-		STANDARD = 3,
-		MIX_PROGRAM = 4,
-		DUAL_MODULE = 5,
 		OUTPUT_REFEED = 6,
 		A_COMPONENT_WITH_B_2_COMPONENT = 7,
 		B_COMPONENT_WITH_A_2_COMPONENT = 8,
 		PENBATCH = 9,
 		MIXTURE = 10,
-		PEN = 11,
-		EMPTIES_PIPE = 12,
-		TWO_PIPES = 13,
 		CATTLE = 14,
 		POULTRY = 15,
-		TEST = 16
+		TEST = 16,
+		// Other names the server uses for members above; each has that member's value.
+		STANDARD = FIX_MIX,
+		PEN = FIX_MIX,
+		MIX_PROGRAM = MULTIPHASE,
+		EMPTIES_PIPE = MULTIPHASE,
+		DUAL_MODULE = DUAL_PIPE,
+		TWO_PIPES = DUAL_PIPE
 	}
 
 	/// <summary>
@@ -643,15 +644,19 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		ALFA_CATTLE = 9,
 		BETA_POLTRY = 10,
 		TEST = 11,
-		REGULAR = 12,
-		MULTIPHASE = 13,
-		DYNAMIC = 14,
 		SINGLE_MIX_TYPE = 15,
 		MULTIPLE_MIX_TYPE = 16,
-		POWDER_TANK_TYPE = 17
+		POWDER_TANK_TYPE = 17,
+		// Other names the server uses for members above; each has that member's value.
+		REGULAR = REGULAR_MIX,
+		MULTIPHASE = MULTIPHASE_MIX,
+		DYNAMIC = DUAL_PIPE_MIX
 	}
 
-	public enum INTAKE_TYPE{FOR_PEN, FOR_ORDER, ORDER, STANDARD}
+	/// <summary>
+	/// ORDER and STANDARD are other names the server uses for FOR_ORDER and FOR_PEN.
+	/// </summary>
+	public enum INTAKE_TYPE{FOR_PEN, FOR_ORDER, ORDER = FOR_ORDER, STANDARD = FOR_PEN}
 
 	public enum INTAKE_COMPONENT_CALLED_BY
 	{

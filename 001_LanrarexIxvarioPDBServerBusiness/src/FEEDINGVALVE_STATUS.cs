@@ -19,20 +19,22 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         OPEN_OK,
         OPEN_ON_REMOTE_CONTROLLER,
         OBSTRUCTED_ON_REMOTE,
-        NEVER_USED,
         Disabled,
         HardAlarm,
         No_Order,
         No_Valve,
-        ValveOpenFull,
-        NotInDistribution,
         Empty,
         IndividualFeeding,
-        ValveOpenFromClosedNoWeighingThree,
         ValveFault,
         ValveClosed,
         ValveOpen,
         ValveOpenClosing,
-        UNKNOWN
+        // Other names the server uses for members above; each has that member's value.
+        NEVER_USED = V0_FEED_VALVE_FREE_FOR_INTAKE,
+        NotInDistribution = V0_FEED_VALVE_FREE_FOR_INTAKE,
+        ValveOpenFull = V2_FEED_VALVE_PART_OF_STRATEGY_PERMISSIBLE_QUANTITY_TROUGH_EMPTY,
+        ValveOpenFromClosedNoWeighingThree = V3_FEED_VALVE_PART_OF_STRATEGY_PERMISSIBLE_QUANTITY_TROUGH_FULL,
+        // A section whose pens' statuses are not known; Section.ValveStatus accepts -1.
+        UNKNOWN = -1
     };
 }

@@ -7,9 +7,10 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		/// </summary>
 		NONE = 0,
 		PRIORITY,
-		ON = 2,
-		OFF = 3,
-		ONE = 4,
-		Pens = 5
+		// Other names the server uses for members above; each has that member's value.
+		ON = PRIORITY,
+		Pens = PRIORITY,
+		ONE = PRIORITY,
+		OFF = NONE
 	}
 }

@@ -10,12 +10,12 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		NO_RESIDUE_FREE = 2,
 		ONE = 3,
 		ZERO = 4,
-		FALSE = 5,
-		TRUE = 6,
 		RESIDUE_START = 7,
 		NO_RESIDUE = 8,
 		// Other names the server uses for members above; each has that member's value.
 		Yes = YES,
-		No = NO
+		No = NO,
+		TRUE = YES,
+		FALSE = NO
 	}
 }

@@ -156,8 +156,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             ArrayList pensInDistributionInterval = null;
             m_pensIncludedInDistributionAL = null;
 
-			// A positive Int9 replaces the end pen for residue-free runs and the start pen
-			// otherwise.
+			// A positive Int9 replaces the start pen for residue-free runs and the end pen
+			// otherwise, as prepareForDistribution sets it.
 			if (m_persistentProgramLineState.Int9 > 0)
             {
                 // && binds tighter than ||, so the WaterDosage cast is reached only for
@@ -165,11 +165,11 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 if (m_residueFree == RESIDUE_FREE.Yes || m_distributionType == DISTRIBUTION_TYPE.Change_batch &&
                     ((WaterDosage)m_programLine).ResidueFree)
                 {
-                    pensInDistributionInterval = getPensInDistributionInterval(m_distributionFromPenId, m_persistentProgramLineState.Int9);
+                    pensInDistributionInterval = getPensInDistributionInterval(m_persistentProgramLineState.Int9, m_distributionToPenId);
                 }
                 else if (m_residueFree == RESIDUE_FREE.No)
                 {
-                    pensInDistributionInterval = getPensInDistributionInterval(m_persistentProgramLineState.Int9, m_distributionToPenId);
+                    pensInDistributionInterval = getPensInDistributionInterval(m_distributionFromPenId, m_persistentProgramLineState.Int9);
                 }
             }
             else

@@ -101,7 +101,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 
                 if (mixNo == PIPE_MIX_NUMBER.MIX_1)
                 {
-                    Pump pump = m_scaleMix1.PumpObj;
+                    Pump pump = (m_scaleMix1 ?? m_scale).PumpObj;
                     // The new speed is the mean of the stored valve speed and the pump's current
                     // speed, truncated, so 601 and 650 give 625. The measured time itself does not
                     // enter the formula.

@@ -16,9 +16,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 
         private bool isResidueFree(DISTRIBUTION_TYPE distributionType)
         {
-            return distributionType == DISTRIBUTION_TYPE.RESIDUE_FREE_AFTER_PIPE || distributionType == DISTRIBUTION_TYPE.RESIDUE_FREE_FOR_PIPE
-                || distributionType == DISTRIBUTION_TYPE.RESIDUE_FREE_BETWEEN_PENS_AFTER_PIPE || distributionType == DISTRIBUTION_TYPE.RESIDUE_FREE_BETWEEN_PENS_FOR_PIPE
-                || distributionType == DISTRIBUTION_TYPE.ResidueFreeDistribution || distributionType == DISTRIBUTION_TYPE.ResidueFreeShoveDistribution;
+            return distributionType == DISTRIBUTION_TYPE.ResidueFreeDistribution || distributionType == DISTRIBUTION_TYPE.ResidueFreeShoveDistribution;
         }
 
         /// <summary>
