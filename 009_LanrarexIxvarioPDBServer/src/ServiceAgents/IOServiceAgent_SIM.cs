@@ -10,7 +10,9 @@ namespace Lanrarex.Ixvario.PDBServer.ServiceAgents
     /// states) and the message is acknowledged through IOServiceInterface. Simulated inputs come
     /// from GuiServiceInterface.SimSet...InState and the start's simulation threads. As a scale's IO
     /// module, it keeps the threshold set on it (SET_SCALE_THRESHOLD, until RESET_EVENT) and raises
-    /// its event when a simulated AD value (SimScaleAdValue) passes it.
+    /// its event when a simulated AD value (SimScaleAdValue) passes it; outputs written at an event
+    /// (IO_DATA_MESSAGE with an EventID, as a feeding valve closes at its pen's threshold) are set
+    /// when that event is raised, or dropped by its RESET_EVENT.
     /// </summary>
     public class IOServiceAgent_SIM
     {
@@ -18,6 +20,7 @@ namespace Lanrarex.Ixvario.PDBServer.ServiceAgents
         private static object instanceLock = new object();
         private Hashtable thresholds = new Hashtable();
         private Hashtable adValues = new Hashtable();
+        private Hashtable atEvent = new Hashtable();
 
         private IOServiceAgent_SIM()
         {
@@ -44,15 +47,26 @@ namespace Lanrarex.Ixvario.PDBServer.ServiceAgents
             outputs.Id = msg.Id;
             foreach (IODataMessage data in msg.MessagesAL)
             {
+                PHYSICIO_EXIT_TYPE exitType = LogicalToPhysicalHolder.Instance.findPhysicIO_ExitType(data.LogicalId);
+                bool output = exitType == PHYSICIO_EXIT_TYPE.DIGITAL_OUT || exitType == PHYSICIO_EXIT_TYPE.ANALOG_OUT;
                 lock (thresholds)
                 {
                     if (data.IoMessageType == IO_MESSAGE_TYPE.SET_SCALE_THRESHOLD)
                         thresholds[data.Node] = data;
                     else if (data.IoMessageType == IO_MESSAGE_TYPE.RESET_EVENT)
+                    {
                         thresholds.Remove(data.Node);
+                        atEvent.Remove(data.EventID);
+                    }
+                    else if (output && data.IoMessageType == IO_MESSAGE_TYPE.IO_DATA_MESSAGE && data.EventID > 0)
+                    {
+                        if (!atEvent.Contains(data.EventID))
+                            atEvent[data.EventID] = new IOMsg();
+                        ((IOMsg)atEvent[data.EventID]).addDataMessage(data);
+                        continue;
+                    }
                 }
-                PHYSICIO_EXIT_TYPE exitType = LogicalToPhysicalHolder.Instance.findPhysicIO_ExitType(data.LogicalId);
-                if (exitType == PHYSICIO_EXIT_TYPE.DIGITAL_OUT || exitType == PHYSICIO_EXIT_TYPE.ANALOG_OUT)
+                if (output)
                 {
                     outputs.addDataMessage(data);
                 }
@@ -72,6 +86,7 @@ namespace Lanrarex.Ixvario.PDBServer.ServiceAgents
         public void scaleAdValue(IODataMessage data)
         {
             IODataMessage threshold;
+            IOMsg outputs;
             lock (thresholds)
             {
                 int before = adValues.Contains(data.Node) ? (int)adValues[data.Node] : 0;
@@ -80,7 +95,11 @@ namespace Lanrarex.Ixvario.PDBServer.ServiceAgents
                 if (threshold == null || (before < threshold.Threshold ? data.TheValue < threshold.Threshold : data.TheValue > threshold.Threshold))
                     return;
                 thresholds.Remove(data.Node);
+                outputs = (IOMsg)atEvent[threshold.EventID];
+                atEvent.Remove(threshold.EventID);
             }
+            if (outputs != null)
+                IOServiceInterface.Instance.logicalUnitChanged(outputs);
             IOServiceInterface.Instance.eventOnCANSucceeded(threshold.EventID);
         }
     }
