@@ -117,7 +117,7 @@ namespace Interpreter.Tests
             return sql.ToString();
         }
 
-        private static void IO(StringBuilder sql, int tid, int physicId, int module, PHYSICIO_EXIT_TYPE type, int logicId)
+        internal static void IO(StringBuilder sql, int tid, int physicId, int module, PHYSICIO_EXIT_TYPE type, int logicId)
         {
             sql.AppendFormat("INSERT INTO physicio (tid, physicid, exittype, fk_iomodule_id) VALUES ({0}, {1}, {2}, {3});\n", tid, physicId, (int)type, module);
             sql.AppendFormat("INSERT INTO logicio (logicid, name, fk_physicio_tid) VALUES ({0}, '', {1});\n", logicId, tid);
@@ -136,7 +136,7 @@ namespace Interpreter.Tests
         }
 
         /// <summary>Each row of the query, its values separated by spaces.</summary>
-        private static string[] Query(string folder, string select)
+        internal static string[] Query(string folder, string select)
         {
             ArrayList rows = new ArrayList();
             using (FbConnection c = new FbConnection("Database=" + Path.Combine(folder, "IXVARIO.GDB") +

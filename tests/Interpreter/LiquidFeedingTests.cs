@@ -1,11 +1,8 @@
 using System;
 using System.Collections;
-using System.IO;
 using System.Text;
-using System.Text.RegularExpressions;
 using System.Threading;
 using ComInterfaces;
-using FirebirdSql.Data.FirebirdClient;
 using GuiService.Tests;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 using Server.Tests;
@@ -63,13 +60,13 @@ namespace Interpreter.Tests
                 Assert.Matches("LogicalId :15001; PhysicalId :[0-9]+; Node :1; Value : 1;", text);
 
                 // Both components into the tank at their amounts, from their silos.
-                string[] consistOf = Query(server.Folder, "SELECT fk_component_id, componentamount FROM batchconsistof WHERE fk_componentbatch_id > 0 ORDER BY fk_component_id");
+                string[] consistOf = ComponentIntakeTests.Query(server.Folder, "SELECT fk_component_id, componentamount FROM batchconsistof WHERE fk_componentbatch_id > 0 ORDER BY fk_component_id");
                 Assert.Equal(2, consistOf.Length);
                 Assert.Matches(@"^1 1[5-6](\.0+)?$", consistOf[0]);
                 Assert.Matches(@"^2 4[5-6](\.0+)?$", consistOf[1]);
                 // Each pen fed its amount, valve 1 before valve 2.
                 Assert.True(text.IndexOf("LogicalId :16001; PhysicalId :") < text.IndexOf("LogicalId :16002; PhysicalId :"), text);
-                string[] fed = Query(server.Folder, "SELECT fk_ifpen_id, actualamount FROM logbatch WHERE fk_ifpen_id > 0 ORDER BY fk_ifpen_id");
+                string[] fed = ComponentIntakeTests.Query(server.Folder, "SELECT fk_ifpen_id, actualamount FROM logbatch WHERE fk_ifpen_id > 0 ORDER BY fk_ifpen_id");
                 Assert.Equal(2, fed.Length);
                 Assert.Matches(@"^1 2[0-1](\.0+)?$", fed[0]);
                 Assert.Matches(@"^2 4[0-1](\.0+)?$", fed[1]);
@@ -85,8 +82,8 @@ namespace Interpreter.Tests
             sql.Append("INSERT INTO iomodule (id, modultype) VALUES (1, 1);\n");
             int tid = 0;
             foreach (int logicId in new int[] { 15001, 15002, 15003, 15004, 15011, 15012, 16001, 16002 })
-                IO(sql, ++tid, PHYSICIO_EXIT_TYPE.DIGITAL_OUT, logicId);
-            IO(sql, ++tid, PHYSICIO_EXIT_TYPE.ANALOG_INPUT, 30001);
+                ComponentIntakeTests.IO(sql, ++tid, tid, 1, PHYSICIO_EXIT_TYPE.DIGITAL_OUT, logicId);
+            ComponentIntakeTests.IO(sql, ++tid, tid, 1, PHYSICIO_EXIT_TYPE.ANALOG_INPUT, 30001);
             // The tank's weight and its feed pump and agitator (middle and low speed).
             ScaleIO(sql, 1, SCALE_DESCRIPTION.ADC_IN, 30001);
             ScaleIO(sql, 2, SCALE_DESCRIPTION.FEEDPUMP_MIDDLE_SPEED_D_OUT, 15001);
@@ -128,36 +125,9 @@ namespace Interpreter.Tests
             return sql.ToString();
         }
 
-        private static void IO(StringBuilder sql, int tid, PHYSICIO_EXIT_TYPE type, int logicId)
-        {
-            sql.AppendFormat("INSERT INTO physicio (tid, physicid, exittype, fk_iomodule_id) VALUES ({0}, {0}, {1}, 1);\n", tid, (int)type);
-            sql.AppendFormat("INSERT INTO logicio (logicid, name, fk_physicio_tid) VALUES ({0}, '', {1});\n", logicId, tid);
-        }
-
         private static void ScaleIO(StringBuilder sql, int id, SCALE_DESCRIPTION description, int logicId)
         {
             sql.AppendFormat("INSERT INTO scalecomponents (id, description, logicio_id, scale_id) VALUES ({0}, {1}, {2}, 1);\n", id, (int)description, logicId);
-        }
-
-        /// <summary>Each row of the query, its values separated by spaces.</summary>
-        private static string[] Query(string folder, string select)
-        {
-            ArrayList rows = new ArrayList();
-            using (FbConnection c = new FbConnection("Database=" + Path.Combine(folder, "IXVARIO.GDB") +
-                ";User=SYSDBA;Password=CHANGE_ME;Dialect=1;Charset=NONE;Server=localhost;Pooling=false"))
-            {
-                c.Open();
-                using (FbCommand cmd = new FbCommand(select, c))
-                using (FbDataReader r = cmd.ExecuteReader())
-                    while (r.Read())
-                    {
-                        string[] values = new string[r.FieldCount];
-                        for (int i = 0; i < r.FieldCount; i++)
-                            values[i] = Convert.ToString(r[i], System.Globalization.CultureInfo.InvariantCulture);
-                        rows.Add(string.Join(" ", values));
-                    }
-            }
-            return (string[])rows.ToArray(typeof(string));
         }
     }
 }
