@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
-using FirebirdSql.Data.FirebirdClient;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 using Server.Tests;
 using Xunit;
@@ -134,20 +133,10 @@ namespace Interpreter.Tests
             return found;
         }
 
-        /// <summary>The first column of every row, space-separated.</summary>
+        /// <summary>The rows of a one-column query, space-separated.</summary>
         private static string Query(string folder, string select)
         {
-            StringBuilder rows = new StringBuilder();
-            using (FbConnection c = new FbConnection("Database=" + Path.Combine(folder, "IXVARIO.GDB") +
-                ";User=SYSDBA;Password=CHANGE_ME;Dialect=1;Charset=NONE;Server=localhost;Pooling=false"))
-            {
-                c.Open();
-                using (FbCommand cmd = new FbCommand(select, c))
-                using (FbDataReader r = cmd.ExecuteReader())
-                    while (r.Read())
-                        rows.Append(rows.Length > 0 ? " " : "").Append(r[0]);
-            }
-            return rows.ToString();
+            return string.Join(" ", ComponentIntakeTests.Query(folder, select));
         }
     }
 }
