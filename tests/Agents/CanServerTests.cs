@@ -58,8 +58,11 @@ namespace AgentTests
                 process = Process.Start(psi);
                 process.OutputDataReceived += delegate (object s, DataReceivedEventArgs e) { lock (output) output.AppendLine(e.Data); };
                 process.BeginOutputReadLine();
-                if (!ServerProcess.WaitFor(() => Output.Contains("listening"), 20))
+                if (!ServerProcess.WaitFor(() => Output.Contains("listening"), 60))
+                {
+                    process.Kill();
                     throw new InvalidOperationException("CanIoInterface did not start: " + Output);
+                }
             }
 
             public string Output

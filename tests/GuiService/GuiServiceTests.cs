@@ -199,17 +199,7 @@ namespace GuiService.Tests
             controller.Start();
             Modem = new GsmModem.Modem(modemLine.B, "1234");
             Modem.Start();
-            Environment.SetEnvironmentVariable("IXVARIO_PORT_COM1", controllerLine.A);
-            Environment.SetEnvironmentVariable("IXVARIO_PORT_COM3", modemLine.A);
-            try
-            {
-                Server = new ServerProcess(2, seed, 18711);
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("IXVARIO_PORT_COM1", null);
-                Environment.SetEnvironmentVariable("IXVARIO_PORT_COM3", null);
-            }
+            Server = new ServerProcess(2, seed, 18711, "", 0, 1, "IXVARIO_PORT_COM1=" + controllerLine.A, "IXVARIO_PORT_COM3=" + modemLine.A);
             GuiClient.WaitForStart(Server, this);
             Gui = GuiClient.Connect(Server.Port);
         }

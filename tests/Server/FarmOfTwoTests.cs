@@ -38,15 +38,10 @@ namespace Server.Tests
             dry.Append("INSERT INTO logicio (logicid, name, logicstate, fk_physicio_tid) VALUES (19201, 'valve', 0, 9201);\n");
             dry.AppendFormat("INSERT INTO reference (referenceno, name, status) VALUES (11, 'Mill may go on', {0});\n", (int)REFERENCE_STATUS.RESPONDED);
 
-            Environment.SetEnvironmentVariable("IXVARIO_PDB_PORT_1", "18820");
-            Environment.SetEnvironmentVariable("IXVARIO_PDB_PORT_2", "18821");
-            Environment.SetEnvironmentVariable("IXVARIO_PDB_PORT_3", "18829");
-            using (ServerProcess dryFeeding = new ServerProcess(4, ServerProcess.Seed("seed-dryfeed.sql", dry.ToString()), 18821, "-rfnas:true", 0, 2))
-            using (ServerProcess millServer = new ServerProcess(1, ServerProcess.Seed("seed-mill.sql", mill.ToString()), 18820, "-rfnas:true"))
+            string[] ports = { "IXVARIO_PDB_PORT_1=18820", "IXVARIO_PDB_PORT_2=18821", "IXVARIO_PDB_PORT_3=18829" };
+            using (ServerProcess dryFeeding = new ServerProcess(4, ServerProcess.Seed("seed-dryfeed.sql", dry.ToString()), 18821, "-rfnas:true", 0, 2, ports))
+            using (ServerProcess millServer = new ServerProcess(1, ServerProcess.Seed("seed-mill.sql", mill.ToString()), 18820, "-rfnas:true", 0, 1, ports))
             {
-                Environment.SetEnvironmentVariable("IXVARIO_PDB_PORT_1", null);
-                Environment.SetEnvironmentVariable("IXVARIO_PDB_PORT_2", null);
-                Environment.SetEnvironmentVariable("IXVARIO_PDB_PORT_3", null);
                 Assert.True(dryFeeding.WaitFor("Press Return to close the server", 120), dryFeeding.Output);
 
                 // An order sent to the dry feeding server is stored in its order queue.

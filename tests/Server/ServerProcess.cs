@@ -18,7 +18,7 @@ namespace Server.Tests
         private readonly Process process;
         private readonly StringBuilder output = new StringBuilder();
 
-        public ServerProcess(int pcType, string seed, int port, string options = "", int canPort = 0, int pcId = 1)
+        public ServerProcess(int pcType, string seed, int port, string options = "", int canPort = 0, int pcId = 1, params string[] environment)
         {
             Port = port;
             string bin = AppDomain.CurrentDomain.BaseDirectory;
@@ -52,6 +52,8 @@ namespace Server.Tests
             psi.EnvironmentVariables["GENUINECHANNELS_SENDTO"] = "127.0.0.1";
             if (canPort > 0)
                 psi.EnvironmentVariables["IXVARIO_CANIO_PORT"] = canPort.ToString();
+            foreach (string variable in environment)
+                psi.EnvironmentVariables[variable.Split('=')[0]] = variable.Split('=')[1];
             process = new Process();
             process.StartInfo = psi;
             process.OutputDataReceived += delegate(object s, DataReceivedEventArgs e) { lock (output) output.AppendLine(e.Data); };
