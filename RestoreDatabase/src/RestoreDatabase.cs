@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using FirebirdSql.Data.FirebirdClient;
 using FirebirdSql.Data.Services;
@@ -62,6 +64,8 @@ namespace RestoreDatabase
                 fbRestore.ConnectionString = connectionString;
                 fbRestore.BackupFiles.Add(new FbBackupFile(backup, 2048));
                 fbRestore.Options = FbRestoreFlags.Create | FbRestoreFlags.Replace;
+                // Execute waits for the end of the restore only while it reads the verbose output.
+                fbRestore.Verbose = true;
                 fbRestore.Execute();
                 Console.WriteLine("Restored " + backup + " to " + database);
             }
@@ -75,7 +79,8 @@ namespace RestoreDatabase
         }
 
         /// <summary>
-        /// The server has ended when no other connection holds its database any more.
+        /// The server has ended when no other connection holds its database any more and its GUI
+        /// port (IXVARIO_PDB_PORT, which this program inherits from it) is free again.
         /// </summary>
         private static void waitForServerToEnd(string connectionString)
         {
@@ -84,6 +89,20 @@ namespace RestoreDatabase
                 connection.Open();
                 FbCommand command = new FbCommand("SELECT COUNT(*) FROM MON$ATTACHMENTS WHERE MON$ATTACHMENT_ID <> CURRENT_CONNECTION AND MON$SYSTEM_FLAG = 0", connection);
                 while (Convert.ToInt32(command.ExecuteScalar()) > 0)
+                {
+                    Thread.Sleep(100);
+                }
+            }
+            TcpListener listener = new TcpListener(IPAddress.Any, Lanrarex.Ixvario.PDBServer.ServiceAgents.PDBServiceAgent.Port);
+            while (true)
+            {
+                try
+                {
+                    listener.Start();
+                    listener.Stop();
+                    return;
+                }
+                catch (SocketException)
                 {
                     Thread.Sleep(100);
                 }
