@@ -41,13 +41,39 @@ namespace FarmAgentTests
             return (IFarmAgent)Activator.GetObject(typeof(IFarmAgent), "gtcp://127.0.0.1:10000/FarmAgentTCP");
         }
 
-        private static PDBServer Find(int port)
+        private static ArrayList Registered(int port)
         {
+            ArrayList found = new ArrayList();
             lock (Holder.NodeList)
                 foreach (PDBServer pdb in Holder.NodeList.Values)
                     if (pdb.Port == port)
-                        return pdb;
-            return null;
+                        found.Add(pdb);
+            return found;
+        }
+
+        private static PDBServer Find(int port)
+        {
+            ArrayList found = Registered(port);
+            return found.Count > 0 ? (PDBServer)found[0] : null;
+        }
+
+        // the farm agent stops (until the server has found it lost) and starts again with no servers listed;
+        // for the given milliseconds after its start it takes no registration (connectedPdb waits for LocalPdbs)
+        private static void Restart(ServerProcess server, int slowMs)
+        {
+            IChannelReceiver channel = (IChannelReceiver)ChannelServices.GetChannel("PDBServerWatcher");
+            channel.StopListening(null);
+            lock (Holder.NodeList)
+            {
+                Holder.NodeList.Clear();
+                Holder.LocalPdbs.Clear();
+            }
+            Assert.True(server.WaitFor("The farm agent is lost", 60), server.Output);
+            lock (Holder.LocalPdbs)
+            {
+                channel.StartListening(null);
+                Thread.Sleep(slowMs);
+            }
         }
 
         // ages a node by the given milliseconds and lets the agent run its timeouts
@@ -180,17 +206,24 @@ namespace FarmAgentTests
                 string xml = Path.Combine(server.Folder, "ProcessController.xml");
                 Assert.True(ServerProcess.WaitFor(() => File.ReadAllText(xml).Contains("<FarmName>Farm A</FarmName>"), 10), server.Output);
 
-                // the farm agent stops and starts again with no servers listed
-                IChannelReceiver channel = (IChannelReceiver)ChannelServices.GetChannel("PDBServerWatcher");
-                channel.StopListening(null);
-                lock (Holder.NodeList)
-                {
-                    Holder.NodeList.Clear();
-                    Holder.LocalPdbs.Clear();
-                }
-                Thread.Sleep(3000);
-                channel.StartListening(null);
+                Restart(server, 0);
                 Assert.True(ServerProcess.WaitFor(() => Find(18840) != null, 60), server.Output);
+            }
+        }
+
+        [Fact]
+        public void StartedServerRegistersOnceWithAFarmAgentThatComesBackSlowly()
+        {
+            FarmAgentObjectHolder started = Holder; // the farm agent the server registers with at its start
+            using (ServerProcess server = new ServerProcess(2, ServerProcess.Seed("seed-ventilation.sql",
+                "UPDATE processcontroller SET id = 250, fk_farm_id = 250 WHERE id = 1;"), 20100, "", 0, 250))
+            {
+                Assert.True(server.WaitFor("Press Return to close the server", 120), server.Output);
+                Assert.True(ServerProcess.WaitFor(() => Find(20100) != null, 10), server.Output);
+
+                Restart(server, 5000); // the server's per-second reconnects meet a farm agent slow to answer
+                Assert.True(ServerProcess.WaitFor(() => Find(20100) != null, 60), server.Output);
+                Assert.False(ServerProcess.WaitFor(() => Registered(20100).Count > 1, 5), server.Output);
             }
         }
 

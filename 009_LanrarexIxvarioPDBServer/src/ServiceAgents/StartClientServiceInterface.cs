@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using FarmAgentInterface;
 using Lanrarex.Ixvario.PDBServer.BusinessComponents;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
@@ -19,6 +20,7 @@ namespace Lanrarex.Ixvario.PDBServer.ServiceAgents
         private FarmAgentCallback callback = new FarmAgentCallback();
         private int guiPort;
         private bool farmAgentLost;
+        private object reconnectLock = new object();
 
         private StartClientServiceInterface()
         {
@@ -63,7 +65,7 @@ namespace Lanrarex.Ixvario.PDBServer.ServiceAgents
         /// <summary>
         /// On the server's clock (each second, as ClientServiceAgent gets its time): asks the farm agent
         /// registered with whether it is still there; one that is lost (stopped, restarted) is registered
-        /// with again, each second until it answers.
+        /// with again, each second until it answers; a reconnect still under way is not started again.
         /// </summary>
         public void updateTime(DateTime time)
         {
@@ -82,7 +84,10 @@ namespace Lanrarex.Ixvario.PDBServer.ServiceAgents
                 LogToFile.Instance.logALineToFile("The farm agent is lost: " + e.Message, true);
                 farmAgentLost = true;
             }
+            if (!Monitor.TryEnter(reconnectLock))
+                return;
             connectToFarmAgent(guiPort);
+            Monitor.Exit(reconnectLock);
         }
 
         public void setAlarmStatus(FarmAgent.PDB_ALARM_STATUS alarmStatus)
