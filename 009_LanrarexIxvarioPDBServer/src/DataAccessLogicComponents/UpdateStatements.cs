@@ -440,15 +440,20 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
         }
 
         /// <summary>
-        /// Stores the rescaled delivery plant outlets and section silos of a shortened powerline in
-        /// one transaction and hands every list back under the names DF_DeliveryPlantHolder reads.
-        /// The level, its outlets, feeding valves and mixsilos keep their disc positions in memory
-        /// only: no table holds those columns.
+        /// Stores the shortened level (the pipe's length in discs and return entrance), its feeding
+        /// valves' disc positions, the rescaled delivery plant outlets and section silos of a
+        /// shortened powerline in one transaction and hands every list back under the names
+        /// DF_DeliveryPlantHolder reads. The level's outlets and the mixsilos keep their disc
+        /// positions in memory only: no table holds those columns.
         /// </summary>
         public ArrayList shortenPowerline(Pipe deliveryPlantLevel, ArrayList deliveryPlantOutlets, ArrayList deliveryPlantLevelOutlets,
             ArrayList deliveryPlantLevelFeedValves, ArrayList mixsilos, ArrayList sectionSilos)
         {
             ArrayList commands = new ArrayList();
+            commands.Add(StatementHelper.update("pipe", "df_powerlinelengthindiscs, df_returnentranceposition", "id",
+                deliveryPlantLevel.DF_PowerlineLengthInDiscs, deliveryPlantLevel.DF_ReturnEntrancePosition, deliveryPlantLevel.Id));
+            foreach (FeedingValve valve in deliveryPlantLevelFeedValves)
+                commands.Add(StatementHelper.update("feedingvalve", "df_discposition", "id", valve.DF_DiscPosition, valve.Id));
             foreach (DF_DeliveryPlantOutlet outlet in deliveryPlantOutlets)
                 commands.Add(deliveryPlantOutletUpdate(outlet));
             foreach (DF_SectionSilo sectionSilo in sectionSilos)
