@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
+using GuiService.Tests;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 using Server.Tests;
 using Xunit;
@@ -49,6 +50,42 @@ namespace Interpreter.Tests
                 Assert.Equal(((int)LOG_ORDER_STATUS.DEACTIVATED + " " + (int)LOG_ORDER_STATUS.DEACTIVATED),
                     Query(server.Folder, "SELECT status FROM logorder ORDER BY receiverid"));
                 Assert.Equal("", Query(server.Folder, "SELECT logicid FROM deliveryequipment"));
+            }
+        }
+
+        /// <summary>
+        /// The plant without a start time (00:00): its level of 200 discs (return entrance 150), valves
+        /// 1 and 2 at discs 40 and 80, outlet 2, its T and R outlets at 100 and 210 and section silos
+        /// returning at 40 and 41. shortenPowerline(1, 1, 50) from a GUI client scales them by 0.75.
+        /// </summary>
+        [Fact]
+        public void AShortenedPowerlineLoadsShortenedAfterARestart()
+        {
+            StringBuilder sql = new StringBuilder(Rows(DateTime.Today));
+            sql.Append("UPDATE pipe SET df_powerlinelengthindiscs = 200, df_returnentranceposition = 150 WHERE id = 1;\n");
+            sql.Append("UPDATE feedingvalve SET df_discposition = 40 * id;\n");
+            sql.Append("INSERT INTO outlet (id, outletname) VALUES (2, 'Outlet 2');\n");
+            sql.AppendFormat("INSERT INTO deliveryplantoutlet (id, deliveryplantid, deliveryplantlevelid, distanceindiscstooutlet, outlettype) VALUES (1, 1, 1, 100, {0});\n", (int)DF_DELIVERYPLANTOUTLET_TYPE.OUTLET_TYPE_T);
+            sql.AppendFormat("INSERT INTO deliveryplantoutlet (id, deliveryplantid, deliveryplantlevelid, distanceindiscstooutlet, outlettype) VALUES (2, 1, 1, 210, {0});\n", (int)DF_DELIVERYPLANTOUTLET_TYPE.OUTLET_TYPE_R);
+            sql.Append("INSERT INTO sectionsilo (sectionsiloid, name, returnoutletpositionindisc) VALUES (1, 'Silo 1', 40);\n");
+            sql.Append("INSERT INTO sectionsilo (sectionsiloid, name, returnoutletpositionindisc) VALUES (2, 'Silo 2', 41);\n");
+            using (ServerProcess server = new ServerProcess(4, ServerProcess.Seed("seed-dryfeed.sql", sql.ToString()), 20200, "-rfnas:true"))
+            {
+                GuiClient.WaitForStart(server, server);
+                Result answer = GuiClient.Connect(server.Port).shortenPowerline(1, 1, 50);
+                Assert.True(answer.Succeed, server.Output + server.Log(DateTime.Now));
+                Pipe level = (Pipe)answer.EntityObject;
+                Assert.Equal("150 112", level.DF_PowerlineLengthInDiscs + " " + level.DF_ReturnEntrancePosition);
+
+                // Restarted on the same database, the server answers shortening by no disc with the
+                // level as it loaded it, and stores the rest as loaded again.
+                server.Restart();
+                GuiClient.WaitForStart(server, server);
+                Pipe loaded = (Pipe)GuiClient.Connect(server.Port).shortenPowerline(1, 1, 0).EntityObject;
+                Assert.Equal("150 112", loaded.DF_PowerlineLengthInDiscs + " " + loaded.DF_ReturnEntrancePosition);
+                Assert.Equal("30 60", Query(server.Folder, "SELECT df_discposition FROM feedingvalve ORDER BY id"));
+                Assert.Equal("75 158", Query(server.Folder, "SELECT distanceindiscstooutlet FROM deliveryplantoutlet ORDER BY id"));
+                Assert.Equal("30 31", Query(server.Folder, "SELECT returnoutletpositionindisc FROM sectionsilo ORDER BY sectionsiloid"));
             }
         }
 

@@ -15,7 +15,8 @@ namespace Server.Tests
         private static readonly string seedPrefix = Path.Combine(Path.GetTempPath(), "seed-");
         public readonly string Folder;
         public readonly int Port;
-        private readonly Process process;
+        private Process process;
+        private readonly ProcessStartInfo startInfo;
         private readonly StringBuilder output = new StringBuilder();
 
         public ServerProcess(int pcType, string seed, int port, string options = "", int canPort = 0, int pcId = 1, params string[] environment)
@@ -54,8 +55,14 @@ namespace Server.Tests
                 psi.EnvironmentVariables["IXVARIO_CANIO_PORT"] = canPort.ToString();
             foreach (string variable in environment)
                 psi.EnvironmentVariables[variable.Split('=')[0]] = variable.Split('=')[1];
+            startInfo = psi;
+            Start();
+        }
+
+        private void Start()
+        {
             process = new Process();
-            process.StartInfo = psi;
+            process.StartInfo = startInfo;
             process.OutputDataReceived += delegate(object s, DataReceivedEventArgs e) { lock (output) output.AppendLine(e.Data); };
             process.ErrorDataReceived += delegate(object s, DataReceivedEventArgs e) { lock (output) output.AppendLine(e.Data); };
             process.Start();
@@ -116,7 +123,22 @@ namespace Server.Tests
             return true;
         }
 
+        /// <summary>Stops the server and starts it again in its folder, on its database; Output begins anew.</summary>
+        public void Restart()
+        {
+            Stop();
+            lock (output)
+                output.Length = 0;
+            Start();
+        }
+
         public void Dispose()
+        {
+            Stop();
+            Run("rm", "-rf \"" + Folder + "\"");
+        }
+
+        private void Stop()
         {
             try
             {
@@ -128,7 +150,6 @@ namespace Server.Tests
                 }
             }
             catch (InvalidOperationException) { }
-            Run("rm", "-rf \"" + Folder + "\"");
         }
 
         private static void Run(string file, string args)
