@@ -544,7 +544,24 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessComponents
         public Result getServiceList(byte center) { return fetchList(new MainTable(), center, 0, new V_ServiceList_Adv(), typeof(V_Service)); }
         public Result getHistoryTemperatureList(byte center) { return fetchList(new HistoryTemperatureHumidityTable(HISTORY_TEMPERATURE_HUMIDITY_TYPE.TEMPERATURE), center, 0, new ArrayList(), typeof(V_HistoryTemperatureHumidity)); }
         public Result getHistoryHumidityList(byte center) { return fetchList(new HistoryTemperatureHumidityTable(HISTORY_TEMPERATURE_HUMIDITY_TYPE.HUMIDITY), center, 0, new ArrayList(), typeof(V_HistoryTemperatureHumidity)); }
-        public Result getHistoryAlarmEventList(byte center) { return fetchList(new HistoryAlarmEventTable(HISTORY_ALARM_EVENT_TYPE.ALARM), center, 0, new V_AlarmList_Adv(), typeof(V_Alarm)); }
+
+        /// <summary>
+        /// An alarm per entry of each room's history, its room the room's position in the table. An entry
+        /// of code 0 (UNKNOWN, what the controller holds where no alarm was written) is none.
+        /// </summary>
+        public Result getHistoryAlarmEventList(byte center)
+        {
+            HistoryAlarmEventTable table = new HistoryAlarmEventTable(HISTORY_ALARM_EVENT_TYPE.ALARM);
+            Result result = PigCenterAgent.Instance.fetchData(table, center, 0);
+            if (!result.Succeed)
+                return result;
+            V_AlarmList_Adv list = new V_AlarmList_Adv();
+            for (int room = 0; room < table.DataArray.Length; room++)
+                foreach (AlarmEventValue entry in table.DataArray[room].Values)
+                    if (entry.Code != 0)
+                        list.Add(new V_Alarm((byte)room, (ALARMS_EVENTS_MESSAGE)entry.Code));
+            return succeeded(list);
+        }
 
         /// <summary>
         /// The setup tables V_CenterSetup's fields come from (rooms, outside and exhaust; language
