@@ -1,4 +1,5 @@
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
+using Lanrarex.Ixvario.PDBServer.ServiceAgents;
 
 namespace Lanrarex.Ixvario.PDBServer.BusinessComponents
 {
@@ -25,12 +26,20 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessComponents
         }
 
         /// <summary>
-        /// Answers true for every controller and reference value, so callers always treat the
-        /// reference as set.
+        /// Answers whether the reference is set, on this server or on the one named, as
+        /// Synchronization_BW checks it; a line naming no reference (0) counts it as set.
         /// </summary>
         public bool isRefSet(int processController, int synchronizeRef)
         {
-            return true;
+            if (synchronizeRef == 0)
+            {
+                return true;
+            }
+            if (processController != ProcessControllerHolder.Instance.ThisMachine.Id)
+            {
+                return PDBServiceAgent.Instance.checkRemoteReference(processController, synchronizeRef);
+            }
+            return ReferenceHolder.Instance.checkReference(synchronizeRef).IsSet;
         }
 
     }
