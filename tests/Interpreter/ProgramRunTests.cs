@@ -227,10 +227,7 @@ namespace Interpreter.Tests
         /// <summary>"process:step" of each line run since the test began, in order.</summary>
         private string[] Steps()
         {
-            ArrayList steps = new ArrayList();
-            foreach (Match m in Regex.Matches(NewLog(), @"Program process (\d+) step (\d+): "))
-                steps.Add(m.Groups[1].Value + ":" + m.Groups[2].Value);
-            return (string[])steps.ToArray(typeof(string));
+            return ServerRunTests.Steps(NewLog());
         }
 
         private static void Start(int program)

@@ -30,10 +30,7 @@ namespace Interpreter.Tests
                 Assert.True(text.Contains("Program process 1 done at step 5"), server.Output + text);
                 Assert.Contains("Program process 3 step 2 resumes after breakdown", text);
                 Assert.Contains("Program clock " + start.ToShortTimeString() + " starts program process 1", text);
-                ArrayList steps = new ArrayList();
-                foreach (Match m in Regex.Matches(text, @"Program process (\d+) step (\d+): "))
-                    steps.Add(m.Groups[1].Value + ":" + m.Groups[2].Value);
-                Assert.Equal(new string[] { "3:3", "1:1", "1:2", "1:3", "2:1", "2:2", "2:4", "1:5" }, steps.ToArray(typeof(string)));
+                Assert.Equal(new string[] { "3:3", "1:1", "1:2", "1:3", "2:1", "2:2", "2:4", "1:5" }, Steps(text));
                 Assert.Equal("1:1-5 3:2-3 ", Logged(server.Folder));
             }
         }
@@ -69,6 +66,15 @@ namespace Interpreter.Tests
         {
             DateTime now = DateTime.Now;
             return now.Date.AddHours(now.Hour).AddMinutes(now.Minute + (now.Second < 30 ? 1 : 2));
+        }
+
+        /// <summary>"process:step" of each line run in the log text, in order.</summary>
+        internal static string[] Steps(string log)
+        {
+            ArrayList steps = new ArrayList();
+            foreach (Match m in Regex.Matches(log, @"Program process (\d+) step (\d+): "))
+                steps.Add(m.Groups[1].Value + ":" + m.Groups[2].Value);
+            return (string[])steps.ToArray(typeof(string));
         }
 
         internal static void Line(StringBuilder sql, int id, ProgramLineType type, int program, int step, params int[] values)
