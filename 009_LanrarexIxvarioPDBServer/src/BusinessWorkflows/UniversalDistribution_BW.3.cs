@@ -589,7 +589,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 				ioMsgStopKf = PipeEquipment_BC.Instance.addPipeValve(element_Int_Pipe.Id, PIPE_VALVE_TYPE.RECIRCULATION, PIPE_VALVE_POSITION.DECENTRAL, PIPE_MIX_NUMBER.MIX_ONE, false, ioMsgStopKf);
 			}
 
-			ioMsgStopKf = ScaleEquipment_BC.Instance.addScaleEquipment(((FeedDistribution)m_programLine).SecondaryScaleId, SCALE_DESCRIPTION.SCALE_DISTRIBUTION_CALCULATION_RUNNING, false, ioMsgStopKf);
+			// A water dosage has no secondary scale.
+			if (m_programLine is FeedDistribution)
+				ioMsgStopKf = ScaleEquipment_BC.Instance.addScaleEquipment(((FeedDistribution)m_programLine).SecondaryScaleId, SCALE_DESCRIPTION.SCALE_DISTRIBUTION_CALCULATION_RUNNING, false, ioMsgStopKf);
 			executeIOMsg(ioMsgStopKf);
 			m_scaleAndPipeEquipmentRunning = false;
 
