@@ -14,11 +14,8 @@ namespace Interpreter.Tests
     /// A liquid feeding plant on the IO simulation: tank = scale 1 (2000 kg, 10 AD per kg, weight
     /// on analog in 30001) with its feed pump and agitator, components Meal and Water (silos 1
     /// and 2, intake valves 15011 and 15012), mix 1 = 25 Meal / 75 Water, section 1, pipe 1 with
-    /// pens 1 and 2 (10 and 20 pigs at 2 kg) on feeding valves 16001 and 16002. Program process
-    /// 1, due at the next minute: the mix intake for pens 1-2 (100 %), their feed distribution,
-    /// and a mix intake at 0 %. The test moves the weight as a simulation user does
-    /// over the GUI service (the simulated outputs' states, SimScaleAdValue): 1 kg per 100 ms up
-    /// while an intake valve is on, down while a feeding valve is on.
+    /// pens 1, 2 and 3 (10, 20 and 0 pigs at 2 kg) on feeding valves 16001 to 16003. Program
+    /// process 1 is due at the next minute; the tests move the weight as MoveWeightTillDone says.
     /// </summary>
     public class LiquidFeedingTests
     {
@@ -38,23 +35,7 @@ namespace Interpreter.Tests
             using (ServerProcess server = new ServerProcess(3, ServerProcess.Seed("seed-liquidfeeding.sql", sql.ToString()), 18810, "-rfnas:true"))
             {
                 Assert.True(server.WaitFor("Press Return to close the server", 120), server.Output);
-                IGuiServiceInterface gui = GuiClient.Connect(server.Port);
-                int kg = 0;
-                DateTime end = start.AddSeconds(180);
-                while (!server.Log(start).Contains("Program process 1 done") && DateTime.Now < end)
-                {
-                    Hashtable on = new Hashtable();
-                    foreach (ViewLogicPhysicIOs io in (ViewLogicPhysicIOsList_Adv)gui.GetAllUsedViewLogicPhysicIO().EntityObject)
-                        on[io.LogicIOId] = io.PhysicState == 1;
-                    int step = (on[15011].Equals(true) || on[15012].Equals(true) ? 1 : 0) - (on[16001].Equals(true) || on[16002].Equals(true) ? 1 : 0);
-                    if (step != 0)
-                    {
-                        kg += step;
-                        gui.SimScaleAdValue(1, kg * 10);
-                    }
-                    Thread.Sleep(100);
-                }
-                string text = server.Log(start);
+                string text = MoveWeightTillDone(server, start);
                 Assert.True(text.Contains("Program process 1 done at step 3"), server.Output + text);
                 Assert.Contains("NOTHING TO FEED", text);
                 Assert.Matches("LogicalId :15001; PhysicalId :[0-9]+; Node :1; Value : 1;", text);
@@ -73,15 +54,43 @@ namespace Interpreter.Tests
             }
         }
 
+        /// <summary>
+        /// Moves the tank's weight as a simulation user does over the GUI service (the simulated
+        /// outputs' states, SimScaleAdValue): 1 kg per 100 ms up while an intake valve is on, down
+        /// while a feeding valve is on, until program process 1 is done (at most 180 s); returns the
+        /// day's log.
+        /// </summary>
+        internal static string MoveWeightTillDone(ServerProcess server, DateTime start)
+        {
+            IGuiServiceInterface gui = GuiClient.Connect(server.Port);
+            int kg = 0;
+            DateTime end = start.AddSeconds(180);
+            while (!server.Log(start).Contains("Program process 1 done") && DateTime.Now < end)
+            {
+                Hashtable on = new Hashtable();
+                foreach (ViewLogicPhysicIOs io in (ViewLogicPhysicIOsList_Adv)gui.GetAllUsedViewLogicPhysicIO().EntityObject)
+                    on[io.LogicIOId] = io.PhysicState == 1;
+                int step = (on[15011].Equals(true) || on[15012].Equals(true) ? 1 : 0)
+                    - (on[16001].Equals(true) || on[16002].Equals(true) || on[16003].Equals(true) ? 1 : 0);
+                if (step != 0)
+                {
+                    kg += step;
+                    gui.SimScaleAdValue(1, kg * 10);
+                }
+                Thread.Sleep(100);
+            }
+            return server.Log(start);
+        }
+
         /// <summary>The tank, its equipment, the components and silos, the mix, the pens and their valves.</summary>
-        private static string Plant()
+        internal static string Plant()
         {
             StringBuilder sql = new StringBuilder("\n");
             sql.Append("INSERT INTO scale (id, name) VALUES (0, 'Plant');\n");
             sql.Append("INSERT INTO scale (id, name, maxintank, maxinscale, maxintake, actualmaxkg, actualmaxad, actualnullad, fk_logicio_id) VALUES (1, 'Tank', 2000, 2000, 2000, 2000, 20000, 0, 30001);\n");
             sql.Append("INSERT INTO iomodule (id, modultype) VALUES (1, 1);\n");
             int tid = 0;
-            foreach (int logicId in new int[] { 15001, 15002, 15003, 15004, 15011, 15012, 16001, 16002 })
+            foreach (int logicId in new int[] { 15001, 15002, 15003, 15004, 15011, 15012, 16001, 16002, 16003 })
                 ComponentIntakeTests.IO(sql, ++tid, tid, 1, PHYSICIO_EXIT_TYPE.DIGITAL_OUT, logicId);
             ComponentIntakeTests.IO(sql, ++tid, tid, 1, PHYSICIO_EXIT_TYPE.ANALOG_INPUT, 30001);
             // The tank's weight and its feed pump and agitator (middle and low speed).
@@ -114,13 +123,13 @@ namespace Interpreter.Tests
             sql.AppendFormat("UPDATE systemsettings SET value1 = 2 WHERE id = {0};\n", (int)LIQUID_SYSTEM_SETTINGS.FerFeedMixNum);
             // Section 1 sums in kg; each pen gets its fixed 2 kg per pig.
             sql.AppendFormat("INSERT INTO section (tid, id, name, summationunit) VALUES (1, 1, 'Section', {0});\n", (int)SECTION_SUMMATION_UNIT.KG);
-            // Pipe 1 ends at pen 2, its shut-off valve set fully open, its pump at middle speed; valves 1 and 2 are in group 1.
-            sql.AppendFormat("INSERT INTO pipe (id, name, lastpenid, openingpercentage, digitalfeedpumpspeed) VALUES (1, 'Pipe', 2, 100, {0});\n", (int)FEED_PUMP_SPEED.MIDDLE);
-            sql.Append("INSERT INTO feedingvalvegroups (id, valvegroupname, lastvalve) VALUES (1, 'Group', 2);\n");
-            for (int i = 1; i <= 2; i++)
+            // Pipe 1 ends at pen 3, its shut-off valve set fully open, its pump at middle speed; valves 1 to 3 are in group 1.
+            sql.AppendFormat("INSERT INTO pipe (id, name, lastpenid, openingpercentage, digitalfeedpumpspeed) VALUES (1, 'Pipe', 3, 100, {0});\n", (int)FEED_PUMP_SPEED.MIDDLE);
+            sql.Append("INSERT INTO feedingvalvegroups (id, valvegroupname, lastvalve) VALUES (1, 'Group', 3);\n");
+            for (int i = 1; i <= 3; i++)
             {
                 sql.AppendFormat("INSERT INTO feedingvalve (id, name, logicioonesout, fk_feedingvalvegroup_id) VALUES ({0}, 'Valve {0}', {1}, 1);\n", i, 16000 + i);
-                sql.AppendFormat("INSERT INTO pen (tid, id, name, deviation, noofpigs, mixture, fixedquantity, fk_feedingvalve_id, fk_section_id, fk_section_tid) VALUES ({0}, {0}, 'Pen {0}', '+', {1}, 1, 2, {0}, 1, 1);\n", i, 10 * i);
+                sql.AppendFormat("INSERT INTO pen (tid, id, name, deviation, noofpigs, mixture, fixedquantity, fk_feedingvalve_id, fk_section_id, fk_section_tid) VALUES ({0}, {0}, 'Pen {0}', '+', {1}, 1, 2, {0}, 1, 1);\n", i, i < 3 ? 10 * i : 0);
             }
             return sql.ToString();
         }
