@@ -186,9 +186,7 @@ namespace GuiService.Tests
         public readonly VentilationController.Controller Controller;
         private readonly Pty controllerLine = new Pty(), modemLine = new Pty();
 
-        public VentilationServer() : this(18711) { }
-
-        protected VentilationServer(int port)
+        public VentilationServer()
         {
             string seed = ServerProcess.Seed("seed-ventilation.sql",
                 "UPDATE systemsettings SET value1 = 3 WHERE id = 40;\n" +
@@ -201,7 +199,7 @@ namespace GuiService.Tests
             controller.Start();
             Modem = new GsmModem.Modem(modemLine.B, "1234");
             Modem.Start();
-            Server = new ServerProcess(2, seed, port, "", 0, 1, "IXVARIO_PORT_COM1=" + controllerLine.A, "IXVARIO_PORT_COM3=" + modemLine.A);
+            Server = new ServerProcess(2, seed, 18711, "", 0, 1, "IXVARIO_PORT_COM1=" + controllerLine.A, "IXVARIO_PORT_COM3=" + modemLine.A);
             GuiClient.WaitForStart(Server, this);
             Gui = GuiClient.Connect(Server.Port);
         }
@@ -307,6 +305,21 @@ namespace GuiService.Tests
         }
 
         [Fact]
+        public void TheAlarmHistoryGivesEachRoomsAlarms()
+        {
+            // Command 25, version 0: ten rooms of 602 bytes, a List word then entries of 6 bytes, the code first.
+            byte[] history = new byte[6020];
+            history[2] = (byte)ALARMS_EVENTS_MESSAGE.HIGH_TEMPERATURE;
+            history[2 + 6] = (byte)ALARMS_EVENTS_MESSAGE.POWER_ON;
+            history[2 * 602 + 2] = (byte)ALARMS_EVENTS_MESSAGE.WATER_OVERFLOW;
+            ventilation.Controller.Put(1, 0, 25, 0, history);
+            Result result = ventilation.Gui.getHistoryAlarmEventList(1);
+            Assert.True(result.Succeed, result.ErrorCode.ToString());
+            Assert.Equal(new[] { "0 HIGH_TEMPERATURE", "0 POWER_ON", "2 WATER_OVERFLOW" },
+                ((V_AlarmList_Adv)result.EntityObject).Cast<V_Alarm>().Select(alarm => alarm.Room + " " + alarm.AlarmMessage));
+        }
+
+        [Fact]
         public void TwoSoftAlarmsStandAtOnce()
         {
             ventilation.Gui.createSoftAlarm(SOFT_ALARM_CODE.RealTimeClock, "first", 0, 0, 0);
@@ -334,36 +347,6 @@ namespace GuiService.Tests
             Assert.Equal(ERROR_CODE.INVALID_USER, refused.ErrorCode);
             Thread.Sleep(3000);
             Assert.Empty(callback.Times);
-        }
-    }
-
-    public class AlarmHistoryServer : VentilationServer
-    {
-        public AlarmHistoryServer() : base(20300) { }
-    }
-
-    public class VentilationAlarmHistoryTests : IClassFixture<AlarmHistoryServer>
-    {
-        private readonly AlarmHistoryServer ventilation;
-
-        public VentilationAlarmHistoryTests(AlarmHistoryServer ventilation)
-        {
-            this.ventilation = ventilation;
-        }
-
-        [Fact]
-        public void TheAlarmHistoryGivesEachRoomsAlarms()
-        {
-            // Command 25, version 0: ten rooms of 602 bytes, a List word then entries of 6 bytes, the code first.
-            byte[] history = new byte[6020];
-            history[2] = (byte)ALARMS_EVENTS_MESSAGE.HIGH_TEMPERATURE;
-            history[2 + 6] = (byte)ALARMS_EVENTS_MESSAGE.POWER_ON;
-            history[2 * 602 + 2] = (byte)ALARMS_EVENTS_MESSAGE.WATER_OVERFLOW;
-            ventilation.Controller.Put(1, 0, 25, 0, history);
-            Result result = ventilation.Gui.getHistoryAlarmEventList(1);
-            Assert.True(result.Succeed, result.ErrorCode.ToString());
-            Assert.Equal(new[] { "0 HIGH_TEMPERATURE", "0 POWER_ON", "2 WATER_OVERFLOW" },
-                ((V_AlarmList_Adv)result.EntityObject).Cast<V_Alarm>().Select(alarm => alarm.Room + " " + alarm.AlarmMessage));
         }
     }
 }
