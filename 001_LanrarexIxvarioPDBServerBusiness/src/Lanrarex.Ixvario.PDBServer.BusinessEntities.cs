@@ -492,8 +492,15 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 	[ Serializable() ]
 	public class KeepAlive : PCParam, ISerializable
 	{
+		private int fromPcId;
+
 		/// <summary>
-		/// Carries nothing but its Type.
+		/// The server that sends it, whose keep alive the receiver renews.
+		/// </summary>
+		public int FromPcId { get { return fromPcId; } set { fromPcId = value; } }
+
+		/// <summary>
+		/// Carries its Type and, set by the sender, FromPcId.
 		/// </summary>
 		public KeepAlive()
 		{

@@ -85,11 +85,13 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             {
                 pcIds = new ArrayList(m_activatedOnPc.Keys);
             }
+            KeepAlive keepAlive = new KeepAlive();
+            keepAlive.FromPcId = ProcessControllerHolder.Instance.ThisMachine.Id;
             foreach (int pcId in pcIds)
             {
                 try
                 {
-                    PDBServiceAgent.Instance.sendMsg(new KeepAlive(), pcId);
+                    PDBServiceAgent.Instance.sendMsg(keepAlive, pcId);
                 }
                 catch (Exception ex)
                 {

@@ -24,6 +24,8 @@ namespace Lanrarex.Ixvario.PDBServer.ServiceInterface
                     // The sender readdressed each command to this server's logical id (LogicalId); its
                     // channel here comes from this server's logic IO.
                     ioStatus.IOActionPerformed = ExecuteIOMsg.Instance.executeIOMsg(LogicalToPhysicalHolder.Instance.getPhysicalIds(((RemoteExecuteIOMsg)msg).RemoteMsg));
+                    // The sender's keep alives (RemoteEquipmentWatchDog) renew what it runs here.
+                    KeepAliveHandler.Instance.createKeepAliveObserver(((RemoteExecuteIOMsg)msg).RemoteMsg);
                     return ioStatus;
                 case REMOTE_PARAM.RESET_REMOTE_ALARM:
                     SmsServiceAgent.Instance.resetAlarm(ProcessControllerHolder.Instance.ThisMachine.Id, ((ResetRemoteAlarm)msg).ErrorId);
@@ -86,6 +88,21 @@ namespace Lanrarex.Ixvario.PDBServer.ServiceInterface
                     SimulationController.AddToScale(simIntake.ScaleId, simIntake.Amount);
                     return new PCComObj();
                 case REMOTE_PARAM.KEEP_ALIVE:
+                    KeepAliveHandler.Instance.updateKeepAlive(((KeepAlive)msg).FromPcId);
+                    return new PCComObj();
+                case REMOTE_PARAM.CBOP_REG_MIX_INTAKE_ON_REMOTE_SCALE:
+                    // The mix a change of batch on the pipes pushed into a scale of this server
+                    // becomes the batch in its tank, once per transfer id (a failed call is resent
+                    // with the same id).
+                    CBOPRegMixOnRemoteScale pushed = (CBOPRegMixOnRemoteScale)msg;
+                    if (!TransferIdHolder.Instance.checkTransferId(pushed.TransferId))
+                    {
+                        pushed.TransferredBatch.ScaleId = pushed.ReceiverScaleId;
+                        if (!BatchHolder.Instance.insertMixesBatch(pushed.TransferredBatch, ((Scale)ScaleHolder.Instance.getScale(pushed.ReceiverScaleId).EntityObject).ActualContentBatch,
+                            pushed.ReceiverScaleStartWeight, new LogEvent(), null).Succeed)
+                            return null;
+                        TransferIdHolder.Instance.addNewTransferId(new TransferId(pushed.TransferId, DateTime.Now));
+                    }
                     return new PCComObj();
             }
             LogToFile.Instance.logALineToFile("PDBServiceInterface: no case for " + msg.Type, true);
