@@ -66,7 +66,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessComponents
 
         /// <summary>
         /// Registers the mixture a change of batch on the pipes moved into the receiving scale at
-        /// its server. False when that server cannot be reached.
+        /// its server (pc id 0: this one). False when that server cannot be reached.
         /// </summary>
         public bool changeBatchOnPipeRegMixIntakeOnRemoteScale(long transferId, Batch transferredBatch, ArrayList batchConsistOfAL,
             ArrayList batchAL, int receiverScaleId, int receiverPcId, double receiverScaleStartWeight)
@@ -74,7 +74,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessComponents
             try
             {
                 PCComObj answer = PDBServiceAgent.Instance.sendMsg(new CBOPRegMixOnRemoteScale(transferId, batchConsistOfAL, batchAL,
-                    receiverScaleId, receiverPcId, receiverScaleStartWeight, transferredBatch), receiverPcId);
+                    receiverScaleId, receiverPcId, receiverScaleStartWeight, transferredBatch), isLocal(receiverPcId) ? ProcessControllerHolder.Instance.ThisMachine.Id : receiverPcId);
                 return answer != null;
             }
             catch (RemotePDBServerOfflineException ex)

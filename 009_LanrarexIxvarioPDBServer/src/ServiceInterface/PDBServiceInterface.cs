@@ -93,13 +93,16 @@ namespace Lanrarex.Ixvario.PDBServer.ServiceInterface
                 case REMOTE_PARAM.CBOP_REG_MIX_INTAKE_ON_REMOTE_SCALE:
                     // The mix a change of batch on the pipes pushed into a scale of this server
                     // becomes the batch in its tank, once per transfer id (a failed call is resent
-                    // with the same id).
+                    // with the same id). The sender gives the tank's weight (a load cell's,
+                    // the push included) or its batch's kg (without the push), as
+                    // UniversalDistribution_BW's local push counts them.
                     CBOPRegMixOnRemoteScale pushed = (CBOPRegMixOnRemoteScale)msg;
                     if (!TransferIdHolder.Instance.checkTransferId(pushed.TransferId))
                     {
-                        pushed.TransferredBatch.ScaleId = pushed.ReceiverScaleId;
-                        if (!BatchHolder.Instance.insertMixesBatch(pushed.TransferredBatch, ((Scale)ScaleHolder.Instance.getScale(pushed.ReceiverScaleId).EntityObject).ActualContentBatch,
-                            pushed.ReceiverScaleStartWeight, new LogEvent(), null).Succeed)
+                        Scale receiver = (Scale)ScaleHolder.Instance.getScale(pushed.ReceiverScaleId).EntityObject;
+                        pushed.TransferredBatch.ScaleId = receiver.Id;
+                        if (!BatchHolder.Instance.insertMixesBatch(pushed.TransferredBatch, receiver.ActualContentBatch,
+                            pushed.ReceiverScaleStartWeight + (receiver.ScaleWithLoadCell ? 0 : pushed.TransferredBatch.Amount), new LogEvent(), null).Succeed)
                             return null;
                         TransferIdHolder.Instance.addNewTransferId(new TransferId(pushed.TransferId, DateTime.Now));
                     }
