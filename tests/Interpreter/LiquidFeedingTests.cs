@@ -74,7 +74,7 @@ namespace Interpreter.Tests
         }
 
         /// <summary>The tank, its equipment, the components and silos, the mix, the pens and their valves.</summary>
-        private static string Plant()
+        internal static string Plant()
         {
             StringBuilder sql = new StringBuilder("\n");
             sql.Append("INSERT INTO scale (id, name) VALUES (0, 'Plant');\n");
@@ -125,9 +125,9 @@ namespace Interpreter.Tests
             return sql.ToString();
         }
 
-        private static void ScaleIO(StringBuilder sql, int id, SCALE_DESCRIPTION description, int logicId)
+        internal static void ScaleIO(StringBuilder sql, int id, SCALE_DESCRIPTION description, int logicId, int scaleId = 1)
         {
-            sql.AppendFormat("INSERT INTO scalecomponents (id, description, logicio_id, scale_id) VALUES ({0}, {1}, {2}, 1);\n", id, (int)description, logicId);
+            sql.AppendFormat("INSERT INTO scalecomponents (id, description, logicio_id, scale_id) VALUES ({0}, {1}, {2}, {3});\n", id, (int)description, logicId, scaleId);
         }
     }
 }
