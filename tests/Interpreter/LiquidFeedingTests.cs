@@ -55,31 +55,68 @@ namespace Interpreter.Tests
         }
 
         /// <summary>
-        /// Moves the tank's weight as a simulation user does over the GUI service (the simulated
-        /// outputs' states, SimScaleAdValue): 1 kg per 100 ms up while an intake valve is on, down
-        /// while a feeding valve is on, until program process 1 is done (at most 180 s); returns the
-        /// day's log.
+        /// Moves the tank's weight as MoveWeightsTillDone does: up while an intake valve is on, down
+        /// while a feeding valve is on.
         /// </summary>
         internal static string MoveWeightTillDone(ServerProcess server, DateTime start)
         {
+            return MoveWeightsTillDone(server, start, new SimScale(1, 0, new int[] { 15011, 15012 }, new int[] { 16001, 16002, 16003 }));
+        }
+
+        /// <summary>A scale of the simulation: its weight in kg and the outputs that fill and empty it.</summary>
+        internal class SimScale
+        {
+            public readonly int Id;
+            public int Kg;
+            public readonly int[] Up, Down;
+
+            public SimScale(int id, int kg, int[] up, int[] down)
+            {
+                Id = id;
+                Kg = kg;
+                Up = up;
+                Down = down;
+            }
+        }
+
+        /// <summary>
+        /// Moves the scales' weights as a simulation user does over the GUI service (the simulated
+        /// outputs' states, SimScaleAdValue): 1 kg per 100 ms up while one of a scale's Up outputs is
+        /// on, down while one of its Down outputs is, until program process 1 is done (at most
+        /// 180 s); returns the day's log.
+        /// </summary>
+        internal static string MoveWeightsTillDone(ServerProcess server, DateTime start, params SimScale[] scales)
+        {
             IGuiServiceInterface gui = GuiClient.Connect(server.Port);
-            int kg = 0;
+            foreach (SimScale scale in scales)
+                if (scale.Kg != 0)
+                    gui.SimScaleAdValue(scale.Id, scale.Kg * 10);
             DateTime end = start.AddSeconds(180);
             while (!server.Log(start).Contains("Program process 1 done") && DateTime.Now < end)
             {
                 Hashtable on = new Hashtable();
                 foreach (ViewLogicPhysicIOs io in (ViewLogicPhysicIOsList_Adv)gui.GetAllUsedViewLogicPhysicIO().EntityObject)
                     on[io.LogicIOId] = io.PhysicState == 1;
-                int step = (on[15011].Equals(true) || on[15012].Equals(true) ? 1 : 0)
-                    - (on[16001].Equals(true) || on[16002].Equals(true) || on[16003].Equals(true) ? 1 : 0);
-                if (step != 0)
+                foreach (SimScale scale in scales)
                 {
-                    kg += step;
-                    gui.SimScaleAdValue(1, kg * 10);
+                    int step = (AnyOn(on, scale.Up) ? 1 : 0) - (AnyOn(on, scale.Down) ? 1 : 0);
+                    if (step != 0)
+                    {
+                        scale.Kg += step;
+                        gui.SimScaleAdValue(scale.Id, scale.Kg * 10);
+                    }
                 }
                 Thread.Sleep(100);
             }
             return server.Log(start);
+        }
+
+        private static bool AnyOn(Hashtable on, int[] outputs)
+        {
+            foreach (int output in outputs)
+                if (on[output].Equals(true))
+                    return true;
+            return false;
         }
 
         /// <summary>The tank, its equipment, the components and silos, the mix, the pens and their valves.</summary>

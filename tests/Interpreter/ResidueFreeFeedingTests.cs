@@ -1,9 +1,5 @@
 using System;
-using System.Collections;
 using System.Text;
-using System.Threading;
-using ComInterfaces;
-using GuiService.Tests;
 using Lanrarex.Ixvario.PDBServer.BusinessEntities;
 using Server.Tests;
 using Xunit;
@@ -70,24 +66,9 @@ namespace Interpreter.Tests
             {
                 Assert.True(server.WaitFor("Press Return to close the server", 120), server.Output);
                 Assert.True(bufferServer == null || bufferServer.WaitFor("Press Return to close the server", 120), bufferServer == null ? "" : bufferServer.Output);
-                IGuiServiceInterface gui = GuiClient.Connect(server.Port);
-                int[] kg = { 0, 0, 500 };
-                gui.SimScaleAdValue(2, kg[2] * 10);
-                DateTime end = start.AddSeconds(180);
-                while (!server.Log(start).Contains("Program process 1 done") && DateTime.Now < end)
-                {
-                    Hashtable on = new Hashtable();
-                    foreach (ViewLogicPhysicIOs io in (ViewLogicPhysicIOsList_Adv)gui.GetAllUsedViewLogicPhysicIO().EntityObject)
-                        on[io.LogicIOId] = io.PhysicState == 1;
-                    if (on[15011].Equals(true) || on[15012].Equals(true))
-                        gui.SimScaleAdValue(1, ++kg[1] * 10);
-                    if (on[15001].Equals(true) || on[15003].Equals(true))
-                        gui.SimScaleAdValue(1, --kg[1] * 10);
-                    if (on[15005].Equals(true) || on[15006].Equals(true))
-                        gui.SimScaleAdValue(2, --kg[2] * 10);
-                    Thread.Sleep(100);
-                }
-                string text = server.Log(start);
+                LiquidFeedingTests.SimScale shove = new LiquidFeedingTests.SimScale(2, 500, new int[0], new int[] { 15005, 15006 });
+                string text = LiquidFeedingTests.MoveWeightsTillDone(server, start,
+                    new LiquidFeedingTests.SimScale(1, 0, new int[] { 15011, 15012 }, new int[] { 15001, 15003 }), shove);
                 Assert.True(text.Contains("Program process 1 done at step 2"), server.Output + text);
 
                 // Each pen fed its amount; the shove scale pushed the pipe's rest, its batch now in the pipe's flow part.
@@ -95,7 +76,7 @@ namespace Interpreter.Tests
                 Assert.Equal(2, fed.Length);
                 Assert.Matches(@"^1 1[0-1](\.0+)?$", fed[0]);
                 Assert.Matches(@"^2 2[0-1](\.0+)?$", fed[1]);
-                Assert.True(kg[2] < 480, kg[2].ToString());
+                Assert.True(shove.Kg < 480, shove.Kg.ToString());
                 Assert.Matches(@"^201 [1-9][0-9]*$", Assert.Single(ComponentIntakeTests.Query(server.Folder, "SELECT fk_batchflow_id, fk_batchpipe_id FROM pipe")));
                 // The change of batch pushed 35 kg (the pipe and its pre margin) into the buffer tank, registered on its server.
                 Assert.Matches(@"^3[4-7](\.0+)?$", Assert.Single(ComponentIntakeTests.Query((bufferServer ?? server).Folder, "SELECT amount FROM batch WHERE scaleid = 3")));
