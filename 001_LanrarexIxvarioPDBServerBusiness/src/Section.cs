@@ -201,7 +201,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 			// undefined status code only throws later, when SectionStatus is read.
 			this.sectionStatus=(SECTION_STATUS)sectionstatus;
 			MixtureSiloId=mixtureSiloId;
-			// Assigned to the field directly, so the -1..10 range is only enforced when
+			// Assigned to the field directly, so the FEEDINGVALVE_STATUS check is only enforced when
 			// ValveStatus is read.
 			this.valveStatus=valveStatus;
 			Small=small;
@@ -1109,13 +1109,13 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		public int ValveStatus
 		{
 			get {
-				if((-1 > valveStatus)||(valveStatus > 10))
-				{ throw new DataValidatingException("\nValveStatus property not between 0 and 10.", "Section_ValveStatus");}
+				if(!Enum.IsDefined(typeof(FEEDINGVALVE_STATUS), valveStatus))
+				{ throw new DataValidatingException("\nValveStatus property not a FEEDINGVALVE_STATUS.", "Section_ValveStatus");}
 				return valveStatus;
 			}
 			set {
-				if((-1 > value)||(value > 10))
-				{ throw new DataValidatingException("\nValveStatus set value not between 0 and 10. Value was " + value + ".", "Section_ValveStatus");}
+				if(!Enum.IsDefined(typeof(FEEDINGVALVE_STATUS), value))
+				{ throw new DataValidatingException("\nValveStatus set value not a FEEDINGVALVE_STATUS. Value was " + value + ".", "Section_ValveStatus");}
 				valveStatus = value; }
 		}
 

@@ -42,10 +42,8 @@ namespace Interpreter.Tests
             LiquidFeedingTests.ScaleIO(sql, 23, SCALE_DESCRIPTION.FEEDPUMP_LOW_SPEED_D_OUT, 15006, 2);
             sql.Append("INSERT INTO batch (batchno, scaleid, amount, remotepcid) VALUES (201, 2, 500, 1);\n");
             sql.Append("UPDATE pipe SET pipevolume = 30, presafetymargin = 5, postsafetymargin = 5;\n");
-            // Closed valves, which the residue-free feeding takes; not the same status in both (a section whose pens share
-            // one beyond 10 does not load).
-            sql.AppendFormat("UPDATE pen SET valvestatus = {0} WHERE id = 1;\n", (int)FEEDINGVALVE_STATUS.CLOSED_OK);
-            sql.AppendFormat("UPDATE pen SET valvestatus = {0} WHERE id = 2;\n", (int)FEEDINGVALVE_STATUS.CLOSED_CANCELLED_BY_REQUEST);
+            // Closed valves, which the residue-free feeding takes; section 1 takes its pens' shared status.
+            sql.AppendFormat("UPDATE pen SET valvestatus = {0};\n", (int)FEEDINGVALVE_STATUS.CLOSED_OK);
             sql.Append("INSERT INTO processcontroller (id, name, planttype, fk_farm_id) VALUES (2, 'Buffer', 3, 1);\n");
             // Scales 2 and 3 (the buffer tank, on both servers) with their HARD_ELECTRIC_ACTIVE..ELECTRONIC_SCALE.
             StringBuilder buffer = new StringBuilder("INSERT INTO scale (id, name, maxintank, maxinscale, maxintake) VALUES (3, 'Buffer', 2000, 2000, 2000);\n");
