@@ -36,7 +36,9 @@ namespace SMSGateway.Tests
 					Assert.Equal(new object[] { SubmitPdu }, modem.SentPdus.ToArray());
 
 					modem.Deliver(DeliverPdu);
-					Assert.True(ServerProcess.WaitFor(delegate { return received.Count > 0 && modem.StoredCount == 0; }, 30));
+					// Until the OK of its delete is read the gateway is busy: closing then would queue it again.
+					Assert.True(ServerProcess.WaitFor(delegate { return received.Count > 0 && modem.StoredCount == 0
+						&& ObjectHolder.Instance.CommandListCount == 0 && !ObjectHolder.Instance.IsProcessingCommand; }, 30));
 					SmsMessageIn sms = (SmsMessageIn)received[0];
 					Assert.Equal("+27838890001", sms.PhoneNumber);
 					Assert.Equal("hellohello", sms.Message);
