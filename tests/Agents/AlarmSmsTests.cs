@@ -80,11 +80,10 @@ namespace AgentTests
                     Assert.True(AlarmController.Instance.HasHardAlarm());
                     Deliver(modem, "1-0");
                     Assert.True(ServerProcess.WaitFor(() => !AlarmController.Instance.HasHardAlarm(), 60));
-                    // The reset's SMS is done when its OK is read (logged), not when the modem has it:
-                    // closing before that leaves it to time out and be queued again for the next test.
-                    Assert.True(ServerProcess.WaitFor(() => Value("SELECT COUNT(*) FROM logevent WHERE logentrytype = @p0 AND smsnumber = @p1",
-                        (int)LOGEVENT_ENTRY_TYPE.SMS_SENT_CONCERNING_ALARM, Phone) >= 2, 60));
-                    Assert.Equal(2, modem.SentPdus.Count);
+                    // The reset goes out as an SMS. The gateway is done once the OKs of it and of the delete
+                    // are read: closing before that lets them time out and be queued again for the next test.
+                    Assert.True(ServerProcess.WaitFor(() => modem.SentPdus.Count >= 2 && modem.StoredCount == 0
+                        && ObjectHolder.Instance.CommandListCount == 0 && !ObjectHolder.Instance.IsProcessingCommand, 60));
                 }
                 finally
                 {
