@@ -80,10 +80,8 @@ namespace AgentTests
                     Assert.True(AlarmController.Instance.HasHardAlarm());
                     Deliver(modem, "1-0");
                     Assert.True(ServerProcess.WaitFor(() => !AlarmController.Instance.HasHardAlarm(), 60));
-                    // The reset goes out as an SMS. The gateway is done once the OKs of it and of the delete
-                    // are read: closing before that lets them time out and be queued again for the next test.
-                    Assert.True(ServerProcess.WaitFor(() => modem.SentPdus.Count >= 2 && modem.StoredCount == 0
-                        && ObjectHolder.Instance.CommandListCount == 0 && !ObjectHolder.Instance.IsProcessingCommand, 60));
+                    // The reset goes out as an SMS.
+                    Assert.True(ServerProcess.WaitFor(() => modem.SentPdus.Count >= 2 && SmsGatewayTests.Idle(modem), 60));
                 }
                 finally
                 {

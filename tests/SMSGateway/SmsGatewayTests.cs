@@ -13,6 +13,16 @@ namespace SMSGateway.Tests
 		const string SubmitPdu = "0011000B917238880900F10000AA0AE8329BFD4697D9EC37";
 		const string DeliverPdu = "07917283010010F5040BC87238880900F10000993092516195800AE8329BFD4697D9EC37";
 
+		/// <summary>
+		/// Whether the gateway is done with the modem: nothing stored, nothing queued, no command waiting
+		/// for its OK. A port closed before that lets the command time out and be queued again for the
+		/// next test.
+		/// </summary>
+		internal static bool Idle(GsmModem.Modem modem)
+		{
+			return modem.StoredCount == 0 && ObjectHolder.Instance.CommandListCount == 0 && !ObjectHolder.Instance.IsProcessingCommand;
+		}
+
 		[Fact]
 		public void SendsSmsAsPduAndReceivesOneThroughTheModem()
 		{
@@ -36,9 +46,7 @@ namespace SMSGateway.Tests
 					Assert.Equal(new object[] { SubmitPdu }, modem.SentPdus.ToArray());
 
 					modem.Deliver(DeliverPdu);
-					// Until the OK of its delete is read the gateway is busy: closing then would queue it again.
-					Assert.True(ServerProcess.WaitFor(delegate { return received.Count > 0 && modem.StoredCount == 0
-						&& ObjectHolder.Instance.CommandListCount == 0 && !ObjectHolder.Instance.IsProcessingCommand; }, 30));
+					Assert.True(ServerProcess.WaitFor(delegate { return received.Count > 0 && Idle(modem); }, 30));
 					SmsMessageIn sms = (SmsMessageIn)received[0];
 					Assert.Equal("+27838890001", sms.PhoneNumber);
 					Assert.Equal("hellohello", sms.Message);
