@@ -53,7 +53,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		return logicIOSpeedMiddleOut;
 	  }
 	  set 
-	  { if(logicIOSpeedMiddleOut != null)
+	  { if(value != null)
 		{
 		  if (!(10000 <= value.LogicId && value.LogicId <= 50000))
 		  {
@@ -91,7 +91,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		return logicIOSpeedLowOut;
 	  }
 	  set 
-	  { if(logicIOSpeedLowOut != null)
+	  { if(value != null)
 		{
 		  if (!(10000 <= value.LogicId && value.LogicId <= 50000))
 		  {
@@ -129,7 +129,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		return logicIOSpeedFreqOut;
 	  }
 	  set 
-	  { if(logicIOSpeedFreqOut != null)
+	  { if(value != null)
 		{
 		  if (!(10000 <= value.LogicId && value.LogicId <= 50000))
 		  {
@@ -167,7 +167,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		return logicIOFailIn;
 	  }
 	  set 
-	  { if(logicIOFailIn != null)
+	  { if(value != null)
 		{
 		  if (!(10000 <= value.LogicId && value.LogicId <= 50000))
 		  {
