@@ -265,6 +265,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                 this.Int2, this.Int3, this.Int4, this.Int5,
                 this.ExecuteAtCondition, this.Long1, this.Long2, this.Long3,
                 this.Int6, this.Int7, this.Long4);
+            clonedStep.Time = this.Time;
             return clonedStep;
 
         }
