@@ -145,17 +145,17 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		#endregion
 
 		/// <summary>
-		/// Only one handler is kept: add overwrites it and remove clears it regardless of argument.
+		/// Handlers are combined: add appends the given handler and remove takes out only that handler.
 		/// </summary>
 		public event ListChangedEventHandler ListChanged
 		{
 			add
 			{
-				m_listChangedHandler = value;
+				m_listChangedHandler += value;
 			}
 			remove
 			{
-				m_listChangedHandler = null;
+				m_listChangedHandler -= value;
 			}
 		}
 
