@@ -614,7 +614,12 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 				logOrderId,
 				Convert.ToInt32(sectionsiloFeedhopperRunning),
 				Convert.ToInt32(sectionsiloReturnOutletOpen));
-			// The pulled, delivered and return amounts are not set on the copy and stay at zero.
+			// The pulled, delivered and return amounts are copied as well.
+			RetObj.AmountPulledFromPrimaryMixsiloInKg = this.AmountPulledFromPrimaryMixsiloInKg;
+			RetObj.AmountPulledFromSecondaryMixsiloInKg = this.AmountPulledFromSecondaryMixsiloInKg;
+			RetObj.AmountDeliveredToReceiverInKg = this.AmountDeliveredToReceiverInKg;
+			RetObj.ReturnAmountSetpoint = this.ReturnAmountSetpoint;
+			RetObj.ReturnAmountActual = this.ReturnAmountActual;
 			RetObj.EmptySectionsiloActualTimeInSec = this.EmptySectionsiloActualTimeInSec;
 			RetObj.EmptySectionsiloSetpointTimeInSec = this.EmptySectionsiloSetpointTimeInSec;
 			RetObj.SectionsiloFeedhopperStartTime = this.SectionsiloFeedhopperStartTime;
