@@ -136,12 +136,12 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         }
 
         /// <summary>
-        /// Stores one handler: each add replaces it, and any remove clears it.
+        /// Combines handlers: each add appends one, and each remove detaches only that one.
         /// </summary>
         public event ListChangedEventHandler ListChanged
         {
-            add { m_listChangedHandler = value; }
-            remove { m_listChangedHandler = null; }
+            add { m_listChangedHandler += value; }
+            remove { m_listChangedHandler -= value; }
         }
 
         protected virtual void OnListChanged(ListChangedEventArgs e)
