@@ -136,12 +136,12 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         }
 
         /// <summary>
-        /// One handler at a time: add overwrites and remove nulls it, even for another delegate.
+        /// Handlers are combined: add appends a delegate and remove detaches only the given one.
         /// </summary>
         public event ListChangedEventHandler ListChanged
         {
-            add { m_listChangedHandler = value; }
-            remove { m_listChangedHandler = null; }
+            add { m_listChangedHandler += value; }
+            remove { m_listChangedHandler -= value; }
         }
 
         protected virtual void OnListChanged(ListChangedEventArgs e)
