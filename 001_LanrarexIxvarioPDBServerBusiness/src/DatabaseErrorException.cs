@@ -6,6 +6,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 	/// <summary>
 	/// Raised for database failures; wraps the underlying exception when one is passed.
 	/// </summary>
+	[Serializable]
 	public class DatabaseErrorException : System.Exception, ISerializable
 	{
 		public DatabaseErrorException(string message) : base(message)
