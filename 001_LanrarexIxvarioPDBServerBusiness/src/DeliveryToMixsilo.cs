@@ -8,6 +8,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 	/// One delivery from a scale to a mix silo. There is no parameterless constructor, so it is
 	/// built either from database values or by deserialization.
 	/// </summary>
+	[Serializable]
 	public class DeliveryToMixsilo : ISerializable	
 	{
 		#region Properties
