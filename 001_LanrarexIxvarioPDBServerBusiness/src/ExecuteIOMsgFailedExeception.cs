@@ -6,6 +6,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
     /// <summary>
     /// Summary description for ExecuteIOMsgFailedExeception.
     /// </summary>
+    [Serializable]
     public class ExecuteIOMsgFailedExeception : Exception, ISerializable
     {
         public ExecuteIOMsgFailedExeception(string message) : base(message)
