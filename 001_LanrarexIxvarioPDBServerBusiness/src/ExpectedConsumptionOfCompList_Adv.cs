@@ -136,16 +136,15 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         private ListChangedEventHandler m_listChangedHandler; 
 
         /// <summary>
-        /// Only one handler is held. Adding replaces any earlier one, and removing clears it
-        /// whatever handler is passed. The handler is not serialized, so a deserialized list starts
-        /// with none.
+        /// Handlers are combined, and removing takes out only the handler passed. The handlers are
+        /// not serialized, so a deserialized list starts with none.
         /// </summary>
         public event ListChangedEventHandler ListChanged { 
             add { 
-                m_listChangedHandler = value; 
+                m_listChangedHandler += value; 
             } 
             remove { 
-                m_listChangedHandler = null; 
+                m_listChangedHandler -= value; 
             } 
         } 
 
