@@ -151,10 +151,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 
 		public event System.ComponentModel.ListChangedEventHandler ListChanged
 		{
-			// Only one handler is kept. Adding one replaces whatever was there, and removing any
-			// handler clears it.
-			add		{ m_listChangedHandler = value; }
-			remove	{ m_listChangedHandler = null; }
+			// Every added handler is kept, and removing a handler detaches only that handler.
+			add		{ m_listChangedHandler += value; }
+			remove	{ m_listChangedHandler -= value; }
 		}
 
 		protected virtual void OnListChanged(
