@@ -150,18 +150,17 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		#endregion
 
 		/// <summary>
-		/// Holds one handler only; a second subscriber replaces the first and removal clears it
-		/// whatever is passed.
+		/// Holds any number of handlers; removal takes out only the handler passed.
 		/// </summary>
 		public event ListChangedEventHandler ListChanged
 		{
 			add
 			{
-				m_listChangedHandler = value;
+				m_listChangedHandler += value;
 			}
 			remove
 			{
-				m_listChangedHandler = null;
+				m_listChangedHandler -= value;
 			}
 		}
 
