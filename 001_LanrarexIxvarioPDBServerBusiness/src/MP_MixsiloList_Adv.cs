@@ -136,13 +136,13 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         }
 
         /// <summary>
-        /// Single-handler event: add replaces the stored handler and remove clears it regardless of
-        /// the argument.
+        /// Multicast event: add combines the handler with the stored ones and remove detaches only
+        /// the given handler.
         /// </summary>
         public event ListChangedEventHandler ListChanged
         {
-            add { m_listChangedHandler = value; }
-            remove { m_listChangedHandler = null; }
+            add { m_listChangedHandler += value; }
+            remove { m_listChangedHandler -= value; }
         }
 
         protected virtual void OnListChanged(ListChangedEventArgs e)
