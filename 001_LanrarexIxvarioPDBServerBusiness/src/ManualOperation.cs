@@ -774,6 +774,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 				// DeliveryplantlevelList instance.
 				newEntity.DeliveryplantlevelList								= DeliveryplantlevelList;
 				newEntity.DeliveryplantlevelId									= DeliveryplantlevelId;
+				newEntity.DeliveryplantId										= DeliveryplantId;
 
 				newEntity.FeedhopperAmountInKgPrRound							= FeedhopperAmountInKgPrRound;
 				newEntity.FeedhopperAmountInKgPrMin								= FeedhopperAmountInKgPrMin;
