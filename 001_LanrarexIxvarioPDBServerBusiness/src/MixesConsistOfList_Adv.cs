@@ -133,15 +133,15 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         private ListChangedEventHandler m_listChangedHandler; 
 
         /// <summary>
-        /// Only one subscriber is kept: a second add overwrites the first, and any remove clears
-        /// it. The field is NonSerialized, so no handler is attached after deserialization.
+        /// Every added subscriber is kept, and a remove detaches only the given one.
+        /// The field is NonSerialized, so no handler is attached after deserialization.
         /// </summary>
         public event ListChangedEventHandler ListChanged { 
             add { 
-                m_listChangedHandler = value; 
+                m_listChangedHandler += value; 
             } 
             remove { 
-                m_listChangedHandler = null; 
+                m_listChangedHandler -= value; 
             } 
         } 
 
