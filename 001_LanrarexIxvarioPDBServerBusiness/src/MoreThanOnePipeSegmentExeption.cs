@@ -8,6 +8,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
     /// that has more then one pipe segment and the datalinesegmentnumber 
     /// is -1 (doesnt exist)
     /// </summary>
+    [Serializable]
     public class MoreThanOnePipeSegmentExeption : Exception, ISerializable
     {
         /// <summary>
@@ -43,6 +44,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
     /// <summary>
     /// Carries a message and an optional inner exception for a failed object fetch.
     /// </summary>
+    [Serializable]
     public class GetObjectFailedException : Exception, ISerializable
     {
         public GetObjectFailedException(string message)
