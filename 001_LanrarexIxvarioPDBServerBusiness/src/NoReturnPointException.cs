@@ -8,6 +8,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 	/// <summary>
 	/// Summary description for NoReturnPointException.
 	/// </summary>
+	[Serializable]
 	public class NoReturnPointException : System.Exception, ISerializable
 	{
 		public NoReturnPointException(String message) : base(message)
