@@ -27,7 +27,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// http://msdn2.microsoft.com/en-us/library/aa385466.aspx 
         /// </remarks> 
         /// <returns></returns> 
-        [DllImport("mpr.dll")] 
+        [DllImport("mpr.dll", CharSet = CharSet.Auto)] 
         private static extern int WNetGetUniversalName( 
         string lpLocalPath,         // local drive and path used to make the connection 
         int dwInfoLevel,         // requested information level 
