@@ -8,6 +8,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 	/// <summary>
 	/// Class that represent PersistentParallelOutActivated in the system.
 	/// </summary>
+	[Serializable]
 	public class PersistentParallelOutActivated: ISerializable 
 	{
 		/// <summary>
