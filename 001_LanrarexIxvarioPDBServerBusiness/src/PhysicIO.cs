@@ -107,6 +107,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
             this.IsAllocated=dbIsAllocated;
             this.IsAllocatedByPc=dbIsAllocatedByPc;
             this.IsHeavyThreaded=dbIsHeavyThreaded;
+            this.isInverted=isInverted;
             this.AnalogInMode=analogInMode;
             this.DigitalInMode=digitalInMode;
             this.HeavyThreadedHT=new Hashtable();
@@ -483,7 +484,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// </summary>
         public PhysicIO clone()
         {
-            PhysicIO pho = new PhysicIO(this.Tid, this.PhysicId, this.ExitType, this.FK_IOModule_ID, this.PhysicState, this.IsAllocated,
+            PhysicIO pho = new PhysicIO(this.Tid, this.PhysicId, this.ExitType, this.FK_IOModule_ID, this.RealPhysicState, this.IsAllocated,
                                         this.IsAllocatedByPc, this.IsHeavyThreaded,this.IsInverted,this.AnalogInMode,this.DigitalInMode);
             // An exception while copying the tables is caught here, and the clone is returned with
             // whatever entries were added before it.
