@@ -152,10 +152,10 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 
 		public event System.ComponentModel.ListChangedEventHandler ListChanged
 		{
-			// Only one handler is kept. Adding one replaces the earlier handler, and removing any
-			// handler clears it.
-			add		{ m_listChangedHandler = value; }
-			remove	{ m_listChangedHandler = null; }
+			// Handlers are combined. Adding one keeps the earlier handlers, and removing one
+			// leaves the others subscribed.
+			add		{ m_listChangedHandler += value; }
+			remove	{ m_listChangedHandler -= value; }
 		}
 
 		protected virtual void OnListChanged(
