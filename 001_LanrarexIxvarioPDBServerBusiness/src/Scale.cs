@@ -2162,8 +2162,8 @@ double dbLeakingPipeAlarmLimit, int dbMaxIndicationTime, int dbScalePreRinseTime
 
 
 		/// <summary>
-		/// This reads ActualContentBatch, ScaleContainerBatch and TankContainerBatch without a null
-		/// check, so all three must be set. The constructor without batch arguments leaves them
+		/// This reads ActualContentBatch, ScaleContainerBatch and TankContainerBatch, and shows a
+		/// batch that is not set as null. The constructor without batch arguments leaves them
 		/// null.
 		/// </summary>
 		public override string ToString()
@@ -2175,15 +2175,15 @@ double dbLeakingPipeAlarmLimit, int dbMaxIndicationTime, int dbScalePreRinseTime
 				", PumpStopDelay = " + this.PumpStopDelay + ", ClOffValBfSt = " + this.ClOffValBfSt + ", FlowBalancing = " + this.FlowBalancing + ", FlowActive = " + this.FlowActive + 
 				", FlowHysterese = " + this.FlowHysterese + ", ActualMaxKg = " + this.ActualMaxKg + ", ActualMaxAd = " + this.ActualMaxAd + 
 				", ActualNullAd = " + this.ActualNullAd + ", FK_LogicIO_ID = " + this.FK_LogicIO_ID +  ", ActualContentKg = " + this.ActualContentKg + ", ADSignal = " + this.ADSignal + 
-				", ActualContentBatch.BatchNo = " + this.ActualContentBatch.BatchNo + ", ProgramLine = " + this.ProgramLine + ", FlowSetpoint = " + this.FlowSetpoint + 
+				", ActualContentBatch.BatchNo = " + (this.ActualContentBatch != null ? (object)this.ActualContentBatch.BatchNo : "null") + ", ProgramLine = " + this.ProgramLine + ", FlowSetpoint = " + this.FlowSetpoint + 
 				", FlowActual = " + this.FlowActual + ", AnalogChangeFactor = " + this.AnalogChangeFactor + 
 				", IsActive = " + this.IsActive + ", ScaleWithLoadCell = " + this.ScaleWithLoadCell + ", MaxInScale = " + this.MaxInScale + 
 				", MaxIntake = " + this.MaxIntake + ", LeakingPipeAlarmLimit = " + this.LeakingPipeAlarmLimit + ", MaxIndicationTime = " + this.MaxIndicationTime + 
 				", ScalePreRinseTime = " + this.ScalePreRinseTime + ", ScalePostRinseTime = " + this.ScalePostRinseTime + ", TankPreRinseTime = " + this.TankPreRinseTime + 
 				", TankPostRinseTime = " + this.TankPostRinseTime + ", ScalePostTransferPauseTime = " + this.ScalePostTransferPauseTime + 
 				", TankPostTransferPauseTime = " + this.TankPostTransferPauseTime + ", ScaleRinseFlowRateGPerSec = " + this.ScaleRinseFlowRateGPerSec + 
-				", TankRinseFlowRateGPerSec = " + this.TankRinseFlowRateGPerSec + ", ScaleContainerBatch.BatchNo = " + this.ScaleContainerBatch.BatchNo + 
-				", TankContainerBatch.BatchNo = " + this.TankContainerBatch.BatchNo + ", ScalePostIntakePauseTime = " + this.ScalePostIntakePauseTime;
+				", TankRinseFlowRateGPerSec = " + this.TankRinseFlowRateGPerSec + ", ScaleContainerBatch.BatchNo = " + (this.ScaleContainerBatch != null ? (object)this.ScaleContainerBatch.BatchNo : "null") + 
+				", TankContainerBatch.BatchNo = " + (this.TankContainerBatch != null ? (object)this.TankContainerBatch.BatchNo : "null") + ", ScalePostIntakePauseTime = " + this.ScalePostIntakePauseTime;
 		}
 
 		#endregion		
