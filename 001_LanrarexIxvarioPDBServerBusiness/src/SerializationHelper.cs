@@ -63,7 +63,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 				foreach (SerializationEntry serEntry in info)
 				{
 					PropertyInfo propInfo=curType.GetProperty(serEntry.Name);
-					if (propInfo!=null)
+					if (propInfo!=null && propInfo.CanWrite)
 					{
 						propInfo.SetValue(curObject, serEntry.Value, null); 
 					}
@@ -72,6 +72,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 			catch(Exception ex)
 			{
 				Console.WriteLine(string.Concat(curObject.GetType()," : ",ex.Message,"\n",ex.StackTrace));
+				throw;
 			}
 		}
 
@@ -110,6 +111,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 			catch(Exception ex)
 			{
 				Console.WriteLine(string.Concat(curObject.GetType()," : ",ex.Message,"\n",ex.StackTrace));
+				throw;
 			}
 		}
 	}
