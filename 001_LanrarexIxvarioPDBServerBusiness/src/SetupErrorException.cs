@@ -3,6 +3,7 @@ using System.Runtime.Serialization;
 
 namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 {
+    [Serializable]
     public class SetupErrorException : Exception,ISerializable
     {
         /// <summary>
