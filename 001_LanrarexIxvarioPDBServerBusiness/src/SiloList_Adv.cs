@@ -144,17 +144,17 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		#endregion
 
 		/// <summary>
-		/// Single-listener event: a new subscriber replaces the old one and any removal clears it.
+		/// Multi-listener event: each subscriber is added and removal drops only that subscriber.
 		/// </summary>
 		public event ListChangedEventHandler ListChanged
 		{
 			add
 			{
-				m_listChangedHandler = value;
+				m_listChangedHandler += value;
 			}
 			remove
 			{
-				m_listChangedHandler = null;
+				m_listChangedHandler -= value;
 			}
 		}
 
