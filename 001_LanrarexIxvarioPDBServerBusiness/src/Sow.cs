@@ -413,8 +413,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 					throw new DataValidatingException("Id longer than 6 characters. Value was " + value + ".",
 						"Sow_SowId");
 				}
-				string testStr = value.Trim(GlobalSettings.illegalSowIdCharacters);
-				if(testStr.Length < value.Length) 
+				if(value.IndexOfAny(GlobalSettings.illegalSowIdCharacters) >= 0) 
 				{
 					throw new DataValidatingException("Illegal characters in name. Value was " + value + ".",
 						"Sow_SowId");
