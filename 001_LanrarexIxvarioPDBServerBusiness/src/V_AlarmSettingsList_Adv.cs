@@ -138,13 +138,12 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         }
 
         /// <summary>
-        /// Holds a single handler: a second subscriber replaces the first, and any remove clears
-        /// the handler, whichever delegate is passed.
+        /// Keeps every subscriber; a remove drops only the delegate that is passed.
         /// </summary>
         public event ListChangedEventHandler ListChanged
         {
-            add { m_listChangedHandler = value; }
-            remove { m_listChangedHandler = null; }
+            add { m_listChangedHandler += value; }
+            remove { m_listChangedHandler -= value; }
         }
 
         protected virtual void OnListChanged(ListChangedEventArgs e)
