@@ -91,10 +91,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 
 		public event ListChangedEventHandler ListChanged
 		{
-			// Only one handler is kept at a time. Adding a handler replaces the previous one, and
-			// removing any handler clears it.
-			add { m_listChangedHandler = value; }
-			remove { m_listChangedHandler = null; }
+			// Handlers are combined, so each subscriber is kept until it removes itself.
+			add { m_listChangedHandler += value; }
+			remove { m_listChangedHandler -= value; }
 		}
 
 		protected virtual void OnListChanged(ListChangedEventArgs e)
