@@ -153,18 +153,18 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		#endregion
 
 		/// <summary>
-		/// Keeps only one listener: adding replaces the previous handler and removing clears it
-		/// whatever is passed.
+		/// Several listeners may subscribe; adding appends a handler and removing drops only
+		/// the handler passed.
 		/// </summary>
 		public event ListChangedEventHandler ListChanged
 		{
 			add
 			{
-				m_listChangedHandler = value;
+				m_listChangedHandler += value;
 			}
 			remove
 			{
-				m_listChangedHandler = null;
+				m_listChangedHandler -= value;
 			}
 		}
 
