@@ -222,11 +222,11 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		{
 			add 
 			{ 
-				m_listChangedHandler = value; 
+				m_listChangedHandler += value; 
 			}
 			remove 
 			{ 
-				m_listChangedHandler = null; 
+				m_listChangedHandler -= value; 
 			}
 		}
 		/// <summary>
