@@ -140,19 +140,19 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
     }
 
     /// <summary>
-    /// Only one handler is held: subscribing replaces the previous one, and unsubscribing clears it
-    /// whatever delegate is passed.
+    /// Handlers are combined: subscribing adds to the existing ones, and unsubscribing removes only
+    /// the delegate passed.
     /// </summary>
     [field: NonSerialized]
     public event ListChangedEventHandler ListChanged
     {
       add
       {
-        listChangedHandler = value;
+        listChangedHandler += value;
       }
       remove
       {
-        listChangedHandler = null;
+        listChangedHandler -= value;
       }
     }
     /// <summary>
