@@ -149,11 +149,11 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		/// </summary>
 		public event ListChangedEventHandler ListChanged
 		{
-			// Adding a handler replaces any handler already attached, so only the last subscriber
+			// Adding a handler combines it with any handler already attached, so every subscriber
 			// is notified.
-			add { m_listChangedHandler = value; }
-			// Removing any handler clears the field, whichever delegate is passed.
-			remove { m_listChangedHandler = null; }
+			add { m_listChangedHandler += value; }
+			// Removing a handler detaches only the delegate that is passed.
+			remove { m_listChangedHandler -= value; }
 		}
 
 		/// <summary>
