@@ -130,13 +130,13 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 
 		[NonSerialized] private ListChangedEventHandler m_listChangedHandler;
 		/// <summary>
-		/// Holds one handler only: add replaces it, and remove clears it regardless of the
-		/// argument.
+		/// Holds any number of handlers: add appends the given one, and remove detaches only
+		/// the given one.
 		/// </summary>
 		public event ListChangedEventHandler ListChanged
 		{
-			add {m_listChangedHandler = value;}
-			remove {m_listChangedHandler = null;}
+			add {m_listChangedHandler += value;}
+			remove {m_listChangedHandler -= value;}
 		}
 
 		protected virtual void OnListChanged(ListChangedEventArgs e)
