@@ -152,11 +152,11 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		/// </summary>
 		public event ListChangedEventHandler ListChanged
 		{
-			// Adding a handler replaces any handler already attached, so only the last subscriber
+			// Adding a handler combines it with any handlers already attached, so every subscriber
 			// is notified.
-			add { m_listChangedHandler = value; }
-			// Removing any handler clears the field, whichever delegate is passed.
-			remove { m_listChangedHandler = null; }
+			add { m_listChangedHandler = (ListChangedEventHandler)Delegate.Combine(m_listChangedHandler, value); }
+			// Removing a handler detaches only the delegate that is passed.
+			remove { m_listChangedHandler = (ListChangedEventHandler)Delegate.Remove(m_listChangedHandler, value); }
 		}
 
 		/// <summary>
