@@ -199,9 +199,16 @@ namespace CenterCom
                             
                             default:
                         
-                                // Any other property type is treated as a nested object with its
-                                // own table entry and serialised recursively in place.
-                                byteArray.AddRange(objectToBytes(currentValue));
+                                // Any other property type is treated as a nested object (or an
+                                // array of them) with its own table entry and serialised
+                                // recursively in place.
+                                if(currentValue is System.Array)
+                                {
+                                    foreach(object item in (System.Array)currentValue)
+                                        byteArray.AddRange(objectToBytes(item));
+                                }
+                                else
+                                    byteArray.AddRange(objectToBytes(currentValue));
                                 
                             break;
                         }
@@ -304,13 +311,17 @@ namespace CenterCom
                                 // shared offset.
                                 if(pi.GetValue(obj, null) is System.Array)
                                 {
-                                    object[] values = (object[])pi.GetValue(obj, null);
+                                    System.Array values = (System.Array)pi.GetValue(obj, null);
 
                                     for (int i=0; i<values.Length; i++)
-                                        bytesToObject(values.GetValue(i), bytes, ref offSet);
+                                        values.SetValue(bytesToObject(values.GetValue(i), bytes, ref offSet), i);
                                 }
                                 else
-                                    bytesToObject(pi.GetValue(obj, null), bytes, ref offSet);
+                                {
+                                    object nested = bytesToObject(pi.GetValue(obj, null), bytes, ref offSet);
+                                    if(pi.CanWrite)
+                                        pi.SetValue(obj, nested, null);
+                                }
 
                             break;
                         }
