@@ -174,18 +174,16 @@ namespace CenterCom
 		public bool PortOk
 		{
 			// Probes the link with a small read of SetupCenter from center 1, master room 0. Any
-			// exception gives false; a non-OK answer code still returns true.
+			// exception or non-OK answer code gives false.
 			get
 			{
 				try
 				{
 					// Try to fech data from Center (fast call)
 					SetupCenter content = new SetupCenter();
-					// The returned answer is ignored, so only thrown exceptions count as failure
-					// here.
-					this.FetchData(content, 0, 1);
-					// Indicate success
-					return true;
+					// Any answer other than OK counts as failure here.
+					// Indicate success only on OK
+					return this.FetchData(content, 0, 1) == RECEIVE_ANSWERS.OK;
 				}
 				catch(Exception ex)
 				{
@@ -722,8 +720,8 @@ namespace CenterCom
 		}
 		#region Constructors
 		/// <summary>
-		/// Takes a ready Port and every header byte. The timeout and log are not set here, so they
-		/// keep their default values.
+		/// Takes a ready Port and every header byte. The timeout and log are set as in the default
+		/// constructor.
 		/// </summary>
 		public SerialCom(Port port, byte linkcontrol, byte passl, byte passh, byte reqtype, byte unitl, byte unith, 
 			byte version, byte cmd, byte rxtx, byte addl, byte addh, byte block, byte crcl)
@@ -742,6 +740,8 @@ namespace CenterCom
 			this.addh			= addh;
 			this.block			= block;
 			this.crcl			= crcl;
+			timeout = 500;			// 500 ms
+			log = LogWriter.Instance;
 		}
 		#endregion
 	}
