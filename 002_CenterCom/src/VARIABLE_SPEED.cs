@@ -8,7 +8,7 @@ namespace CenterCom
 	{
 		[System.Runtime.InteropServices.FieldOffset(0)]
 		public byte min;
-		[System.Runtime.InteropServices.FieldOffset(4)]
+		[System.Runtime.InteropServices.FieldOffset(1)]
 		public byte freeze;
 		
 		
