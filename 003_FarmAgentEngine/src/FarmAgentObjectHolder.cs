@@ -180,10 +180,10 @@ namespace FarmAgentEngine
             get
             {
                 int ticks = Environment.TickCount;
-                if (ticks < lastTickCount)
+                if ((uint)ticks < (uint)lastTickCount)
                     tickCountsRolloverCount++;
                 lastTickCount = ticks;
-                return ticks + ((long)int.MaxValue) * tickCountsRolloverCount;
+                return (uint)ticks + ((long)uint.MaxValue + 1) * tickCountsRolloverCount;
             }
         }
 
@@ -477,7 +477,7 @@ namespace FarmAgentEngine
             bool isMe = false;
             string str = GenuineUtility.CurrentRemoteHost.PhysicalAddress.ToString();
             foreach (string s in localIPs)
-                if (str.IndexOf(s) >= 0)
+                if (str == s || str.StartsWith(s + ":"))
                 {
                     isMe = true;
                     break;
@@ -600,7 +600,7 @@ namespace FarmAgentEngine
                                 bool isMeDeeper = false;
                                 string strPDB = pdb.Ip;
                                 foreach (string s in localIPs)
-                                    if (strPDB.IndexOf(s) >= 0)
+                                    if (strPDB == s || strPDB.StartsWith(s + ":"))
                                     {
                                         isMeDeeper = true;
                                         break;
@@ -651,9 +651,12 @@ namespace FarmAgentEngine
                 }
                 foreach (PDBServer p in pdbsToUpdate)
                 {
-                    ptr = new PdbCallerThread(farmName, (IFarmAgentPdbListCallback)localCallbacks[p.Key],CALLBACK_TYPE.SET_FARM_NAME);
-                    Thread callerThread = new Thread(ptr.send);
-                    callerThread.Start();
+                    if (localCallbacks[p.Key] != null)
+                    {
+                        ptr = new PdbCallerThread(farmName, (IFarmAgentPdbListCallback)localCallbacks[p.Key],CALLBACK_TYPE.SET_FARM_NAME);
+                        Thread callerThread = new Thread(ptr.send);
+                        callerThread.Start();
+                    }
                     p.FarmName = farmName;
                 }
                 if (pdbsToUpdate.Count > 0)
