@@ -324,8 +324,13 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                 Convert.ToInt32(sectionsiloFeedhopperRunning),
                 Convert.ToInt32(sectionsiloReturnOutletOpen));
 
-            // These three values are not constructor arguments and are copied after construction.
+            // These values are not constructor arguments and are copied after construction.
             // The owner reference m_list is never copied, so a clone starts outside any list.
+            ret.ReturnAmountSetpoint = this.ReturnAmountSetpoint;
+            ret.ReturnAmountActual = this.ReturnAmountActual;
+            ret.AmountPulledFromPrimaryMixsiloInKg = this.AmountPulledFromPrimaryMixsiloInKg;
+            ret.AmountPulledFromSecondaryMixsiloInKg = this.AmountPulledFromSecondaryMixsiloInKg;
+            ret.AmountDeliveredToReceiverInKg = this.AmountDeliveredToReceiverInKg;
             ret.EmptySectionsiloActualTimeInSec = this.EmptySectionsiloActualTimeInSec;
             ret.EmptySectionsiloSetpointTimeInSec = this.EmptySectionsiloSetpointTimeInSec;
             ret.SectionsiloFeedhopperStartTime = this.SectionsiloFeedhopperStartTime;
