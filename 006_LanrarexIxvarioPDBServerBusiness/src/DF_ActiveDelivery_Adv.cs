@@ -144,18 +144,18 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         }
 
         /// <summary>
-        /// Holds only one handler: a second add replaces the first, and any remove clears it
-        /// whichever handler is passed.
+        /// Holds any number of handlers: each add appends one, and a remove detaches only the
+        /// handler that is passed.
         /// </summary>
         public event ListChangedEventHandler ListChanged
         {
             add
             {
-                m_listChangedHandler = value;
+                m_listChangedHandler += value;
             }
             remove
             {
-                m_listChangedHandler = null;
+                m_listChangedHandler -= value;
             }
         }
 
