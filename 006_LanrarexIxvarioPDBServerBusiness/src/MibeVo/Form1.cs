@@ -250,7 +250,11 @@ namespace MibeVo
 					items[pp.ProgramProcessNumber - 1] = pp.ProgramProcessNumber + " :   " + pp.Name;
 			}
 
-			clbProgramProcess.Items.AddRange(items);
+			foreach (string item in items)
+			{
+				if (item != null)
+					clbProgramProcess.Items.Add(item);
+			}
 			clbProgramProcess.CheckOnClick = true;
 
 		}
@@ -363,7 +367,7 @@ namespace MibeVo
 			{
 				// The shared connection is closed and reopened so later calls start from a fresh
 				// connection. The exception is then passed on to the caller.
-				businessLogicTransaction.Dispose();
+				if (businessLogicTransaction != null) businessLogicTransaction.Dispose();
 				Connection.Instance.closeConnection();
 				Connection.Instance.openConnection();
 				throw e;
