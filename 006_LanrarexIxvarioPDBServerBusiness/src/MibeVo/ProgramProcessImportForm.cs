@@ -301,7 +301,10 @@ namespace MibeVo
 			{
 				// The connection is closed and reopened after a failure so the next transaction
 				// does not start on a connection left in a failed state.
-				myTransaction.Dispose();
+				if (myTransaction != null) 
+				{
+					myTransaction.Dispose();
+				}
 				//reset connection & open new one for next transaction
 				Connection.Instance.closeConnection();
 				Connection.Instance.openConnection();
