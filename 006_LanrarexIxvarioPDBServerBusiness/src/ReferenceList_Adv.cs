@@ -119,18 +119,18 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		}
 
 		/// <summary>
-		/// Holds a single subscriber: a new add replaces the previous handler, and any remove
-		/// clears it, whichever handler is passed.
+		/// Holds any number of subscribers: an add appends the handler, and a remove detaches
+		/// only the handler that is passed.
 		/// </summary>
 		public event ListChangedEventHandler ListChanged
 		{
 			add
 			{
-				m_listChangedHandler = value;
+				m_listChangedHandler += value;
 			}
 			remove
 			{
-				m_listChangedHandler = null;
+				m_listChangedHandler -= value;
 			}
 		}
 
