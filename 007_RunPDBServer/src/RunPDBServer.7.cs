@@ -641,13 +641,15 @@ namespace RunPDBServer
                     }
                     #endregion
 
-                    // The pause is inside the try block. A pass that throws skips the sleep and
-                    // starts again at once, and its exception is dropped without logging.
-                    System.Threading.Thread.Sleep(250);
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    Lanrarex.Ixvario.PDBServer.BusinessComponents.LogToFile.Instance.logALineToFile(ex.Message + "\n" + ex.StackTrace, true);
                 }
+
+                // The pause is outside the try block. A pass that throws is logged and still
+                // waits before the next pass starts.
+                System.Threading.Thread.Sleep(250);
             }
         }
     }
