@@ -219,7 +219,7 @@ namespace SMSGateway
             // In text mode the number goes in the AT+CMGS parameter and the plain text is the
             // body.
             command_Object.CommandList.Add("AT+CMGF=1\r");
-            command_Object.CommandList.Add("at+cmgs=" + recieve_no + "\r");
+            command_Object.CommandList.Add("at+cmgs=\"" + recieve_no + "\"\r");
             command_Object.CommandList.Add(msg);
             command_Object.CommandList.Add(((char)26).ToString());
             int id = ObjectHolder.Instance.AddCommand(command_Object);
