@@ -123,7 +123,7 @@ namespace SMSGateway
 			// For example, storage "SM" gives AT+CPMS="SM","ME","ME".
 			const string pos="\",\"ME\",\"ME\"";
 			
-			new CommandObject(new string[]{pre+storage_number+pos},COMMANDTYPE.SETTINGS);
+			ObjectHolder.Instance.AddCommand(new CommandObject(new string[]{pre+storage_number+pos},COMMANDTYPE.SETTINGS));
 		}
 
 		public static void SendPinStatus()
@@ -151,12 +151,12 @@ namespace SMSGateway
 		
 		public static void SendPin(string pin_code)
 		{
-			new CommandObject(new string[] {"AT+CPIN=\"" + pin_code + "\""},COMMANDTYPE.PIN);
+			ObjectHolder.Instance.AddCommand(new CommandObject(new string[] {"AT+CPIN=\"" + pin_code + "\""},COMMANDTYPE.PIN));
 		}
 		
 		public static void SendRecieveNewSmsInfoFromModem()
 		{
-			new CommandObject(new string[] {"AT+CNMI=2,1"},COMMANDTYPE.RECIEVE_SMS_INFO);
+			ObjectHolder.Instance.AddCommand(new CommandObject(new string[] {"AT+CNMI=2,1"},COMMANDTYPE.RECIEVE_SMS_INFO));
 		}
 		
 		public static CommandObject SendDeleteSmsMsg(string sms_index)
@@ -168,9 +168,9 @@ namespace SMSGateway
 		#region Static methods - used internaly
 		internal static void SendReadSmsFromIndex(string sms_index)
 		{
-			// All three commands sit in one string, so they form a single list entry. For example,
-			// index 17 gives "AT+CSDH=1, AT+CMGF=1, AT+CMGR=17".
-			new CommandObject (new string[]{"AT+CSDH=1, AT+CMGF=1, AT+CMGR=" + sms_index},COMMANDTYPE.SMS_IN);
+			// Each of the three commands is its own list entry. For example,
+			// index 17 gives "AT+CSDH=1", "AT+CMGF=1" and "AT+CMGR=17".
+			ObjectHolder.Instance.AddCommand(new CommandObject (new string[]{"AT+CSDH=1", "AT+CMGF=1", "AT+CMGR=" + sms_index},COMMANDTYPE.SMS_IN));
 		}
 	}
 	#endregion
