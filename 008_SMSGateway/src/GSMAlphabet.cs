@@ -10,7 +10,7 @@ namespace SMSGateway
 		/// <summary>
 		/// A character's position in this string is its 7-bit code; e.g. 'A' sits at 65 (0x41).
 		/// </summary>
-		private static string alphabet = "@£$¥èéùìòÇ\nØø\rÅåÄ_ÖÃËÙÐØÓÈÎ@ÆæßÉ !\"#¤%&'()*+,-./0123456789:;<=>?¡ABCDEFGHIJKLMNOPQRSTUVWXYZÄÖÑÜ§¿abcdefghijklmnopqrstuvwxyzäöñüà";
+		private static string alphabet = "@£$¥èéùìòÇ\nØø\rÅåΔ_ΦÃËÙÐØÓÈÎ@ÆæßÉ !\"#¤%&'()*+,-./0123456789:;<=>?¡ABCDEFGHIJKLMNOPQRSTUVWXYZÄÖÑÜ§¿abcdefghijklmnopqrstuvwxyzäöñüà";
 
 		public const int GSM7BITDEFAULT = 1;
 		
@@ -180,7 +180,6 @@ namespace SMSGateway
 						break;
 					case 'Á':
 					case 'á':
-					case 'Ü':
 						hex += char2Hex('A', charSet);
 						break;
 					case 'â':		
@@ -192,32 +191,27 @@ namespace SMSGateway
 						hex += char2Hex('Ã',charSet);
 						break;
 					case 'Ä':
-					case 'ä':
 								
 						hex += char2Hex('Ä',charSet);
 						break;
-					case 'Å':
-					case 'å':
 					case 'Ý':
 						hex += char2Hex('E',charSet);
 						break;
 					case 'Æ':
 					case 'æ':
-						hex += char2Hex('Z',charSet);
+						hex += char2Hex(text[i],charSet);
 						break;
-					case 'Ç':
 					case 'ç':
 					case 'Þ':
 						hex += char2Hex('H',charSet);
 						break;
 					case 'È':
-					case 'è':
 						hex += char2Hex('È',charSet);
 						break;
 					case 'É':
 					case 'é':
 					case 'ß':
-						hex += char2Hex('I',charSet);
+						hex += char2Hex(text[i],charSet);
 						break;
 					case 'ê':
 					case 'Ê':
@@ -227,7 +221,6 @@ namespace SMSGateway
 					case 'ë':
 						hex += char2Hex('Ë',charSet);
 						break;
-					case 'ì':
 					case 'Ì':
 						hex += char2Hex('M',charSet);
 						break;
@@ -241,7 +234,6 @@ namespace SMSGateway
 						break;
 					case 'Ï':
 					case 'ï':
-					case 'ü':
 						hex += char2Hex('O',charSet);
 						break;
 					case 'Ð': 
@@ -250,11 +242,10 @@ namespace SMSGateway
 						break;
 					case 'ñ':
 					case 'Ñ':
-						hex += char2Hex('P',charSet);
+						hex += char2Hex(text[i],charSet);
 						break;
 					case 'Ó':
 					case 'ó':
-					case 'ò':
 						hex += char2Hex('Ó',charSet);
 						break;
 					case 'ô':
@@ -267,18 +258,15 @@ namespace SMSGateway
 						hex += char2Hex('Y',charSet);
 						break;
 					case 'Ö':
-					case 'ö':
 						hex += char2Hex('Ö',charSet);
 						break;
 					case '×':
 						hex += char2Hex('X',charSet);
 						break;
 					case 'Ø':
-					case 'ø':
 						hex += char2Hex('Ø',charSet);
 						break;
 					case 'Ù':
-					case 'ù':
 					case 'þ':
 						hex += char2Hex('Ù',charSet);
 						break;
@@ -306,8 +294,8 @@ namespace SMSGateway
 
 				if(number == 0x1B) // ESCAPE
 				{
-					i++;
-					txt += hex2ExtChar(number, charSet);
+					i += 2;
+					txt += hex2ExtChar(Convert.ToInt32(text.Substring(i, 2), 16), charSet);
 				}
 				else
 				{
