@@ -127,6 +127,7 @@ namespace SMSGateway
 
 		protected void OnRxLine(string s)
 		{			
+			bool replyFinished=false;
 			try
 			{
 			
@@ -141,6 +142,7 @@ namespace SMSGateway
 					if (s.StartsWith("OK") || s.StartsWith("ERROR") || s.StartsWith("\nOK") || s.StartsWith("\nERROR")) 
 					{
 						timeOutTimer.Enabled=false;
+						replyFinished=true;
 
 						bool status=false;
 						if (s.StartsWith("OK") || s.StartsWith("\nOK"))
@@ -192,6 +194,8 @@ namespace SMSGateway
 		catch(Exception e)
 		{
 			Console.WriteLine(e.StackTrace);
+			if (replyFinished)
+				ObjectHolder.Instance.IsProcessingCommand=false;
 		}
 	}
 
