@@ -71,7 +71,13 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessComponents
             catch (Exception exception)
             {
                 LogToFile.Instance.logALineToFile(exception.Message + "\n" + exception.StackTrace, true);
-                this.pollAnalogIn(this.logicalId, 0);
+                try
+                {
+                    this.pollAnalogIn(this.logicalId, 0);
+                }
+                catch (StopProgramLineException)
+                {
+                }
                 this.scale.AdSignalMill = 0;
                 this.scale.ActualMillPowerConsumption = 0.0;
             }
@@ -178,7 +184,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessComponents
         /// <summary>
         /// This keeps cutting the intake by one step per round, down to 0, and holds the mill
         /// output at 120. It leaves only when the reading falls below the maximum or the stop flag
-        /// ends it with StopProgramLineException. The normal mill speed is restored only on that
+        /// ends it with StopProgramLineException. The normal mill speed is restored on either
         /// exit.
         /// </summary>
         public void boostMill()
@@ -202,6 +208,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessComponents
                 {
                     if (!this.continueAdjusting)
                     {
+                        this.setAnalogOut(this.scale.MillObj.LogicIOSpeedFreqOut.LogicId, ((EquipmentList)this.component.EquipmentListHT[this.scale.Id]).MillSpeedAnalog);
                         throw new StopProgramLineException("continueAdjusting == false");
                     }
                     System.Threading.Thread.Sleep(100);
