@@ -125,9 +125,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessComponents
                            if (arrayInt[1] > 0)//has dependence
                            {
                                arrayDependInt = (int[])m_allocationTableHT[arrayInt[1]];
-                               // Any nonzero holder of the dependence blocks, including this same
-                               // allocater.
-                               if (arrayDependInt[2] > 0) //dependence being used
+                               // Any other nonzero holder of the dependence blocks; this same
+                               // allocater does not.
+                               if (arrayDependInt[2] > 0 && arrayDependInt[2] != allocaterId) //dependence being used
                                {
                                    notAvailable = true;
                                    LogToFile.Instance.logALineToFile("Logical Id: " + logicalId + " already allocated", true);
