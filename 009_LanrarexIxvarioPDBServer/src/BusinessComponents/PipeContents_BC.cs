@@ -95,7 +95,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessComponents
                 {
                     if (updatedPipe.Id == tempPipe.PrevPipeId)  // Clone already in list
                     {
-                        tempPipe = (Pipe)PipeHolder.Instance.getPipe(tempPipe.NextPipeId).EntityObject;
+                        tempPipe = (Pipe)PipeHolder.Instance.getPipe(tempPipe.PrevPipeId).EntityObject;
                         pipeInUpdatedList = updatedPipe;
                         foundTempPipeInUpdatedList = true;
 
@@ -1005,7 +1005,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessComponents
         /// </summary>
         private double addBatchContentsToBatch(Batch newBatch, double newBatchAmount, Batch batchContents, double batchContentsAmount, double newBatchFermPercent, out double updatedNewBatchFermPercent)
         {
-            updatedNewBatchFermPercent = 0.0d;
+            updatedNewBatchFermPercent = newBatchFermPercent;
             // A zero amount adds nothing and returns the running amount as given.
             if (batchContentsAmount == 0.0d)
             {
