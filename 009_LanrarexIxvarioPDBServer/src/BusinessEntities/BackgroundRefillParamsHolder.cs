@@ -190,10 +190,13 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                         if (item.Id != backgroundRefillParams.Id && item.BackgroundRefillType == backgroundRefillParams.BackgroundRefillType)
                         {
                             // Section bounds are inclusive. The time checks below run only when
-                            // the new range's From or To falls inside an existing range.
+                            // the new range's From or To falls inside an existing range, or the
+                            // new range encloses the existing one.
                             if (backgroundRefillParams.SectionFrom >= item.SectionFrom && backgroundRefillParams.SectionFrom <= item.SectionTo
                                 ||
-                                 backgroundRefillParams.SectionTo >= item.SectionFrom && backgroundRefillParams.SectionTo <= item.SectionTo)
+                                 backgroundRefillParams.SectionTo >= item.SectionFrom && backgroundRefillParams.SectionTo <= item.SectionTo
+                                ||
+                                 item.SectionFrom >= backgroundRefillParams.SectionFrom && item.SectionFrom <= backgroundRefillParams.SectionTo)
                             {
                                 // Both windows are placed on today's date using only hour and
                                 // minute, so only the time of day is compared. Example: Time 23:00
@@ -218,7 +221,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                                     inResult.ErrorCode = ERROR_CODE.RESTRICTION_BACKGROUND_REFILL_TIME_CLHASH;
                                     return inResult;
                                 }
-                                else if (start.Ticks > existingStart.Ticks && start.Ticks < existingEnd.Ticks || end.Ticks > existingStart.Ticks && end.Ticks < existingEnd.Ticks)
+                                else if (start.Ticks >= existingStart.Ticks && start.Ticks < existingEnd.Ticks || end.Ticks > existingStart.Ticks && end.Ticks < existingEnd.Ticks)
                                 {
                                     inResult.setResult(false, null);
                                     inResult.ErrorCode = ERROR_CODE.RESTRICTION_BACKGROUND_REFILL_TIME_CLHASH;
@@ -290,7 +293,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                         {
                             if (backgroundRefillParams.SectionFrom >= item.SectionFrom && backgroundRefillParams.SectionFrom <= item.SectionTo
                                 ||
-                                 backgroundRefillParams.SectionTo >= item.SectionFrom && backgroundRefillParams.SectionTo <= item.SectionTo)
+                                 backgroundRefillParams.SectionTo >= item.SectionFrom && backgroundRefillParams.SectionTo <= item.SectionTo
+                                ||
+                                 item.SectionFrom >= backgroundRefillParams.SectionFrom && item.SectionFrom <= backgroundRefillParams.SectionTo)
                             {
                                 DateTime start = new DateTime(newTime.Year, newTime.Month, newTime.Day, backgroundRefillParams.Time.Hour, backgroundRefillParams.Time.Minute, 0);
                                 DateTime end = start.AddMinutes(backgroundRefillParams.MaxTime);
@@ -309,7 +314,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                                     res.ErrorCode = ERROR_CODE.RESTRICTION_BACKGROUND_REFILL_TIME_CLHASH;
                                     return res;
                                 }
-                                else if (start.Ticks > existingStart.Ticks && start.Ticks < existingEnd.Ticks || end.Ticks > existingStart.Ticks && end.Ticks < existingEnd.Ticks)
+                                else if (start.Ticks >= existingStart.Ticks && start.Ticks < existingEnd.Ticks || end.Ticks > existingStart.Ticks && end.Ticks < existingEnd.Ticks)
                                 {
                                     res.setResult(false, null);
                                     res.ErrorCode = ERROR_CODE.RESTRICTION_BACKGROUND_REFILL_TIME_CLHASH;
