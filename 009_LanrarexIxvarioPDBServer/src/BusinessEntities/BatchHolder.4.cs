@@ -55,6 +55,14 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
             // and log records are built here.
             if (((Silo)silo).PcId != 0 && ((Silo)silo).PcId != ProcessControllerHolder.Instance.ThisMachine.Id)
             {
+               // A transfer id that is already registered returns success before the remote
+               // controller is asked again.
+               if (TransferIdHolder.Instance.checkTransferId(localTransferId))
+               {
+                  c.setResult(true, localTransferId);
+                  return c;
+               }
+
                // The remote controller registers the draw itself. A failed reply ends the call
                // before anything local is changed.
                ReturnRemoteRegTransferFromMixsilo returnMsg = (ReturnRemoteRegTransferFromMixsilo)PDBServiceAgent.Instance.sendMsg(new RemoteRegTransferFromMixsilo(mixsiloId, transferedAmountKg, mixsiloTransferId), ((Silo)silo).PcId);
@@ -96,14 +104,17 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                   {
                      // A transfer id that is already registered means this transfer was booked
                      // before. The call returns success with the same id and changes nothing, so a
-                     // repeated call cannot count the feed twice. In this branch the check runs
-                     // only after the remote controller has already been asked to register its
-                     // draw.
+                     // repeated call cannot count the feed twice. The same check also runs before
+                     // the remote controller is asked to register its draw.
                      if (TransferIdHolder.Instance.checkTransferId(localTransferId))
                      {
                         c.setResult(true, localTransferId);
                         return c;
                      }
+
+                     newTransferId = new TransferId();
+                     newTransferId.Id = localTransferId;
+                     newTransferId.TimeStamp = DateTime.Now;
 
                      // On the remote path the whole transfer is booked against this single batch.
                      // The local silo's batch lists are never touched and transferedBatchConsistOf
