@@ -42,7 +42,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                 {
                     // Slot 0 is never filled and stays null, so the array index is the scale
                     // number. Every loop over this array starts at 1 for that reason.
-                    manualOperations = new ManualOperation[6];
+                    manualOperations = new ManualOperation[((ScaleList)ScaleHolder.Instance.getAllScales().EntityObject).List.Count];
                     // This covers scale numbers 1 up to one less than the scale list count. The
                     // first entry of the scale list gets no operation.
                     for (int i = 1; i < ((ScaleList)ScaleHolder.Instance.getAllScales().EntityObject).List.Count; i++)
