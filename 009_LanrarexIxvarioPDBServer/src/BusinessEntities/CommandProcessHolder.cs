@@ -428,6 +428,11 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                 // The blockout step's Int1 is used as the id of the process whose delivery steps
                 // are reserved, and its Int2 as the first step number to read there.
                 CommandProcess reCommandProcess = CommandProcessHolder.Instance.getCommandProcess(blockOutPortNo);
+                if (reCommandProcess == null)
+                {
+                    LogToFile.Instance.logALineToFile("Blockout process not found: CommandProcessId : " + blockOutPortNo, true);
+                    return;
+                }
 
                 int outFillPortN = 0;
                 ArrayList deliveryEquipmentNumbersAL = new ArrayList();
