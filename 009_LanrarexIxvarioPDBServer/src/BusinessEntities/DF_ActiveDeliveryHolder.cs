@@ -475,9 +475,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                                 {
 
                                     MP_Mixsilo mixsilo = (MP_Mixsilo)MP_MixsiloHolder.Instance.getMixsilo(ad.FeedhopperId).EntityObject;
-                                    // This reuses the feedhopper set earlier in this pass. If the
-                                    // branches above did not set it, the value comes from a
-                                    // previous delivery or pass.
+                                    // The feedhopper of this delivery is fetched here, so the
+                                    // value never comes from a previous delivery or pass.
+                                    feedhopper = (DF_Feedhopper)DF_FeedhopperHolder.Instance.getFeedhopper(ad.FeedhopperId, ad.DeliveryPlantId).EntityObject;
                                     double amountInKgDeliveredPrDiscByFeedhopper = feedhopper.AmountInKgPrMin / deliveryPlant.SpeedInDiscPrMin;
                                     
                                     // The setpoint is set once, when it is still zero or less. It
