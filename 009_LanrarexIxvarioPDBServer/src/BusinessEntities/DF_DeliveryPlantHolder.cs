@@ -728,7 +728,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 
                 try
                 {
-                    DF_DeliveryPlant plant = (DF_DeliveryPlant)getDeliveryPlant(1).EntityObject;
+                    DF_DeliveryPlant plant = (DF_DeliveryPlant)getDeliveryPlant(2).EntityObject;
                     ViewLogicPhysicIOs logicPhysicIO = new ViewLogicPhysicIOs();
 
                     #region m_liDeliveryPlantTwo;
