@@ -213,9 +213,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                         inResult.ErrorCode = ERROR_CODE.IOMODULID_ALREADY_USED;
                         return inResult;
                     }
-                    ioModul.PhysicIoHT = identifyPhysicIO(ioModul.ModulType, ioModul.Id);
                     try
                     {
+                        ioModul.PhysicIoHT = identifyPhysicIO(ioModul.ModulType, ioModul.Id);
                         // Write to the database
                         ioModul = insertStatement.insertIOModule(ioModul);
                         // Insert new IOModule and PhysicIO to the internal Holder to be traceable
@@ -380,6 +380,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                     }
                     catch (Exception)
                     {
+                        throw;
                     }
                 }
             }
@@ -431,6 +432,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                                 {
                                     inResult.setResult(false, null);
                                     inResult.ErrorCode = ERROR_CODE.DELETION_ERROR;
+                                    return inResult;
                                 }
                             }
 
