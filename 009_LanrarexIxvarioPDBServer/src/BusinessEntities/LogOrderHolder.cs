@@ -694,7 +694,11 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                     logOrderHT.Clear();
 
                     //load logorders corresponding to the database
-                    loadLogOrders();
+                    if (!loadLogOrders())
+                    {
+                        LogToFile.Instance.logALineToFile("cleanupLogOrder: reload of log orders failed.", true);
+                        return false;
+                    }
 
                     //Handle cleanup in the GUI
                     GuiHelperComponent.Instance.cleanupLogOrders();
@@ -1313,7 +1317,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                 }
 
                 orderBatch.DeliveryDate = DateTime.Now;
-                Result result = this.insertLogOrder(orderBatch, newLogOrder, new LogEvent(), transferId);
+                Result result = orderBatch.BatchConsistOfHT.Count == 0
+                    ? this.insertLogOrderMillPlant(orderBatch, newLogOrder, new LogEvent(), transferId)
+                    : this.insertLogOrder(orderBatch, newLogOrder, new LogEvent(), transferId);
 
                 if (result.Succeed == true)
                 {
