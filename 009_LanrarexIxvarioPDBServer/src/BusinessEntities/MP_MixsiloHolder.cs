@@ -592,11 +592,13 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                 IComparer batchCompare = new Batch();
                 ArrayList logBatchAL = new ArrayList();
 
-                // There is no clone() here, unlike the draw methods. The changes below to
-                // ActualContentKg and the batch lists are made on what getMixsilo returns, and the
-                // catch further down does not undo them. An unknown mixsiloId fails on the next
-                // line, outside the try, so the exception leaves the method.
-                MP_Mixsilo cloneSilo = (MP_Mixsilo)Instance.getMixsilo(mixsiloId).EntityObject;
+                // As in the draw methods, the changes below to ActualContentKg and the batch lists
+                // are made on a clone with its own lists, so the stored mixsilo only changes when
+                // the "mixsilo" entry is applied. An unknown mixsiloId fails on the next line,
+                // outside the try, so the exception leaves the method.
+                MP_Mixsilo cloneSilo = ((MP_Mixsilo)Instance.getMixsilo(mixsiloId).EntityObject).clone();
+                cloneSilo.BatchAL = new ArrayList(cloneSilo.BatchAL);
+                cloneSilo.AllBatchesAL = new ArrayList(cloneSilo.AllBatchesAL);
 
                 // SiloId takes the mixsilo's Id, not its MixsiloId. loadMixsilos finds a batch's
                 // mixsilo at key SiloId - 100, so Id has to stay MixsiloId + 100 for the batch to
@@ -1225,6 +1227,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 
                 transferBatch = MixFunctions.Instance.calcAverageAnalysisValuesForBatch(transferBatch);
 
+                Result drawResult = result;
                 result = BatchHolder.Instance.insertVirtualComponentBatch(transferBatch);
 
                 // cloneSilo and section are still clones at this point, so returning here leaves
@@ -1234,6 +1237,10 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                     return result;
                 }
 
+                if(drawResult.ExtraMessage == RESULT_EXTRA_MESSAGE.T_MIXSILO_EMPTY)
+                {
+                    result.ExtraMessage = drawResult.ExtraMessage;
+                }
                 transferBatch = (Batch)result.EntityObject;
 
                 // B_2_2.4 (5) BatchConsistOf 
