@@ -360,6 +360,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 						{
 							Component component = (Component)ComponentHolder.Instance.getComponent(mixesConsistOf.FK_Component_ID).EntityObject;
 							Silo silo = (Silo)SiloHolder.Instance.getSilo(component.FK_Silo_ID).EntityObject ;
+							batch = null ;
 							if(silo.BatchAL.Count >0)
 							{
 								batch = (Batch)silo.BatchAL[0];
@@ -521,7 +522,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 				}
 				LogEvent logEvent = null ;
 				// A UserId of -1 produces no log event.
-				if(inResult.Login.UserId != -1)
+				if(inResult.Login != null && inResult.Login.UserId != -1)
 				{
 					logEvent = LogEventHolder.Instance.generateLogEvent(oldMixesConsistOf, newMixesConsistOf, inResult.Login.UserId) ;
 				}
