@@ -310,6 +310,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                 try
                 {
                     this.deleteStatement.cleanupAllPersistentParallelOutActivated();
+                    this.persistentParallelOutActivatedHT.Clear();
                 }
                 catch (Exception ex)
                 {
