@@ -360,10 +360,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                         // keeps its own.
                         if (section2.Day >= 0)
                             newObject.Days = section2.Day;
-                        // Convert.ToInt32 rounds half to even, so a section weight of 42.5 becomes
-                        // 42 on every pen and 43.5 becomes 44.
+                        // The section weight is copied to every pen as it is, fraction included.
                         if (section2.Weight >= 0)
-                            newObject.Weight = System.Convert.ToInt32(section2.Weight);
+                            newObject.Weight = section2.Weight;
                         // Weight and age are kept in step one direction at a time. A changed
                         // weight with unchanged days derives the age here, and the next block
                         // derives the weight from a changed age with unchanged weight. If this
@@ -521,6 +520,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                 {
                     LogicIO newLogicIO;
                     PhysicIO newPhysicIO;
+                    try
+                    {
 
                     newLogicIO = (LogicIO)(LogicalToPhysicalHolder.Instance.getLogicIO(11800 + section.Id).EntityObject);
                     newPhysicIO = (PhysicIO)(LogicalToPhysicalHolder.Instance.getPhysicIOWithTid(newLogicIO.FK_PhysicIO_tID).EntityObject);
@@ -565,6 +566,11 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                     newLogicIO = (LogicIO)(LogicalToPhysicalHolder.Instance.getLogicIO(26900 + section.Id).EntityObject);
                     newPhysicIO = (PhysicIO)(LogicalToPhysicalHolder.Instance.getPhysicIOWithTid(newLogicIO.FK_PhysicIO_tID).EntityObject);
                     LogicalToPhysicalHolder.Instance.updateLogicPhysicIOState(newPhysicIO, newLogicIO, true, section.Id, section.Name);
+                    }
+                    catch (Exception exception)
+                    {
+                        LogToFile.Instance.logALineToFile(exception.Message + ", " + exception.StackTrace, true);
+                    }
                 }
             }
             ChangeThreadPriority_BC.Instance.leavingCriticalCalculation();
