@@ -77,7 +77,14 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
         public void cleanUpHardAlarm(IAsyncResult res)
         {
             HardAlarmObserver hardAlarmObservers = (HardAlarmObserver)res.AsyncState;
-            hardAlarmObservers.EndInvoke(res);
+            try
+            {
+                hardAlarmObservers.EndInvoke(res);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine(e.Message);
+            }
         }
 
         public void notifyHardAlarmObservers(HardAlarm hardAlarm)
@@ -119,7 +126,14 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
         public void cleanUpHardAlarmReset(IAsyncResult res)
         {
             HardAlarmResetObserver hardAlarmResetObserver = (HardAlarmResetObserver)res.AsyncState;
-            hardAlarmResetObserver.EndInvoke(res);
+            try
+            {
+                hardAlarmResetObserver.EndInvoke(res);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine(e.Message);
+            }
         }
 
         public void subscribeSoftAlarm(IAlarmObserver softAlarmObserver)
@@ -161,13 +175,27 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
         public void cleanUpSoftAlarm(IAsyncResult res)
         {
             SoftAlarmObserver softAlarmObservers = (SoftAlarmObserver)res.AsyncState;
-            softAlarmObservers.EndInvoke(res);
+            try
+            {
+                softAlarmObservers.EndInvoke(res);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine(e.Message);
+            }
         }
 
         public void cleanUpSoftAlarmReset(IAsyncResult res)
         {
             SoftAlarmResetObserver softAlarmResetObservers = (SoftAlarmResetObserver)res.AsyncState;
-            softAlarmResetObservers.EndInvoke(res);
+            try
+            {
+                softAlarmResetObservers.EndInvoke(res);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine(e.Message);
+            }
         }
 
         #endregion
