@@ -174,7 +174,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 
             this.lastTickCount = currentTickCount;
 
-            return currentTickCount + int.MaxValue * this.tickCountsRolloverCount;
+            return currentTickCount + 4294967296L * this.tickCountsRolloverCount;
         }
 
         #endregion Milliseconds
