@@ -76,8 +76,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                         if (m_currentCheck >= m_noOfCheckBeforeFlowCanBeCalculated)
                         {
                             // The queue stays at this length, so each later tick compares the
-                            // newest sample with one taken N-1 ticks earlier. With N = 4 and 3000
-                            // ms, that is 9 s of flow.
+                            // newest sample with one taken N-1 ticks earlier. With N = 5 and 3000
+                            // ms, that is 12 s of flow.
                             m_oldContent = (double)m_scaleResultsNeededForFlowCalculation.Dequeue();
                             m_log.logALineToFile("Current flow: " + (m_currentContent - m_oldContent) + " needed flow: " + m_minFlowInAmountPrFlowInterval, false);
                             // A falling weight gives a negative flow and also counts as too
@@ -275,8 +275,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
         private int calculateNoOfCheckNeededBeforeCalculation(int flowIntervalInSec, int checkIntervalInMsec) 
         {
             // Rounded up so the compared window is never shorter than asked for. For example, 10 s
-            // with 3000 ms checks gives ceil(3.33) = 4.
-            return (int)(Math.Ceiling(((double)(flowIntervalInSec * 1000))/checkIntervalInMsec)); // we need to add them in a queue
+            // with 3000 ms checks gives ceil(3.33) + 1 = 5.
+            return (int)(Math.Ceiling(((double)(flowIntervalInSec * 1000))/checkIntervalInMsec)) + 1; // we need to add them in a queue
         }
 
         /// <summary>
