@@ -637,14 +637,16 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                         // saved.
                         throw new Exception("Failed to send order for receiver id " + receiverId);
                     }
-                    updatePen(receiverId, mixture);
+                    if (Receiver == DF_DELIVERY_FOR.PEN)
+                        updatePen(receiverId, mixture);
                     break;
                 case DF_MIXTYPE.MULTIPHASE_MIX:
                     if (!sendOrderForMultiphaseIntake(amount, receiverId, Receiver, mixId1, mixId2, MPPercent1, MPPercent2, out doesAnActiveDryFeedOrderExist))
                     {
                         throw new Exception("Failed to send order for receiver id " + receiverId);
                     }
-                    updatePen(receiverId, mixId1);
+                    if (Receiver == DF_DELIVERY_FOR.PEN)
+                        updatePen(receiverId, mixId1);
                     break;
             }
         }
@@ -715,6 +717,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                             // The id is cleared only after the plant accepted the batch, so the
                             // next batch gets a fresh transfer id.
                             PersistentTransferId = 0;
+                            PersistentNoOfOrderSplitSend += 1;
                             PersistentProgramLineStateObject_update = PersistentProgramLineStateObject;
                         }
 
@@ -1035,14 +1038,16 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                     }
                     // The pen keeps the curve's mixture even when an alternative silo delivered
                     // it.
-                    updatePen(receiverId, mixture);
+                    if (Receiver == DF_DELIVERY_FOR.PEN)
+                        updatePen(receiverId, mixture);
                     break;
                 case DF_MIXTYPE.MULTIPHASE_MIX:
                     if (!sendOrderForMultiphaseMixSiloDelivery(amount, receiverId, Receiver, mixId1, mixId2, MPPercent1, MPPercent2, out doesAnActiveDryFeedOrderExist))
                     {
                         throw new Exception("Failed to send order for receiver id " + receiverId);
                     }
-                    updatePen(receiverId, mixId1);
+                    if (Receiver == DF_DELIVERY_FOR.PEN)
+                        updatePen(receiverId, mixId1);
                     break;
             }
         }
