@@ -886,11 +886,11 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 {
                     tmpAD.SecondaryFeedhopperDiscCounterValueAtFeedhopperStop = ((DF_PulseCounter) DF_PulseCounterHolder.Instance.getPulseCounter(tmpAD.DeliveryPlantId,tmpAD.SecondaryFeedhopperId).EntityObject).PulseCount;
                 }
-                // For SINGLE, the plant stop value is taken, and the delivery marked stopped, only
-                // once both primary and secondary stop values are positive. For MULTIPLE it is
+                // For MULTIPLE, the plant stop value is taken, and the delivery marked stopped, only
+                // once both primary and secondary stop values are positive. For SINGLE it is
                 // taken on every stop call, ending at the last one. A positive plant stop value
                 // moves the overflow check in checkPulseCounters to its after-stop case.
-                if(tmpAD.DeliveryType == DF_MIXTYPE.SINGLE)
+                if(tmpAD.DeliveryType == DF_MIXTYPE.MULTIPLE)
                 {
                     if(tmpAD.PrimaryFeedhopperDiscCounterValueAtFeedhopperStop > 0 && tmpAD.SecondaryFeedhopperDiscCounterValueAtFeedhopperStop > 0)
                     {
@@ -898,7 +898,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                         tmpAD.FeedhopperRunning = false;
                     }
                 }
-                else if(tmpAD.DeliveryType == DF_MIXTYPE.MULTIPLE)
+                else if(tmpAD.DeliveryType == DF_MIXTYPE.SINGLE)
                 {
                     tmpAD.DeliveryPlantDiscCounterValueAtFeedhopperStop = ((DF_PulseCounter) DF_PulseCounterHolder.Instance.getPulseCounter(tmpAD.DeliveryPlantId,0).EntityObject).PulseCount;
                     tmpAD.FeedhopperRunning = false;
