@@ -276,9 +276,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                     m_PersistentProgramLineState.State = Convert.ToInt32(DATABASE_CLEANUP_STATE.CLEANUP_DONE);
                     updatePersistentProgramLineState();
                 }
-
-                // Return to normal thread priority
-                ChangeThreadPriority_BC.Instance.leavingCriticalCalculation();
             }
             catch (Exception)
             {
@@ -290,6 +287,11 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                     0
                     ));
                 return false;
+            }
+            finally
+            {
+                // Return to normal thread priority
+                ChangeThreadPriority_BC.Instance.leavingCriticalCalculation();
             }
 
             return true;
