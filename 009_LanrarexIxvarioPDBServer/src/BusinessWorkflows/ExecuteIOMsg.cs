@@ -233,9 +233,10 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                             this.logToFile("After wait..", false);
                         }
 
-                        // Overwrites the value set by the CAN callbacks, so the result returned is
-                        // that of the remote step.
-                        this.ioOperationSucceed = this.executeRemote(remoteMsg);
+                        // Combines the value set by the CAN callbacks with that of the remote step,
+                        // so the result returned is true only when both succeeded.
+                        bool localSucceeded = localMsg.MessagesAL.Count == 0 || this.ioOperationSucceed;
+                        this.ioOperationSucceed = this.executeRemote(remoteMsg) && localSucceeded;
                         this.logToFile("executeRemote done: " + this.ioOperationSucceed, false);
                     }
                     else
@@ -350,7 +351,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                     }
 
 
-                    this.ioOperationSucceed = this.executeRemote(remoteMsg);
+                    bool localSucceeded = localMsg.MessagesAL.Count == 0 || this.ioOperationSucceed;
+                    this.ioOperationSucceed = this.executeRemote(remoteMsg) && localSucceeded;
                     this.logToFile("executeRemote done: " + this.ioOperationSucceed, false);
                     this.logToFile("Done Execute(HA)..", true);
                     return this.ioOperationSucceed;
@@ -433,9 +435,12 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 
             if (remoteIOMsgsHT.Count > 0)
             {
-                foreach (IODataMessage o in ((IOMsg)remoteIOMsgsHT[remoteNode]).MessagesAL)
+                foreach (IOMsg remoteIOMsg in remoteIOMsgsHT.Values)
                 {
-                    msg.MessagesAL.Remove(o);
+                    foreach (IODataMessage o in remoteIOMsg.MessagesAL)
+                    {
+                        msg.MessagesAL.Remove(o);
+                    }
                 }
             }
 
@@ -557,8 +562,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 	                            if (PDBServiceAgent.Instance.executeIOMsg(ioMsgOnPC, ioMsgOnPC.AtPcId))
 	                            {
 	                                this.logToFile("Was executed", false);
-	                                IOServiceInterface.Instance.logicalUnitChanged(this.convertFromRemoteToLocale(ioMsgOnPC));
-	                                RemoteEquipmentWatchDog.Instance.updateRemoteActivated(ioMsgOnPC.AtPcId, ioMsgOnPC);
+	                                IOMsg localeMsg = this.convertFromRemoteToLocale((IOMsg)ioMsgOnPC.clone());
+	                                IOServiceInterface.Instance.logicalUnitChanged(localeMsg);
+	                                RemoteEquipmentWatchDog.Instance.updateRemoteActivated(ioMsgOnPC.AtPcId, localeMsg);
 	                            }
 	                            else
 	                            {
@@ -639,9 +645,10 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                         {
                             if (PDBServiceAgent.Instance.executeIOMsg(stoppedIOMsgOnPC, stoppedIOMsgOnPC.AtPcId))
                             {
-                                IOServiceInterface.Instance.logicalUnitChanged(stoppedIOMsgOnPC);
+                                IOMsg localeMsg = this.convertFromRemoteToLocale(stoppedIOMsgOnPC.clone());
+                                IOServiceInterface.Instance.logicalUnitChanged(localeMsg);
                                 RemoteEquipmentWatchDog.Instance.updateRemoteActivated(
-                                    stoppedIOMsgOnPC.AtPcId, stoppedIOMsgOnPC);
+                                    stoppedIOMsgOnPC.AtPcId, localeMsg);
                             }
                         }
                         else
