@@ -347,52 +347,52 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 						// Subscriptions are one-shot: the list is cleared right after firing. A
 						// handler that subscribes again to the same event from inside its callback
 						// is cleared too, because the lock is re-entrant on the same thread.
-						CanEvent1(this, new CANEventArgs(eventId));
+						if (CanEvent1 != null) CanEvent1(this, new CANEventArgs(eventId));
 						CanEvent1 = null;
 						break;
 
 					case 2:
-						CanEvent2(this, new CANEventArgs(eventId));
+						if (CanEvent2 != null) CanEvent2(this, new CANEventArgs(eventId));
 						CanEvent2 = null;
 						break;
 
 					case 3:
-						CanEvent3(this, new CANEventArgs(eventId));
+						if (CanEvent3 != null) CanEvent3(this, new CANEventArgs(eventId));
 						CanEvent3 = null;
 						break;
 
 					case 4:
-						CanEvent4(this, new CANEventArgs(eventId));
+						if (CanEvent4 != null) CanEvent4(this, new CANEventArgs(eventId));
 						CanEvent4 = null;
 						break;
 
 					case 5:
-						CanEvent5(this, new CANEventArgs(eventId));
+						if (CanEvent5 != null) CanEvent5(this, new CANEventArgs(eventId));
 						CanEvent5 = null;
 						break;
 
 					case 6:
-						CanEvent6(this, new CANEventArgs(eventId));
+						if (CanEvent6 != null) CanEvent6(this, new CANEventArgs(eventId));
 						CanEvent6 = null;
 						break;
 
 					case 7:
-						CanEvent7(this, new CANEventArgs(eventId));
+						if (CanEvent7 != null) CanEvent7(this, new CANEventArgs(eventId));
 						CanEvent7 = null;
 						break;
 
 					case 8:
-						CanEvent8(this, new CANEventArgs(eventId));
+						if (CanEvent8 != null) CanEvent8(this, new CANEventArgs(eventId));
 						CanEvent8 = null;
 						break;
 
 					case 9:
-						CanEvent9(this, new CANEventArgs(eventId));
+						if (CanEvent9 != null) CanEvent9(this, new CANEventArgs(eventId));
 						CanEvent9 = null;
 						break;
 
 					case 10:
-						CanEvent10(this, new CANEventArgs(eventId));
+						if (CanEvent10 != null) CanEvent10(this, new CANEventArgs(eventId));
 						CanEvent10 = null;
 						break;
 						
