@@ -30,11 +30,14 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows {
         }
 
         public void createKeepAliveObserver(IOMsg msg) {
-            keepAliveClients.Add(new KeepAliveClient(msg.FromPcId, msg, DateTime.Now));
+            lock(keepAliveClients) {
+                keepAliveClients.Add(new KeepAliveClient(msg.FromPcId, msg, DateTime.Now));
+            }
         }
 
         public void updateKeepAlive(int PCId) {
             Console.WriteLine("KeepAlive renewed : PCId = " + PCId + " DateTime : " + DateTime.Now.ToLongTimeString());
+            lock(keepAliveClients) {
             for(int i = 0; i < keepAliveClients.Count; i++) {
                 KeepAliveClient client = (KeepAliveClient)keepAliveClients[i];
                 // Entries are added without a duplicate check, so every entry with this PCId is
@@ -45,6 +48,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows {
                     Console.WriteLine("Time now : " + DateTime.Now.ToLongTimeString());
                     client.LastKeepAlive = DateTime.Now;
                 }
+            }
             }
         }
 
@@ -65,8 +69,10 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows {
 
         private void keepAliveThread() {
             while(true) {
-                if(keepAliveClients.Count > 0) {
-                    checkKeepAlive();
+                lock(keepAliveClients) {
+                    if(keepAliveClients.Count > 0) {
+                        checkKeepAlive();
+                    }
                 }
                 Thread.Sleep(1000);
             }
