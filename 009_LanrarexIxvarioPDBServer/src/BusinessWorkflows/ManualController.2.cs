@@ -110,7 +110,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                     {
                         troughSensorIOMsg = PenEquipment_BC.Instance.addFeedingValveMix2(m_manualOperation.PenNo, false, troughSensorIOMsg);
                     }
-                    feedingIOMsg = PenEquipment_BC.Instance.addFeedingValveMix1(m_manualOperation.PenNo, true, troughSensorIOMsg);
+                    feedingIOMsg = PenEquipment_BC.Instance.addFeedingValveMix1(m_manualOperation.PenNo, true, feedingIOMsg);
                     break;
 
                 case VALVE_TROUGH_SENSOR_ACT.ACTIVATED_FEEDING_VALVE_TROUGH_SENSOR_MIX_2:
@@ -126,7 +126,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                     {
                         troughSensorIOMsg = PenEquipment_BC.Instance.addFeedingValveMix1(m_manualOperation.PenNo, false, troughSensorIOMsg);
                     }
-                    feedingIOMsg = PenEquipment_BC.Instance.addFeedingValveMix2(m_manualOperation.PenNo, true, troughSensorIOMsg);
+                    feedingIOMsg = PenEquipment_BC.Instance.addFeedingValveMix2(m_manualOperation.PenNo, true, feedingIOMsg);
                     break;
             }
 
