@@ -121,8 +121,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 }
                 else
                 {
-                    // The feedhopper did not start, so no timing is stored and only the output is
-                    // reset.
+                    // The feedhopper did not start, so no timing is stored; the output is reset and
+                    // the taring flag is cleared.
                     msg = new IOMsg();
                     msg.Id = UniqueIdCreater.Instance.getUniqueId();
                     dataMessage = new IODataMessage();
@@ -136,6 +136,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                     {
                         throw new StopProgramLineException("HardAlarm created");
                     }
+
+                    m_manualOperation.TaringFeedhopper = false;
+                    updateClients();
                 }
             }
             catch (StopProgramLineException)
