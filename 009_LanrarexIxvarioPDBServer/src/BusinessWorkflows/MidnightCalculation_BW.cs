@@ -72,12 +72,15 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 {
                     // The method may be interrupted by MidnightCalculation_BW.stopExecuting.
                     if (calculationPaused)
+                    {
+                        succeed = false;
                         break;
+                    }
                     pen = originalPen.clone();
 
-                    // Int1 of -1 lets every pen through. Otherwise the pen whose id was recorded
-                    // last is included again, along with all higher ids.
-                    if (pen.Id >= startPen || m_PersistentProgramLineState.Int1 == -1)
+                    // Int1 of -1 lets every pen through. Otherwise only pens with ids above the
+                    // one recorded last are included.
+                    if (pen.Id > startPen || m_PersistentProgramLineState.Int1 == -1)
                     {
                         // Pens with Section_Id 0 are skipped and not aged.
                         if (pen.Section_Id != 0)
@@ -206,12 +209,15 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 {
                     // The method may be interrupted by MidnightCalculation_BW.stopExecuting.
                     if (calculationPaused)
+                    {
+                        succeed = false;
                         break;
+                    }
                     mixes = originalMixes.clone();
 
-                    // The same resume rule as for pens applies: the last recorded mix id is
-                    // included again.
-                    if (mixes.MixId >= startMix || m_PersistentProgramLineState.Int1 == -1)
+                    // The same resume rule as for pens applies: only mix ids above the last
+                    // recorded one are included.
+                    if (mixes.MixId > startMix || m_PersistentProgramLineState.Int1 == -1)
                     {
                         m_PersistentProgramLineState.Int2 = mixes.ProteinSickDays;
                         m_PersistentProgramLineState.Int3 = mixes.ProteinRegulation;
@@ -226,6 +232,11 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                         mixes.DailyUseOfMix = mixes.UseSinceLastMidnightCalculation;
                         mixes.UseSinceLastMidnightCalculation = 0;
                         MixesHolder.Instance.updateMixes(new Result(new ClientLogin(), mixes));
+                    }
+                    else
+                    {
+                        // Calculated before a breakdown, so a resume after the last mix succeeds.
+                        succeed = true;
                     }
                 }
                 if (succeed)
@@ -349,7 +360,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                         if (SiloHolder.Instance.calculateAllSilos())
                         {
                             // The pen pass left Int1 at -1. Setting it to 0 makes the mix pass
-                            // start from mix id 0 and lets Int1 track mixes from then on.
+                            // take every mix id above 0 and lets Int1 track mixes from then on.
                             m_PersistentProgramLineState.Int1 = 0;
                             if (calculateAllMixes(m_PersistentProgramLineState.Int1))
                             {
@@ -434,7 +445,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 {
                     if (calculateAllPens(m_PersistentProgramLineState.Int1))
                     {
-                        // The mix pass must start from mix id 0, not from the last pen id.
+                        // The mix pass must take every mix id above 0, not start from the last pen id.
                         m_PersistentProgramLineState.Int1 = 0;
                     }
                     else
