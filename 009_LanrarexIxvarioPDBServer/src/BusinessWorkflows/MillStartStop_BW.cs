@@ -83,6 +83,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                     if (stopDigitalMill(scaleId))
                     {
                         //wait for things to stop before restarting mill
+                        currentDigitalMillSpeed = MILL_SPEED.MILL_STOPPED;
 
                         Thread.Sleep(PAUSE_BEFORE_RESTART_MILL_TIME_IN_MILLISECONDS);
                     }
@@ -249,6 +250,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             catch (System.Exception ex)
             {
                 System.Console.WriteLine(ex.Message);
+                stoppedTheMill = false;
             }
 
             return stoppedTheMill;
@@ -280,6 +282,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             catch (System.Exception ex)
             {
                 System.Console.WriteLine(ex.Message);
+                stoppedTheMill = false;
             }
 
             return stoppedTheMill;
