@@ -21,6 +21,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             if (mixture_ == null)
             {
                 System.Console.WriteLine("Mixture don't exist....returning 0.0");
+                ChangeThreadPriority_BC.Instance.leavingCriticalCalculation();
                 return 0.0;
             }
 
@@ -186,6 +187,10 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                                                     totalValueOfMix += batch.Ana_v_3 * obj1.ComponentAmount;
                                                     totalFeedingAmount += obj1.ComponentAmount;
                                                     break;
+                                                case CURVE_QUANTITY_AMOUNT.PRICE:
+                                                    totalValueOfMix += batch.Price * obj1.ComponentAmount;
+                                                    totalFeedingAmount += obj1.ComponentAmount;
+                                                    break;
                                             }
                                         }
 
@@ -209,6 +214,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                                 else
                                 {
                                     m_log.logALineToFile("Analysis values for mix (" + mixture_.Name + ") is missing or 0.", true);
+                                    ChangeThreadPriority_BC.Instance.leavingCriticalCalculation();
                                     return 0.0;
                                 }
 
@@ -266,6 +272,11 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                                                 totalValueOfMix += batch.Ana_v_3 * obj1.ComponentAmount;
                                                 totalFeedingAmount += obj1.ComponentAmount;
                                             }
+                                            else if (curve.QuantityAmount == CURVE_QUANTITY_AMOUNT.PRICE)
+                                            {
+                                                totalValueOfMix += batch.Price * obj1.ComponentAmount;
+                                                totalFeedingAmount += obj1.ComponentAmount;
+                                            }
                                         }
                                     }
 
@@ -287,6 +298,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                                 else
                                 {
                                     m_log.logALineToFile("Analysis values for mix (" + mixture_.Name + ") is missing or 0.", true);
+                                    ChangeThreadPriority_BC.Instance.leavingCriticalCalculation();
                                     return 0.0;
                                 }
 
@@ -586,8 +598,11 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 			{
 				tempVal = (double)ie.Value;
 
-				// Every key in the table must be in the batch, since a missing key yields null and
-				// throws here. The component loses its percent share of the fermented grain, e.g.
+				if (resultBatch.BatchConsistOfHT[ie.Key] == null)
+					continue;
+
+				// Keys missing from the batch are skipped. The component loses its percent share
+				// of the fermented grain, e.g.
 				// 25 percent of 30 is 7.5, and never goes below 0.
 				if (((BatchConsistOf)resultBatch.BatchConsistOfHT[ie.Key]).ComponentAmount > tempVal * restFermentedAmount / 100)
 				{
