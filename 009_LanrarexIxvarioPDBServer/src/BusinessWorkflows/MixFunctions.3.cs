@@ -248,6 +248,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 // calcNeededAmountForResidueFree. It is fetched again for every pipe group.
                 double shoveLeveranceStart = ((SystemSettings)SystemSettingsHolder.Instance.getSystemSetting(LIQUID_SYSTEM_SETTINGS.DENSITET).EntityObject).DoubleValue;
 
+                if (lastPipeWithFeeding == 0)
+                    continue; //No feeding in this group
                 Pipe lastPipeObj = (Pipe)PipeHolder.Instance.getPipe(lastPipeWithFeeding).EntityObject;
                 double totalVol, flowVol;
                 totalVol = lastPipeObj.PipeVolume;
