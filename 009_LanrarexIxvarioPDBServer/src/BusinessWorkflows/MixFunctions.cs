@@ -67,6 +67,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 			{
 				// ERROR!!!!
 				// should not exist!!!
+				ChangeThreadPriority_BC.Instance.leavingCriticalCalculation();
 				throw new Exception("Pen was not set");
 
 			}
@@ -76,6 +77,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 		    if (curveId == 0 ||
 			        (theCurve = (Curve)CurveHolder.Instance.getCurve(curveId).EntityObject) == null)
 			{
+				ChangeThreadPriority_BC.Instance.leavingCriticalCalculation();
 				m_log.logALineToFile("Curve " + curveId + " did not exist for the current pen",true);
 				return;	
 			}
@@ -239,7 +241,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 							// Two mixes are blended only when the lower point has a mix and its
 							// mix for this intake differs from the upper point's; otherwise the
 							// lower point's Mix1 is given alone at 100%.
-							if (mix != null && setMixFromCurve(intakeNumber, KGcp1).MixId != setMixFromCurve(intakeNumber, cp).MixId)
+							if (mix != null && setMixFromCurve(intakeNumber, cp) != null && setMixFromCurve(intakeNumber, KGcp1).MixId != setMixFromCurve(intakeNumber, cp).MixId)
 							{
 						
 								// The lower mix fades out as the pen nears the next point.
@@ -360,7 +362,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 						else
 						{
 							mix = this.setMixFromCurve(intakeNumber, KGcp1);
-							if (mix != null && setMixFromCurve(intakeNumber, KGcp1).MixId != setMixFromCurve(intakeNumber, cp).MixId)
+							if (mix != null && setMixFromCurve(intakeNumber, cp) != null && setMixFromCurve(intakeNumber, KGcp1).MixId != setMixFromCurve(intakeNumber, cp).MixId)
 							{
 						
 								MPMix1Percent = ((cp.Weight - pen.Weight) * 100) / (cp.Weight - KGcp1.Weight);
@@ -462,6 +464,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 		    if (curveId == 0 ||
 			        (theCurve = (Curve)CurveHolder.Instance.getCurve(curveId).EntityObject) == null)
 			{
+				ChangeThreadPriority_BC.Instance.leavingCriticalCalculation();
 				m_log.logALineToFile("Curve " + curveId + " did not exist for the current pen",true);
 				return;
 			}
