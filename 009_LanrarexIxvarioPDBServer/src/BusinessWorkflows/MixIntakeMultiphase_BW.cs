@@ -1451,7 +1451,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                         newBcOfComponent.FK_Component_ID = currentComponent.Id;
 
                         // A component with a nonzero amount in both the normal and the mirror mix
-                        // makes Add throw ArgumentException.
+                        // is sent only once.
                         syncbatch.BatchConsistOfHT.Add(currentComponent.Id, newBcOfComponent);
                     }
                 }
@@ -1490,7 +1490,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                             newBcOfComponent = new BatchConsistOf();
                             newBcOfComponent.FK_Component_ID = currentComponent.Id;
 
-                            syncbatch.BatchConsistOfHT.Add(currentComponent.Id, newBcOfComponent);
+                            syncbatch.BatchConsistOfHT[currentComponent.Id] = newBcOfComponent;
                         }
                     }
                 }
