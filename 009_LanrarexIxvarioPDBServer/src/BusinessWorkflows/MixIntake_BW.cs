@@ -416,6 +416,11 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                         // With PREPARATIONTYPE.ALL, all preparation outputs are switched on before
                         // dosing, and the elapsed time is then counted to shorten each component's
                         // preparation time.
+                        if (m_prepComponentTimer != null)
+                        {
+                            m_prepComponentTimer.Dispose();
+                        }
+                        m_timeGoneSincePrepStart = 0;
                         currentIOMsg = createIOMsgForStartingAllPreperationEquipment(decompositionBatch);
                         // Reset counter for knowing how long the component preparation has active.
                         m_prepComponentTimer = new System.Threading.Timer(new TimerCallback(updatePrepComponentTime), null, 1000, 1000);
@@ -2470,7 +2475,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             }
             // Inserting changes mix is called the first time such an update is done, so it ensures that
             // if a reset is done, then the change of mix is not done again. (it shouldn't be done).
-            if (PersistentChangeMixIntankState != 1)
+            if (PersistentChangeMixIntankState < 1)
             {
                 PersistentChangeMixIntankState = 1;
                 // Insert new mix with remote ifMix id or from Mixprogramline or order
