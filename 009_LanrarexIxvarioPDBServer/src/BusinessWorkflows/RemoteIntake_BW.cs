@@ -38,6 +38,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             // The starting state comes from the persisted freeze state. After a breakdown this
             // lands in the case matching the step that was interrupted.
             m_state = (COMPONENTINTAKE)m_freezeState.State;
+            // The start weight of an interrupted intake comes back with it (Double1).
+            m_startWeight = m_freezeState.Double1;
 
             try
             {
@@ -114,14 +116,14 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                                 ReferenceHolder.Instance.setReference(100 + remotePc, m_freezeState);
 
                                 stateChanged(COMPONENTINTAKE.STATE_WFD_ORDER_DELIVERY_FINISHED);
-                                goto case COMPONENTINTAKE.STATE_WFR_REMOTE_INTAKE_FINISHED;
+                                break;
 
                             // Resuming after the remote PC reported done: its done flag is cleared
                             // first, so it is not taken as a new ready signal.
                             case COMPONENTINTAKE.STATE_WFR_REMOTE_INTAKE_FINISHED:
                                 clearRemoteRef(remotePc);
                                 registerRemoteIntake(remoteOrderId, remotePc, localeScale, percentOfMix1, percentOfMix2, mixId, mixId1, mixId2, fermpercent);
-                                goto case COMPONENTINTAKE.STATE_RFA_REGISTER_INTAKE;
+                                goto case COMPONENTINTAKE.STATE_RFA_MIXES_UPDATED;
 
                             case COMPONENTINTAKE.STATE_RFA_FERMS_INSERTED:
                                 registerRemoteIntake(remoteOrderId, remotePc, localeScale, percentOfMix1, percentOfMix2, mixId, mixId1, mixId2, fermpercent);
@@ -241,7 +243,11 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
         {
             bool isStopped = false;
 
-            registerStartWeight(localeScale);
+            // When resuming in the waiting state, executeRemoteIntake has read the start weight back.
+            if (m_state != COMPONENTINTAKE.STATE_LFA_WAIT_REMOTE_INTAKE)
+            {
+                registerStartWeight(localeScale);
+            }
 
             stateChanged(COMPONENTINTAKE.STATE_LFA_WAIT_REMOTE_INTAKE);
 
