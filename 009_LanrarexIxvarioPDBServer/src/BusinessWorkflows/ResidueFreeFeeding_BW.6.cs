@@ -247,7 +247,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             catch (RemotePDBServerOfflineException re)
             {
                 AlarmController.Instance.systemHardAlarm(new HardAlarm(UniqueIdCreater.Instance.getUniqueId(), HARD_ALARM_TYPE.SYSTEM_ALARM,
-                    HARD_ALARM_DESCRIPTION.COMMUNICATION_TO_REMOTE_PDBSERVER_FAILED, m_scale.Id, HARD_ALARM_STATUS.ON, Clock.Instance.getTime(), ProgramClock.Instance.getTime(),
+                    HARD_ALARM_DESCRIPTION.COMMUNICATION_TO_REMOTE_PDBSERVER_FAILED, (m_scale != null ? m_scale.Id : 0), HARD_ALARM_STATUS.ON, Clock.Instance.getTime(), ProgramClock.Instance.getTime(),
                     0, re.Pcid, 0, 0, 0, 0, 0));
             }
             catch (Exception e)
@@ -255,7 +255,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 LogToFile.Instance.logALineToFile(e.Message, true);
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
                 AlarmController.Instance.systemHardAlarm(new HardAlarm(UniqueIdCreater.Instance.getUniqueId(), HARD_ALARM_TYPE.SYSTEM_ALARM,
-                    HARD_ALARM_DESCRIPTION.PROGRAM_CRASHED, m_scale.Id, HARD_ALARM_STATUS.ON, Clock.Instance.getTime(),
+                    HARD_ALARM_DESCRIPTION.PROGRAM_CRASHED, (m_scale != null ? m_scale.Id : 0), HARD_ALARM_STATUS.ON, Clock.Instance.getTime(),
                     ProgramClock.Instance.getTime(), 0, 0, 0, 0, 0, 0, 0));
             }
         }
