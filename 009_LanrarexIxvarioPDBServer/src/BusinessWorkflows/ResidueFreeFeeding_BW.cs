@@ -392,13 +392,14 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             stateChanged(DISTRIBUTION_STATE.OPENMIXVALVE);
 
             ResidueFreeFeeding residueFreeFeeding = (ResidueFreeFeeding)programline;
+            m_residualQuantityPriority = residueFreeFeeding.ResidualQuantityPriority;
 
             switch (residueFreeFeeding.FeedDistributionType)
             {
                 case FEED_DISTRIBUTION_TYPE.PENBATCH:
 
-                    // RESIDUAL_QUANTITY_PRIORITY.ONE is only ever set here, never cleared. Once
-                    // set, it stays for later runs on this instance.
+                    // The priority is taken from the program line on every run, so a value from an
+                    // earlier run does not carry over.
                     if (residueFreeFeeding.ResidualQuantityPriority == RESIDUAL_QUANTITY_PRIORITY.ONE)
                     {
                         m_residualQuantityPriority = RESIDUAL_QUANTITY_PRIORITY.ONE;
@@ -702,13 +703,13 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 }
                 catch (NullReferenceException)
                 {
-                    // The alarm offers the stop-process button. The loop still goes on to the next
-                    // lines for this pen afterwards.
+                    // The alarm offers the stop-process button. The loop then goes on to the next
+                    // pen.
                     createHardAlarm(HARD_ALARM_TYPE.SCALE
                                 , HARD_ALARM_DESCRIPTION.PENNOTCONNECTEDTOPIPE
                                 , m_scale.Id, 0
                                 , HARD_ALARM_DESCRIPTION_ENUM.BUTTON_STOPPROCESS);
-
+                    continue;
                 }
                 if (!pipesAL.ContainsKey(pipe.Id))
                 {
