@@ -165,6 +165,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 // The cast throws if the line is not a Return. Like every other error here, it is
                 // only written to the console.
                 this.m_return = (Return)programLine;
+                m_endProgramProcess = false;
                 performReturn();
             }
             catch (Exception ex)
