@@ -410,7 +410,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             }
             catch (Exception e)
             {
-                AlarmController.Instance.systemHardAlarm(new HardAlarm(UniqueIdCreater.Instance.getUniqueId(), HARD_ALARM_TYPE.HARD_ALARM_TYPE_DATABASE_ERROR, HARD_ALARM_DESCRIPTION.DATABASE_ERROR, this.m_programLine.ScaleId, HARD_ALARM_STATUS.HARD_ALARM_STATUS_NOT_RESET, ProgramClock.Instance.getTime(), Clock.Instance.getTime(), 0, 0, 0, 0, 0, 0, 0));
+                AlarmController.Instance.systemHardAlarm(new HardAlarm(UniqueIdCreater.Instance.getUniqueId(), HARD_ALARM_TYPE.HARD_ALARM_TYPE_DATABASE_ERROR, HARD_ALARM_DESCRIPTION.DATABASE_ERROR, this.m_programLine != null ? this.m_programLine.ScaleId : 0, HARD_ALARM_STATUS.HARD_ALARM_STATUS_NOT_RESET, ProgramClock.Instance.getTime(), Clock.Instance.getTime(), 0, 0, 0, 0, 0, 0, 0));
                 LogToFile.Instance.logALineToFile(e.Message, true);
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
             }
