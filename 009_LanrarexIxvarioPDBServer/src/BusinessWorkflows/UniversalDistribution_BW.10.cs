@@ -579,7 +579,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                         else if (softAlarm.ScaleId == m_scaleMix2.Id)
                         {
                             clearEventOnCan(2);
-                            iodatamsg.LogicalId = m_activeFeedingPenData.FeedingValveToPen.LogicIOOnesForMix1Out;
+                            iodatamsg.LogicalId = m_activeFeedingPenData.FeedingValveToPen.LogicIOOnesForMix2Out;
 
                         }
                         
