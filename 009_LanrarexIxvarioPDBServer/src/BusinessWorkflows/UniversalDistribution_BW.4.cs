@@ -509,6 +509,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows {
                                     m_programLine.ScaleId, 
                                     0, 
                                     HARD_ALARM_DESCRIPTION_ENUM.TO_PENS_PROBLEM_WHEN_USING_NONLINKED_PIPE);
+                    ProgramInterpreter.Instance.stopFeedDistribution(m_scale.Id);
+                    throw new StopProgramLineException("hard alarm created");
                 }
                 else {
                     // Every pipe in the set must be a logical pipe of this physical pipe.
@@ -521,6 +523,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows {
                                     m_programLine.ScaleId,
                                     0,
                                     HARD_ALARM_DESCRIPTION_ENUM.TO_PENS_PROBLEM_WHEN_USING_NONLINKED_PIPE);
+                            ProgramInterpreter.Instance.stopFeedDistribution(m_scale.Id);
+                            throw new StopProgramLineException("hard alarm created");
                         }
                     }
                 }
