@@ -257,12 +257,12 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                     // On a stop, the weight already taken is added to the persisted totals so the
                     // next run lowers its threshold accordingly. The afterflow is added only once
                     // the amount taken exceeds it.
-                    double amountMix1 = mix1ActualContentKg - m_scale.ActualContentKg;
+                    double amountMix1 = mix1ActualContentKg - m_scaleMix1.ActualContentKg;
                     if (amountMix1 > m_primaryAfterflow)
                     {
                         amountMix1 += m_primaryAfterflow;
                     }
-                    double amountMix2 = mix2ActualContentKg - m_scale2.ActualContentKg;
+                    double amountMix2 = mix2ActualContentKg - m_scaleMix2.ActualContentKg;
                     if (amountMix2 > m_secondaryAfterflow)
                     {
                         amountMix2 += m_secondaryAfterflow;
