@@ -27,7 +27,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                     m_pausePeriodeDone = false;
                     // Pause time is in seconds and the timer takes milliseconds, for example 5 s
                     // becomes 5000 ms.
-                    m_pausePeriodeTimer = new System.Timers.Timer(m_pauseTimeBetweenFeedingValve * 1000);
+                    m_pausePeriodeTimer = new System.Timers.Timer();
+                    if (m_pauseTimeBetweenFeedingValve > 0) { m_pausePeriodeTimer.Interval = m_pauseTimeBetweenFeedingValve * 1000; }
                     // The timer fires only once per pause.
                     m_pausePeriodeTimer.AutoReset = false;
                     m_pausePeriodeTimer.Elapsed += new ElapsedEventHandler(m_pausePeriodeTimer_Elapsed);
