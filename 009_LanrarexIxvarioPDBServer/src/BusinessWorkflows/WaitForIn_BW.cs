@@ -286,7 +286,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             {
                 LogToFile.Instance.logALineToFile(e.Message, true);
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
-                createHardAlarm(m_programLine.ScaleId, HARD_ALARM_TYPE.TECHNICAL, HARD_ALARM_DESCRIPTION.UNEXPECTED_EXCEPTION, 0, 0, 0, 0, 0, 0);
+                createHardAlarm(m_programLine != null ? m_programLine.ScaleId : 0, HARD_ALARM_TYPE.TECHNICAL, HARD_ALARM_DESCRIPTION.UNEXPECTED_EXCEPTION, 0, 0, 0, 0, 0, 0);
             }
         }
 
