@@ -139,7 +139,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 
 		public string DbOldPassword
 		{
-			get { return DbOldPassword; }
+			get { return password; }
 		}
 
 		public string Dialect
@@ -283,8 +283,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 						LogToFile.Instance.logALineToFile(e.Message,true);
 						// The rollback and reconnect leave the next caller on a fresh connection
 						// before the error is rethrown.
-						myTransaction.Rollback();
-						myTransaction.Dispose();
+						if(myTransaction != null) myTransaction.Rollback();
+						if(myTransaction != null) myTransaction.Dispose();
 						closeConnection();
 						openConnection();
 						throw e;
@@ -358,8 +358,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 						LogToFile.Instance.logALineToSQLlog("This SQL-statement WAS NOT saved in the database: " + statementLogged, false);
 					}
 					
-					myTransaction.Rollback();
-					myTransaction.Dispose();
+					if(myTransaction != null) myTransaction.Rollback();
+					if(myTransaction != null) myTransaction.Dispose();
 					closeConnection();
 					openConnection();
 					
