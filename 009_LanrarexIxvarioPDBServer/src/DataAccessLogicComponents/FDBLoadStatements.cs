@@ -92,7 +92,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 				// and reopened, so the next load starts on a fresh connection. The exception is
 				// then passed on to the caller, and no partial list is returned.
 				LogToFile.Instance.logALineToFile(e.StackTrace, true);
-				trans.Dispose();
+				if (trans != null) trans.Dispose();
 				Connection.Instance.closeConnection();
 				Connection.Instance.openConnection();
 				throw e;
@@ -148,7 +148,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 			catch(Exception e)
 			{
 				LogToFile.Instance.logALineToFile(e.StackTrace, true);
-				trans.Dispose();
+				if (trans != null) trans.Dispose();
 				Connection.Instance.closeConnection();
 				Connection.Instance.openConnection();
 				throw e;
@@ -214,7 +214,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 			catch(Exception e)
 			{
 				LogToFile.Instance.logALineToFile(e.StackTrace, true);
-				trans.Dispose();
+				if (trans != null) trans.Dispose();
 				Connection.Instance.closeConnection();
 				Connection.Instance.openConnection();
 				throw e;
@@ -279,7 +279,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 			catch(Exception e)
 			{
 				LogToFile.Instance.logALineToFile(e.StackTrace, true);
-				trans.Dispose();
+				if (trans != null) trans.Dispose();
 				Connection.Instance.closeConnection();
 				Connection.Instance.openConnection();
 				throw e;
@@ -335,7 +335,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 			catch(Exception e)
 			{
 				LogToFile.Instance.logALineToFile(e.StackTrace, true);
-				trans.Dispose();
+				if (trans != null) trans.Dispose();
 				Connection.Instance.closeConnection();
 				Connection.Instance.openConnection();
 				throw e;
@@ -391,7 +391,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 			catch(Exception e)
 			{
 				LogToFile.Instance.logALineToFile(e.StackTrace, true);
-				trans.Dispose();
+				if (trans != null) trans.Dispose();
 				Connection.Instance.closeConnection();
 				Connection.Instance.openConnection();
 				throw e;
@@ -470,7 +470,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 			catch(Exception e)
 			{
 				LogToFile.Instance.logALineToFile(e.StackTrace, true);
-				trans.Dispose();
+				if (trans != null) trans.Dispose();
 				Connection.Instance.closeConnection();
 				Connection.Instance.openConnection();
 				throw e;
@@ -527,7 +527,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 			catch(Exception e)
 			{
 				LogToFile.Instance.logALineToFile(e.StackTrace, true);
-				trans.Dispose();
+				if (trans != null) trans.Dispose();
 				Connection.Instance.closeConnection();
 				Connection.Instance.openConnection();
 				throw e;
@@ -618,7 +618,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 			catch(Exception e)
 			{
 				LogToFile.Instance.logALineToFile(e.StackTrace, true);
-				trans.Dispose();
+				if (trans != null) trans.Dispose();
 				Connection.Instance.closeConnection();
 				Connection.Instance.openConnection();
 				throw e;
@@ -675,7 +675,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 			catch(Exception e)
 			{
 				LogToFile.Instance.logALineToFile(e.StackTrace, true);
-				trans.Dispose();
+				if (trans != null) trans.Dispose();
 				Connection.Instance.closeConnection();
 				Connection.Instance.openConnection();
 				throw e;
@@ -725,7 +725,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 			catch(Exception e)
 			{
 				LogToFile.Instance.logALineToFile(e.StackTrace, true);
-				trans.Dispose();
+				if (trans != null) trans.Dispose();
 				Connection.Instance.closeConnection();
 				Connection.Instance.openConnection();
 				throw e;
@@ -774,7 +774,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 			catch(Exception e)
 			{
 				LogToFile.Instance.logALineToFile(e.StackTrace, true);
-				trans.Dispose();
+				if (trans != null) trans.Dispose();
 				Connection.Instance.closeConnection();
 				Connection.Instance.openConnection();
 				throw e;
@@ -822,7 +822,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 			catch(Exception e)
 			{
 				LogToFile.Instance.logALineToFile(e.StackTrace, true);
-				trans.Dispose();
+				if (trans != null) trans.Dispose();
 				Connection.Instance.closeConnection();
 				Connection.Instance.openConnection();
 				throw e;
