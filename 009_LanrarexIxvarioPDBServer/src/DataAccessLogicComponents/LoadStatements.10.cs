@@ -71,7 +71,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 // is rethrown to the caller.
                 LogToFile.Instance.logALineToFile(ex.StackTrace, true);
 
-                myTransaction.Dispose();
+                if (myTransaction != null)
+                    myTransaction.Dispose();
 
                 // After any failure the shared connection is closed and reopened, so the next
                 // loader starts on a fresh connection rather than one left with an unfinished
@@ -136,7 +137,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
                 LogToFile.Instance.logALineToFile(ex.StackTrace, true);
 
-                myTransaction.Dispose();
+                if (myTransaction != null)
+                    myTransaction.Dispose();
 
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
@@ -200,7 +202,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
                 LogToFile.Instance.logALineToFile(ex.StackTrace, true);
 
-                myTransaction.Dispose();
+                if (myTransaction != null)
+                    myTransaction.Dispose();
 
                 // The connection is reset so later calls do not inherit the failed transaction.
                 Connection.Instance.closeConnection();
@@ -254,7 +257,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
                 LogToFile.Instance.logALineToFile(ex.StackTrace, true);
 
-                myTransaction.Dispose();
+                if (myTransaction != null)
+                    myTransaction.Dispose();
 
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
@@ -317,7 +321,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
                 LogToFile.Instance.logALineToFile(ex.StackTrace, true);
 
-                myTransaction.Dispose();
+                if (myTransaction != null)
+                    myTransaction.Dispose();
 
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
@@ -370,7 +375,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
                 LogToFile.Instance.logALineToFile(ex.StackTrace, true);
 
-                myTransaction.Dispose();
+                if (myTransaction != null)
+                    myTransaction.Dispose();
 
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
@@ -432,7 +438,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
                 LogToFile.Instance.logALineToFile(ex.StackTrace, true);
 
-                myTransaction.Dispose();
+                if (myTransaction != null)
+                    myTransaction.Dispose();
 
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
@@ -485,7 +492,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
                 LogToFile.Instance.logALineToFile(ex.StackTrace, true);
 
-                myTransaction.Dispose();
+                if (myTransaction != null)
+                    myTransaction.Dispose();
 
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
@@ -546,7 +554,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
                 LogToFile.Instance.logALineToFile(ex.StackTrace, true);
 
-                myTransaction.Dispose();
+                if (myTransaction != null)
+                    myTransaction.Dispose();
 
                 // The connection is reset so the next loader starts clean.
                 Connection.Instance.closeConnection();
@@ -601,7 +610,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
                 LogToFile.Instance.logALineToFile(ex.StackTrace, true);
 
-                myTransaction.Dispose();
+                if (myTransaction != null)
+                    myTransaction.Dispose();
 
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
