@@ -66,7 +66,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
                 // Only the stack trace is written to the log file, not the exception message.
                 LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-                myTrans.Dispose();
+                if (myTrans != null)
+                    myTrans.Dispose();
                 // The shared connection is closed and reopened so later callers get a fresh
                 // connection after a failed read. The failure still reaches the caller through the
                 // rethrow below.
@@ -126,7 +127,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception ex)
             {
                 LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-                myTrans.Dispose();
+                if (myTrans != null)
+                    myTrans.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw ex;
@@ -185,7 +187,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception ex)
             {
                 LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-                myTrans.Dispose();
+                if (myTrans != null)
+                    myTrans.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw ex;
@@ -235,7 +238,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception ex)
             {
                 LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-                myTrans.Dispose();
+                if (myTrans != null)
+                    myTrans.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw ex;
@@ -294,7 +298,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception ex)
             {
                 LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-                myTrans.Dispose();
+                if (myTrans != null)
+                    myTrans.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw ex;
@@ -347,7 +352,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception ex)
             {
                 LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-                myTrans.Dispose();
+                if (myTrans != null)
+                    myTrans.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw ex;
@@ -418,7 +424,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception ex)
             {
                 LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-                myTrans.Dispose();
+                if (myTrans != null)
+                    myTrans.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw ex;
@@ -483,7 +490,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception ex)
             {
                 LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-                myTrans.Dispose();
+                if (myTrans != null)
+                    myTrans.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw ex;
@@ -558,7 +566,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception ex)
             {
                 LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-                myTrans.Dispose();
+                if (myTrans != null)
+                    myTrans.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw ex;
@@ -627,7 +636,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception ex)
             {
                 LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-                myTrans.Dispose();
+                if (myTrans != null)
+                    myTrans.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw ex;
