@@ -74,7 +74,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 // this method, and the rethrown exception no longer shows where the failure
                 // started.
                 Lanrarex.Ixvario.PDBServer.BusinessComponents.LogToFile.Instance.logALineToFile(e.StackTrace, true);
-                mytrx.Dispose();
+                if (mytrx != null)
+                    mytrx.Dispose();
                 // The shared connection from Connection.Instance is closed and reopened after any
                 // failure. Every other caller of that connection sees it reset, so nothing may
                 // hold a reader or transaction on it across this call.
@@ -146,7 +147,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception e)
             {
                 Lanrarex.Ixvario.PDBServer.BusinessComponents.LogToFile.Instance.logALineToFile(e.StackTrace, true);
-                mytrx.Dispose();
+                if (mytrx != null)
+                    mytrx.Dispose();
                 Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents.Connection.Instance.closeConnection();
                 Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents.Connection.Instance.openConnection();
                 throw e;
@@ -208,7 +210,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception e)
             {
                 Lanrarex.Ixvario.PDBServer.BusinessComponents.LogToFile.Instance.logALineToFile(e.StackTrace, true);
-                mytrx.Dispose();
+                if (mytrx != null)
+                    mytrx.Dispose();
                 Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents.Connection.Instance.closeConnection();
                 Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents.Connection.Instance.openConnection();
                 throw e;
@@ -262,7 +265,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception e)
             {
                 Lanrarex.Ixvario.PDBServer.BusinessComponents.LogToFile.Instance.logALineToFile(e.StackTrace, true);
-                mytrx.Dispose();
+                if (mytrx != null)
+                    mytrx.Dispose();
                 Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents.Connection.Instance.closeConnection();
                 Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents.Connection.Instance.openConnection();
                 throw e;
@@ -321,7 +325,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception e)
             {
                 Lanrarex.Ixvario.PDBServer.BusinessComponents.LogToFile.Instance.logALineToFile(e.StackTrace, true);
-                mytrx.Dispose();
+                if (mytrx != null)
+                    mytrx.Dispose();
                 Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents.Connection.Instance.closeConnection();
                 Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents.Connection.Instance.openConnection();
                 throw e;
@@ -374,7 +379,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception e)
             {
                 Lanrarex.Ixvario.PDBServer.BusinessComponents.LogToFile.Instance.logALineToFile(e.StackTrace, true);
-                mytrx.Dispose();
+                if (mytrx != null)
+                    mytrx.Dispose();
                 Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents.Connection.Instance.closeConnection();
                 Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents.Connection.Instance.openConnection();
                 throw e;
@@ -433,7 +439,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception e)
             {
                 Lanrarex.Ixvario.PDBServer.BusinessComponents.LogToFile.Instance.logALineToFile(e.StackTrace, true);
-                mytrx.Dispose();
+                if (mytrx != null)
+                    mytrx.Dispose();
                 Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents.Connection.Instance.closeConnection();
                 Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents.Connection.Instance.openConnection();
                 throw e;
@@ -486,7 +493,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception e)
             {
                 Lanrarex.Ixvario.PDBServer.BusinessComponents.LogToFile.Instance.logALineToFile(e.StackTrace, true);
-                mytrx.Dispose();
+                if (mytrx != null)
+                    mytrx.Dispose();
                 Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents.Connection.Instance.closeConnection();
                 Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents.Connection.Instance.openConnection();
                 throw e;
@@ -548,7 +556,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception e)
             {
                 Lanrarex.Ixvario.PDBServer.BusinessComponents.LogToFile.Instance.logALineToFile(e.StackTrace, true);
-                mytrx.Dispose();
+                if (mytrx != null)
+                    mytrx.Dispose();
                 Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents.Connection.Instance.closeConnection();
                 Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents.Connection.Instance.openConnection();
                 throw e;
