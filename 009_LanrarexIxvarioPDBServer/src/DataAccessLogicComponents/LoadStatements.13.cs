@@ -60,10 +60,9 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 // Only the stack trace is logged, not the message. The transaction is disposed
                 // without a rollback, the shared connection is closed and reopened so the next
                 // caller starts clean, and the exception is rethrown. trans is still null if
-                // BeginTransaction itself threw, so Dispose would then raise a
-                // NullReferenceException that replaces the original error.
+                // BeginTransaction itself threw, and then there is nothing to dispose.
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
-                trans.Dispose();
+                if (trans != null) trans.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 // Rethrowing with "throw e" resets the stack trace seen by callers, which is why
@@ -126,7 +125,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception e)
             {
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
-                trans.Dispose();
+                if (trans != null) trans.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw e;
@@ -171,7 +170,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception e)
             {
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
-                trans.Dispose();
+                if (trans != null) trans.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw e;
@@ -224,7 +223,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception e)
             {
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
-                trans.Dispose();
+                if (trans != null) trans.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw e;
@@ -272,7 +271,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception e)
             {
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
-                trans.Dispose();
+                if (trans != null) trans.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw e;
@@ -320,7 +319,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception e)
             {
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
-                trans.Dispose();
+                if (trans != null) trans.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw e;
@@ -369,7 +368,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception e)
             {
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
-                trans.Dispose();
+                if (trans != null) trans.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw e;
@@ -424,7 +423,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception e)
             {
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
-                trans.Dispose();
+                if (trans != null) trans.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw e;
@@ -467,7 +466,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception e)
             {
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
-                trans.Dispose();
+                if (trans != null) trans.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw e;
@@ -520,7 +519,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception e)
             {
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
-                trans.Dispose();
+                if (trans != null) trans.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw e;
