@@ -65,7 +65,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 LogToFile.Instance.logALineToFile(ex.StackTrace, true);
                 // The transaction is assigned as the first step inside the try. If
                 // BeginTransaction itself throws, it is still null at this point.
-                fbTransaction.Dispose();
+                if (fbTransaction != null)
+                    fbTransaction.Dispose();
                 DataAccessLogicComponents.Connection.Instance.closeConnection();
                 DataAccessLogicComponents.Connection.Instance.openConnection();
                 throw ex;
@@ -140,7 +141,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
 
                 LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-                fbTransaction.Dispose();
+                if (fbTransaction != null)
+                    fbTransaction.Dispose();
                 DataAccessLogicComponents.Connection.Instance.closeConnection();
                 DataAccessLogicComponents.Connection.Instance.openConnection();
                 throw ex;
@@ -196,7 +198,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception ex)
             {
                 LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-                fbTransaction.Dispose();
+                if (fbTransaction != null)
+                    fbTransaction.Dispose();
                 DataAccessLogicComponents.Connection.Instance.closeConnection();
                 DataAccessLogicComponents.Connection.Instance.openConnection();
                 throw ex;
@@ -257,7 +260,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
 
                 LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-                fbTransaction.Dispose();
+                if (fbTransaction != null)
+                    fbTransaction.Dispose();
                 DataAccessLogicComponents.Connection.Instance.closeConnection();
                 DataAccessLogicComponents.Connection.Instance.openConnection();
                 throw ex;
@@ -307,7 +311,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception ex)
             {
                 LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-                fbTransaction.Dispose();
+                if (fbTransaction != null)
+                    fbTransaction.Dispose();
                 DataAccessLogicComponents.Connection.Instance.closeConnection();
                 DataAccessLogicComponents.Connection.Instance.openConnection();
                 throw ex;
@@ -368,7 +373,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
 
                 LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-                fbTransaction.Dispose();
+                if (fbTransaction != null)
+                    fbTransaction.Dispose();
                 DataAccessLogicComponents.Connection.Instance.closeConnection();
                 DataAccessLogicComponents.Connection.Instance.openConnection();
                 throw ex;
@@ -422,7 +428,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
 
                 LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-                fbTransaction.Dispose();
+                if (fbTransaction != null)
+                    fbTransaction.Dispose();
                 DataAccessLogicComponents.Connection.Instance.closeConnection();
                 DataAccessLogicComponents.Connection.Instance.openConnection();
                 throw ex;
@@ -481,7 +488,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
 
                 LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-                fbTransaction.Dispose();
+                if (fbTransaction != null)
+                    fbTransaction.Dispose();
                 DataAccessLogicComponents.Connection.Instance.closeConnection();
                 DataAccessLogicComponents.Connection.Instance.openConnection();
                 throw ex;
@@ -534,7 +542,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
 
                 LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-                fbTransaction.Dispose();
+                if (fbTransaction != null)
+                    fbTransaction.Dispose();
                 DataAccessLogicComponents.Connection.Instance.closeConnection();
                 DataAccessLogicComponents.Connection.Instance.openConnection();
                 throw ex;
@@ -605,7 +614,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
 
                 LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-                fbTransaction.Dispose();
+                if (fbTransaction != null)
+                    fbTransaction.Dispose();
                 DataAccessLogicComponents.Connection.Instance.closeConnection();
                 DataAccessLogicComponents.Connection.Instance.openConnection();
                 throw ex;
