@@ -85,7 +85,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 				// and reopened so the next caller starts with a fresh connection before the
 				// exception is passed on.
 				LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-				transact.Dispose();
+				if (transact != null) transact.Dispose();
 				Connection.Instance.closeConnection();
 				Connection.Instance.openConnection();
 				throw ex;
@@ -159,7 +159,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 			catch (Exception ex) 
 			{
 				LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-				transact.Dispose();
+				if (transact != null) transact.Dispose();
 				Connection.Instance.closeConnection();
 				Connection.Instance.openConnection();
 				throw ex;
@@ -223,7 +223,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 			catch (Exception ex) 
 			{
 				LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-				transact.Dispose();
+				if (transact != null) transact.Dispose();
 				Connection.Instance.closeConnection();
 				Connection.Instance.openConnection();
 				throw ex;
@@ -286,7 +286,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 			catch (Exception ex) 
 			{
 				LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-				transact.Dispose();
+				if (transact != null) transact.Dispose();
 				Connection.Instance.closeConnection();
 				Connection.Instance.openConnection();
 				throw ex;
@@ -336,7 +336,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 			catch (Exception ex) 
 			{
 				LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-				transact.Dispose();
+				if (transact != null) transact.Dispose();
 				Connection.Instance.closeConnection();
 				Connection.Instance.openConnection();
 				throw ex;
@@ -424,7 +424,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 			catch (Exception ex) 
 			{
 				LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-				transact.Dispose();
+				if (transact != null) transact.Dispose();
 				Connection.Instance.closeConnection();
 				Connection.Instance.openConnection();
 				throw ex;
@@ -469,7 +469,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 			catch (Exception ex) 
 			{
 				LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-				transact.Dispose();
+				if (transact != null) transact.Dispose();
 				Connection.Instance.closeConnection();
 				Connection.Instance.openConnection();
 				throw ex;
@@ -553,7 +553,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 			catch (Exception ex) 
 			{
 				LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-				transact.Dispose();
+				if (transact != null) transact.Dispose();
 				Connection.Instance.closeConnection();
 				Connection.Instance.openConnection();
 				throw ex;
