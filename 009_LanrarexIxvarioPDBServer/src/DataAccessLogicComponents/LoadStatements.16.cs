@@ -86,7 +86,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                     LogToFile.Instance.logALineToFile(e1222.StackTrace, true);
                             
                     //rollback
-                    myTransaction.Dispose();
+                    if (myTransaction != null) myTransaction.Dispose();
                     // Every loader uses the one connection held by Connection.Instance. Closing
                     // and reopening it here resets it for all later calls, not just for this
                     // method. The exception is then passed on to the caller.
@@ -168,7 +168,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                     LogToFile.Instance.logALineToFile(e1222.StackTrace, true);
                 
                     //rollback
-                    myTransaction.Dispose();
+                    if (myTransaction != null) myTransaction.Dispose();
                     // Reconnecting affects every loader, because all of them share this one
                     // connection.
                     Connection.Instance.closeConnection();
@@ -244,7 +244,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                     LogToFile.Instance.logALineToFile(e1222.StackTrace, true);
                 
                     //rollback
-                    myTransaction.Dispose();
+                    if (myTransaction != null) myTransaction.Dispose();
                     Connection.Instance.closeConnection();
                     Connection.Instance.openConnection();
                 
@@ -311,7 +311,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                     LogToFile.Instance.logALineToFile(e1222.StackTrace, true);
                 
                     //rollback
-                    myTransaction.Dispose();
+                    if (myTransaction != null) myTransaction.Dispose();
                     Connection.Instance.closeConnection();
                     Connection.Instance.openConnection();
                 
@@ -371,7 +371,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                     LogToFile.Instance.logALineToFile(e1222.StackTrace, true);
                 
                     //rollback
-                    myTransaction.Dispose();
+                    if (myTransaction != null) myTransaction.Dispose();
                     Connection.Instance.closeConnection();
                     Connection.Instance.openConnection();
                 
@@ -441,7 +441,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                     LogToFile.Instance.logALineToFile(e1222.StackTrace, true);
                 
                     //rollback
-                    myTransaction.Dispose();
+                    if (myTransaction != null) myTransaction.Dispose();
                     Connection.Instance.closeConnection();
                     Connection.Instance.openConnection();
                 
@@ -504,7 +504,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                     LogToFile.Instance.logALineToFile(e1222.StackTrace, true);
                 
                     //rollback
-                    myTransaction.Dispose();
+                    if (myTransaction != null) myTransaction.Dispose();
                     Connection.Instance.closeConnection();
                     Connection.Instance.openConnection();
                 
@@ -573,7 +573,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                     LogToFile.Instance.logALineToFile(e1222.StackTrace, true);
                 
                     //rollback
-                    myTransaction.Dispose();
+                    if (myTransaction != null) myTransaction.Dispose();
                     Connection.Instance.closeConnection();
                     Connection.Instance.openConnection();
                 
@@ -635,7 +635,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                     LogToFile.Instance.logALineToFile(e1222.StackTrace, true);
                 
                     //rollback
-                    myTransaction.Dispose();
+                    if (myTransaction != null) myTransaction.Dispose();
                     Connection.Instance.closeConnection();
                     Connection.Instance.openConnection();
                 
@@ -706,7 +706,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                     LogToFile.Instance.logALineToFile(e1222.StackTrace, true);
                 
                     //rollback
-                    myTransaction.Dispose();
+                    if (myTransaction != null) myTransaction.Dispose();
                     Connection.Instance.closeConnection();
                     Connection.Instance.openConnection();
                 
@@ -772,7 +772,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                     LogToFile.Instance.logALineToFile(e1222.StackTrace, true);
                 
                     //rollback
-                    myTransaction.Dispose();
+                    if (myTransaction != null) myTransaction.Dispose();
                     Connection.Instance.closeConnection();
                     Connection.Instance.openConnection();
                 
@@ -840,7 +840,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                     LogToFile.Instance.logALineToFile(e1222.StackTrace, true);
                 
                     //rollback
-                    myTransaction.Dispose();
+                    if (myTransaction != null) myTransaction.Dispose();
                     Connection.Instance.closeConnection();
                     Connection.Instance.openConnection();
                 
@@ -901,7 +901,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                     LogToFile.Instance.logALineToFile(e1222.StackTrace, true);
                 
                     //rollback
-                    myTransaction.Dispose();
+                    if (myTransaction != null) myTransaction.Dispose();
                     Connection.Instance.closeConnection();
                     Connection.Instance.openConnection();
                 
