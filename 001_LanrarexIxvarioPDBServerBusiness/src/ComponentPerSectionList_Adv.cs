@@ -148,18 +148,18 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		[NonSerialized]
 		private ListChangedEventHandler m_listChangedHandler;
 		/// <summary>
-		/// Only one handler is kept. Adding a second one replaces the first, and removing any
-		/// handler clears it.
+		/// Handlers are combined. Adding one keeps the earlier ones, and removing one removes only
+		/// that handler.
 		/// </summary>
 		public event ListChangedEventHandler ListChanged
 		{
 			add
 			{
-				m_listChangedHandler=value;
+				m_listChangedHandler+=value;
 			}
 			remove
 			{
-				m_listChangedHandler=null;
+				m_listChangedHandler-=value;
 			}
 		}
 
