@@ -224,12 +224,11 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		{
 			add 
 			{
-				// Allow only one event subscriber.
-				this.m_listChangedHandler = value;
+				this.m_listChangedHandler += value;
 			}
 			remove
 			{
-				this.m_listChangedHandler = null;
+				this.m_listChangedHandler -= value;
 			}
 		}
 
