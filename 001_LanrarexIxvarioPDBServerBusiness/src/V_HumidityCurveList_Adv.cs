@@ -172,10 +172,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		#region ListChanged
 		public event ListChangedEventHandler ListChanged 
 		{
-			// Only one subscriber is kept. A new add replaces the previous handler, and any remove
-			// clears it, whichever handler is passed.
-			add { m_listChangedHandler = value; }
-			remove { m_listChangedHandler = null; }
+			// Every subscriber is kept, and a remove detaches only the handler that is passed.
+			add { m_listChangedHandler += value; }
+			remove { m_listChangedHandler -= value; }
 		}
 
 		// This event can be used to raise the event directly if necessary.
