@@ -149,10 +149,10 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 
 		public event System.ComponentModel.ListChangedEventHandler ListChanged
 		{
-			// Only one handler is kept. Adding one replaces the previous handler, and removing any
-			// handler clears it.
-			add		{ m_listChangedHandler = value; }
-			remove	{ m_listChangedHandler = null; }
+			// Handlers are combined. Adding one keeps the previous handlers, and removing one
+			// removes only that handler.
+			add		{ m_listChangedHandler += value; }
+			remove	{ m_listChangedHandler -= value; }
 		}
 
 		protected virtual void OnListChanged(
