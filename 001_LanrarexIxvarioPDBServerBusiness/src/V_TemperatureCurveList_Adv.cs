@@ -16,8 +16,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		/// </summary>
 		private int m_initCounter = 0;
 		/// <summary>
-		/// Only one handler is held. Adding replaces the previous one, and removing clears it
-		/// whatever handler is passed.
+		/// Handlers are combined. Adding keeps the earlier ones, and removing takes out only the
+		/// handler passed.
 		/// </summary>
 		[NonSerialized()]
 		private ListChangedEventHandler m_listChangedHandler = null;
@@ -144,11 +144,11 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		{
 			add
 			{
-				m_listChangedHandler = value;
+				m_listChangedHandler += value;
 			}
 			remove
 			{
-				m_listChangedHandler = null;
+				m_listChangedHandler -= value;
 			}
 		}
 
