@@ -142,10 +142,10 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 
 		public event ListChangedEventHandler ListChanged
 		{
-			// Only one handler is kept: adding replaces it, and removing clears it whichever
-			// handler is passed.
-			add {m_listChangedHandler = value;}
-			remove {m_listChangedHandler = null;}
+			// Handlers are combined: adding keeps the earlier ones, and removing detaches only the
+			// handler passed.
+			add {m_listChangedHandler += value;}
+			remove {m_listChangedHandler -= value;}
 		}
 
 		protected virtual void OnListChanged(ListChangedEventArgs e)
