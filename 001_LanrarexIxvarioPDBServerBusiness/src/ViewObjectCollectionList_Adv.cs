@@ -140,10 +140,10 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 
 		public event ListChangedEventHandler ListChanged
 		{
-			// A single subscriber: adding overwrites the current one, and removing sets it to null
-			// whichever handler is passed.
-			add {m_listChangedHandler = value;}
-			remove {m_listChangedHandler = null;}
+			// Every subscriber is kept: adding combines it with the current ones, and removing
+			// detaches only the handler passed.
+			add {m_listChangedHandler += value;}
+			remove {m_listChangedHandler -= value;}
 		}
 
 		protected virtual void OnListChanged(ListChangedEventArgs e)
