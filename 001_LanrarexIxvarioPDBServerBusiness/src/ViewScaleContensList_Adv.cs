@@ -123,12 +123,12 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities {
 		private ListChangedEventHandler m_listChangedHandler;
 		public event ListChangedEventHandler ListChanged {
 			add { 
-				// Holds one handler only: a second subscriber replaces the first.
-				m_listChangedHandler = value;
+				// Each subscriber is kept alongside the earlier ones.
+				m_listChangedHandler += value;
 			}
 			remove { 
-				// Any removal clears the handler, whatever delegate is passed.
-				m_listChangedHandler = null;
+				// Only the delegate passed is removed; other subscribers stay.
+				m_listChangedHandler -= value;
 			}
 		}
 
