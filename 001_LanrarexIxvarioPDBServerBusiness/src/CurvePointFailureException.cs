@@ -7,6 +7,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 	/// Thrown when a curve point is rejected. Serialization goes through SerializationHelper, and
 	/// the serialization constructor calls the parameterless Exception base.
 	/// </summary>
+	[Serializable]
 	public class CurvePointFailureException: Exception, ISerializable
 	{
 		#region Constructor
