@@ -14,7 +14,7 @@ namespace SMSGateway
 		/// A character's position in this string is its code, and hex2Char indexes it directly.
 		/// </summary>
 		private const string alphabet =
-			"@£$¥èéùìòÇ\nØø\rÅåÄ_ÖÃËÙÐØÓÈÎ@ÆæßÉ !\"#¤%&'()*+,-./0123456789:;<=>?¡"+
+			"@£$¥èéùìòÇ\nØø\rÅåΔ_ΦÃËÙÐØÓÈÎ@ÆæßÉ !\"#¤%&'()*+,-./0123456789:;<=>?¡"+
 			"ABCDEFGHIJKLMNOPQRSTUVWXYZÄÖÑÜ§¿"+
 			"abcdefghijklmnopqrstuvwxyzäöñüà";
 
