@@ -13,7 +13,7 @@ namespace MibeVoTests
     /// <summary>
     /// MibeVo's three tabs driven as a user does (ticks, tab changes, buttons), its dialogs answered
     /// by DialogDriver, against IXVARIO.GDB where Connection finds it (beside the test assembly).
-    /// Each test gets programs 1..99 with steps 1..25 (as Form1 and the import form need them) and
+    /// Each test gets programs 1..99 with steps 1..25 (as the import form needs them) and
     /// puts back the PROGRAMPROCESS and PROGRAMLINE rows it found. Needs DISPLAY (Xvfb).
     /// </summary>
     [Collection("IXVARIO.GDB")]
@@ -160,6 +160,19 @@ namespace MibeVoTests
             }
             Assert.Equal("", Find<TextBox>(form, "txtScriptFileName").Text);
             Assert.Equal(99, Count("SELECT COUNT(*) FROM programprocess"));
+        }
+
+        [Fact]
+        public void ListsTheProgramsTheDatabaseHoldsWhenSomeAreMissing()
+        {
+            using (FbConnection connection = Connect())
+            {
+                Run(Command(connection, null, "DELETE FROM programline WHERE fk_programprocess_number > 50", 0));
+                Run(Command(connection, null, "DELETE FROM programprocess WHERE programprocessnumber > 50", 0));
+            }
+            CheckedListBox list = Find<CheckedListBox>(Open(), "clbProgramProcess");
+            Assert.Equal(50, list.Items.Count);
+            Assert.Equal("50 :   Program 50", list.Items[49]);
         }
 
         // The script tab: the file chosen in the dialog, then Run; expected is part of the one
