@@ -215,7 +215,10 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                     LogOnOffHT.Clear();
                     // This takes DatabaseLock again while it is already held. Monitor locks are
                     // reentrant, so the same thread does not block here.
-                    loadLogOnOff();
+                    if (!loadLogOnOff())
+                    {
+                        return false;
+                    }
                     GuiHelperComponent.Instance.cleanupLogOnOff();
                 }
                 catch (Exception e)
