@@ -898,7 +898,10 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                     // After the database delete, the cache is cleared and reloaded, so it holds
                     // only what remained in the database.
                     sectionValuesHT.Clear();
-                    loadSectionValues();
+                    if (!loadSectionValues())
+                    {
+                        return false;
+                    }
 					GuiHelperComponent.Instance.cleanupSectionValues();
                 }
                 catch(Exception exception)
