@@ -166,7 +166,10 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 					// reload. After that the cache holds whatever rows the cleanup left.
 					this.deleteStatement.cleanupPenLogs();
 					this.penLogHT.Clear();
-					this.loadPenLogs();
+					if (!this.loadPenLogs())
+					{
+						return false;
+					}
 				}
 				catch (Exception e)
 				{
