@@ -118,7 +118,10 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 					transferIdHT.Clear();
 					// This runs while the lock is already held, which works because a C# lock can
 					// be re-entered by the same thread.
-					loadTransferId();
+					if (!loadTransferId())
+					{
+						return false;
+					}
 				}
 				catch ( Exception e )
 				{
