@@ -32,6 +32,9 @@ namespace Interpreter.Tests
                 Assert.Contains("Program clock " + start.ToShortTimeString() + " starts program process 1", text);
                 Assert.Equal(new string[] { "3:3", "1:1", "1:2", "1:3", "2:1", "2:2", "2:4", "1:5" }, Steps(text));
                 Assert.Equal("1:1-5 3:2-3 ", Logged(server.Folder));
+                // The midnight calculation ages the pen (a row of history) and saves the section's
+                // water usage with its pens; the pen's fractional weight stays as it is.
+                Assert.Equal(new string[] { "42.5", "42.5" }, ComponentIntakeTests.Query(server.Folder, "SELECT CAST(weight AS DOUBLE PRECISION) FROM pen ORDER BY tid"));
             }
         }
 
@@ -43,6 +46,8 @@ namespace Interpreter.Tests
             sql.Append("INSERT INTO scale (id, name) VALUES (0, 'Plant');\n");
             sql.Append("INSERT INTO mixes (mixid, name, fk_pc_id, density) VALUES (1, 'Mix', 1, 1);\n");
             sql.Append("INSERT INTO logicio (logicid, name) VALUES (20001, 'In');\n");
+            sql.Append("INSERT INTO section (tid, id, name, currentwaterusage) VALUES (1, 1, 'Section', 5);\n");
+            sql.Append("INSERT INTO pen (tid, id, name, deviation, weight, fk_section_id, fk_section_tid) VALUES (1, 1, 'Pen', '+', 42.5, 1, 1);\n");
             sql.AppendFormat("INSERT INTO programprocess (programprocessnumber, name, starttime) VALUES (1, 'Morning', {0});\n", start.TimeOfDay.Ticks);
             sql.Append("INSERT INTO programprocess (programprocessnumber, name, starttime) VALUES (2, 'Sub', 0);\n");
             sql.Append("INSERT INTO programprocess (programprocessnumber, name, starttime) VALUES (3, 'Broken off', 0);\n");
