@@ -386,6 +386,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             
 
 
+			m_residualQuantityPriority = RESIDUAL_QUANTITY_PRIORITY.OFF;
 			switch (programline.Type)
 			{
 				case ProgramLineType.FEED_DISTRIBUTION:
@@ -393,8 +394,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 					switch (feedDistribution.FeedDistributionType)
 					{
 						case FEED_DISTRIBUTION_TYPE.STANDARD:
-							// Priority is only switched on here; if the line has it off, the value
-							// already in the field stays.
+							// Priority is switched on here when the line has it on; it was cleared
+							// above, so a value from an earlier line does not carry over.
 							if (feedDistribution.ResidualQuantityPriority == RESIDUAL_QUANTITY_PRIORITY.ON)
 							{
 								m_residualQuantityPriority = RESIDUAL_QUANTITY_PRIORITY.ON;
