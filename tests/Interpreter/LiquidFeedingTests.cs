@@ -54,6 +54,33 @@ namespace Interpreter.Tests
             }
         }
 
+        [Fact]
+        public void AMixIntakeTakesInTheAmountOfPensOnAPriceCurve()
+        {
+            DateTime start = ServerRunTests.NextMinute();
+            StringBuilder sql = new StringBuilder(Plant());
+            // Meal costs 2 a kg, so the mix costs 0.5 a kg; the curve gives each pig 1 a day, i.e. 2 kg.
+            sql.Append("UPDATE batch SET price = 2 WHERE batchno = 101;\n");
+            sql.AppendFormat("INSERT INTO curve (id, name, regtype, quantityamount) VALUES (2, 'Price', {0}, {1});\n", (int)CURVE_REG_TYPE.DAYS, (int)CURVE_QUANTITY_AMOUNT.PRICE);
+            sql.Append("INSERT INTO curvepoint (id, pointno, dayno, kgperday, fk_curve_id) VALUES (1, 1, 0, 1, 2);\n");
+            sql.Append("INSERT INTO curvepoint (id, pointno, dayno, kgperday, fk_curve_id) VALUES (2, 2, 100, 1, 2);\n");
+            sql.Append("UPDATE pen SET fk_curve_id = 2;\n");
+            sql.AppendFormat("INSERT INTO programprocess (programprocessnumber, name, starttime) VALUES (1, 'Morning', {0});\n", start.TimeOfDay.Ticks);
+            ServerRunTests.Line(sql, 101, ProgramLineType.MIX_INTAKE, 1, 1, 100, 0, 100, 1, 1, 2);
+            sql.Append("UPDATE programline SET scaleid = 1;\n");
+
+            using (ServerProcess server = new ServerProcess(3, ServerProcess.Seed("seed-liquidfeeding.sql", sql.ToString()), 18815, "-rfnas:true"))
+            {
+                Assert.True(server.WaitFor("Press Return to close the server", 120), server.Output);
+                string text = MoveWeightTillDone(server, start);
+                Assert.True(text.Contains("Program process 1 done at step 1"), server.Output + text);
+                string[] consistOf = ComponentIntakeTests.Query(server.Folder, "SELECT fk_component_id, componentamount FROM batchconsistof WHERE fk_componentbatch_id > 0 ORDER BY fk_component_id");
+                Assert.Equal(2, consistOf.Length);
+                Assert.Matches(@"^1 1[5-6](\.0+)?$", consistOf[0]);
+                Assert.Matches(@"^2 4[5-6](\.0+)?$", consistOf[1]);
+            }
+        }
+
         /// <summary>
         /// Moves the tank's weight as MoveWeightsTillDone does: up while an intake valve is on, down
         /// while a feeding valve is on.
