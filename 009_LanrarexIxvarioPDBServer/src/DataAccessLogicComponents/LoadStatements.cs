@@ -104,7 +104,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 // The stack trace is written to the log before the connection is reset, so the log
                 // entry comes first even if the reopen fails.
                 LogToFile.Instance.logALineToFile(localException.StackTrace, true);
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 // The shared connection is closed and reopened so that later calls do not run on a
                 // connection left in a failed state. The original exception is then passed on to
                 // the caller.
@@ -189,7 +189,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception localException)
             {
                 LogToFile.Instance.logALineToFile(localException.StackTrace, true);
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw localException;
@@ -267,7 +267,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception localException)
             {
                 LogToFile.Instance.logALineToFile(localException.StackTrace, true);
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw localException;
@@ -323,7 +323,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception localException)
             {
                 LogToFile.Instance.logALineToFile(localException.StackTrace, true);
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw localException;
@@ -375,7 +375,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception localException)
             {
                 LogToFile.Instance.logALineToFile(localException.StackTrace, true);
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw localException;
@@ -421,7 +421,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception localException)
             {
                 LogToFile.Instance.logALineToFile(localException.StackTrace, true);
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw localException;
@@ -510,7 +510,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 if (penItem != null)
                     System.Console.WriteLine(penItem.Id.ToString());
                 LogToFile.Instance.logALineToFile(localException.StackTrace, true);
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw localException;
@@ -586,7 +586,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception localException)
             {
                 LogToFile.Instance.logALineToFile(localException.StackTrace, true);
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw localException;
@@ -667,7 +667,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 if (penItem != null)
                     System.Console.WriteLine(penItem.Id.ToString());
                 LogToFile.Instance.logALineToFile(localException.StackTrace, true);
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw localException;
