@@ -77,7 +77,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 // The transaction is disposed before the connection is closed and reopened. This
                 // leaves the shared connection fresh for the next caller, after which the original
                 // exception is rethrown.
-                txn.Dispose();
+                if (txn != null) txn.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw e;
@@ -136,7 +136,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception e)
             {
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
-                txn.Dispose();
+                if (txn != null) txn.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw e;
@@ -195,7 +195,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception e)
             {
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
-                txn.Dispose();
+                if (txn != null) txn.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw e;
@@ -246,7 +246,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception e)
             {
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
-                txn.Dispose();
+                if (txn != null) txn.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw e;
@@ -293,7 +293,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception e)
             {
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
-                txn.Dispose();
+                if (txn != null) txn.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw e;
@@ -339,7 +339,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception e)
             {
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
-                txn.Dispose();
+                if (txn != null) txn.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw e;
@@ -385,7 +385,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception e)
             {
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
-                txn.Dispose();
+                if (txn != null) txn.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw e;
@@ -431,7 +431,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception e)
             {
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
-                txn.Dispose();
+                if (txn != null) txn.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw e;
@@ -475,7 +475,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception e)
             {
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
-                txn.Dispose();
+                if (txn != null) txn.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw e;
