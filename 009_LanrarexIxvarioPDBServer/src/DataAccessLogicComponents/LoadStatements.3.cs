@@ -85,7 +85,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
                 // The log receives the stack trace captured here, before the rethrow.
                 LogToFile.Instance.logALineToFile(ex.Message + "\n" + ex.StackTrace, true);
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 // The shared connection is closed and reopened after any failure. This affects
                 // every other user of Connection.Instance, not only this call, and it resets the
                 // connection to a fresh state before the exception propagates.
@@ -155,7 +155,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception ex)
             {
                 LogToFile.Instance.logALineToFile(ex.Message + " " + ex.StackTrace, true);
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw ex;
@@ -256,7 +256,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception ex)
             {
                 LogToFile.Instance.logALineToFile(ex.Message + " " + ex.StackTrace, true);
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw ex;
@@ -319,7 +319,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 // Only the stack trace is logged here. The exception message is left out of the
                 // file but is still carried by the rethrown exception.
                 LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw ex;
@@ -374,7 +374,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception ex)
             {
                 LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw ex;
@@ -437,7 +437,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception ex)
             {
                 LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw ex;
@@ -491,7 +491,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception ex)
             {
                 LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw ex;
@@ -559,7 +559,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception ex)
             {
                 LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw ex;
@@ -616,7 +616,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception ex)
             {
                 LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw ex;
@@ -672,7 +672,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception ex)
             {
                 LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw ex;
