@@ -41,7 +41,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents {
                 // shared connection is closed and reopened so later loads start on a fresh
                 // connection. The exception is then passed on to the caller.
                 LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw ex;
@@ -75,7 +75,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents {
 				transaction.Commit();
 			} catch (Exception ex) {
 				LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-				transaction.Dispose();
+				if (transaction != null) transaction.Dispose();
 				Connection.Instance.closeConnection();
 				Connection.Instance.openConnection();
 				throw ex;
@@ -107,7 +107,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents {
 				transaction.Commit();
 			} catch (Exception ex) {
 				LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-				transaction.Dispose();
+				if (transaction != null) transaction.Dispose();
 				Connection.Instance.closeConnection();
 				Connection.Instance.openConnection();
 				throw ex;
@@ -141,7 +141,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents {
 				transaction.Commit();
 			} catch (Exception ex) {
 				LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-				transaction.Dispose();
+				if (transaction != null) transaction.Dispose();
 				Connection.Instance.closeConnection();
 				Connection.Instance.openConnection();
 				throw ex;
@@ -172,7 +172,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents {
 				transaction.Commit();
 			} catch (Exception ex) {
 				LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-				transaction.Dispose();
+				if (transaction != null) transaction.Dispose();
 				Connection.Instance.closeConnection();
 				Connection.Instance.openConnection();
 				throw ex;
@@ -205,7 +205,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents {
 				transaction.Commit();
 			} catch (Exception ex) {
 				LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-				transaction.Dispose();
+				if (transaction != null) transaction.Dispose();
 				Connection.Instance.closeConnection();
 				Connection.Instance.openConnection();
 				throw ex;
@@ -236,7 +236,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents {
 				transaction.Commit();
 			} catch (Exception ex) {
 				LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-				transaction.Dispose();
+				if (transaction != null) transaction.Dispose();
 				Connection.Instance.closeConnection();
 				Connection.Instance.openConnection();
 				throw ex;
@@ -272,7 +272,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents {
                 transaction.Commit();
             } catch (Exception ex) {
                 LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw ex;
@@ -303,7 +303,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents {
                 transaction.Commit();
             } catch (Exception ex) {
                 LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw ex;
@@ -338,7 +338,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents {
                 transaction.Commit();
             } catch (Exception ex) {
                 LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw ex;
@@ -369,7 +369,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents {
                 transaction.Commit();
             } catch (Exception ex) {
                 LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw ex;
@@ -429,7 +429,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents {
 
 			} catch (Exception ex) {
 				LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-				transaction.Dispose();
+				if (transaction != null) transaction.Dispose();
 				Connection.Instance.closeConnection();
 				Connection.Instance.openConnection();
 				throw ex;
@@ -483,7 +483,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents {
 
             } catch (Exception ex) {
                 LogToFile.Instance.logALineToFile(ex.StackTrace, true);
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw ex;
