@@ -75,7 +75,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
                 if (trans != null)
                 {
-                    trans.Dispose();
+                    if (trans != null) trans.Dispose();
                 }
                 // After any failure the shared connection is closed and reopened before the
                 // exception is rethrown. Later calls on Connection.Instance then start from a
@@ -160,7 +160,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
                 if (trans != null)
                 {
-                    trans.Dispose();
+                    if (trans != null) trans.Dispose();
                 }
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
@@ -228,7 +228,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
                 if (trans != null)
                 {
-                    trans.Dispose();
+                    if (trans != null) trans.Dispose();
                 }
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
@@ -290,7 +290,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
                 if (trans != null)
                 {
-                    trans.Dispose();
+                    if (trans != null) trans.Dispose();
                 }
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
@@ -345,7 +345,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
                 if (trans != null)
                 {
-                    trans.Dispose();
+                    if (trans != null) trans.Dispose();
                 }
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
@@ -406,7 +406,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
                 if (trans != null)
                 {
-                    trans.Dispose();
+                    if (trans != null) trans.Dispose();
                 }
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
@@ -468,7 +468,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
                 if (trans != null)
                 {
-                    trans.Dispose();
+                    if (trans != null) trans.Dispose();
                 }
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
@@ -527,7 +527,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
                 if (trans != null)
                 {
-                    trans.Dispose();
+                    if (trans != null) trans.Dispose();
                 }
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
@@ -579,7 +579,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
                 if (trans != null)
                 {
-                    trans.Dispose();
+                    if (trans != null) trans.Dispose();
                 }
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
@@ -632,7 +632,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
                 if (trans != null)
                 {
-                    trans.Dispose();
+                    if (trans != null) trans.Dispose();
                 }
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
@@ -695,7 +695,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
                 if (trans != null)
                 {
-                    trans.Dispose();
+                    if (trans != null) trans.Dispose();
                 }
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
@@ -756,7 +756,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
                 if (trans != null)
                 {
-                    trans.Dispose();
+                    if (trans != null) trans.Dispose();
                 }
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
@@ -808,7 +808,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
                 if (trans != null)
                 {
-                    trans.Dispose();
+                    if (trans != null) trans.Dispose();
                 }
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
