@@ -59,7 +59,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 // The transaction is disposed and the shared connection is closed and opened
                 // again. The next loader then starts on a fresh connection, not one left in the
                 // state the failure caused.
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 // The exception is rethrown to the caller. A failed load never returns a partial
@@ -117,7 +117,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
 
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw (e);
@@ -164,7 +164,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
 
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw (e);
@@ -212,7 +212,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
 
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw (e);
@@ -270,7 +270,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
 
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw (e);
@@ -320,7 +320,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
 
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw (e);
@@ -375,7 +375,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
 
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw (e);
@@ -423,7 +423,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
 
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw (e);
@@ -475,7 +475,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
 
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw (e);
@@ -523,7 +523,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
 
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw (e);
@@ -576,7 +576,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
 
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw (e);
@@ -624,7 +624,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
 
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw (e);
