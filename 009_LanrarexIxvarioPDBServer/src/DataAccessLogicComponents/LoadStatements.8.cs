@@ -79,7 +79,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 // then rethrown to the caller after the connection is cycled.
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
                 // rollback transaction if error
-                programLineTransaction.Dispose();
+                if (programLineTransaction != null) programLineTransaction.Dispose();
 
                 // Closing and reopening the shared connection discards its state after a failure,
                 // so the next load starts on a fresh connection.
@@ -156,7 +156,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
                 // rollback transaction if error
-                programLineTransaction.Dispose();
+                if (programLineTransaction != null) programLineTransaction.Dispose();
 
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
@@ -232,7 +232,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
                 // rollback transaction if error
-                programLineTransaction.Dispose();
+                if (programLineTransaction != null) programLineTransaction.Dispose();
 
                 // The shared connection is cycled after any failure, including mapping errors such
                 // as a bad cast.
@@ -300,7 +300,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
                 // rollback transaction if error
-                programLineTransaction.Dispose();
+                if (programLineTransaction != null) programLineTransaction.Dispose();
 
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
@@ -380,7 +380,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
                 // rollback transaction if error
-                programLineTransaction.Dispose();
+                if (programLineTransaction != null) programLineTransaction.Dispose();
 
                 // The shared connection is cycled after any failure.
                 Connection.Instance.closeConnection();
@@ -455,7 +455,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
                 // rollback transaction if error
-                programLineTransaction.Dispose();
+                if (programLineTransaction != null) programLineTransaction.Dispose();
 
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
@@ -553,7 +553,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
                 // rollback transaction if error
-                programLineTransaction.Dispose();
+                if (programLineTransaction != null) programLineTransaction.Dispose();
 
                 // The shared connection is cycled after any failure.
                 Connection.Instance.closeConnection();
@@ -641,7 +641,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
                 // rollback transaction if error
-                programLineTransaction.Dispose();
+                if (programLineTransaction != null) programLineTransaction.Dispose();
 
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
@@ -723,7 +723,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
                 // rollback transaction if error
-                programLineTransaction.Dispose();
+                if (programLineTransaction != null) programLineTransaction.Dispose();
 
                 // The shared connection is cycled after any failure.
                 Connection.Instance.closeConnection();
@@ -797,7 +797,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
                 LogToFile.Instance.logALineToFile(e.StackTrace, true);
                 // rollback transaction if error
-                programLineTransaction.Dispose();
+                if (programLineTransaction != null) programLineTransaction.Dispose();
 
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
