@@ -78,7 +78,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 				// Only the stack trace is written to the log, so the exception message does not
 				// appear in the log line.
 				LogToFile.Instance.logALineToFile(e.StackTrace,true);
-				myTran.Dispose();
+				if (myTran != null) myTran.Dispose();
 				// The shared connection is closed and reopened before the exception is passed on.
 				// This lets the next load start on a fresh connection instead of the one that
 				// failed.
@@ -149,7 +149,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 			catch (Exception e)
 			{
 				LogToFile.Instance.logALineToFile(e.StackTrace,true);
-				myTran.Dispose();
+				if (myTran != null) myTran.Dispose();
 				Connection.Instance.closeConnection();
 				Connection.Instance.openConnection();
 				throw e;
@@ -214,7 +214,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 			catch (Exception e)
 			{
 				LogToFile.Instance.logALineToFile(e.StackTrace,true);
-				myTran.Dispose();
+				if (myTran != null) myTran.Dispose();
 				Connection.Instance.closeConnection();
 				Connection.Instance.openConnection();
 				throw e;
@@ -278,7 +278,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 			catch (Exception e)
 			{
 				LogToFile.Instance.logALineToFile(e.StackTrace,true);
-				myTran.Dispose();
+				if (myTran != null) myTran.Dispose();
 				Connection.Instance.closeConnection();
 				Connection.Instance.openConnection();
 				throw e;
@@ -350,7 +350,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 			catch (Exception e)
 			{
 				LogToFile.Instance.logALineToFile(e.StackTrace,true);
-				myTran.Dispose();
+				if (myTran != null) myTran.Dispose();
 				Connection.Instance.closeConnection();
 				Connection.Instance.openConnection();
 				throw e;
@@ -421,7 +421,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 			catch (Exception e)
 			{
 				LogToFile.Instance.logALineToFile(e.StackTrace,true);
-				myTran.Dispose();
+				if (myTran != null) myTran.Dispose();
 				Connection.Instance.closeConnection();
 				Connection.Instance.openConnection();
 				throw e;
@@ -486,7 +486,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 			catch (Exception e)
 			{
 				LogToFile.Instance.logALineToFile(e.StackTrace,true);
-				myTran.Dispose();
+				if (myTran != null) myTran.Dispose();
 				Connection.Instance.closeConnection();
 				Connection.Instance.openConnection();
 				throw e;
@@ -548,7 +548,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 			catch (Exception e)
 			{
 				LogToFile.Instance.logALineToFile(e.StackTrace,true);
-				myTran.Dispose();
+				if (myTran != null) myTran.Dispose();
 				Connection.Instance.closeConnection();
 				Connection.Instance.openConnection();
 				throw e;
@@ -603,7 +603,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 			catch (Exception e)
 			{
 				LogToFile.Instance.logALineToFile(e.StackTrace,true);
-				myTran.Dispose();
+				if (myTran != null) myTran.Dispose();
 				Connection.Instance.closeConnection();
 				Connection.Instance.openConnection();
 				throw e;
@@ -657,7 +657,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 			catch (Exception e)
 			{
 				LogToFile.Instance.logALineToFile(e.StackTrace,true);
-				myTran.Dispose();
+				if (myTran != null) myTran.Dispose();
 				Connection.Instance.closeConnection();
 				Connection.Instance.openConnection();
 				throw e;
