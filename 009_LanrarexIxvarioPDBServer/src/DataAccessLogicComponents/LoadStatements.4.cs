@@ -60,9 +60,9 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 // fresh connection rather than one left mid-transaction. Only the stack trace is
                 // logged, not the message.
                 LogToFile.Instance.logALineToFile(exc.StackTrace, true);
-                // If BeginTransaction itself throws, transaction is still null here and this call
-                // raises a NullReferenceException that replaces the original exception.
-                transaction.Dispose();
+                // If BeginTransaction itself throws, transaction is still null here and there is
+                // nothing to dispose.
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 // Rethrowing with "throw exc" resets the stack trace seen by callers, so the
@@ -130,7 +130,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception exc)
             {
                 LogToFile.Instance.logALineToFile(exc.StackTrace, true);
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw exc;
@@ -181,7 +181,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception exc)
             {
                 LogToFile.Instance.logALineToFile(exc.StackTrace, true);
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw exc;
@@ -275,7 +275,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception exc)
             {
                 LogToFile.Instance.logALineToFile(exc.StackTrace, true);
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw exc;
@@ -356,7 +356,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception exc)
             {
                 LogToFile.Instance.logALineToFile(exc.StackTrace, true);
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw exc;
@@ -424,7 +424,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception exc)
             {
                 LogToFile.Instance.logALineToFile(exc.StackTrace, true);
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw exc;
@@ -484,7 +484,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception exc)
             {
                 LogToFile.Instance.logALineToFile(exc.StackTrace, true);
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw exc;
@@ -546,7 +546,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception exc)
             {
                 LogToFile.Instance.logALineToFile(exc.StackTrace, true);
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw exc;
@@ -602,7 +602,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception exc)
             {
                 LogToFile.Instance.logALineToFile(exc.StackTrace, true);
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw exc;
@@ -668,7 +668,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception exc)
             {
                 LogToFile.Instance.logALineToFile(exc.StackTrace, true);
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw exc;
@@ -729,7 +729,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception exc)
             {
                 LogToFile.Instance.logALineToFile(exc.StackTrace, true);
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw exc;
@@ -796,7 +796,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             catch (Exception exc)
             {
                 LogToFile.Instance.logALineToFile(exc.StackTrace, true);
-                transaction.Dispose();
+                if (transaction != null) transaction.Dispose();
                 Connection.Instance.closeConnection();
                 Connection.Instance.openConnection();
                 throw exc;
