@@ -12,6 +12,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
     {
         private static FDBCallHandler instance;
         private FDBLoadStatements fdbLoadStatement = new FDBLoadStatements();
+        private static object callLock = new object();
 
         private FDBCallHandler()
         {
@@ -31,6 +32,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 
         public FDBContainer getAllFDBObjects(DateTime fromDate, DateTime toDate)
         {
+            // One call at a time: every load takes FDBConnection's one connection, which each
+            // access closes and reopens.
+            lock (callLock)
             try
             {
                 FDBContainer fdbContainer = new FDBContainer(fromDate, toDate);
