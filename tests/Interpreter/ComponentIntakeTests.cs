@@ -85,6 +85,38 @@ namespace Interpreter.Tests
             }
         }
 
+        /// <summary>
+        /// The scale asks for at least 90 kg in 2 s (the flow watched from 2 s after the start);
+        /// the test moves the scale 65 kg a second, so 600 kg come in whole.
+        /// </summary>
+        [Fact]
+        public void AnIntakeWithTheScalesMinimumFlowIsNotCutShort()
+        {
+            DateTime start = ServerRunTests.NextMinute();
+            StringBuilder sql = new StringBuilder(Plant());
+            sql.Append("UPDATE scale SET minweighingkg = 90, minweighingsec = 2 WHERE id = 1;\n");
+            sql.Append("UPDATE equipmentlist SET timeinsec = 2;\n");
+            sql.AppendFormat("INSERT INTO programprocess (programprocessnumber, name, starttime) VALUES (1, 'Mill', {0});\n", start.TimeOfDay.Ticks);
+            Intake(sql, 101, 1, 1, 1, 600);
+            using (ServerProcess server = new ServerProcess(1, ServerProcess.Seed("seed-mill.sql", sql.ToString()), 18801, "-rfnas:true"))
+            {
+                Assert.True(server.WaitFor("Press Return to close the server", 120), server.Output);
+                IGuiServiceInterface gui = GuiClient.Connect(server.Port);
+                Assert.True(ServerProcess.WaitFor(() => server.Log(start).Contains("LogicalId :12001; PhysicalId :1; Node :1; Value : 1;"), start.AddSeconds(60)), server.Log(start));
+                // The weight follows the clock, so the flow does not hang on the loop's speed.
+                DateTime opened = DateTime.Now;
+                for (int kg = 0; !server.Log(start).Contains("raiseEvent : 1") && kg <= 800; Thread.Sleep(100))
+                {
+                    kg = (int)((DateTime.Now - opened).TotalSeconds * 65);
+                    gui.SimScaleAdValue(1, kg * 10);
+                }
+                ServerProcess.WaitFor(() => server.Log(start).Contains("Program process 1 done"), 60);
+                string log = server.Log(start);
+                Assert.DoesNotContain("FLOW ACTION TAKEN", log);
+                Assert.Matches(@"^6[01][0-9](\.0+)? 1 101$", Query(server.Folder, "SELECT componentamount, fk_component_id, fk_componentbatch_id FROM batchconsistof")[0]);
+            }
+        }
+
         /// <summary>The mill's scale, silos, components and IO.</summary>
         private static string Plant()
         {
