@@ -54,6 +54,30 @@ namespace Interpreter.Tests
         }
 
         /// <summary>
+        /// The plant orders for section 1 (pen 2 and its mix 1) instead of its pens: pen 1, moved to
+        /// a section 2 with a mix 2, has the id of section 1 and keeps its mix.
+        /// </summary>
+        [Fact]
+        public void AnOrderForASectionLeavesThePenWithTheSectionsIdAlone()
+        {
+            DateTime start = ServerRunTests.NextMinute();
+            StringBuilder sql = new StringBuilder(Rows(start));
+            sql.Append("DELETE FROM programline;\n");
+            sql.AppendFormat("INSERT INTO section (tid, id, name, summationunit, outletid) VALUES (2, 2, 'Section 2', {0}, 1);\n", (int)SECTION_SUMMATION_UNIT.KG);
+            sql.Append("INSERT INTO mixes (mixid, name, fk_pc_id, density) VALUES (2, 'Mix 2', 1, 1);\n");
+            sql.Append("UPDATE pen SET mixture = 2, fk_section_id = 2 WHERE id = 1;\n");
+            ServerRunTests.Line(sql, 101, ProgramLineType.DF_ORDERMIXTURE, 1, 1, (int)DF_MIXTYPE.SINGLE_MIX, (int)DF_DELIVERY_FOR.SECTION, 1,
+                (int)DF_ORDER_FOR.DELIVERY, (int)DF_ORDER_CONDITION.ORDER_FOR_OCCASION, 0, 100, 0, 0, 0);
+            ServerRunTests.Line(sql, 102, ProgramLineType.Pause, 1, 2, 0);
+            using (ServerProcess server = new ServerProcess(4, ServerProcess.Seed("seed-dryfeed.sql", sql.ToString()), 18831, "-rfnas:true"))
+            {
+                Assert.True(ServerProcess.WaitFor(() => server.Log(start).Contains("Program process 1 done"), start.AddSeconds(90)), server.Output + server.Log(start));
+                Assert.Equal("1", Query(server.Folder, "SELECT receiverid FROM logorder"));
+                Assert.Equal("2", Query(server.Folder, "SELECT mixture FROM pen WHERE id = 1"));
+            }
+        }
+
+        /// <summary>
         /// The plant without a start time (00:00): its level of 200 discs (return entrance 150), valves
         /// 1 and 2 at discs 40 and 80, outlet 2, its T and R outlets at 100 and 210 and section silos
         /// returning at 40 and 41. shortenPowerline(1, 1, 50) from a GUI client scales them by 0.75.
