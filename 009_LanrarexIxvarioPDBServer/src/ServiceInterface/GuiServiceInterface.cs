@@ -62,11 +62,14 @@ namespace Lanrarex.Ixvario.PDBServer.ServiceInterface
                             {                                
                                 // Only the first scale has its pump, agitator and mill objects
                                 // cleared; the other scales keep theirs. An empty scale list
-                                // throws on the index and ends the branch with nothing added.
+                                // is added as it is.
                                 ScaleList sl = (ScaleList)result.EntityObject;
-                                ((Scale)sl.List[0]).PumpObj = null;
-                                ((Scale)sl.List[0]).AgitatorObj = null;
-                                ((Scale)sl.List[0]).MillObj = null;
+                                if (sl.List.Count > 0)
+                                {
+                                    ((Scale)sl.List[0]).PumpObj = null;
+                                    ((Scale)sl.List[0]).AgitatorObj = null;
+                                    ((Scale)sl.List[0]).MillObj = null;
+                                }
                                 returnObj.Add(sl);
                             }
 
@@ -535,9 +538,12 @@ namespace Lanrarex.Ixvario.PDBServer.ServiceInterface
                             if (result != null && result.Succeed)
                             {
                                 ScaleList sl = (ScaleList)result.EntityObject;
-                                ((Scale)sl.List[0]).PumpObj = null;
-                                ((Scale)sl.List[0]).AgitatorObj = null;
-                                ((Scale)sl.List[0]).MillObj = null;
+                                if (sl.List.Count > 0)
+                                {
+                                    ((Scale)sl.List[0]).PumpObj = null;
+                                    ((Scale)sl.List[0]).AgitatorObj = null;
+                                    ((Scale)sl.List[0]).MillObj = null;
+                                }
                                 returnObj.Add(sl);
                             }
                             // Pipes 0 to 99 are requested. Pipe 0 is included, unlike the dry feed
@@ -1051,9 +1057,12 @@ namespace Lanrarex.Ixvario.PDBServer.ServiceInterface
                             if (result != null && result.Succeed)
                             {
                                 ScaleList sl = (ScaleList)result.EntityObject;
-                                ((Scale)sl.List[0]).PumpObj = null;
-                                ((Scale)sl.List[0]).AgitatorObj = null;
-                                ((Scale)sl.List[0]).MillObj = null;
+                                if (sl.List.Count > 0)
+                                {
+                                    ((Scale)sl.List[0]).PumpObj = null;
+                                    ((Scale)sl.List[0]).AgitatorObj = null;
+                                    ((Scale)sl.List[0]).MillObj = null;
+                                }
                                 returnObj.Add(sl);
                             }
                             // Log orders are fetched directly here with a success check, not tied
@@ -1159,9 +1168,12 @@ namespace Lanrarex.Ixvario.PDBServer.ServiceInterface
                             if (result != null && result.Succeed)
                             {
                                 ScaleList sl = (ScaleList)result.EntityObject;
-                                ((Scale)sl.List[0]).PumpObj = null;
-                                ((Scale)sl.List[0]).AgitatorObj = null;
-                                ((Scale)sl.List[0]).MillObj = null;
+                                if (sl.List.Count > 0)
+                                {
+                                    ((Scale)sl.List[0]).PumpObj = null;
+                                    ((Scale)sl.List[0]).AgitatorObj = null;
+                                    ((Scale)sl.List[0]).MillObj = null;
+                                }
                                 // Clears the pump on every scale, not only the first. The agitator
                                 // and mill objects are cleared only on scale 0.
                                 foreach (Scale s in sl.List)
