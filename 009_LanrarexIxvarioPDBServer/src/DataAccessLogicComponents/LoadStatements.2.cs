@@ -172,9 +172,9 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 FbDataReader dataReader = commandis2.ExecuteReader();
                 while (dataReader.Read())
                 {
-                    // Here actualTempMax is cast straight to double, while the other section loads
-                    // unbox it as decimal. Whichever cast does not match the column's provider
-                    // type throws InvalidCastException.
+                    // Here actualTempMax is unboxed as decimal, as in the other section loads. A
+                    // cast that does not match the column's provider type throws
+                    // InvalidCastException.
                     tmpItem = new Section((int)dataReader[@"tid"], (int)dataReader[@"recstatus"], (int)dataReader[@"prevtid"],
                         (int)dataReader[@"nexttid"], (int)dataReader[@"opraf"], Convert.ToInt64((double)dataReader[@"oprdatotid"]),
                         (int)dataReader[@"retaf"], Convert.ToInt64((double)dataReader[@"retdatotid"]), (int)dataReader[@"id"],
@@ -183,7 +183,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                         Convert.ToDouble((decimal)dataReader[@"minkg"]), Convert.ToDouble((decimal)dataReader[@"maxkg"]), (int)dataReader[@"summationunit"],
                         (int)dataReader[@"pausetimebetweenpens"], (double)dataReader[@"sumwater"], Convert.ToDouble((decimal)dataReader[@"dailywater"]),
                         (int)dataReader[@"color"], (double)dataReader[@"sumrawprotein"], (double)dataReader[@"sumphosphorus"],
-                        (double)dataReader[@"actualTempMax"], (int)dataReader[@"actualTempMaxAd"], (int)dataReader[@"actualTempNullAd"], (int)dataReader[@"tempBalancing"],
+                        Convert.ToDouble((decimal)dataReader[@"actualTempMax"]), (int)dataReader[@"actualTempMaxAd"], (int)dataReader[@"actualTempNullAd"], (int)dataReader[@"tempBalancing"],
                         (int)dataReader[@"waterPulsePerLiter"], (int)dataReader[@"waterBalancing"], Convert.ToDouble((decimal)dataReader["currentwaterusage"]), (int)dataReader[@"outletid"], (int)dataReader[@"sectionstatus"], (int)dataReader[@"mixtureSiloId"], (int)dataReader[@"valveStatus"], (int)dataReader[@"small"], (int)dataReader[@"big"],
                         (double)dataReader[@"fixAmount"], (int)dataReader[@"days"], (double)dataReader[@"weight"], (int)dataReader[@"recipeId"], (int)dataReader[@"curveId"], (int)dataReader[@"lighttime"], (int)dataReader[@"distanceindiscstooverflowsensor"]);
 
