@@ -247,7 +247,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 
                     // Rows are keyed in the batch's own table by their long id. A duplicate id
                     // makes Add throw and aborts the load.
-                    result.BatchConsistOfHT.Add(batchConsistOf.Id, batchConsistOf);
+                    if (result != null) result.BatchConsistOfHT.Add(batchConsistOf.Id, batchConsistOf);
                 }
                 reader.Close();
 
