@@ -60,8 +60,8 @@ namespace GuiService.Tests
         }
     }
 
-    /// <summary>A mill plant on the IO simulation (-rfnas:true): the plain seed with the "none" scale (Id 0) the
-    /// start-up package needs and one digital input (module 1, channel 1) wired to logic IO 10001.</summary>
+    /// <summary>A mill plant on the IO simulation (-rfnas:true): the plain seed, with no scale, and one digital
+    /// input (module 1, channel 1) wired to logic IO 10001.</summary>
     public class MillServer : IDisposable
     {
         public readonly ServerProcess Server;
@@ -70,7 +70,6 @@ namespace GuiService.Tests
         public MillServer()
         {
             string seed = ServerProcess.Seed("seed-mill.sql",
-                "INSERT INTO scale (id, name) VALUES (0, '');\n" +
                 "INSERT INTO iomodule (id, modultype) VALUES (1, 1);\n" +
                 "INSERT INTO physicio (tid, physicid, exittype, fk_iomodule_id) VALUES (1, 1, 7, 1);\n" +
                 "INSERT INTO logicio (logicid, name, fk_physicio_tid) VALUES (10001, 'DI', 1);");
