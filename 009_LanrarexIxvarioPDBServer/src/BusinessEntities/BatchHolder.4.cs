@@ -55,8 +55,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
             // and log records are built here.
             if (((Silo)silo).PcId != 0 && ((Silo)silo).PcId != ProcessControllerHolder.Instance.ThisMachine.Id)
             {
-               // A transfer id that is already registered returns success before the remote
-               // controller is asked again.
+               // A transfer id that is already registered means this transfer was booked before.
+               // The call returns success with the same id and changes nothing, before the remote
+               // controller is asked again, so a repeated call cannot count the feed twice.
                if (TransferIdHolder.Instance.checkTransferId(localTransferId))
                {
                   c.setResult(true, localTransferId);
@@ -102,16 +103,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                   var currentBatchResult = Instance.getBatchFromBatchHT(componentBatchId , ((Silo) silo).PcId);
                   if (currentBatchResult.Succeed)
                   {
-                     // A transfer id that is already registered means this transfer was booked
-                     // before. The call returns success with the same id and changes nothing, so a
-                     // repeated call cannot count the feed twice. The same check also runs before
-                     // the remote controller is asked to register its draw.
-                     if (TransferIdHolder.Instance.checkTransferId(localTransferId))
-                     {
-                        c.setResult(true, localTransferId);
-                        return c;
-                     }
-
                      newTransferId = new TransferId();
                      newTransferId.Id = localTransferId;
                      newTransferId.TimeStamp = DateTime.Now;
