@@ -40,11 +40,7 @@ namespace Interpreter.Tests
                 Assert.Contains("NOTHING TO FEED", text);
                 Assert.Matches("LogicalId :15001; PhysicalId :[0-9]+; Node :1; Value : 1;", text);
 
-                // Both components into the tank at their amounts, from their silos.
-                string[] consistOf = ComponentIntakeTests.Query(server.Folder, "SELECT fk_component_id, componentamount FROM batchconsistof WHERE fk_componentbatch_id > 0 ORDER BY fk_component_id");
-                Assert.Equal(2, consistOf.Length);
-                Assert.Matches(@"^1 1[5-6](\.0+)?$", consistOf[0]);
-                Assert.Matches(@"^2 4[5-6](\.0+)?$", consistOf[1]);
+                AssertTheTankTookInTheMix(server);
                 // Each pen fed its amount, valve 1 before valve 2.
                 Assert.True(text.IndexOf("LogicalId :16001; PhysicalId :") < text.IndexOf("LogicalId :16002; PhysicalId :"), text);
                 string[] fed = ComponentIntakeTests.Query(server.Folder, "SELECT fk_ifpen_id, actualamount FROM logbatch WHERE fk_ifpen_id > 0 ORDER BY fk_ifpen_id");
@@ -74,11 +70,17 @@ namespace Interpreter.Tests
                 Assert.True(server.WaitFor("Press Return to close the server", 120), server.Output);
                 string text = MoveWeightTillDone(server, start);
                 Assert.True(text.Contains("Program process 1 done at step 1"), server.Output + text);
-                string[] consistOf = ComponentIntakeTests.Query(server.Folder, "SELECT fk_component_id, componentamount FROM batchconsistof WHERE fk_componentbatch_id > 0 ORDER BY fk_component_id");
-                Assert.Equal(2, consistOf.Length);
-                Assert.Matches(@"^1 1[5-6](\.0+)?$", consistOf[0]);
-                Assert.Matches(@"^2 4[5-6](\.0+)?$", consistOf[1]);
+                AssertTheTankTookInTheMix(server);
             }
+        }
+
+        /// <summary>Both components of 60 kg of mix 1 went into the tank at their amounts, from their silos.</summary>
+        private static void AssertTheTankTookInTheMix(ServerProcess server)
+        {
+            string[] consistOf = ComponentIntakeTests.Query(server.Folder, "SELECT fk_component_id, componentamount FROM batchconsistof WHERE fk_componentbatch_id > 0 ORDER BY fk_component_id");
+            Assert.Equal(2, consistOf.Length);
+            Assert.Matches(@"^1 1[5-6](\.0+)?$", consistOf[0]);
+            Assert.Matches(@"^2 4[5-6](\.0+)?$", consistOf[1]);
         }
 
         /// <summary>
