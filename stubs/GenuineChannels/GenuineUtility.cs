@@ -1,5 +1,5 @@
 // Stands in for Belikov.GenuineChannels (GenuineUtility, OperationException, the global events):
-// own replacement written from its callers in 003_FarmAgentEngine and 009_LanrarexIxvarioPDBServer.
+// own replacement written from its callers in FarmAgentEngine and LanrarexIxvarioPDBServer.
 using System;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;

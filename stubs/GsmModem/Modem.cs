@@ -1,4 +1,4 @@
-// Stands in for the GSM modem that 008_SMSGateway drives over a serial port. It answers, on a
+// Stands in for the GSM modem that SMSGateway drives over a serial port. It answers, on a
 // device file (one end of a pty pair), the AT commands SMSGateway sends: echo of what it gets,
 // at+cpin? / AT+CPIN=<pin>, at+cnmi, at+creg?, at+cfun, AT+CMGF, AT+CMGS=<n> + PDU + Ctrl-Z
 // (-> +CMGS: <ref>, OK), AT+CPMS, AT+CMGR=<i>, AT+CMGD=<i>. Results are framed <CR><LF>..<CR><LF>

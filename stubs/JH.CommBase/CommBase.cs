@@ -1,5 +1,5 @@
 // Stands in for the JH.CommBase serial library (CommBase, CommBaseSettings), which cannot be had.
-// Written from its caller (008_SMSGateway SerialCom) with only the members it uses. The port is
+// Written from its caller (SMSGateway SerialCom) with only the members it uses. The port is
 // opened as a device file (Mono's SerialPort.Open fails on a pty); baud rate and handshake are
 // kept but not applied. Port "COMn" maps to the path in environment variable IXVARIO_PORT_COMn,
 // else to /dev/ttyS(n-1).

@@ -17,7 +17,7 @@ namespace HolderTests
 {
     /// <summary>
     /// The Firebird server writes the backup beside IXVARIO.GDB, so that folder must be writable by
-    /// it (007_RunPDBServer/db/create-db.sh makes it so).
+    /// it (RunPDBServer/db/create-db.sh makes it so).
     /// </summary>
     [Collection("IXVARIO.GDB")]
     public class BackupTests : HolderTest

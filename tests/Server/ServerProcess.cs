@@ -30,7 +30,7 @@ namespace Server.Tests
                 Directory.Delete(old, true);
             try
             {
-                Run("bash", "\"" + repo + "/007_RunPDBServer/db/create-db.sh\" \"" + Folder + "\" " + seed);
+                Run("bash", "\"" + repo + "/RunPDBServer/db/create-db.sh\" \"" + Folder + "\" " + seed);
             }
             finally
             {
@@ -78,7 +78,7 @@ namespace Server.Tests
         {
             string repo = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ".."));
             string file = seedPrefix + Guid.NewGuid().ToString("N") + ".sql";
-            File.WriteAllText(file, "INPUT '" + Path.Combine(repo, "007_RunPDBServer/db/" + seed) + "';\n" + extraSql + "\nCOMMIT;\n");
+            File.WriteAllText(file, "INPUT '" + Path.Combine(repo, "RunPDBServer/db/" + seed) + "';\n" + extraSql + "\nCOMMIT;\n");
             return file;
         }
 

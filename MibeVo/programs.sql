@@ -1,6 +1,6 @@
 /* Program processes 1..99 with steps 1..25 each, all set to 0, as MibeVo lists and imports
    them (Form1 shows programs 1..99, the import form steps 1..25). For a database made by
-   007_RunPDBServer/db/create-db.sh from a seed without them:
+   RunPDBServer/db/create-db.sh from a seed without them:
    isql-fb -q -user SYSDBA -password CHANGE_ME localhost:<folder>/IXVARIO.GDB -i programs.sql */
 SET TERM ^ ;
 EXECUTE BLOCK AS

@@ -3,7 +3,7 @@ using System.Runtime.Serialization;
 
 namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 {
-#if DUPLICATE_OF_001 // DF_CheckOrderQueue: the built copy is 001 DF_CheckOrderQueue.cs
+#if DUPLICATE_COPY // DF_CheckOrderQueue: the built copy is DF_CheckOrderQueue.cs
     /// <summary>
     ///     A DF_CheckOrderQueue program line checks if an order query early on in the program.
     ///     It contains the aprporiate fields which try to query it.
@@ -534,7 +534,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 
     }
 
-#if DUPLICATE_OF_001 // DF_MixIntake, DF_MoveMixture, DF_OrderMixture, DF_RunEmpty: 001 holds the built copies (DF_*.cs, CommonClasses.cs)
+#if DUPLICATE_COPY // DF_MixIntake, DF_MoveMixture, DF_OrderMixture, DF_RunEmpty: the built copies are in DF_*.cs and CommonClasses.cs
     /// <summary>
     /// A DF_MixIntake programline weights ingredient into the scale.
     /// Functional fields are

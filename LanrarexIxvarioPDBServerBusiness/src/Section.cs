@@ -43,7 +43,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 	//0 = "KG"
 	//1 = "Stk"
 	//2 = "Stand"
-#if SECTION_SUMMATION_UNIT_OF_SECTION // another enum of this name in SECTION_SUMMATION_UNIT.cs is built: 009 uses its names
+#if SECTION_SUMMATION_UNIT_OF_SECTION // another enum of this name in SECTION_SUMMATION_UNIT.cs is built: the kernel uses its names
 	public enum SECTION_SUMMATION_UNIT
 	{
 		KG = 0,

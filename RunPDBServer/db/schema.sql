@@ -1,5 +1,5 @@
 /* Schema of IXVARIO.GDB, the PDB server's database (Firebird, SQL dialect 1).
-   Every table that the SQL of 009_LanrarexIxvarioPDBServer and 006 (FireBirdUtil, MibeVo) names,
+   Every table that the SQL of LanrarexIxvarioPDBServer (FireBirdUtil included) and MibeVo names,
    and those the holders' loads need (systemsettings, the persistent* states, logevent, ...).
    Column types follow the readers' casts: (int) INTEGER, (short) SMALLINT, (decimal) NUMERIC(9,3),
    (double) DOUBLE PRECISION, (string) VARCHAR. Dialect 1 has no BIGINT: columns bound as BigInt
