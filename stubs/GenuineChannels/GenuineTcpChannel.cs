@@ -94,8 +94,7 @@ namespace Belikov.GenuineChannels.GenuineTcp
             string rest = url.Substring(7);
             int colon = rest.IndexOf(':');
             string host = colon < 0 ? rest : rest.Substring(0, colon);
-            IMessageSink sink = client.CreateMessageSink("tcp://" + ChannelSettings.MapHost(host) + (colon < 0 ? "" : rest.Substring(colon)), null, out objectURI);
-            return sink;
+            return client.CreateMessageSink("tcp://" + ChannelSettings.MapHost(host) + (colon < 0 ? "" : rest.Substring(colon)), null, out objectURI);
         }
 
         public string[] GetUrlsForUri(string objectURI)
