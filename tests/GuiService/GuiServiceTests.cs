@@ -71,7 +71,7 @@ namespace GuiService.Tests
         {
             string seed = ServerProcess.Seed("seed-mill.sql",
                 "INSERT INTO iomodule (id, modultype) VALUES (1, 1);\n" +
-                "INSERT INTO physicio (tid, physicid, exittype, fk_iomodule_id) VALUES (1, 1, 7, 1);\n" +
+                "INSERT INTO physicio (tid, physicid, exittype, fk_iomodule_id) VALUES (1, 1, " + (int)PHYSICIO_EXIT_TYPE.DIGITAL_INPUT + ", 1);\n" +
                 "INSERT INTO logicio (logicid, name, fk_physicio_tid) VALUES (10001, 'DI', 1);");
             // The farm agent of this machine (TCP 10000), which the server registers with at its start.
             Environment.SetEnvironmentVariable("GENUINECHANNELS_SENDTO", "127.0.0.1");
@@ -188,9 +188,9 @@ namespace GuiService.Tests
         public VentilationServer()
         {
             string seed = ServerProcess.Seed("seed-ventilation.sql",
-                "UPDATE systemsettings SET value1 = 3 WHERE id = 40;\n" +
-                "UPDATE systemsettings SET value1 = 9600 WHERE id = 41;\n" +
-                "UPDATE systemsettings SET value1 = 1234 WHERE id = 15;\n" +
+                "UPDATE systemsettings SET value1 = 3 WHERE id = " + (int)LIQUID_SYSTEM_SETTINGS.SMS_GATEWAY_COMPORT + ";\n" +
+                "UPDATE systemsettings SET value1 = 9600 WHERE id = " + (int)LIQUID_SYSTEM_SETTINGS.SMS_GATEWAY_BAUDRATE + ";\n" +
+                "UPDATE systemsettings SET value1 = 1234 WHERE id = " + (int)LIQUID_SYSTEM_SETTINGS.SMS_MODULE_PIN + ";\n" +
                 "INSERT INTO smsgateway (tid, phonenum) VALUES (1, '4512345678');");
             Controller = new VentilationController.Controller(controllerLine.B, 0);
             Thread controller = new Thread(Controller.Run);

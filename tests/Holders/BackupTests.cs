@@ -85,8 +85,8 @@ namespace HolderTests
         [Fact]
         public void RestoreDatabaseEndsTheServerRestoresTheBackupAndTheServerRunsAgain()
         {
-            // A mill in MASTER operation mode (system setting 56), which restoreDatabase asks for.
-            string seed = ServerProcess.Seed("seed-mill.sql", "INSERT INTO scale (id, name) VALUES (0, '');\nUPDATE systemsettings SET value1 = 5 WHERE id = 56;");
+            // A mill in MASTER operation mode, which restoreDatabase asks for.
+            string seed = ServerProcess.Seed("seed-mill.sql", "INSERT INTO scale (id, name) VALUES (0, '');\nUPDATE systemsettings SET value1 = " + (int)OperationMode.MASTER + " WHERE id = " + (int)LIQUID_SYSTEM_SETTINGS.OPERATION_MODE + ";");
             using (ServerProcess server = new ServerProcess(1, seed, 18861, "-rfnas:true"))
             {
                 Assert.True(server.WaitFor("Press Return to close the server", 120), server.Output);
