@@ -43,16 +43,16 @@ namespace CanIoInterface
             string line;
             while ((line = Console.ReadLine()) != null)
             {
-                string[] p = line.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-                if (p.Length == 4 && (p[0] == "di" || p[0] == "ai"))
+                string[] words = line.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                if (words.Length == 4 && (words[0] == "di" || words[0] == "ai"))
                 {
                     IODataMessage data = new IODataMessage();
-                    bool digital = p[0] == "di";
+                    bool digital = words[0] == "di";
                     data.IoMessageType = digital ? IO_MESSAGE_TYPE.MODULE_TO_PLC_SEND_DI_CONFIRMATION : IO_MESSAGE_TYPE.MODULE_TO_PLC_SEND_AI_CONFIRMATION;
                     data.ExitType = digital ? PHYSICIO_EXIT_TYPE.DIGITAL_INPUT : PHYSICIO_EXIT_TYPE.ANALOG_INPUT;
-                    data.Node = int.Parse(p[1]);
-                    data.PhysicalId = int.Parse(p[2]);
-                    data.TheValue = int.Parse(p[3]);
+                    data.Node = int.Parse(words[1]);
+                    data.PhysicalId = int.Parse(words[2]);
+                    data.TheValue = int.Parse(words[3]);
                     IOMsg msg = new IOMsg();
                     msg.addDataMessage(data);
                     write(new object[] { "logicalUnitChanged", msg });

@@ -120,12 +120,12 @@ namespace GsmModem
 
 		private void Command(string cmd)
 		{
-			string u = cmd.ToUpper();
-			if (u == "AT")
+			string upper = cmd.ToUpper();
+			if (upper == "AT")
 				Result("");
-			else if (u == "AT+CPIN?")
+			else if (upper == "AT+CPIN?")
 				Result(pinOk ? "+CPIN: READY" : "+CPIN: SIM PIN");
-			else if (u.StartsWith("AT+CPIN="))
+			else if (upper.StartsWith("AT+CPIN="))
 			{
 				bool ok = !pinOk && cmd.Substring(8).Trim('"') == pin;
 				if (ok) pinOk = true;
@@ -133,23 +133,23 @@ namespace GsmModem
 			}
 			else if (!pinOk)
 				Final(false);	// everything else needs the PIN
-			else if (u.StartsWith("AT+CNMI=") || u.StartsWith("AT+CMGF="))
+			else if (upper.StartsWith("AT+CNMI=") || upper.StartsWith("AT+CMGF="))
 				Result("");
-			else if (u.StartsWith("AT+CFUN="))
+			else if (upper.StartsWith("AT+CFUN="))
 			{
 				pinOk = (pin == null || pin == "");	// restarts: the SIM asks for its PIN again
 				Result("");
 			}
-			else if (u == "AT+CREG?")
+			else if (upper == "AT+CREG?")
 				Result("+CREG: 0,1");
-			else if (u.StartsWith("AT+CPMS="))
+			else if (upper.StartsWith("AT+CPMS="))
 				Result("+CPMS: " + stored.Count + ",30," + stored.Count + ",30," + stored.Count + ",30");
-			else if (u.StartsWith("AT+CMGS="))
+			else if (upper.StartsWith("AT+CMGS="))
 			{
 				cmgsLength = int.Parse(cmd.Substring(8).Trim());
 				Write("\r\n> ");
 			}
-			else if (u.StartsWith("AT+CMGR="))
+			else if (upper.StartsWith("AT+CMGR="))
 			{
 				string pdu = (string)stored[Index(cmd)];
 				if (pdu == null)
@@ -160,7 +160,7 @@ namespace GsmModem
 					Result("+CMGR: 0,," + (pdu.Length / 2 - smscOctets) + "\r\n" + pdu);
 				}
 			}
-			else if (u.StartsWith("AT+CMGD="))
+			else if (upper.StartsWith("AT+CMGD="))
 			{
 				int i = Index(cmd);
 				bool ok = stored.ContainsKey(i);

@@ -55,18 +55,18 @@ namespace VentilationController
                     return false;
                 matched = (b == "ATTE"[matched]) ? matched + 1 : (b == 'A' ? 1 : 0);
             }
-            byte[] h = ReadBytes(fs, 13);
-            if (h == null)
+            byte[] header = ReadBytes(fs, 13);
+            if (header == null)
                 return false;
-            if (Sum(h, 12) != h[12])
-                return Answer(tx, h, ERR_HEADER);
-            if (h[1] + (h[2] << 8) != password)
-                return Answer(tx, h, ERR_PASSWORD);
+            if (Sum(header, 12) != header[12])
+                return Answer(tx, header, ERR_HEADER);
+            if (header[1] + (header[2] << 8) != password)
+                return Answer(tx, header, ERR_PASSWORD);
 
-            int add = h[9] + (h[10] << 8), len = h[11];
-            byte[] table = Table(h[5] + "/" + h[4] + "/" + h[7] + "/" + h[6], add + len);
-            Answer(tx, h, OK);
-            if (h[8] == 1)
+            int add = header[9] + (header[10] << 8), len = header[11];
+            byte[] table = Table(header[5] + "/" + header[4] + "/" + header[7] + "/" + header[6], add + len);
+            Answer(tx, header, OK);
+            if (header[8] == 1)
             {
                 byte[] body = new byte[len + 1];
                 Array.Copy(table, add, body, 0, len);
@@ -79,9 +79,9 @@ namespace VentilationController
             if (block == null)
                 return false;
             if (Sum(block, len) != block[len])
-                return Answer(tx, h, ERR_BLOCK);
+                return Answer(tx, header, ERR_BLOCK);
             Array.Copy(block, 0, table, add, len);
-            return Answer(tx, h, len == 255 ? OK : DONE);
+            return Answer(tx, header, len == 255 ? OK : DONE);
         }
 
         /// <summary>Puts a table as the device holds it, such as the readings of the main table, which no write sets.</summary>
@@ -103,11 +103,11 @@ namespace VentilationController
             return table;
         }
 
-        private static bool Answer(FileStream fs, byte[] h, byte code)
+        private static bool Answer(FileStream fs, byte[] header, byte code)
         {
-            byte[] a = new byte[] { h[5], 0xA4, h[6], h[7], code, 0 };
-            a[5] = Sum(a, 5);
-            fs.Write(a, 0, a.Length);
+            byte[] answer = new byte[] { header[5], 0xA4, header[6], header[7], code, 0 };
+            answer[5] = Sum(answer, 5);
+            fs.Write(answer, 0, answer.Length);
             fs.Flush();
             return true;
         }

@@ -28,11 +28,11 @@ namespace AgentTests
 
         public AlarmSmsTests()
         {
-            foreach (object[] s in settings)
+            foreach (object[] setting in settings)
             {
-                object old = Scalar("SELECT value1 FROM systemsettings WHERE id = @p0", (int)s[0]);
-                Exec("UPDATE systemsettings SET value1 = @p0 WHERE id = @p1", s[1], (int)s[0]);
-                s[1] = old;
+                object old = Scalar("SELECT value1 FROM systemsettings WHERE id = @p0", (int)setting[0]);
+                Exec("UPDATE systemsettings SET value1 = @p0 WHERE id = @p1", setting[1], (int)setting[0]);
+                setting[1] = old;
             }
             Insert("smsgateway", "tid, phonenum", 9001, Phone);
             Assert.True(SystemSettingsHolder.Instance.loadSystemSettings() && SMSGateWayHolder.Instance.loadSMSGateWays());
@@ -40,8 +40,8 @@ namespace AgentTests
 
         public override void Dispose()
         {
-            foreach (object[] s in settings)
-                Exec("UPDATE systemsettings SET value1 = @p0 WHERE id = @p1", s[1], (int)s[0]);
+            foreach (object[] setting in settings)
+                Exec("UPDATE systemsettings SET value1 = @p0 WHERE id = @p1", setting[1], (int)setting[0]);
             base.Dispose();
             SystemSettingsHolder.Instance.loadSystemSettings();
             SMSGateWayHolder.Instance.loadSMSGateWays();

@@ -297,16 +297,16 @@ namespace Interpreter.Tests
         private static void Line(int id, ProgramLineType type, int program, int step, params int[] values)
         {
             string columns = "id, programlinetype, stepnumber, fk_programprocess_number, isactive";
-            string names = "@p0, @p1, @p2, @p3, 0";
+            string parameters = "@p0, @p1, @p2, @p3, 0";
             object[] all = new object[4 + values.Length];
             all[0] = id; all[1] = (int)type; all[2] = step; all[3] = program;
             for (int i = 0; i < values.Length; i++)
             {
                 columns += ", smallint" + (i + 1);
-                names += ", @p" + (i + 4);
+                parameters += ", @p" + (i + 4);
                 all[i + 4] = values[i];
             }
-            Sql("INSERT INTO programline (" + columns + ") VALUES (" + names + ")", all);
+            Sql("INSERT INTO programline (" + columns + ") VALUES (" + parameters + ")", all);
         }
 
         /// <summary>Every kind of line and then the processes, as the start loads them.</summary>

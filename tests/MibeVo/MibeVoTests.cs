@@ -285,11 +285,11 @@ namespace MibeVoTests
                 if (rows != null)
                 {
                     string[] columns = (string[])rows[0];
-                    string[] names = new string[columns.Length];
-                    for (int i = 0; i < names.Length; i++)
-                        names[i] = "@p" + i;
+                    string[] parameters = new string[columns.Length];
+                    for (int i = 0; i < parameters.Length; i++)
+                        parameters[i] = "@p" + i;
                     FbCommand insert = Command(connection, transaction,
-                        "INSERT INTO " + table + " (" + string.Join(", ", columns) + ") VALUES (" + string.Join(", ", names) + ")", columns.Length);
+                        "INSERT INTO " + table + " (" + string.Join(", ", columns) + ") VALUES (" + string.Join(", ", parameters) + ")", columns.Length);
                     for (int r = 1; r < rows.Count; r++)
                         Run(insert, (object[])rows[r]);
                 }

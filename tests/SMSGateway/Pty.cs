@@ -18,9 +18,9 @@ namespace SMSGateway.Tests
 			socat = Process.Start(psi);
 			while (B == null)
 			{
-				string l = socat.StandardError.ReadLine();
-				if (l == null) throw new Exception("socat gave no pty");
-				Match m = Regex.Match(l, "PTY is (\\S+)");
+				string line = socat.StandardError.ReadLine();
+				if (line == null) throw new Exception("socat gave no pty");
+				Match m = Regex.Match(line, "PTY is (\\S+)");
 				if (!m.Success) continue;
 				if (A == null) A = m.Groups[1].Value; else B = m.Groups[1].Value;
 			}
