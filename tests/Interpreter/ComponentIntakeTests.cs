@@ -78,8 +78,7 @@ namespace Interpreter.Tests
                 // The outlets closed at once, not after the IO acknowledgement timeouts of a blocked IO queue.
                 Assert.DoesNotContain("did not receive IOActionPerformed", log);
 
-                int tooMuch = (int)HARD_ALARM_DESCRIPTION.COMPONENT_TOO_MUCH;
-                Assert.True(ServerProcess.WaitFor(() => Query(server.Folder, "SELECT scaleid FROM hardalarm WHERE alarmdescription = " + tooMuch).Length > 0,
+                Assert.True(ServerProcess.WaitFor(() => Query(server.Folder, "SELECT scaleid FROM hardalarm WHERE alarmdescription = " + (int)HARD_ALARM_DESCRIPTION.COMPONENT_TOO_MUCH).Length > 0,
                     start.AddSeconds(100)), server.Log(start));
                 Assert.Equal(2, Regex.Matches(server.Log(start), "NEW STATE: START_INTAKE").Count);
             }

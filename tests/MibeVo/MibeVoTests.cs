@@ -71,8 +71,7 @@ namespace MibeVoTests
         [Fact]
         public void ImportOverwritesTheChosenProgramKeepingItsRowIds()
         {
-            string file = Export(2);
-            ProgramProcessImportForm importForm = ImportForm(Open(), file);
+            ProgramProcessImportForm importForm = ImportForm(Open(), Export(2));
             Find<NumericUpDown>(importForm, "nudProgramNo").Value = 7;
 
             using (DialogDriver dialogs = new DialogDriver("OK"))
