@@ -7,7 +7,7 @@ using System.Xml.Schema;
 namespace Lanrarex.Ixvario.PDBServer.BusinessEntities 
 { 
     /// <summary> 
-    /// Version 4.4 with use of new technology - Iteration 1 
+    /// Version 4.4 with use of new technology 
     /// </summary> 
     [Serializable()] 
     public class ScaleSettings : ISerializable 

@@ -7,7 +7,7 @@ using System.Xml.Schema;
 namespace Lanrarex.Ixvario.PDBServer.BusinessEntities 
 { 
     /// <summary> 
-    /// Version 4.0 - Iteration 1 
+    /// Version 4.0 
     /// </summary> 
 
     [Serializable()] 

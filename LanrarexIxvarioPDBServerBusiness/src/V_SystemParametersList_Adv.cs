@@ -3,7 +3,7 @@ using System.ComponentModel;
 
 namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 {
-	// added BindingList capabilities - TFS3099
+	// added BindingList capabilities
 	[System.Serializable]
 	public class V_SystemParametersList_Adv : CollectionBase, IBindingList, ISupportInitialize
 	{
