@@ -115,9 +115,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		/// </summary>
 		public LogEvent(LOGEVENT_ENTRY_TYPE dbLogEntryType, LOGEVENT_LOG_GROUP dbLogGroup, int dbScaleNo, int dbProgramProcessNo, int dbStepNo, double dbScaleActualWeight)
 		{
-			this.DatoTid = (DateTime) (DateTime.Now);
-			this.LogEntryType = (LOGEVENT_ENTRY_TYPE) (dbLogEntryType);
-			this.LogGroup = (LOGEVENT_LOG_GROUP) (dbLogGroup);
+			this.DatoTid = DateTime.Now;
+			this.LogEntryType = dbLogEntryType;
+			this.LogGroup = dbLogGroup;
 			this.ScaleNo = dbScaleNo;
 			this.ProgramProcessNo = dbProgramProcessNo;
 			this.StepNo = dbStepNo;

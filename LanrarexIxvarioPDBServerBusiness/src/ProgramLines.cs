@@ -137,7 +137,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities {
 			this.Type = type;
 			this.StepNumber = stepNumber;
 			this.ScaleId = scaleId;
-			this.DigitalAgitatorSpeed = (AgitatorSpeed) digitalAgitatorSpeed;
+			this.DigitalAgitatorSpeed = digitalAgitatorSpeed;
 			this.AnalogAgitatorSpeed = analogAgitatorSpeed;
 			this.FK_ProgramProcess_Number = fK_ProgramProcess_Number;
 			this.IsActive = isActive;
@@ -157,7 +157,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities {
 			this.Type = type;
 			this.StepNumber = stepNumber;
 			this.ScaleId = scaleId;
-			this.DigitalAgitatorSpeed = (AgitatorSpeed) digitalAgitatorSpeed;
+			this.DigitalAgitatorSpeed = digitalAgitatorSpeed;
 			this.AnalogAgitatorSpeed = analogAgitatorSpeed;
 			this.FK_ProgramProcess_Number = fK_ProgramProcess_Number;
 			this.IsActive = isActive;
@@ -394,7 +394,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities {
 			this.Type = type;
 			this.StepNumber = stepNumber;
 			this.ScaleId = scaleId;
-			this.DigitalAgitatorSpeed = (AgitatorSpeed) digitalAgitatorSpeed;
+			this.DigitalAgitatorSpeed = digitalAgitatorSpeed;
 			this.AnalogAgitatorSpeed = analogAgitatorSpeed;
 			this.FK_ProgramProcess_Number = fK_ProgramProcess_Number;
 			this.IsActive = isActive;

@@ -1302,7 +1302,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
             {
                 try
                 {
-                    SerializationEntry entry = (SerializationEntry)ser.Current;
+                    SerializationEntry entry = ser.Current;
                     // Matching is by exact, case-sensitive public property name, so renaming a
                     // property breaks reading of records written under the old name.
                     propertyInfo = this.GetType().GetProperty(entry.Name);

@@ -455,7 +455,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 			// two are equal, so Tids 3 and 7 give a negative result. Both arguments must be
 			// LogBatch objects. Another type throws InvalidCastException and null throws
 			// NullReferenceException.
-			return ((int)Convert.ToInt32(((LogBatch)x).Tid)).CompareTo((int)Convert.ToInt32(((LogBatch)y).Tid));
+			return Convert.ToInt32(((LogBatch)x).Tid).CompareTo(Convert.ToInt32(((LogBatch)y).Tid));
 		}
 
 
