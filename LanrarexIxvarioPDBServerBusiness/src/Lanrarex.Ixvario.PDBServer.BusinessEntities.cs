@@ -291,9 +291,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		{
 			// The copy is built through the getters and the full constructor, so it runs every
 			// check. It carries over ComponentType, but it is not attached to any list.
-			BatchConsistOf  batchConsistOf = new BatchConsistOf ( Id, ComponentAmount, FK_Component_ID, FK_Batch_ID, FK_ComponentBatch_ID, CalculatedAmount, RemotePcId, ShowOnGUI, ComponentType) ;
-
-			return batchConsistOf ;
+			return new BatchConsistOf ( Id, ComponentAmount, FK_Component_ID, FK_Batch_ID, FK_ComponentBatch_ID, CalculatedAmount, RemotePcId, ShowOnGUI, ComponentType) ;
 		}
 		/// <summary>
 		/// All members in BatchConsistOf as a string.

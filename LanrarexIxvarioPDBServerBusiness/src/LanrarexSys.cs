@@ -331,13 +331,12 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		/// </summary>
 		public LanrarexSys clone()
 		{
-			LanrarexSys newLanrarexSysObj = new LanrarexSys(this.GuiDebug, this.DbBackupPathAuto,
+			return new LanrarexSys(this.GuiDebug, this.DbBackupPathAuto,
 				this.DbBackupPathManual, this.DbBackupAtMidnight, this.DbNumberOfDayToStoreBackup, 
                 this.DBBackupMultiFilesManual, this.DBBackupMultiFilesAuto,
 				this.DbLastBackupAuto.Ticks, this.DbLastBackupManual.Ticks, 
 				this.DbMajorVersion, this.DbMinorVersion,
                 this.DbBuildNumber, this.DbRevision);
-			return newLanrarexSysObj;
 		}
 		#endregion
 		

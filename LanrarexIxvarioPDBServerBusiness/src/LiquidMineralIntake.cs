@@ -70,10 +70,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		/// </summary>
 		public override ProgramLine clone()
 		{
-			LiquidMineralIntake proLine = new LiquidMineralIntake(this.Id, this.Type, this.StepNumber, this.ScaleId,
+			return new LiquidMineralIntake(this.Id, this.Type, this.StepNumber, this.ScaleId,
 				this.DigitalAgitatorSpeed, this.AnalogAgitatorSpeed, this.FK_ProgramProcess_Number, this.IsActive);
-
-			return proLine;
 		}
 		
 		/// <summary>

@@ -124,12 +124,10 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		/// </summary>
 		public override string ToString ()
 		{	
-			string s = "LogOnOffs values are: Tid = " + this.Tid +
+			return "LogOnOffs values are: Tid = " + this.Tid +
 				", UserId = " + this.UserId +
 				", LogTime = " + this.LogTime +
 				", Status = " + this.Status;
-
-			return s;
 		}        
         
         public LogOnOff(SerializationInfo info, StreamingContext context) 

@@ -318,16 +318,14 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		/// </summary>
 		public LogProgramProcess clone()
 		{
-			LogProgramProcess temp = new LogProgramProcess(Id, PcId, ProgramProcessNo, StartTime, StopTime, StartStep, StopStep, NextStartTime, Name);
-			return temp;
+			return new LogProgramProcess(Id, PcId, ProgramProcessNo, StartTime, StopTime, StartStep, StopStep, NextStartTime, Name);
 		}
 
 		public override String ToString()
 		{
 			// Each getter validates as it is read, so ToString can throw DataValidatingException
 			// on an invalid item.
-			String temp = "LogProgramProcess values are: Id = " + Id + ", PcId = " + PcId + ", ProgramProcessNo = " + ProgramProcessNo + ", StartTime = " + StartTime + ", StopTime = " + StopTime + ", StartStep = " + StartStep + ", StopStep = " + StopStep + ", NextStartTime = " + NextStartTime + ", Name = " + Name;
-			return (temp);
+			return "LogProgramProcess values are: Id = " + Id + ", PcId = " + PcId + ", ProgramProcessNo = " + ProgramProcessNo + ", StartTime = " + StartTime + ", StopTime = " + StopTime + ", StartStep = " + StartStep + ", StopStep = " + StopStep + ", NextStartTime = " + NextStartTime + ", Name = " + Name;
 		}
 
 		#region De-/Serialization

@@ -173,12 +173,11 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		public LogicIO clone() 
 		{
 			// Passing the masked LogicState means a hidden stored state becomes 0 in the copy.
-			LogicIO lIO = new LogicIO(
+			return new LogicIO(
 				LogicId , 
 				Name, 
 				LogicState , 
 				FK_PhysicIO_tID);
-			return lIO;
 		}
 
 

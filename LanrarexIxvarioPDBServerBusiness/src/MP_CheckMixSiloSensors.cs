@@ -258,7 +258,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		public override ProgramLine clone()
 		{
 			
-			ProgramLine mp_CheckMixSiloSensors = new MP_CheckMixSiloSensors (this.Id,
+			return new MP_CheckMixSiloSensors (this.Id,
                                                                             (int) this.Type,
                                                                             this.StepNumber,
                                                                             this.ScaleId,
@@ -274,7 +274,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 																			this.OrderAtLogicState,
                                                                             this.GoToIntakeStep,
                                                                             this.GoToPauseStep );
-			return mp_CheckMixSiloSensors;
 		}
 
         /// <summary>

@@ -123,10 +123,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// </summary>
         public override ProgramLine clone()
         {
-            MP_MixIntake mi = new MP_MixIntake(this.Id, this.Type, this.StepNumber, this.ScaleId, this.DigitalAgitatorSpeed, this.AnalogAgitatorSpeed,
+            return new MP_MixIntake(this.Id, this.Type, this.StepNumber, this.ScaleId, this.DigitalAgitatorSpeed, this.AnalogAgitatorSpeed,
                 this.FK_ProgramProcess_Number, this.IsActive, this.PreparationStart, 
                 this.MixSiloFrom, this.MixSiloTo);
-            return mi;
         }
 
         #region ISerializable Members

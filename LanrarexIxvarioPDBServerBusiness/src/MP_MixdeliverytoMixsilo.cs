@@ -65,9 +65,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// </summary>
         public override ProgramLine clone()
         {
-            MP_MixDeliveryToMixsilo pmixdeliverytomixsilo = new MP_MixDeliveryToMixsilo(base.Id, (int)base.Type, base.StepNumber, base.ScaleId,
+            return new MP_MixDeliveryToMixsilo(base.Id, (int)base.Type, base.StepNumber, base.ScaleId,
             (int)base.DigitalAgitatorSpeed, base.AnalogAgitatorSpeed, base.FK_ProgramProcess_Number, base.IsActive, MixingTimeBeforeDelivery);
-            return pmixdeliverytomixsilo;
         }
 
         #region ISerializable Members

@@ -85,10 +85,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         {
             // Enums are cast to Int32 to fit the int constructor and cast back inside it, so the
             // numeric values come through unchanged.
-            MP_TransferMix tm = new MP_TransferMix(this.Id, (Int32)this.Type, this.StepNumber, this.ScaleId, (Int32)this.DigitalAgitatorSpeed,
+            return new MP_TransferMix(this.Id, (Int32)this.Type, this.StepNumber, this.ScaleId, (Int32)this.DigitalAgitatorSpeed,
                 this.AnalogAgitatorSpeed, this.FK_ProgramProcess_Number, this.IsActive, this.ReceiverTank, this.ReceiverTankPcid,
                 this.OutletId, (Int32)this.ReceiverTankDigitalAgitatorSpeed, this.TransferToBuffersilo);
-            return tm;
         }
 
         #region ISerializable Members

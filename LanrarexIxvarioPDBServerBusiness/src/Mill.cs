@@ -167,7 +167,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities {
 		public Mill clone() {
 			// Reads through the validating getters, so a stored out-of-range LogicId throws here.
 			// Null outputs stay null in the copy, and each non-null one gets its own clone.
-			Mill clonedObject = new Mill(
+			return new Mill(
 				this.LogicIOSpeedMiddleOut != null ? this.LogicIOSpeedMiddleOut.clone() : null,
 				this.LogicIOSpeedLowOut != null ? this.LogicIOSpeedLowOut.clone() : null,
 				this.LogicIOSpeedFreqOut != null ? this.LogicIOSpeedFreqOut.clone() : null,
@@ -175,7 +175,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities {
 				this.LogicIOBackwardOut != null ? this.LogicIOBackwardOut.clone() : null,
 				this.LogicIOFailIn != null ? this.LogicIOFailIn.clone() : null
 				);
-			return clonedObject;
 		}
 
 		/// <summary>

@@ -84,14 +84,13 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
     /// </summary>
     public override ProgramLine clone()
     {
-      Pause temp = new Pause(this.Id,
+      return new Pause(this.Id,
                              this.Type,
                              this.StepNumber,
                              this.ScaleId,
                              this.FK_ProgramProcess_Number,
                              this.IsActive,
                              this.PauseTimeInMinutes);
-      return temp;
     }
     #endregion
 

@@ -998,7 +998,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		/// </summary>
 		public override string ToString()
 		{
-			string message = "Pens values are: Id = " + Id + ", Name = " + Name +  ", Days = " + Days +
+			return "Pens values are: Id = " + Id + ", Name = " + Name +  ", Days = " + Days +
 				", Weight = " + Weight + ", NoOfSows = " + NoOfSows + ", NoOfPigs = " + NoOfPigs +
 				", Mixture = " + Mixture + ", Deviation = " + Deviation + ", DeviationDays = " + DeviationDays +
 				", DeviationPercent = " + DeviationPercent + ", DistributionQuantityKg = " + DistributionQuantityKg + ", PercentOfMaxDailyQuantity = " + PercentOfMaxDailyQuantity +
@@ -1006,7 +1006,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 				", ValveStatus = " + ValveStatus + ", FeedingValve_Id = " + FeedingValve_Id + ", Section_Id = " + Section_Id +
 				", Section_tID = " + Section_tID + ", Group_ID = " + Group_ID + ", Curve_ID = " + Curve_ID +
 				", MultiphaseMixture = " + MultiphaseMixture + ", PrevGroupId = " + PrevGroupId;
-			return message;
 		}
 
 		#endregion

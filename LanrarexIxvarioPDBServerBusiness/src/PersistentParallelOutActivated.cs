@@ -540,11 +540,10 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		/// </summary>
 		public PersistentParallelOutActivated clone()
 		{
-			PersistentParallelOutActivated temp = new PersistentParallelOutActivated(
+			return new PersistentParallelOutActivated(
 				this.ProgramProcessNumber, this.StepNumber, this.ActivationMode, this.TimeLeft, this.TupleState, 
 				this.Logicalout1, this.Logicalout2, this.Logicalout3, this.Logicalout4, this.Logicalout5, 
 				this.Logicalout6, this.Logicalout7, this.Logicalout8, this.Logicalout9, this.Logicalout10);
-			return temp;
 		}
     
 		/// <summary>
@@ -554,7 +553,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		{
 			// Every value is read through a getter, so ToString throws DataValidatingException if
 			// any field is out of range. Take care calling it from error logging.
-			string temp = "PersistentParallelOutActivateds values are: " +
+			return "PersistentParallelOutActivateds values are: " +
 				"ProgramProcessNumber = " + this.ProgramProcessNumber + ", " + 
 				"StepNumber = " + this.StepNumber + ", " + 
 				"ActivationMode = " + this.ActivationMode + ", " +
@@ -570,7 +569,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 				"Logicalout8 = " + this.Logicalout8 + ", " +
 				"Logicalout9 = " + this.Logicalout9 + ", " +
 				"Logicalout10 = " + this.Logicalout10;
-			return (temp);
 		}
 
 		#region ISerializable methods

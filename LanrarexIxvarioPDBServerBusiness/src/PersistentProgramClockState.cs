@@ -126,10 +126,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		public PersistentProgramClockState clone()
 		{
 			// The copy passes through the validating properties.
-			PersistentProgramClockState programClockState =
+			return
 				new PersistentProgramClockState(ProgramClockTime, LastCheckedMinut, RunningProgram);
-
-			return programClockState;
 		}
 
 		/// <summary>
@@ -138,10 +136,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		public override string ToString()
 		{
 			// Uses the getters, so the DateTime parts are formatted with the current culture.
-			string returnString = "PersistentProgramClockStates values are: " + 
+			return "PersistentProgramClockStates values are: " + 
 				ProgramClockTime + ", " + LastCheckedMinut + ", " + RunningProgram;
-
-			return returnString;
 		}		
 		
 		/// <summary>

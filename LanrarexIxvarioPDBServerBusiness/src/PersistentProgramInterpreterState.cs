@@ -288,8 +288,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		public override String ToString()
 		{
 			// Reads through the validating getters, so ToString can throw on invalid stored data.
-			String labels = "PersistentProgramInterpreterStates values are: ReturnProgramProcessNumber = " + this.ReturnProgramProcessNumber + ", ReturnProgramProcessStepNumber = " + this.ReturnProgramProcessStepNumber + ", State = " + this.State + ", ActiveProgramProcessNumber = " + this.ActiveProgramProcessNumber + ", ActiveProgramLineNumber = " + this.ActiveProgramLineNumber + ", ProgramProcessExecutingStopped = " + this.ProgramProcessExecutingStopped + ", ReturnSet = " + this.ReturnSet + ", ParallelActivatedOuts = " + this.ParallelActivatedOuts;
-			return labels;
+			return "PersistentProgramInterpreterStates values are: ReturnProgramProcessNumber = " + this.ReturnProgramProcessNumber + ", ReturnProgramProcessStepNumber = " + this.ReturnProgramProcessStepNumber + ", State = " + this.State + ", ActiveProgramProcessNumber = " + this.ActiveProgramProcessNumber + ", ActiveProgramLineNumber = " + this.ActiveProgramLineNumber + ", ProgramProcessExecutingStopped = " + this.ProgramProcessExecutingStopped + ", ReturnSet = " + this.ReturnSet + ", ParallelActivatedOuts = " + this.ParallelActivatedOuts;
 		}
 
 		#endregion

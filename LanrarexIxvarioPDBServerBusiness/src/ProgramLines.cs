@@ -288,8 +288,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities {
 		{
 			// The clone is rebuilt through the typed constructor. Every argument goes through the
 			// validating getters and then the setters, so an invalid source throws here.
-			ComponentIntake temp = new ComponentIntake(Id, Type, StepNumber, ScaleId, DigitalAgitatorSpeed, AnalogAgitatorSpeed, FK_ProgramProcess_Number, IsActive, ComponentNo, IntakeReplace, AcceptableIntake, IntakeQuantity, Preparation, AlternativeComponent);
-			return temp;
+			return new ComponentIntake(Id, Type, StepNumber, ScaleId, DigitalAgitatorSpeed, AnalogAgitatorSpeed, FK_ProgramProcess_Number, IsActive, ComponentNo, IntakeReplace, AcceptableIntake, IntakeQuantity, Preparation, AlternativeComponent);
 		}
 
 		#endregion

@@ -234,10 +234,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
             // The copy goes through the validating constructor, so it throws if this line holds
             // any out-of-range value; the flag is passed as 1 or 0 and read back as true only when
             // above zero.
-            Recirculation recirculation = new Recirculation(Id, Type, StepNumber, ScaleId,
+            return new Recirculation(Id, Type, StepNumber, ScaleId,
                 DigitalAgitatorSpeed, AnalogAgitatorSpeed, FK_ProgramProcess_Number, IsActive,
                 PipeCircuitNo, PumpDirection, RecirculationTimeInMin, RecirculationType, SecondaryScaleId, Convert.ToInt32(RecirculateWithoutValidate));
-            return recirculation;
         }
 
         #endregion

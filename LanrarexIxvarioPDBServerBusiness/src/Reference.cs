@@ -111,8 +111,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// </summary>
         public Reference clone()
         {
-            Reference reference = new Reference(ReferenceNo,Name,Status);	
-            return reference;
+            return new Reference(ReferenceNo,Name,Status);	
         }
 
         public virtual void InvokeListChanged(ListChangedEventArgs e)

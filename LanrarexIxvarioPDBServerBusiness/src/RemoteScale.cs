@@ -329,8 +329,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		{
 			// Copies through the getters and the checking constructor, so an invalid stored field
 			// makes clone throw rather than copy it.
-			RemoteScale newRemoteScale = new RemoteScale(this.Id,this.Name,this.ScaleId,this.PcId,this.HoseAirTime,this.HoseWaterTime,this.DrainValveIOId,this.PipeId,this.LocalScaleId,this.AfterflowInKg);
-			return newRemoteScale;
+			return new RemoteScale(this.Id,this.Name,this.ScaleId,this.PcId,this.HoseAirTime,this.HoseWaterTime,this.DrainValveIOId,this.PipeId,this.LocalScaleId,this.AfterflowInKg);
 		}
 
         /// <summary>
@@ -340,8 +339,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		public override String ToString()
 		{
 			// Reads through the validating getters, so ToString can throw on invalid stored data.
-			String labels = "RemoteScale values are: Id = " + this.Id + ", Name = " + this.Name + ", ScaleId = " + this.ScaleId + ", PcId = " + this.PcId + ", HoseAirTime = " + this.HoseAirTime + ", HoseWaterTime = " + this.HoseWaterTime + ", DrainValveIOId = " + this.DrainValveIOId + ", PipeId = " + this.PipeId + ", LocalScaleId = " + this.LocalScaleId + ", AfterflowInKg = " + this.AfterflowInKg;
-			return labels;
+			return "RemoteScale values are: Id = " + this.Id + ", Name = " + this.Name + ", ScaleId = " + this.ScaleId + ", PcId = " + this.PcId + ", HoseAirTime = " + this.HoseAirTime + ", HoseWaterTime = " + this.HoseWaterTime + ", DrainValveIOId = " + this.DrainValveIOId + ", PipeId = " + this.PipeId + ", LocalScaleId = " + this.LocalScaleId + ", AfterflowInKg = " + this.AfterflowInKg;
 		}
 
 		#endregion

@@ -52,9 +52,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// </summary>
         public override ProgramLine clone()
         {
-            ResetStarttime d = new ResetStarttime(Id, Type, StepNumber, ScaleId, DigitalAgitatorSpeed,
+            return new ResetStarttime(Id, Type, StepNumber, ScaleId, DigitalAgitatorSpeed,
                 AnalogAgitatorSpeed, FK_ProgramProcess_Number, IsActive);
-            return d;
         }
 
         #region ISerializable Members

@@ -66,10 +66,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		/// </summary>
 		public override ProgramLine clone()
 		{
-			Return proLine = new Return(this.Id, this.Type, this.StepNumber, this.ScaleId,
+			return new Return(this.Id, this.Type, this.StepNumber, this.ScaleId,
 				this.FK_ProgramProcess_Number, this.IsActive);
-
-			return proLine;
 		}
 		
 		/// <summary>

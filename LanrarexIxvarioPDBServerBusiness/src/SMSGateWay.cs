@@ -93,9 +93,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		public SMSGateWay clone()
 		{
 			// Goes through the validating properties, so the copy is checked like a fresh object.
-			SMSGateWay tmpSMSGateWay = new SMSGateWay(this.Tid, this.PhoneNum);
-
-			return tmpSMSGateWay;
+			return new SMSGateWay(this.Tid, this.PhoneNum);
 		}
 
 		/// <summary>
@@ -103,10 +101,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		/// </summary>
 		public override string ToString()
 		{
-			string tmpString = "SMSGateWay values are: Tid = " + this.Tid + 
+			return "SMSGateWay values are: Tid = " + this.Tid + 
 				", PhoneNum = " + this.PhoneNum;
-
-			return tmpString;
 		}
 
 		public SMSGateWay(SerializationInfo info, StreamingContext context)

@@ -162,8 +162,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// </summary>
         public ScaleComponents clone()
         {
-            ScaleComponents sc = new ScaleComponents(this.Id, this.Description, this.Type, this.FK_LogicIO_ID, this.FK_Scale_ID);
-            return sc;
+            return new ScaleComponents(this.Id, this.Description, this.Type, this.FK_LogicIO_ID, this.FK_Scale_ID);
         }
 
         #region ISerializable Members

@@ -173,9 +173,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		{
 			// DigitalAgitatorSpeed is not passed, so the copy gets STOP from the constructor
 			// whatever this object holds.
-			SetValveStatus tmpSetValveStatus = new SetValveStatus(this.Id, this.Type, this.StepNumber, this.ScaleId, this.FK_ProgramProcess_Number, this.IsActive, this.FromPenNo, this.ToPenNo, this.ValveStatus);
-
-			return tmpSetValveStatus;
+			return new SetValveStatus(this.Id, this.Type, this.StepNumber, this.ScaleId, this.FK_ProgramProcess_Number, this.IsActive, this.FromPenNo, this.ToPenNo, this.ValveStatus);
 		}
 
 		/// <summary>

@@ -495,7 +495,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		{
 			// Every value is read back through its getter, so cloning throws if any stored field
 			// is out of range; a new copy has no m_list.
-			Sow sow = new Sow(
+			return new Sow(
 				Tid , 
 				this.RecStatus , 
 				PrevtID , 
@@ -507,7 +507,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 				PenId , 
 				SowId,
 				PcId);
-			return sow;
 		}
 
 		/// <summary>

@@ -191,8 +191,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// </summary>
         public override ProgramLine clone()
         {
-		    Synchronization Sync = new Synchronization(Id,Type,StepNumber,ScaleId,DigitalAgitatorSpeed,AnalogAgitatorSpeed,FK_ProgramProcess_Number,IsActive,SetRefNo,WaitForRefNo,ProcessControllerNo);
-            return Sync;
+		    return new Synchronization(Id,Type,StepNumber,ScaleId,DigitalAgitatorSpeed,AnalogAgitatorSpeed,FK_ProgramProcess_Number,IsActive,SetRefNo,WaitForRefNo,ProcessControllerNo);
         }
 		
         /*

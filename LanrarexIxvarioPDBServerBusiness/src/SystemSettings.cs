@@ -161,8 +161,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
             // Name is not passed to the constructor, so the copy gets an empty Name rather than
             // the source's. Each getter also runs its check, so a source holding an undefined Id
             // or a negative number throws here.
-            SystemSettings cloned = new SystemSettings(Id, Value1, LongValue, DoubleValue);
-            return cloned;
+            return new SystemSettings(Id, Value1, LongValue, DoubleValue);
         }
 
         /// WARNING - this is only for serialization (required by ISerializable) and Remoting (implied)

@@ -334,12 +334,10 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		/// </summary>
 		public override ProgramLine clone()
 		{
-			TankEmptying proLine = new TankEmptying(this.Id, this.Type, this.StepNumber, this.ScaleId, this.DigitalAgitatorSpeed, 
+			return new TankEmptying(this.Id, this.Type, this.StepNumber, this.ScaleId, this.DigitalAgitatorSpeed, 
 				this.AnalogAgitatorSpeed, this.FK_ProgramProcess_Number, this.IsActive,
 				this.EmptyThroughFlowValve, this.EmptyThroughFeedValve, this.AcceptableQuantityInKg, this.QuantityToBeEmptiedInKg,
 				this.PumpDirection, this.EmptyingMethod, this.DigitalFeedPumpSpeed, this.AnalogFeedPumpSpeed);
-
-			return proLine;
 		}
 		
 		/// <summary>

@@ -115,11 +115,10 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         { 
             // Uses the getters, so this throws DataValidatingException if any field is out of
             // range.
-            string str = "ThrottleValveTablePoint values are: " + 
+            return "ThrottleValveTablePoint values are: " + 
                 "Id = " + this.Id + ", " + 
                 "FlowRate = " + this.FlowRate + ", " + 
                 "ThrottleValve = " + this.ThrottleValve; 
-            return str; 
         } 
 
 

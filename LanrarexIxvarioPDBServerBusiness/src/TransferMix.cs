@@ -295,11 +295,10 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// </summary>
         public override ProgramLine clone()
         {
-            TransferMix tm = new TransferMix(this.Id, this.Type, this.StepNumber, this.ScaleId, this.DigitalAgitatorSpeed, this.AnalogAgitatorSpeed,
+            return new TransferMix(this.Id, this.Type, this.StepNumber, this.ScaleId, this.DigitalAgitatorSpeed, this.AnalogAgitatorSpeed,
                 this.FK_ProgramProcess_Number, this.IsActive, this.OtherScale, this.ProcessControllerNo, this.DigitalFeedPumpSpeed,
                 this.AnalogFeedPumpSpeed, this.PumpDirection, this.WhatToTransfer, this.WantedQuantityInKg, 
                 this.AcceptableQuantityInKg, this.PipeId);
-            return tm;
         }
 
         #region ISerializable Members

@@ -241,8 +241,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                 // Concatenating with "" turns a missing or null entry into an empty string and any
                 // other stored object into its ToString text, so DateTime or int values written
                 // under the same key come back formatted.
-                String retVal = userSettings[settingType] + "";
-                return retVal;
+                return userSettings[settingType] + "";
             }
             catch(Exception)
             {

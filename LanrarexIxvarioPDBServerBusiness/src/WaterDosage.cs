@@ -339,8 +339,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// </summary>
         public override ProgramLine clone()
         {
-            WaterDosage water = new WaterDosage(Id,Type,StepNumber,ScaleId,DigitalAgitatorSpeed,AnalogAgitatorSpeed,FK_ProgramProcess_Number,IsActive,DosageInPercentOfDailyQuantity,DosageCurve,DosageFromPenNo,DosageToPenNo,PumpDirection,ThrottleValves,PauseBetweenFeedValves,ResidueFree);
-            return water;
+            return new WaterDosage(Id,Type,StepNumber,ScaleId,DigitalAgitatorSpeed,AnalogAgitatorSpeed,FK_ProgramProcess_Number,IsActive,DosageInPercentOfDailyQuantity,DosageCurve,DosageFromPenNo,DosageToPenNo,PumpDirection,ThrottleValves,PauseBetweenFeedValves,ResidueFree);
         }
 
         /*
