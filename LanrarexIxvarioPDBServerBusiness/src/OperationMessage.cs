@@ -877,13 +877,13 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 			{
 				// MPViewDeliveryAL is included here, but an ArrayList prints only its type name
 				// and not its contents.
-				PropertyInfo[] p = this.GetType().GetProperties();
-				foreach(PropertyInfo i in p)
+				PropertyInfo[] properties = this.GetType().GetProperties();
+				foreach(PropertyInfo property in properties)
 				{
-					b.Append(i.Name + " : ");
+					b.Append(property.Name + " : ");
 					// A getter that throws ends the whole loop, and the text built so far is
 					// returned as a partial result.
-					obj = i.GetValue(this, null);
+					obj = property.GetValue(this, null);
 					if (obj == null) b.Append("null");
 					else b.Append(obj.ToString());
 					b.Append(". ");

@@ -981,8 +981,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 				while (enumerator.MoveNext())
 				{
 					Sow sow = (Sow)enumerator.Value;
-					Sow newnew = sow.clone();
-					pen.SowHT.Add(newnew.SowId, newnew);
+					Sow sowClone = sow.clone();
+					pen.SowHT.Add(sowClone.SowId, sowClone);
 				}
 			}
 			catch (Exception )

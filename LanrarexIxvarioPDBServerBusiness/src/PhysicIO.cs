@@ -402,13 +402,13 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// </summary>
         public int getCounterAndResetValve()
         {
-            int valve = 0;
+            int counterValue = 0;
             lock (this)
             {
-                valve = RunningCounter;
+                counterValue = RunningCounter;
                 RunningCounter = 0;
             }
-            return valve;
+            return counterValue;
         }
 
         /// <summary>
@@ -417,13 +417,13 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// </summary>
         public int getSecondaryCounterValueAndResetValve()
         {
-            int valve = 0;
+            int counterValue = 0;
             lock (this)
             {
-                valve = runningCounter2;
+                counterValue = runningCounter2;
                 runningCounter2 = 0;
             }
-            return valve;
+            return counterValue;
         }
 
         public bool IsHeavyThreaded

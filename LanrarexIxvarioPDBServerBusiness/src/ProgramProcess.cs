@@ -236,182 +236,182 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 			while(enu.MoveNext()){
 				// Each value must be a ProgramLine. A value of a different kind throws
 				// InvalidCastException.
-				ProgramLine tempProgramLineType = (ProgramLine)enu.Value;
-				switch(tempProgramLineType.Type){
+				ProgramLine programLine = (ProgramLine)enu.Value;
+				switch(programLine.Type){
 						#region cases
 					case ProgramLineType.MIX_INTAKE:
 						// Casting to the concrete type throws InvalidCastException if Type does
 						// not match the runtime class.
-						tempProgramLineType = (MixIntake)tempProgramLineType;
+						programLine = (MixIntake)programLine;
 						// The copy is keyed by its own StepNumber. If two lines share a step
 						// number, Add throws.
-						temp.programLineHT.Add(tempProgramLineType.StepNumber, ((MixIntake)tempProgramLineType).clone());
+						temp.programLineHT.Add(programLine.StepNumber, ((MixIntake)programLine).clone());
 						break;
 					case ProgramLineType.MIXING:
-						tempProgramLineType = (Mixing)tempProgramLineType;
-						temp.programLineHT.Add(tempProgramLineType.StepNumber,((Mixing)tempProgramLineType).clone());
+						programLine = (Mixing)programLine;
+						temp.programLineHT.Add(programLine.StepNumber,((Mixing)programLine).clone());
 						break;
 					case ProgramLineType.RESET_STARTTIME:
-						tempProgramLineType = (ResetStarttime)tempProgramLineType;
-						temp.programLineHT.Add(tempProgramLineType.StepNumber, ((ResetStarttime)tempProgramLineType).clone());
+						programLine = (ResetStarttime)programLine;
+						temp.programLineHT.Add(programLine.StepNumber, ((ResetStarttime)programLine).clone());
 						break;
 					case ProgramLineType.DATABASE_BACKUP_RESTORE:
-						tempProgramLineType = (DatabaseBackupRestore)tempProgramLineType;
-						temp.programLineHT.Add(tempProgramLineType.StepNumber, ((DatabaseBackupRestore)tempProgramLineType).clone());
+						programLine = (DatabaseBackupRestore)programLine;
+						temp.programLineHT.Add(programLine.StepNumber, ((DatabaseBackupRestore)programLine).clone());
 						break;
 					case ProgramLineType.CLEAR_ORDER_QUEUE:
-						tempProgramLineType = (ClearOrderQueue)tempProgramLineType;
-						temp.programLineHT.Add(tempProgramLineType.StepNumber, ((ClearOrderQueue)tempProgramLineType).clone());
+						programLine = (ClearOrderQueue)programLine;
+						temp.programLineHT.Add(programLine.StepNumber, ((ClearOrderQueue)programLine).clone());
 						break;
 					case ProgramLineType.PAUSE:
-						tempProgramLineType = (Pause)tempProgramLineType;
-						temp.programLineHT.Add(tempProgramLineType.StepNumber, ((Pause)tempProgramLineType).clone());
+						programLine = (Pause)programLine;
+						temp.programLineHT.Add(programLine.StepNumber, ((Pause)programLine).clone());
 						break;
 					case ProgramLineType.RECIRCULATION:
-						tempProgramLineType = (Recirculation)tempProgramLineType;
-						temp.programLineHT.Add(tempProgramLineType.StepNumber, ((Recirculation)tempProgramLineType).clone());
+						programLine = (Recirculation)programLine;
+						temp.programLineHT.Add(programLine.StepNumber, ((Recirculation)programLine).clone());
 						break;
 					case ProgramLineType.FEED_DISTRIBUTION:
-						tempProgramLineType = (FeedDistribution)tempProgramLineType;
-						temp.programLineHT.Add(tempProgramLineType.StepNumber, ((FeedDistribution)tempProgramLineType).clone());
+						programLine = (FeedDistribution)programLine;
+						temp.programLineHT.Add(programLine.StepNumber, ((FeedDistribution)programLine).clone());
 						break;
 					case ProgramLineType.COMPONENT_INTAKE:
-						tempProgramLineType = (ComponentIntake)tempProgramLineType;
-						temp.programLineHT.Add(tempProgramLineType.StepNumber, ((ComponentIntake)tempProgramLineType).clone());
+						programLine = (ComponentIntake)programLine;
+						temp.programLineHT.Add(programLine.StepNumber, ((ComponentIntake)programLine).clone());
 						break;
 					case ProgramLineType.WATER_DOSAGE:
-						tempProgramLineType = (WaterDosage)tempProgramLineType;
-						temp.programLineHT.Add(tempProgramLineType.StepNumber, ((WaterDosage)tempProgramLineType).clone());
+						programLine = (WaterDosage)programLine;
+						temp.programLineHT.Add(programLine.StepNumber, ((WaterDosage)programLine).clone());
 						break;
 					case ProgramLineType.TANK_EMPTYING:
-						tempProgramLineType = (TankEmptying)tempProgramLineType;
-						temp.programLineHT.Add(tempProgramLineType.StepNumber, ((TankEmptying)tempProgramLineType).clone());
+						programLine = (TankEmptying)programLine;
+						temp.programLineHT.Add(programLine.StepNumber, ((TankEmptying)programLine).clone());
 						break;
 					case ProgramLineType.STRATEGY:
-						tempProgramLineType = (Strategy)tempProgramLineType;
-						temp.programLineHT.Add(tempProgramLineType.StepNumber, ((Strategy)tempProgramLineType).clone());
+						programLine = (Strategy)programLine;
+						temp.programLineHT.Add(programLine.StepNumber, ((Strategy)programLine).clone());
 						break;
 					case ProgramLineType.GOTOANDDO:
-						tempProgramLineType = (GoToAndDo)tempProgramLineType;
-						temp.programLineHT.Add(tempProgramLineType.StepNumber, ((GoToAndDo)tempProgramLineType).clone());
+						programLine = (GoToAndDo)programLine;
+						temp.programLineHT.Add(programLine.StepNumber, ((GoToAndDo)programLine).clone());
 						break;
 					case ProgramLineType.RETURN:
-						tempProgramLineType = (Return)tempProgramLineType;
-						temp.programLineHT.Add(tempProgramLineType.StepNumber, ((Return)tempProgramLineType).clone());
+						programLine = (Return)programLine;
+						temp.programLineHT.Add(programLine.StepNumber, ((Return)programLine).clone());
 						break;
 					case ProgramLineType.ACTIVATIONSTARTSTOP:
-						tempProgramLineType = (ActivationStartStop)tempProgramLineType;
-						temp.programLineHT.Add(tempProgramLineType.StepNumber, ((ActivationStartStop)tempProgramLineType).clone());
+						programLine = (ActivationStartStop)programLine;
+						temp.programLineHT.Add(programLine.StepNumber, ((ActivationStartStop)programLine).clone());
 						break;
 					case ProgramLineType.CHECK_DISTRIBUTION:
-						tempProgramLineType = (CheckDistribution)tempProgramLineType;
-						temp.programLineHT.Add(tempProgramLineType.StepNumber, ((CheckDistribution)tempProgramLineType).clone());
+						programLine = (CheckDistribution)programLine;
+						temp.programLineHT.Add(programLine.StepNumber, ((CheckDistribution)programLine).clone());
 						break;
 					case ProgramLineType.SYNCHRONIZATION:
-						tempProgramLineType = (Synchronization)tempProgramLineType;
-						temp.programLineHT.Add(tempProgramLineType.StepNumber, ((Synchronization)tempProgramLineType).clone());
+						programLine = (Synchronization)programLine;
+						temp.programLineHT.Add(programLine.StepNumber, ((Synchronization)programLine).clone());
 						break;
 					case ProgramLineType.SETVALVESTATUS:
-						tempProgramLineType = (SetValveStatus)tempProgramLineType;
-						temp.programLineHT.Add(tempProgramLineType.StepNumber, ((SetValveStatus)tempProgramLineType).clone());
+						programLine = (SetValveStatus)programLine;
+						temp.programLineHT.Add(programLine.StepNumber, ((SetValveStatus)programLine).clone());
 						break;
 					case ProgramLineType.TRANSFER_MIX:
-						tempProgramLineType = (TransferMix)tempProgramLineType;
-						temp.programLineHT.Add(tempProgramLineType.StepNumber, ((TransferMix)tempProgramLineType).clone());
+						programLine = (TransferMix)programLine;
+						temp.programLineHT.Add(programLine.StepNumber, ((TransferMix)programLine).clone());
 						break;
 					case ProgramLineType.MIDNIGHT_CALCULATION:
-						tempProgramLineType = (MidnightCalculation)tempProgramLineType;
-						temp.programLineHT.Add(tempProgramLineType.StepNumber, ((MidnightCalculation)tempProgramLineType).clone());
+						programLine = (MidnightCalculation)programLine;
+						temp.programLineHT.Add(programLine.StepNumber, ((MidnightCalculation)programLine).clone());
 						break;
 					case ProgramLineType.DATABASE_CLEANER:
-						tempProgramLineType = (DatabaseCleaner)tempProgramLineType;
-						temp.programLineHT.Add(tempProgramLineType.StepNumber, ((DatabaseCleaner)tempProgramLineType).clone());
+						programLine = (DatabaseCleaner)programLine;
+						temp.programLineHT.Add(programLine.StepNumber, ((DatabaseCleaner)programLine).clone());
 						break;
 					case ProgramLineType.LIQUID_MINERAL_INTAKE:
-						tempProgramLineType = (LiquidMineralIntake)tempProgramLineType;
-						temp.programLineHT.Add(tempProgramLineType.StepNumber, ((LiquidMineralIntake)tempProgramLineType).clone());
+						programLine = (LiquidMineralIntake)programLine;
+						temp.programLineHT.Add(programLine.StepNumber, ((LiquidMineralIntake)programLine).clone());
 						break;
 					case ProgramLineType.CHANGE_BATCH_ON_PIPE:
-						tempProgramLineType = (ChangeBatchOnPipe)tempProgramLineType;
-						temp.programLineHT.Add(tempProgramLineType.StepNumber, ((ChangeBatchOnPipe)tempProgramLineType).clone());
+						programLine = (ChangeBatchOnPipe)programLine;
+						temp.programLineHT.Add(programLine.StepNumber, ((ChangeBatchOnPipe)programLine).clone());
 						break;
 					case ProgramLineType.ORDER_MIXTURE:
-						tempProgramLineType = (OrderMixture)tempProgramLineType;
-						temp.programLineHT.Add(tempProgramLineType.StepNumber, ((OrderMixture)tempProgramLineType).clone());
+						programLine = (OrderMixture)programLine;
+						temp.programLineHT.Add(programLine.StepNumber, ((OrderMixture)programLine).clone());
 						break;
 					case ProgramLineType.INTAKE_FROM_BUFFERTANK:
-						tempProgramLineType = (IntakeFromBuffertank)tempProgramLineType;
-						temp.programLineHT.Add(tempProgramLineType.StepNumber, ((IntakeFromBuffertank)tempProgramLineType).clone());
+						programLine = (IntakeFromBuffertank)programLine;
+						temp.programLineHT.Add(programLine.StepNumber, ((IntakeFromBuffertank)programLine).clone());
 						break;
 					case ProgramLineType.CHECK_MIXSILO_SENSORS:
-						tempProgramLineType = (MP_CheckMixSiloSensors)tempProgramLineType;
-						temp.programLineHT.Add(tempProgramLineType.StepNumber, ((MP_CheckMixSiloSensors)tempProgramLineType).clone());
+						programLine = (MP_CheckMixSiloSensors)programLine;
+						temp.programLineHT.Add(programLine.StepNumber, ((MP_CheckMixSiloSensors)programLine).clone());
 						break;
 					case ProgramLineType.MIX_DELIVERY_TO_MIXSILO:
-						tempProgramLineType = (MP_MixDeliveryToMixsilo)tempProgramLineType;
-						temp.programLineHT.Add(tempProgramLineType.StepNumber, ((MP_MixDeliveryToMixsilo)tempProgramLineType).clone());
+						programLine = (MP_MixDeliveryToMixsilo)programLine;
+						temp.programLineHT.Add(programLine.StepNumber, ((MP_MixDeliveryToMixsilo)programLine).clone());
 						break;
 					case ProgramLineType.MP_MIX_INTAKE:
-						tempProgramLineType = (MP_MixIntake)tempProgramLineType;
-						temp.programLineHT.Add(tempProgramLineType.StepNumber, ((MP_MixIntake)tempProgramLineType).clone());
+						programLine = (MP_MixIntake)programLine;
+						temp.programLineHT.Add(programLine.StepNumber, ((MP_MixIntake)programLine).clone());
 						break;
 					case ProgramLineType.CHECK_LOGORDER_QUEUE:
-						tempProgramLineType = (CheckOrderQueue)tempProgramLineType;
-						temp.programLineHT.Add(tempProgramLineType.StepNumber, ((CheckOrderQueue)tempProgramLineType).clone());
+						programLine = (CheckOrderQueue)programLine;
+						temp.programLineHT.Add(programLine.StepNumber, ((CheckOrderQueue)programLine).clone());
 						break;
 					case ProgramLineType.MP_TRANSFERMIX:
-						tempProgramLineType = (MP_TransferMix)tempProgramLineType;
-						temp.programLineHT.Add(tempProgramLineType.StepNumber, ((MP_TransferMix)tempProgramLineType).clone());
+						programLine = (MP_TransferMix)programLine;
+						temp.programLineHT.Add(programLine.StepNumber, ((MP_TransferMix)programLine).clone());
 						break;
 
 
 						//Dry feed
 					case ProgramLineType.DRYFEED_ORDERMIXTURE:
-						tempProgramLineType = (DF_OrderMixture)tempProgramLineType;
-						temp.programLineHT.Add(tempProgramLineType.StepNumber, ((DF_OrderMixture)tempProgramLineType).clone());
+						programLine = (DF_OrderMixture)programLine;
+						temp.programLineHT.Add(programLine.StepNumber, ((DF_OrderMixture)programLine).clone());
 						break;
 					case ProgramLineType.DRYFEED_CHECK_ORDER_QUEUE:
-						tempProgramLineType = (DF_CheckOrderQueue)tempProgramLineType;
-						temp.programLineHT.Add(tempProgramLineType.StepNumber, ((DF_CheckOrderQueue)tempProgramLineType).clone());
+						programLine = (DF_CheckOrderQueue)programLine;
+						temp.programLineHT.Add(programLine.StepNumber, ((DF_CheckOrderQueue)programLine).clone());
 						break;
 					case ProgramLineType.DRYFEED_MIX_INTAKE:
-						tempProgramLineType = (DF_MixIntake)tempProgramLineType;
-						temp.programLineHT.Add(tempProgramLineType.StepNumber, ((DF_MixIntake)tempProgramLineType).clone());
+						programLine = (DF_MixIntake)programLine;
+						temp.programLineHT.Add(programLine.StepNumber, ((DF_MixIntake)programLine).clone());
 						break;
 					case ProgramLineType.DRYFEED_MOVE_MIXTURE:
-						tempProgramLineType = (DF_MoveMixture)tempProgramLineType;
-						temp.programLineHT.Add(tempProgramLineType.StepNumber, ((DF_MoveMixture)tempProgramLineType).clone());
+						programLine = (DF_MoveMixture)programLine;
+						temp.programLineHT.Add(programLine.StepNumber, ((DF_MoveMixture)programLine).clone());
 						break;
 					case ProgramLineType.DRYFEED_MIX_DELIVERY:
-						tempProgramLineType = (DF_MixDelivery)tempProgramLineType;
-						temp.programLineHT.Add(tempProgramLineType.StepNumber, ((DF_MixDelivery)tempProgramLineType).clone());
+						programLine = (DF_MixDelivery)programLine;
+						temp.programLineHT.Add(programLine.StepNumber, ((DF_MixDelivery)programLine).clone());
 						break;
 					case ProgramLineType.DRYFEED_RUN_EMPTY:
-						tempProgramLineType = (DF_RunEmpty)tempProgramLineType;
-						temp.programLineHT.Add(tempProgramLineType.StepNumber, ((DF_RunEmpty)tempProgramLineType).clone());
+						programLine = (DF_RunEmpty)programLine;
+						temp.programLineHT.Add(programLine.StepNumber, ((DF_RunEmpty)programLine).clone());
 						break;
 					case ProgramLineType.WAIT_FOR_IN:
-						tempProgramLineType = (WaitForIn)tempProgramLineType;
-						temp.programLineHT.Add(tempProgramLineType.StepNumber, ((WaitForIn)tempProgramLineType).clone());
+						programLine = (WaitForIn)programLine;
+						temp.programLineHT.Add(programLine.StepNumber, ((WaitForIn)programLine).clone());
 						break;
 					case ProgramLineType.CHECK_IN:
-						tempProgramLineType = (CheckIn)tempProgramLineType;
-						temp.programLineHT.Add(tempProgramLineType.StepNumber, ((CheckIn)tempProgramLineType).clone());
+						programLine = (CheckIn)programLine;
+						temp.programLineHT.Add(programLine.StepNumber, ((CheckIn)programLine).clone());
 						break;
                     case ProgramLineType.RESIDUE_FREE_INTAKE:
-                        tempProgramLineType = (ResidueFreeIntake)tempProgramLineType;
-                        temp.programLineHT.Add(tempProgramLineType.StepNumber, ((ResidueFreeIntake)tempProgramLineType).clone());
+                        programLine = (ResidueFreeIntake)programLine;
+                        temp.programLineHT.Add(programLine.StepNumber, ((ResidueFreeIntake)programLine).clone());
                         break;
 
                     case ProgramLineType.RESIDUE_FREE_FEEDING:
-                        tempProgramLineType = (ResidueFreeFeeding)tempProgramLineType;
-                        temp.programLineHT.Add(tempProgramLineType.StepNumber, ((ResidueFreeFeeding)tempProgramLineType).clone());
+                        programLine = (ResidueFreeFeeding)programLine;
+                        temp.programLineHT.Add(programLine.StepNumber, ((ResidueFreeFeeding)programLine).clone());
                         break;
 
 					// DEFAULT is the type of the lines that the constructors place in the table.
 					case ProgramLineType.DEFAULT:
-						tempProgramLineType = (DefaultProgramLine)tempProgramLineType;
-						temp.programLineHT.Add(tempProgramLineType.StepNumber, ((DefaultProgramLine)tempProgramLineType).clone());
+						programLine = (DefaultProgramLine)programLine;
+						temp.programLineHT.Add(programLine.StepNumber, ((DefaultProgramLine)programLine).clone());
 						break;
 					// A line whose Type has no case is only logged to the console and is left out
 					// of the copy, so that step is missing from the clone.
