@@ -515,10 +515,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		/// <returns>Return this object as a string </returns>
 		public override string ToString()
 		{
-			string s;
-			s =  "Sows values are: SowId = " + SowId + 
+			return "Sows values are: SowId = " + SowId + 
 				", PenId = " + PenId;
-			return s;
 		}
 
 		/// <summary>
