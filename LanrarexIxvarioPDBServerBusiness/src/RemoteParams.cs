@@ -43,8 +43,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities {
 		/// <summary>
 		/// Constructor for SendSms
 		/// </summary>
-		public SendSms(SmsText thesmSmsText, string[] listOfParams) {
-			this.thesmSmsText = thesmSmsText;
+		public SendSms(SmsText theSmsText, string[] listOfParams) {
+			this.thesmSmsText = theSmsText;
 			this.listOfParams = listOfParams;
 			// Type identifies the remote command to the receiver, so every constructor sets it.
 			this.Type = REMOTE_PARAM.SEND_SMS;
