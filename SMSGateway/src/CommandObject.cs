@@ -1,177 +1,278 @@
+using System;
+using System.Collections;
+
 namespace SMSGateway
 {
-	using System.Collections;
-
 	/// <summary>
-	/// Wrapper class used as messageobject in commandArray.
+	/// One queued task: the AT command strings to send in order, the task type and, for reads, the
+	/// storage index.
 	/// </summary>
 	public class CommandObject
 	{
 		/// <summary>
-		/// -1111 marks an object that was never added to the queue. AddCommand replaces it with a
-		/// positive id.
+		/// is a value that is used for adding the CommandObject to the ObjectHolderobject
 		/// </summary>
-		private int commandId=-1111;
-		
-		private string[] commands;
-		
-		private COMMANDTYPE commandType;
+		private int objectId;
 		
 		/// <summary>
-		/// A failed command is re-queued at most three times after its first send.
+		/// is used for determine what type the CommandObject have
 		/// </summary>
-		private int retries=3;
+		private COMMANDTYPE co_type;
+
+		/// <summary>
+		/// is a list that contains all individual AT-commands which is needed for  one full task.
+		/// </summary>
+		private ArrayList command_list;
 		
-		private int event_time_to_live;
-		
-		private string sms_index="";
-		
-		
-		public CommandObject(string[] commands,COMMANDTYPE type)
+		/// <summary>
+		/// index is needed for knowing what sms is being deleted. When a Delete Sms message has recieved an Ok response from the modem this variable is used to know what smsmessage that is to be deleted.
+		/// </summary>
+		private string sms_index;
+
+		/// <summary>
+		/// is only needed during the SMS-OUT task.
+		/// </summary>
+		private int retries = 5;
+
+		private int timeLeftToLive = 1;
+
+        public CommandObject()
 		{
-			System.Console.WriteLine("CommandType added : " + type.ToString());
-			this.commands=commands;
-			this.commandType = type;
-			// Time to live is counted in pinTimer ticks of 60 s each.
-			event_time_to_live=event_time_to_live_initial=5;
-		}
-		
-		public ArrayList CommandList
+			// Stays -1 until the command is added to the holder.
+			objectId = -1;
+			co_type = COMMANDTYPE.NONE;
+			command_list = new ArrayList();
+			sms_index = "";
+ 		}
+
+		#region Properties
+		public int ObjectId
 		{
-			// Returns a new copy each call, so changing the list does not change the stored
-			// commands.
-			get 
-			{ return new ArrayList(this.commands); }
+			get
+			{
+				return objectId;
+			}
+			set
+			{
+				objectId = value;
+			}
 		}
-		
+
 		public COMMANDTYPE CommandType
 		{
 			get
-			{ return this.commandType; }
-		}
-		
-		public int ObjectId
-		{
+			{
+				return co_type;
+			}
 			set
 			{
-				this.commandId=value;
-			}
-			get
-			{
-				return this.commandId;
+				co_type = value;
 			}
 		}
-		
-		public int Retries
+
+		public ArrayList CommandList
 		{
-			set
-			{
-				this.retries=value;
-			}
 			get
 			{
-				return this.retries;
+				return command_list;	
 			}
 		}
-		
+
 		public string SmsIndex
 		{
-			set
-			{
-				this.sms_index=value;
-			}
 			get
 			{
-				return this.sms_index;
+				return sms_index;
+			}
+			set
+			{
+				sms_index = value;
 			}
 		}
 
-		private int event_time_to_live_initial;				
+		public int Retries
+		{
+			get
+			{
+				return retries;
+			}
+			set
+			{
+				retries = value;
+			}
+		}
+
 		public int TimeLeftToLive
 		{
-			set
-			{
-				this.event_time_to_live=value;
-			}
 			get
 			{
-				return this.event_time_to_live;
+				return timeLeftToLive;
+			}
+			set
+			{
+				timeLeftToLive = value;
 			}
 		}
-		
-		
-		#region Static methods - return CommandObject
+		#endregion
+
+		#region Static methods
 		/// <summary>
-		/// The PIN_STATUS type gives this the top priority and lets it run during init.
+		/// CR ends an AT command line, ';' chains another command and Ctrl-Z ends message text. A
+		/// parameter holding a control character or ';' is therefore rejected before it is joined
+		/// into a command. Null passes without a check.
 		/// </summary>
-		public static CommandObject SendNetworkStatus()
+		private static void CheckCommandArgument(string value, string name)
 		{
-			// needed to get answer of network connection is lost!
-			
-			return new CommandObject(new string[]{"AT+CREG?",
-								"AT+CSQ"},					//signal quality report
-								COMMANDTYPE.PIN_STATUS);		// HIGH priority
-		}
-		
-		/// <summary>
-		/// Sets command object storage for incomming messages to  stored in memory
-		/// </summary>
-		/// <returns></returns>
-		public static void SendPreferedSmsStorage(string storage_number)
-		{
-			const string pre="AT+CPMS=\"";
-			// For example, storage "SM" gives AT+CPMS="SM","ME","ME".
-			const string pos="\",\"ME\",\"ME\"";
-			
-			ObjectHolder.Instance.AddCommand(new CommandObject(new string[]{pre+storage_number+pos},COMMANDTYPE.SETTINGS));
+			if(value == null)
+			{
+				return;
+			}
+			foreach(char c in value)
+			{
+				if(char.IsControl(c) || c == ';')
+				{
+					throw new ArgumentException("Invalid character in AT command parameter.", name);
+				}
+			}
 		}
 
-		public static void SendPinStatus()
+		public static int SendPin(string pin)
 		{
-			// The event fires at once with the id from AddCommand (-1 if a PIN status query is
-			// already queued) and the stored PinCodeOk, not the modem's answer.
-			Main.Instance.SetSendEvent(
-				ObjectHolder.Instance.AddCommand(
-					new CommandObject(new string[]{"AT+CPIN?"},COMMANDTYPE.PIN_STATUS)),
-					ObjectHolder.Instance.PinCodeOk,
-					ERROR_CODE.NO_ERROR
-				);
+			CheckCommandArgument(pin, "pin");
+			CommandObject command_Object = new CommandObject();
+			command_Object.CommandType = COMMANDTYPE.PIN;
+			// Each command line ends with CR, which the modem takes as the end of input.
+			command_Object.CommandList.Add("AT+CPIN=" + pin + "\r");
+			
+			int id = ObjectHolder.Instance.AddCommand(command_Object);
+			return id;
 		}
 
-		/// <summary>
-		/// Resets the SMS modem
-		/// 
-		/// This is method is called every 6th hour, in order to keep the modem fresh
-		/// 
-		/// Turned off because there seems to be a py memory leak that might be the reason for the restarts!!!
-		/// </summary>
-		public static void SendModemReset()
-		{
+		public static int SendPinStatus()
+		{			
+			CommandObject command_Object = new CommandObject();
+			command_Object.CommandType = COMMANDTYPE.PIN_STATUS;
+			// Query form, whose reply reports whether a PIN is still needed.
+			command_Object.CommandList.Add("at+cpin?\r");
+			
+			int id = ObjectHolder.Instance.AddCommand(command_Object);
+			return id;
 		}
-		
-		public static void SendPin(string pin_code)
+
+		public static int SendNetworkStatus()
 		{
-			ObjectHolder.Instance.AddCommand(new CommandObject(new string[] {"AT+CPIN=\"" + pin_code + "\""},COMMANDTYPE.PIN));
+			CommandObject command_Object = new CommandObject();
+			command_Object.CommandType = COMMANDTYPE.NETWORK_STATUS;
+			// Query form, whose reply gives the network registration state.
+			command_Object.CommandList.Add("at+creg?\r");
+			
+			int id = ObjectHolder.Instance.AddCommand(command_Object);
+			return id;
 		}
-		
-		public static void SendRecieveNewSmsInfoFromModem()
+
+		public static int SendModemReset()
 		{
-			ObjectHolder.Instance.AddCommand(new CommandObject(new string[] {"AT+CNMI=2,1"},COMMANDTYPE.RECIEVE_SMS_INFO));
+			CommandObject command_Object = new CommandObject();
+			command_Object.CommandType = COMMANDTYPE.MODEM_RESET;
+			// Minimum functionality with the reset flag set, so the modem restarts.
+			command_Object.CommandList.Add("at+cfun=0,1\r");
+			
+			int id = ObjectHolder.Instance.AddCommand(command_Object);
+			return id;
 		}
-		
-		public static CommandObject SendDeleteSmsMsg(string sms_index)
+
+		public static int SendSmsAsPDU(string recieve_no, string msg)
 		{
-			return new CommandObject (new string[]{"AT+CMGD=" + sms_index},COMMANDTYPE.NONE);
-		}		
+			CheckCommandArgument(recieve_no, "recieve_no");
+			CommandObject command_Object = new CommandObject();
+			command_Object.CommandType = COMMANDTYPE.SMS_OUT;
+			// PDU mode must be selected before AT+CMGS so the modem reads the following line as
+			// hex.
+			command_Object.CommandList.Add("AT+CMGF=0\r");
+			SmsMessageOut sms = new SmsMessageOut(msg,recieve_no);
+			string PDU = sms.getPDU();
+			
+			// Two hex characters make one octet. For example, 40 characters give 20 octets and
+			// AT+CMGS=19, since the leading "00" SMSC length octet is not counted.
+			int pduLength = PDU.Length;
+		
+			pduLength = pduLength / 2;
+			
+			// Use the minus char because we have added something extra at the beginning
+			command_Object.CommandList.Add("AT+CMGS="+ (pduLength-1) +"\r");
+			command_Object.CommandList.Add(PDU);
+			// Ctrl-Z (26) ends the message body and makes the modem send it.
+			command_Object.CommandList.Add(((char)26).ToString());
+			int id = ObjectHolder.Instance.AddCommand(command_Object);
+			if(id == -1)
+			{
+				Console.WriteLine("Fy---------------------------------------");
+			}
+			return id;
+		}
+
+        public static int SendSmsAsText(string recieve_no, string msg)
+        {
+            CheckCommandArgument(recieve_no, "recieve_no");
+            CommandObject command_Object = new CommandObject();
+            command_Object.CommandType = COMMANDTYPE.SMS_OUT;
+            // In text mode the number goes in the AT+CMGS parameter and the plain text is the
+            // body.
+            command_Object.CommandList.Add("AT+CMGF=1\r");
+            command_Object.CommandList.Add("at+cmgs=\"" + recieve_no + "\"\r");
+            command_Object.CommandList.Add(msg);
+            command_Object.CommandList.Add(((char)26).ToString());
+            int id = ObjectHolder.Instance.AddCommand(command_Object);
+
+            return id;
+        }
+
+		public static int SendRecieveNewSmsInfoFromModem()
+		{
+			CommandObject command_Object = new CommandObject();
+			command_Object.CommandType = COMMANDTYPE.RECIEVE_SMS_INFO;
+			// mt=1 makes the modem store new messages and report only their storage index.
+			command_Object.CommandList.Add("at+cnmi=1,1,0,0,1\r");
+			
+			int id = ObjectHolder.Instance.AddCommand(command_Object);
+			return id;
+		}
+
+		public static int SendPreferedSmsStorage(string storage)
+		{
+			CheckCommandArgument(storage, "storage");
+			CommandObject command_Object = new CommandObject();
+			command_Object.CommandType = COMMANDTYPE.STORAGE;
+			// The storage name goes inside quotes.
+			command_Object.CommandList.Add("AT+CPMS=\"" + storage + "\"\r");
+			
+			int id = ObjectHolder.Instance.AddCommand(command_Object);
+			return id;
+		}
+
+		public static int SendReadSmsFromIndex(string index)
+		{
+			CheckCommandArgument(index, "index");
+			CommandObject command_Object = new CommandObject();
+			command_Object.SmsIndex = index;
+			command_Object.CommandType = COMMANDTYPE.SMS_IN;
+			command_Object.CommandList.Add("AT+CMGR=" + index+ "\r");
+			
+			int id = ObjectHolder.Instance.AddCommand(command_Object);
+			return id;
+		}
+
+		public static int SendDeleteSmsMsg(string index)
+		{
+			CheckCommandArgument(index, "index");
+			CommandObject command_Object = new CommandObject();
+			command_Object.CommandType = COMMANDTYPE.DELETE_SMS;
+			command_Object.CommandList.Add("AT+CMGD="+ index + "\r");
+			
+			int id = ObjectHolder.Instance.AddCommand(command_Object);
+			return id;
+		}
 
 		#endregion
-		#region Static methods - used internaly
-		internal static void SendReadSmsFromIndex(string sms_index)
-		{
-			// Each of the three commands is its own list entry. For example,
-			// index 17 gives "AT+CSDH=1", "AT+CMGF=1" and "AT+CMGR=17".
-			ObjectHolder.Instance.AddCommand(new CommandObject (new string[]{"AT+CSDH=1", "AT+CMGF=1", "AT+CMGR=" + sms_index},COMMANDTYPE.SMS_IN));
-		}
 	}
-	#endregion
 }
