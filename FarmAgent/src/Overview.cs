@@ -202,7 +202,7 @@ namespace FarmAgent
             // 
             this.exitMenuItem.Index = 0;
             this.exitMenuItem.Text = "Exit";
-            this.exitMenuItem.Click += new System.EventHandler(this.menuItem1_Click);
+            this.exitMenuItem.Click += new System.EventHandler(this.exitMenuItem_Click);
             // 
             // btnFarmName
             // 
@@ -496,7 +496,7 @@ namespace FarmAgent
                 this.HideApp();
         }
 
-        private void menuItem1_Click(object sender, EventArgs e)
+        private void exitMenuItem_Click(object sender, EventArgs e)
         {
             // The tray icon is hidden before exiting so it does not linger in the notification
             // area.

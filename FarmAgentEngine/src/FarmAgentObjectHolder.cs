@@ -232,9 +232,9 @@ namespace FarmAgentEngine
                 nodeList[pdb.Key] = pdb;
             }
 
-            IDictionary a = FetchClientSession(null);
-            if (a["Callback"] != null)
-                localCallbacks[pdb.Key] = a["Callback"];
+            IDictionary session = FetchClientSession(null);
+            if (session["Callback"] != null)
+                localCallbacks[pdb.Key] = session["Callback"];
 
             pdb.ConnectedAtTime = TotalTickCountWithRollover;
             sendCurrentRegistered();
@@ -475,9 +475,9 @@ namespace FarmAgentEngine
         {
             findLocalIps();
             bool isMe = false;
-            string str = GenuineUtility.CurrentRemoteHost.PhysicalAddress.ToString();
+            string senderAddress = GenuineUtility.CurrentRemoteHost.PhysicalAddress.ToString();
             foreach (string s in localIPs)
-                if (str == s || str.StartsWith(s + ":"))
+                if (senderAddress == s || senderAddress.StartsWith(s + ":"))
                 {
                     isMe = true;
                     break;
@@ -518,8 +518,8 @@ namespace FarmAgentEngine
                                     // Make PDB a ghost and set local PDB below, so that PDB will behave as client
                                     if (localCallbacks[pdb.Key] != null && !((PDBServer)localPdbsTemp[pdb.Id]).Ghost)
                                     {
-                                        PdbCallerThread ptr = new PdbCallerThread(null, (IFarmAgentPdbListCallback)localCallbacks[pdb.Key], CALLBACK_TYPE.SET_TO_GHOST);
-                                        Thread pdbCallerThread = new Thread(ptr.send);
+                                        PdbCallerThread pdbCaller = new PdbCallerThread(null, (IFarmAgentPdbListCallback)localCallbacks[pdb.Key], CALLBACK_TYPE.SET_TO_GHOST);
+                                        Thread pdbCallerThread = new Thread(pdbCaller.send);
                                         pdbCallerThread.Start();
                                     }
                                     ((PDBServer)localPdbsTemp[pdb.Id]).Ghost = true;
@@ -642,7 +642,7 @@ namespace FarmAgentEngine
             try
             {
                 ArrayList pdbsToUpdate = new ArrayList();
-                PdbCallerThread ptr;
+                PdbCallerThread pdbCaller;
                 lock (nodeList)
                 {
                     foreach (PDBServer p in nodeList.Values)
@@ -653,8 +653,8 @@ namespace FarmAgentEngine
                 {
                     if (localCallbacks[p.Key] != null)
                     {
-                        ptr = new PdbCallerThread(farmName, (IFarmAgentPdbListCallback)localCallbacks[p.Key],CALLBACK_TYPE.SET_FARM_NAME);
-                        Thread callerThread = new Thread(ptr.send);
+                        pdbCaller = new PdbCallerThread(farmName, (IFarmAgentPdbListCallback)localCallbacks[p.Key],CALLBACK_TYPE.SET_FARM_NAME);
+                        Thread callerThread = new Thread(pdbCaller.send);
                         callerThread.Start();
                     }
                     p.FarmName = farmName;
@@ -678,18 +678,18 @@ namespace FarmAgentEngine
             if (e.EventType == GenuineEventType.SessionSettingsRequired)
             {
                 // Create a session for calling client
-                IDictionary a = FetchClientSession(e.HostInformation.Uri);
+                IDictionary session = FetchClientSession(e.HostInformation.Uri);
 
-                if (a["PDBobject"] != null)
-                    connectedPdb((PDBServer)a["PDBobject"]);
+                if (session["PDBobject"] != null)
+                    connectedPdb((PDBServer)session["PDBobject"]);
             }
             else if (e.EventType == GenuineEventType.Disconnected)
             {
                 lock (nodes)
                 {
-                    IDictionary a = FetchClientSession(e.HostInformation.Uri);
-                    if (a["PDBobject"] != null)
-                        disconnectedFromPdb((PDBServer)a["PDBobject"]);
+                    IDictionary session = FetchClientSession(e.HostInformation.Uri);
+                    if (session["PDBobject"] != null)
+                        disconnectedFromPdb((PDBServer)session["PDBobject"]);
                 }
             }
             else if (e.EventType == GenuineEventType.ErrorConnect)
@@ -702,9 +702,9 @@ namespace FarmAgentEngine
 
                 if (e.HostInformation != null)
                 {
-                    IDictionary a = FetchClientSession(e.HostInformation.Uri);
-                    if (a["PDBobject"] != null)
-                        disconnectedFromPdb((PDBServer)a["PDBobject"]);
+                    IDictionary session = FetchClientSession(e.HostInformation.Uri);
+                    if (session["PDBobject"] != null)
+                        disconnectedFromPdb((PDBServer)session["PDBobject"]);
                 }
             }
             else if (e.EventType == GenuineEventType.SessionTimeOut ||
@@ -716,10 +716,10 @@ namespace FarmAgentEngine
                     {
                         lock (nodes)
                         {
-                        IDictionary a = FetchClientSession(e.HostInformation.Uri);
+                        IDictionary session = FetchClientSession(e.HostInformation.Uri);
                         // just disconnect since session timed out
-                            if (a["PDBobject"] != null && !((PDBServer)a["PDBobject"]).Disconnected)
-                                disconnectedFromPdb((PDBServer)a["PDBobject"]);
+                            if (session["PDBobject"] != null && !((PDBServer)session["PDBobject"]).Disconnected)
+                                disconnectedFromPdb((PDBServer)session["PDBobject"]);
                         }
                         nodes.Remove(e.HostInformation.Uri);
                     }

@@ -84,8 +84,8 @@ namespace FarmAgentEngine
 
         public void removeFromDispatcher(IRemoteFarmAgent iRemoteFarmAgent)
         {
-            bool test = dispatcher.Remove((MarshalByRefObject)iRemoteFarmAgent);
-            string stop = test.ToString();
+            bool removed = dispatcher.Remove((MarshalByRefObject)iRemoteFarmAgent);
+            string stop = removed.ToString();
         }
 
         public void useChangedList()
@@ -181,17 +181,17 @@ namespace FarmAgentEngine
         {
             try
             {
-                string logname = Path.Combine(System.Environment.CurrentDirectory, "remoteIps.ini");
-                FileInfo f = new FileInfo(logname);
-                StreamReader test = f.OpenText();
-                string pathNames = test.ReadToEnd();
-                string[] splitted = pathNames.Split(this.fileSpacer);
+                string fileName = Path.Combine(System.Environment.CurrentDirectory, "remoteIps.ini");
+                FileInfo f = new FileInfo(fileName);
+                StreamReader reader = f.OpenText();
+                string fileText = reader.ReadToEnd();
+                string[] splitted = fileText.Split(this.fileSpacer);
                 foreach (string s in splitted)
                 {
                     if(s.Length > 0)
                         this.remoteFarmAgents.Add(new RemoteFarmAgentInfo(s));
                 }
-                test.Close();
+                reader.Close();
             }
             catch (Exception)
             {
@@ -205,12 +205,12 @@ namespace FarmAgentEngine
             try
             {
 
-                string logname = Path.Combine(System.Environment.CurrentDirectory, "remoteIps.ini");
-                FileInfo f = new FileInfo(logname);
-                StreamWriter test = f.CreateText();
+                string fileName = Path.Combine(System.Environment.CurrentDirectory, "remoteIps.ini");
+                FileInfo f = new FileInfo(fileName);
+                StreamWriter writer = f.CreateText();
                 foreach (RemoteFarmAgentInfo s in list)
-                    test.Write(s.Ip + this.fileSpacer);
-                test.Close();
+                    writer.Write(s.Ip + this.fileSpacer);
+                writer.Close();
 
 
                 Hashtable removedItems = new Hashtable();
@@ -263,7 +263,7 @@ namespace FarmAgentEngine
             }
             catch (Exception e2)
             {
-                string soOne = e2.Message;
+                string message = e2.Message;
             }
 
         }
