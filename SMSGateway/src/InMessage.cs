@@ -40,18 +40,18 @@ namespace SMSGateway
 			// Step over the first octet of the deliver PDU to reach the sender length.
 			i += 2;
 			s = pdu.Substring(i,2);
-			// The sender length counts digits, not octets. item4 skips this octet and the
+			// The sender length counts digits, not octets. senderNumStart skips this octet and the
 			// type-of-address octet.
 			senderNumLength = Convert.ToInt32(s, 16);
-			int item4 = i + 4;
+			int senderNumStart = i + 4;
 			pn = "";
 			// Digits are stored nibble-swapped, low digit first. j ends as the digit count rounded
 			// up to even, which is the number of hex characters the address takes. "2143F5" with
 			// length 5 gives "12345F" and j = 6.
 			for(j = 0; j < senderNumLength; j +=2)
 			{
-				pn += pdu[item4 + j + 1];
-				pn += pdu[item4 + j];
+				pn += pdu[senderNumStart + j + 1];
+				pn += pdu[senderNumStart + j];
 			}
 			pn = "+" + pn;
 			// An odd digit count leaves an F filler in the last place.
@@ -60,7 +60,7 @@ namespace SMSGateway
 				pn = pn.Substring(0, pn.Length - 1);
 			}
 																				
-			OAtypeadd = pdu.Substring(item4 - 2, 2);
+			OAtypeadd = pdu.Substring(senderNumStart - 2, 2);
 			value8 = Convert.ToInt32(OAtypeadd,16);
 			// Type-of-number bits 101 mark an alphanumeric sender packed as 7-bit text.
 			if(((value8 & 0x40)!= 0) && ((value8 & 0x20)==0) && ((value8 &0x10) != 0))
@@ -68,7 +68,7 @@ namespace SMSGateway
 				/******************************************
 				// sender number is alphanumeric
 				************************************************/
-				m = pduToText(pdu.Substring(item4,j));
+				m = pduToText(pdu.Substring(senderNumStart,j));
 				pn ="";
 				for(i = 0; i < m.Length; i++)
 				{
@@ -85,7 +85,7 @@ namespace SMSGateway
 
 			// This skips the protocol identifier, so the octet read here is the data coding
 			// scheme.
-			i = item4 + j + 2;
+			i = senderNumStart + j + 2;
 			s = pdu[i] + "" + pdu[i+1];
 			TPPID = Convert.ToInt32(s, 16);
 			i +=2;

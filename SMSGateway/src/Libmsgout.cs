@@ -351,20 +351,20 @@ namespace SMSGateway
 			i += 2;
 			s = pdu.Substring(i,2);
 			senderNumLength = Convert.ToInt32(s, 16);
-			int item4 = i + 4;
+			int senderNumStart = i + 4;
 			pn = "";
 			for(j = 0; j < senderNumLength; j +=2)
 			{
 				// When the PDU ends before the swapped digit, '0' takes its place.
-				if(pdu.Length > item4 + j + 1)
+				if(pdu.Length > senderNumStart + j + 1)
 				{
-					pn += pdu[item4 + j + 1];
+					pn += pdu[senderNumStart + j + 1];
 				}
 				else
 				{
 					pn += '0';
 				}
-				pn += pdu[item4 + j];
+				pn += pdu[senderNumStart + j];
 			}
 			pn = "+" + pn;
 			if(pn[pn.Length - 1] == 'F')
@@ -372,14 +372,14 @@ namespace SMSGateway
 				pn = pn.Substring(0, pn.Length - 1);
 			}
 																				
-			OAtypeadd = pdu.Substring(item4 - 2, 2);
+			OAtypeadd = pdu.Substring(senderNumStart - 2, 2);
 			value8 = Convert.ToInt32(OAtypeadd,16);
 			if(((value8 & 0x40)!= 0) && ((value8 & 0x20)==0) && ((value8 &0x10) != 0))
 			{
 				/******************************************
 				// sender number is alphanumeric
 				************************************************/
-				m = pduToText(pdu.Substring(item4,j));
+				m = pduToText(pdu.Substring(senderNumStart,j));
 				pn ="";
 				for(i = 0; i < m.Length; i++)
 				{
@@ -395,7 +395,7 @@ namespace SMSGateway
 			}
 
 			// Skips the protocol identifier, so the octet read next is the data coding scheme.
-			i = item4 + j + 2;
+			i = senderNumStart + j + 2;
 			s = pdu[i] + "" + pdu[i+1];
 			TPPID = Convert.ToInt32(s, 16);
 			i +=2;

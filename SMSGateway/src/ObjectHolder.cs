@@ -266,11 +266,11 @@ namespace SMSGateway
 			if (Main.Instance.ReadAndDeleteNewSms && inText.StartsWith("+CMTI:"))
 			{
 				Console.WriteLine("New SMS in phone");
-				string[] t=null;
+				string[] fields=null;
 				// "+CMTI: \"SM\",17";
-				t=inText.Split(new char[]{','});
+				fields=inText.Split(new char[]{','});
 				// "+CMTI: \"SM\",17" split on ',' gives the index "17".
-				sms_index=t[1].Trim();
+				sms_index=fields[1].Trim();
 				
 				// "+CMTI: \"SM\",17" -> "SM"
 				string memory="";
@@ -296,14 +296,14 @@ namespace SMSGateway
 			}
 			else if (inText.StartsWith("+CREG:"))
 			{
-				string[] t=null;
-				t=inText.Split(new char[]{','});
+				string[] fields=null;
+				fields=inText.Split(new char[]{','});
 				// A status of 1 or 5 (home network or roaming) counts as registered. For example,
-				// "+CREG: 0,1" gives t[1] = "1". Anything else falls through to the reset path
+				// "+CREG: 0,1" gives fields[1] = "1". Anything else falls through to the reset path
 				// below and the method returns false.
-				if (t.Length>1)
+				if (fields.Length>1)
 				{	
-					if (t[1].IndexOf("1")!=-1 || t[1].IndexOf("5")!=-1)
+					if (fields[1].IndexOf("1")!=-1 || fields[1].IndexOf("5")!=-1)
 					{ return true;}
 				}
 				Console.WriteLine("resetting GSM...");
@@ -388,18 +388,18 @@ namespace SMSGateway
 		public void decodeSms(string inText,CommandObject co)
 		{
 			// Find the text 
-			string[] s=null;
+			string[] lines=null;
 			// Both the echoed AT+CMGR line and a bare "OK" piece must be present, or nothing is
 			// decoded.
-			s=inText.Split(new char[]{'\r'});
+			lines=inText.Split(new char[]{'\r'});
 			
 			bool hasOk=false, hasPDUHeader=false;
 			
-			foreach(string k in s)
+			foreach(string line in lines)
 			{
-				if(k=="OK") hasOk=true;
+				if(line=="OK") hasOk=true;
 				
-				if(k.IndexOf("AT+CMGR")!=-1) hasPDUHeader=true;
+				if(line.IndexOf("AT+CMGR")!=-1) hasPDUHeader=true;
 				
 				if (hasOk) 
 					if(hasPDUHeader) break;
@@ -415,14 +415,14 @@ namespace SMSGateway
 			{	
 				// The PDU is taken from the fourth CR-separated piece. Any index or parse
 				// exception is logged and no event is raised.
-				string text=s[3].Trim();
+				string text=lines[3].Trim();
 				
 				ArrayList retList=new ArrayList();
 				
 				if (isIncomingMessage(text))
 				{
-					SmsMessageIn c=new SmsMessageIn(text,int.Parse(co.SmsIndex));
-					retList.Add(c);
+					SmsMessageIn sms=new SmsMessageIn(text,int.Parse(co.SmsIndex));
+					retList.Add(sms);
 					
 					Main.Instance.SetSMSEvent(retList);
 				}

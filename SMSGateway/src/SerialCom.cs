@@ -70,16 +70,16 @@ namespace SMSGateway
 		{
 
 			Console.WriteLine("SMS Modem Send: " + s);
-			byte[] str;
+			byte[] bytes;
 			
 			// Each character is cast to one byte, which keeps only its low 8 bits. For example,
 			// 'A' (0x41) is sent as 0x41.
-			str = new byte[s.Length];
+			bytes = new byte[s.Length];
 			for (int i=0;i<s.Length;i++)
 			{
-				str[i] = (byte)s[i];
+				bytes[i] = (byte)s[i];
 			}
-			base.Send(str);
+			base.Send(bytes);
 		}
 		public void printRecieved()
 		{
