@@ -144,8 +144,7 @@ namespace SMSGateway
 			// Each command line ends with CR, which the modem takes as the end of input.
 			command_Object.CommandList.Add("AT+CPIN=" + pin + "\r");
 			
-			int id = ObjectHolder.Instance.AddCommand(command_Object);
-			return id;
+			return ObjectHolder.Instance.AddCommand(command_Object);
 		}
 
 		public static int SendPinStatus()
@@ -155,8 +154,7 @@ namespace SMSGateway
 			// Query form, whose reply reports whether a PIN is still needed.
 			command_Object.CommandList.Add("at+cpin?\r");
 			
-			int id = ObjectHolder.Instance.AddCommand(command_Object);
-			return id;
+			return ObjectHolder.Instance.AddCommand(command_Object);
 		}
 
 		public static int SendNetworkStatus()
@@ -166,8 +164,7 @@ namespace SMSGateway
 			// Query form, whose reply gives the network registration state.
 			command_Object.CommandList.Add("at+creg?\r");
 			
-			int id = ObjectHolder.Instance.AddCommand(command_Object);
-			return id;
+			return ObjectHolder.Instance.AddCommand(command_Object);
 		}
 
 		public static int SendModemReset()
@@ -177,8 +174,7 @@ namespace SMSGateway
 			// Minimum functionality with the reset flag set, so the modem restarts.
 			command_Object.CommandList.Add("at+cfun=0,1\r");
 			
-			int id = ObjectHolder.Instance.AddCommand(command_Object);
-			return id;
+			return ObjectHolder.Instance.AddCommand(command_Object);
 		}
 
 		public static int SendSmsAsPDU(string recieve_no, string msg)
@@ -222,9 +218,7 @@ namespace SMSGateway
             command_Object.CommandList.Add("at+cmgs=\"" + recieve_no + "\"\r");
             command_Object.CommandList.Add(msg);
             command_Object.CommandList.Add(((char)26).ToString());
-            int id = ObjectHolder.Instance.AddCommand(command_Object);
-
-            return id;
+            return ObjectHolder.Instance.AddCommand(command_Object);
         }
 
 		public static int SendRecieveNewSmsInfoFromModem()
@@ -234,8 +228,7 @@ namespace SMSGateway
 			// mt=1 makes the modem store new messages and report only their storage index.
 			command_Object.CommandList.Add("at+cnmi=1,1,0,0,1\r");
 			
-			int id = ObjectHolder.Instance.AddCommand(command_Object);
-			return id;
+			return ObjectHolder.Instance.AddCommand(command_Object);
 		}
 
 		public static int SendPreferedSmsStorage(string storage)
@@ -246,8 +239,7 @@ namespace SMSGateway
 			// The storage name goes inside quotes.
 			command_Object.CommandList.Add("AT+CPMS=\"" + storage + "\"\r");
 			
-			int id = ObjectHolder.Instance.AddCommand(command_Object);
-			return id;
+			return ObjectHolder.Instance.AddCommand(command_Object);
 		}
 
 		public static int SendReadSmsFromIndex(string index)
@@ -258,8 +250,7 @@ namespace SMSGateway
 			command_Object.CommandType = COMMANDTYPE.SMS_IN;
 			command_Object.CommandList.Add("AT+CMGR=" + index+ "\r");
 			
-			int id = ObjectHolder.Instance.AddCommand(command_Object);
-			return id;
+			return ObjectHolder.Instance.AddCommand(command_Object);
 		}
 
 		public static int SendDeleteSmsMsg(string index)
@@ -269,8 +260,7 @@ namespace SMSGateway
 			command_Object.CommandType = COMMANDTYPE.DELETE_SMS;
 			command_Object.CommandList.Add("AT+CMGD="+ index + "\r");
 			
-			int id = ObjectHolder.Instance.AddCommand(command_Object);
-			return id;
+			return ObjectHolder.Instance.AddCommand(command_Object);
 		}
 
 		#endregion
