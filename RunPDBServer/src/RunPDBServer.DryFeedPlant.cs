@@ -34,9 +34,9 @@ namespace RunPDBServer
 			}
 
 			//Check dababase version
-			LanrarexSys tri = (LanrarexSys)(LanrarexSysHolder.Instance.getLanrarexSys().EntityObject);
+			LanrarexSys lanrarexSys = (LanrarexSys)(LanrarexSysHolder.Instance.getLanrarexSys().EntityObject);
 			string DataBaseVersion;
-			DataBaseVersion = tri.DbRevision.ToString();
+			DataBaseVersion = lanrarexSys.DbRevision.ToString();
 			DataBaseVersion.Trim();
 
 			string ServerVersion;

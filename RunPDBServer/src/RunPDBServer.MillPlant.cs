@@ -671,7 +671,7 @@ namespace RunPDBServer
             }
             
             // Patch for loading Section_Id when going to old database structure
-            Pen p2 = null;
+            Pen correctedPen = null;
             // Correction for pens read from the older database structure. Every pen with Id below
             // 100 whose Section_Id differs from its Id gets Section_Id set to its own Id. For
             // example, pen 7 with Section_Id 0 becomes Section_Id 7, while pen 150 is left as it
@@ -681,9 +681,9 @@ namespace RunPDBServer
             foreach (Pen p in ((Hashtable)PenHolder.Instance.getAllPensHT().EntityObject).Values)
                 if ((p.Id != p.Section_Id) && (p.Id < 100))
                 {
-                    p2 = (Pen) p.clone();
-                    p2.Section_Id = p.Id;
-                    PenHolder.Instance.updatePenWithOutLog(p2);   
+                    correctedPen = (Pen) p.clone();
+                    correctedPen.Section_Id = p.Id;
+                    PenHolder.Instance.updatePenWithOutLog(correctedPen);   
                 }
             
             // Load section after all pens are loaded!

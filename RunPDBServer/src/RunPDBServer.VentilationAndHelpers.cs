@@ -449,7 +449,7 @@ namespace RunPDBServer
         private static void millSimScale1()
         {
             int scaleId = 1;
-            LogicIO comp = null;
+            LogicIO logicIO = null;
             IOMsg msg = null;
             IODataMessage msgD = null;
             bool manWeigh = false;
@@ -470,8 +470,8 @@ namespace RunPDBServer
                     // 12000, so ids 12001..12099 map to components 1..99.
                     for (int lvId = 12001; lvId < 12100; lvId++)
                     {
-                        comp = (LogicIO)LogicalToPhysicalHolder.Instance.getLogicIO(lvId).EntityObject;
-                        if (comp.LogicState == 1)
+                        logicIO = (LogicIO)LogicalToPhysicalHolder.Instance.getLogicIO(lvId).EntityObject;
+                        if (logicIO.LogicState == 1)
                         {
                             int componentCodeNo = lvId - 12000;                            
                             Component tr_Component = (Component)ComponentHolder.Instance.getComponent(componentCodeNo).EntityObject;
@@ -497,16 +497,16 @@ namespace RunPDBServer
                     if (weightScale.OutletId > 0)
                     {
                         int LogId = ((MP_Outlet)MP_OutletHolder.Instance.getOutlet(weightScale.OutletId).EntityObject).OutletDigitalOutLogicId;
-                        comp = (LogicIO)LogicalToPhysicalHolder.Instance.getLogicIO(LogId).EntityObject;
-                        if (comp.LogicState == 1)
+                        logicIO = (LogicIO)LogicalToPhysicalHolder.Instance.getLogicIO(LogId).EntityObject;
+                        if (logicIO.LogicState == 1)
                         {
                             outletOpen = true;
                         }
                         else
                         {
                             LogId = ((MP_Outlet)MP_OutletHolder.Instance.getOutlet(weightScale.OutletId).EntityObject).OutletClosedDigitalInLogicId;
-                            comp = (LogicIO)LogicalToPhysicalHolder.Instance.getLogicIO(LogId).EntityObject;
-                            if (comp.FK_PhysicIO_tID > 0 && comp.LogicState == 0)
+                            logicIO = (LogicIO)LogicalToPhysicalHolder.Instance.getLogicIO(LogId).EntityObject;
+                            if (logicIO.FK_PhysicIO_tID > 0 && logicIO.LogicState == 0)
                             {
                                 outletOpen = true;
                             }
@@ -515,14 +515,14 @@ namespace RunPDBServer
 
                     if (manWeigh)
                     {
-                        comp = (LogicIO)LogicalToPhysicalHolder.Instance.getLogicIO(33301).EntityObject;                            
-                        physAOut = (PhysicIO)LogicalToPhysicalHolder.Instance.getPhysicIOWithTid(comp.FK_PhysicIO_tID).EntityObject;
+                        logicIO = (LogicIO)LogicalToPhysicalHolder.Instance.getLogicIO(33301).EntityObject;                            
+                        physAOut = (PhysicIO)LogicalToPhysicalHolder.Instance.getPhysicIOWithTid(logicIO.FK_PhysicIO_tID).EntityObject;
 
                         msg = new IOMsg();
                         msg.Id = UniqueIdCreater.Instance.getUniqueId();
                         msgD = new IODataMessage();
                         msgD.IoMessageType = IO_MESSAGE_TYPE.SET_ANALOG_OUT_VALUE;
-                        msgD.LogicalId = comp.LogicId;
+                        msgD.LogicalId = logicIO.LogicId;
                         msgD = LogicalToPhysicalHolder.Instance.getPhysicalId(msgD);
                         // The simulated weight climbs by one per pass while a manual weigh is
                         // active and is held at 100. Starting from 98, three passes give 99, 100,
@@ -543,14 +543,14 @@ namespace RunPDBServer
 
                     if (outletOpen)
                     {
-                        comp = (LogicIO)LogicalToPhysicalHolder.Instance.getLogicIO(33301).EntityObject;                            
-                        physAOut = (PhysicIO)LogicalToPhysicalHolder.Instance.getPhysicIOWithTid(comp.FK_PhysicIO_tID).EntityObject;
+                        logicIO = (LogicIO)LogicalToPhysicalHolder.Instance.getLogicIO(33301).EntityObject;                            
+                        physAOut = (PhysicIO)LogicalToPhysicalHolder.Instance.getPhysicIOWithTid(logicIO.FK_PhysicIO_tID).EntityObject;
 
                         msg = new IOMsg();
                         msg.Id = UniqueIdCreater.Instance.getUniqueId();
                         msgD = new IODataMessage();
                         msgD.IoMessageType = IO_MESSAGE_TYPE.SET_ANALOG_OUT_VALUE;
-                        msgD.LogicalId = comp.LogicId;
+                        msgD.LogicalId = logicIO.LogicId;
                         msgD = LogicalToPhysicalHolder.Instance.getPhysicalId(msgD);
                         // While the outlet is open the weight falls by one per pass and stops at
                         // 0. If both flags are set in the same pass, this step undoes the rise
@@ -575,14 +575,14 @@ namespace RunPDBServer
                     // so the analog output keeps being refreshed every 3 seconds.
                     if (!outletOpen && !manWeigh)
                     {
-                        comp = (LogicIO)LogicalToPhysicalHolder.Instance.getLogicIO(33301).EntityObject;                            
-                        physAOut = (PhysicIO)LogicalToPhysicalHolder.Instance.getPhysicIOWithTid(comp.FK_PhysicIO_tID).EntityObject;
+                        logicIO = (LogicIO)LogicalToPhysicalHolder.Instance.getLogicIO(33301).EntityObject;                            
+                        physAOut = (PhysicIO)LogicalToPhysicalHolder.Instance.getPhysicIOWithTid(logicIO.FK_PhysicIO_tID).EntityObject;
 
                         msg = new IOMsg();
                         msg.Id = UniqueIdCreater.Instance.getUniqueId();
                         msgD = new IODataMessage();
                         msgD.IoMessageType = IO_MESSAGE_TYPE.SET_ANALOG_OUT_VALUE;
-                        msgD.LogicalId = comp.LogicId;
+                        msgD.LogicalId = logicIO.LogicId;
                         msgD = LogicalToPhysicalHolder.Instance.getPhysicalId(msgD);
                         msgD.TheValue = weightSignalAnalogOutValueScale1;
                         msg.addDataMessage(msgD);
