@@ -681,7 +681,7 @@ namespace RunPDBServer
             foreach (Pen p in ((Hashtable)PenHolder.Instance.getAllPensHT().EntityObject).Values)
                 if ((p.Id != p.Section_Id) && (p.Id < 100))
                 {
-                    correctedPen = (Pen) p.clone();
+                    correctedPen = p.clone();
                     correctedPen.Section_Id = p.Id;
                     PenHolder.Instance.updatePenWithOutLog(correctedPen);   
                 }

@@ -66,7 +66,7 @@ namespace SMSGateway
 					// Codes past the end of the table decode as '?'.
 					if(index < alphabet.Length)
 					{
-						return alphabet[(int)index];
+						return alphabet[index];
 					}
 					else
 					{
