@@ -22,8 +22,7 @@ namespace CenterCom
                 return false;
 
             byte res = calcSum1(bytes, (bytes.Length - 1));
-            bool ok = (res == bytes[bytes.Length - 1]);
-            return ok;
+            return (res == bytes[bytes.Length - 1]);
         }
 
         public static Byte[] Append1(Byte[] bytes)
