@@ -252,12 +252,12 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 {
                     // Only rows whose isactive is 0 are put into the table. Rows with any other
                     // value are read and skipped.
-                    if ((int)Convert.ToInt32((short)dataReader["isactive"]) == 0)
+                    if (Convert.ToInt32((short)dataReader["isactive"]) == 0)
                     {
                         // Columns declared smallint come back as Int16. They are unboxed as short
                         // and then widened with Convert.ToInt32. Unboxing them straight to int
                         // would throw.
-                        mixintake = new MixIntake((int)dataReader["id"], Convert.ToInt32((short)dataReader["programlinetype"]), Convert.ToInt32((short)dataReader["stepnumber"]), Convert.ToInt32((short)dataReader["scaleid"]), Convert.ToInt32((short)dataReader["digitalagitatorspeed"]), Convert.ToInt32((short)dataReader["analogagitatorspeed"]), Convert.ToInt32((short)dataReader["fk_programprocess_number"]), (int)Convert.ToInt32((short)dataReader["isactive"]), (int)dataReader["smallint1"], (int)dataReader["smallint2"], (int)dataReader["smallint3"], (int)dataReader["smallint4"], (int)dataReader["smallint5"], (int)dataReader["smallint6"], (int)dataReader["smallint7"], (int)dataReader["smallint8"], (double)Convert.ToDouble((decimal)dataReader["decimal1"]), (int)dataReader["smallint9"], (int)dataReader["smallint10"], (int)dataReader["smallint11"], (int)dataReader["smallint12"], (int)dataReader["smallint13"], (int)dataReader["smallint14"], (int)dataReader["smallint15"], (int)dataReader["smallint16"], (int)dataReader["smallint17"], (int)dataReader["smallint18"]);
+                        mixintake = new MixIntake((int)dataReader["id"], Convert.ToInt32((short)dataReader["programlinetype"]), Convert.ToInt32((short)dataReader["stepnumber"]), Convert.ToInt32((short)dataReader["scaleid"]), Convert.ToInt32((short)dataReader["digitalagitatorspeed"]), Convert.ToInt32((short)dataReader["analogagitatorspeed"]), Convert.ToInt32((short)dataReader["fk_programprocess_number"]), Convert.ToInt32((short)dataReader["isactive"]), (int)dataReader["smallint1"], (int)dataReader["smallint2"], (int)dataReader["smallint3"], (int)dataReader["smallint4"], (int)dataReader["smallint5"], (int)dataReader["smallint6"], (int)dataReader["smallint7"], (int)dataReader["smallint8"], (double)Convert.ToDouble((decimal)dataReader["decimal1"]), (int)dataReader["smallint9"], (int)dataReader["smallint10"], (int)dataReader["smallint11"], (int)dataReader["smallint12"], (int)dataReader["smallint13"], (int)dataReader["smallint14"], (int)dataReader["smallint15"], (int)dataReader["smallint16"], (int)dataReader["smallint17"], (int)dataReader["smallint18"]);
                         // The table is keyed by Id. A duplicate Id throws and abandons the whole
                         // load.
                         mixintaketable.Add(mixintake.Id, mixintake);
@@ -311,7 +311,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 {
                     // The same positional argument list as in loadAllMixIntake. Any change to the
                     // constructor must be made in both places.
-                    mixintake = new MixIntake((int)dataReader["id"], Convert.ToInt32((short)dataReader["programlinetype"]), Convert.ToInt32((short)dataReader["stepnumber"]), Convert.ToInt32((short)dataReader["scaleid"]), Convert.ToInt32((short)dataReader["digitalagitatorspeed"]), Convert.ToInt32((short)dataReader["analogagitatorspeed"]), Convert.ToInt32((short)dataReader["fk_programprocess_number"]), (int)Convert.ToInt32((short)dataReader["isactive"]), (int)dataReader["smallint1"], (int)dataReader["smallint2"], (int)dataReader["smallint3"], (int)dataReader["smallint4"], (int)dataReader["smallint5"], (int)dataReader["smallint6"], (int)dataReader["smallint7"], (int)dataReader["smallint8"], (double)Convert.ToDouble((decimal)dataReader["decimal1"]), (int)dataReader["smallint9"], (int)dataReader["smallint10"], (int)dataReader["smallint11"], (int)dataReader["smallint12"], (int)dataReader["smallint13"], (int)dataReader["smallint14"], (int)dataReader["smallint15"], (int)dataReader["smallint16"], (int)dataReader["smallint17"], (int)dataReader["smallint18"]);
+                    mixintake = new MixIntake((int)dataReader["id"], Convert.ToInt32((short)dataReader["programlinetype"]), Convert.ToInt32((short)dataReader["stepnumber"]), Convert.ToInt32((short)dataReader["scaleid"]), Convert.ToInt32((short)dataReader["digitalagitatorspeed"]), Convert.ToInt32((short)dataReader["analogagitatorspeed"]), Convert.ToInt32((short)dataReader["fk_programprocess_number"]), Convert.ToInt32((short)dataReader["isactive"]), (int)dataReader["smallint1"], (int)dataReader["smallint2"], (int)dataReader["smallint3"], (int)dataReader["smallint4"], (int)dataReader["smallint5"], (int)dataReader["smallint6"], (int)dataReader["smallint7"], (int)dataReader["smallint8"], (double)Convert.ToDouble((decimal)dataReader["decimal1"]), (int)dataReader["smallint9"], (int)dataReader["smallint10"], (int)dataReader["smallint11"], (int)dataReader["smallint12"], (int)dataReader["smallint13"], (int)dataReader["smallint14"], (int)dataReader["smallint15"], (int)dataReader["smallint16"], (int)dataReader["smallint17"], (int)dataReader["smallint18"]);
                 }
                 dataReader.Close();
                 transaction.Commit();
@@ -360,11 +360,11 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 {
                     // As with the other step types, only rows with isactive equal to 0 are
                     // included.
-                    if ((int)Convert.ToInt32((short)dataReader["isactive"]) == 0)
+                    if (Convert.ToInt32((short)dataReader["isactive"]) == 0)
                     {
                         // The three numbered columns are unboxed straight to int. The shared
                         // columns go through short first.
-                        mixing = new Mixing((int)dataReader["id"], Convert.ToInt32((short)dataReader["programlinetype"]), Convert.ToInt32((short)dataReader["stepnumber"]), Convert.ToInt32((short)dataReader["scaleid"]), Convert.ToInt32((short)dataReader["digitalagitatorspeed"]), Convert.ToInt32((short)dataReader["analogagitatorspeed"]), Convert.ToInt32((short)dataReader["fk_programprocess_number"]), (int)Convert.ToInt32((short)dataReader["isactive"]), (int)dataReader["smallint1"], (int)dataReader["smallint2"], (int)dataReader["smallint3"]);
+                        mixing = new Mixing((int)dataReader["id"], Convert.ToInt32((short)dataReader["programlinetype"]), Convert.ToInt32((short)dataReader["stepnumber"]), Convert.ToInt32((short)dataReader["scaleid"]), Convert.ToInt32((short)dataReader["digitalagitatorspeed"]), Convert.ToInt32((short)dataReader["analogagitatorspeed"]), Convert.ToInt32((short)dataReader["fk_programprocess_number"]), Convert.ToInt32((short)dataReader["isactive"]), (int)dataReader["smallint1"], (int)dataReader["smallint2"], (int)dataReader["smallint3"]);
                         mixingtable.Add(mixing.Id, mixing);
                     }
                 }
@@ -414,7 +414,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 while (dataReader.Read())
                 {
                     // Must stay in step with the Mixing constructor call in loadAllMixing.
-                    mixing = new Mixing((int)dataReader["id"], Convert.ToInt32((short)dataReader["programlinetype"]), Convert.ToInt32((short)dataReader["stepnumber"]), Convert.ToInt32((short)dataReader["scaleid"]), Convert.ToInt32((short)dataReader["digitalagitatorspeed"]), Convert.ToInt32((short)dataReader["analogagitatorspeed"]), Convert.ToInt32((short)dataReader["fk_programprocess_number"]), (int)Convert.ToInt32((short)dataReader["isactive"]), (int)dataReader["smallint1"], (int)dataReader["smallint2"], (int)dataReader["smallint3"]);
+                    mixing = new Mixing((int)dataReader["id"], Convert.ToInt32((short)dataReader["programlinetype"]), Convert.ToInt32((short)dataReader["stepnumber"]), Convert.ToInt32((short)dataReader["scaleid"]), Convert.ToInt32((short)dataReader["digitalagitatorspeed"]), Convert.ToInt32((short)dataReader["analogagitatorspeed"]), Convert.ToInt32((short)dataReader["fk_programprocess_number"]), Convert.ToInt32((short)dataReader["isactive"]), (int)dataReader["smallint1"], (int)dataReader["smallint2"], (int)dataReader["smallint3"]);
                 }
                 dataReader.Close();
                 transaction.Commit();
@@ -462,9 +462,9 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 while (dataReader.Read())
                 {
                     // Inactive rows, meaning those with an isactive other than 0, are left out.
-                    if ((int)Convert.ToInt32((short)dataReader["isactive"]) == 0)
+                    if (Convert.ToInt32((short)dataReader["isactive"]) == 0)
                     {
-                        resetstarttime = new ResetStarttime((int)dataReader["id"], Convert.ToInt32((short)dataReader["programlinetype"]), Convert.ToInt32((short)dataReader["stepnumber"]), Convert.ToInt32((short)dataReader["scaleid"]), Convert.ToInt32((short)dataReader["digitalagitatorspeed"]), Convert.ToInt32((short)dataReader["analogagitatorspeed"]), Convert.ToInt32((short)dataReader["fk_programprocess_number"]), (int)Convert.ToInt32((short)dataReader["isactive"]));
+                        resetstarttime = new ResetStarttime((int)dataReader["id"], Convert.ToInt32((short)dataReader["programlinetype"]), Convert.ToInt32((short)dataReader["stepnumber"]), Convert.ToInt32((short)dataReader["scaleid"]), Convert.ToInt32((short)dataReader["digitalagitatorspeed"]), Convert.ToInt32((short)dataReader["analogagitatorspeed"]), Convert.ToInt32((short)dataReader["fk_programprocess_number"]), Convert.ToInt32((short)dataReader["isactive"]));
                         resetstarttimetable.Add(resetstarttime.Id, resetstarttime);
                     }
                 }
@@ -514,7 +514,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 {
                     // Must stay in step with the ResetStarttime constructor call in
                     // loadAllResetStarttime.
-                    resetstarttime = new ResetStarttime((int)dataReader["id"], Convert.ToInt32((short)dataReader["programlinetype"]), Convert.ToInt32((short)dataReader["stepnumber"]), Convert.ToInt32((short)dataReader["scaleid"]), Convert.ToInt32((short)dataReader["digitalagitatorspeed"]), Convert.ToInt32((short)dataReader["analogagitatorspeed"]), Convert.ToInt32((short)dataReader["fk_programprocess_number"]), (int)Convert.ToInt32((short)dataReader["isactive"]));
+                    resetstarttime = new ResetStarttime((int)dataReader["id"], Convert.ToInt32((short)dataReader["programlinetype"]), Convert.ToInt32((short)dataReader["stepnumber"]), Convert.ToInt32((short)dataReader["scaleid"]), Convert.ToInt32((short)dataReader["digitalagitatorspeed"]), Convert.ToInt32((short)dataReader["analogagitatorspeed"]), Convert.ToInt32((short)dataReader["fk_programprocess_number"]), Convert.ToInt32((short)dataReader["isactive"]));
                 }
                 dataReader.Close();
                 transaction.Commit();
@@ -563,9 +563,9 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 while (dataReader.Read())
                 {
                     // Only rows with isactive equal to 0 are added to the table.
-                    if ((int)Convert.ToInt32((short)dataReader["isactive"]) == 0)
+                    if (Convert.ToInt32((short)dataReader["isactive"]) == 0)
                     {
-                        databasebackuprestore = new DatabaseBackupRestore((int)dataReader["id"], Convert.ToInt32((short)dataReader["programlinetype"]), Convert.ToInt32((short)dataReader["stepnumber"]), Convert.ToInt32((short)dataReader["scaleid"]), Convert.ToInt32((short)dataReader["digitalagitatorspeed"]), Convert.ToInt32((short)dataReader["analogagitatorspeed"]), Convert.ToInt32((short)dataReader["fk_programprocess_number"]), (int)Convert.ToInt32((short)dataReader["isactive"]));
+                        databasebackuprestore = new DatabaseBackupRestore((int)dataReader["id"], Convert.ToInt32((short)dataReader["programlinetype"]), Convert.ToInt32((short)dataReader["stepnumber"]), Convert.ToInt32((short)dataReader["scaleid"]), Convert.ToInt32((short)dataReader["digitalagitatorspeed"]), Convert.ToInt32((short)dataReader["analogagitatorspeed"]), Convert.ToInt32((short)dataReader["fk_programprocess_number"]), Convert.ToInt32((short)dataReader["isactive"]));
                         databasebackuprestoretable.Add(databasebackuprestore.Id, databasebackuprestore);
                     }
                 }
@@ -615,7 +615,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 {
                     // Must stay in step with the DatabaseBackupRestore constructor call in
                     // loadAllDatabaseBackupRestore.
-                    databasebackuprestore = new DatabaseBackupRestore((int)dataReader["id"], Convert.ToInt32((short)dataReader["programlinetype"]), Convert.ToInt32((short)dataReader["stepnumber"]), Convert.ToInt32((short)dataReader["scaleid"]), Convert.ToInt32((short)dataReader["digitalagitatorspeed"]), Convert.ToInt32((short)dataReader["analogagitatorspeed"]), Convert.ToInt32((short)dataReader["fk_programprocess_number"]), (int)Convert.ToInt32((short)dataReader["isactive"]));
+                    databasebackuprestore = new DatabaseBackupRestore((int)dataReader["id"], Convert.ToInt32((short)dataReader["programlinetype"]), Convert.ToInt32((short)dataReader["stepnumber"]), Convert.ToInt32((short)dataReader["scaleid"]), Convert.ToInt32((short)dataReader["digitalagitatorspeed"]), Convert.ToInt32((short)dataReader["analogagitatorspeed"]), Convert.ToInt32((short)dataReader["fk_programprocess_number"]), Convert.ToInt32((short)dataReader["isactive"]));
                 }
                 dataReader.Close();
                 transaction.Commit();

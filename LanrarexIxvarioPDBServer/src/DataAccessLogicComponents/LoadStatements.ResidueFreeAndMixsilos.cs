@@ -351,7 +351,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 				// Each mixing silo's stock and alarm data sit in the silo table under the mixsilo
 				// id plus 100, so mixsilo 3 is read from silo row 103. The same offset is used in
 				// the query filter above and in loadSingleMixsilo; change all three together.
-				resObj2 = (Silo) resHt2[(int)mix.MixsiloId+100];
+				resObj2 = (Silo) resHt2[mix.MixsiloId+100];
 				// A mixsilo with no matching silo row is still returned, but keeps whatever stock
 				// and limit values its constructor set.
 				if (!(resObj2== null)) 
@@ -547,7 +547,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 				// rethrows, and no partial table is returned.
 				foreach (CommandProcess cp in resHt.Values) 
 				{
-					cp.CommandStepHT = (Hashtable)loadAllCommandSteps(cp.CommandProcessId);
+					cp.CommandStepHT = loadAllCommandSteps(cp.CommandProcessId);
 				}
 			}
 			catch (Exception ex) 
