@@ -552,8 +552,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
         }
         public FbCommand _cleanupBatch_BatchConsistOf_LogBatch()
         {
-            FbCommand sqlCommand = new FbCommand();
-            return sqlCommand;
+            return new FbCommand();
         }
 
 

@@ -107,22 +107,19 @@ namespace Lanrarex.Ixvario.PDBServer.ServiceInterface
 
         public BusinessEntities.Result getContentOfScalesAndPipes()
         {
-            BusinessEntities.Result result = BusinessComponents.GuiHelperComponent.Instance.getContentOfScalesAndPipes();
-            return result;
+            return BusinessComponents.GuiHelperComponent.Instance.getContentOfScalesAndPipes();
         }
 
         public BusinessEntities.Result getDFContentOfScale(BusinessEntities.SCALE_CONTAINER container)
         {
-            BusinessEntities.Result result = BusinessComponents.GuiHelperComponent.Instance.getDFContentOfScale(container);
-            return result;
+            return BusinessComponents.GuiHelperComponent.Instance.getDFContentOfScale(container);
         }
 
 
 
         public BusinessEntities.Result getAllLogorderContentBatches()
         {
-            BusinessEntities.Result result = BusinessComponents.GuiHelperComponent.Instance.getAllLogorderContentBatches();
-            return result;
+            return BusinessComponents.GuiHelperComponent.Instance.getAllLogorderContentBatches();
         }
 
         public BusinessEntities.Result getDualPipeSettings()
