@@ -77,13 +77,13 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                     
             }
 
-            catch (Exception e1222)
+            catch (Exception e)
             {
                 
 
                     // Only the stack trace is written to the log, so the exception message itself
                     // is not recorded here.
-                    LogToFile.Instance.logALineToFile(e1222.StackTrace, true);
+                    LogToFile.Instance.logALineToFile(e.StackTrace, true);
                             
                     //rollback
                     if (myTransaction != null) myTransaction.Dispose();
@@ -93,7 +93,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                     Connection.Instance.closeConnection();
                     Connection.Instance.openConnection();
                 
-                    throw e1222;
+                    throw e;
             }
             finally
             {
@@ -161,11 +161,11 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
 
             }
             
-            catch (Exception e1222)
+            catch (Exception e)
             {
                     // The log holds the stack trace only, and the exception is passed on after the
                     // reconnect.
-                    LogToFile.Instance.logALineToFile(e1222.StackTrace, true);
+                    LogToFile.Instance.logALineToFile(e.StackTrace, true);
                 
                     //rollback
                     if (myTransaction != null) myTransaction.Dispose();
@@ -174,7 +174,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                     Connection.Instance.closeConnection();
                     Connection.Instance.openConnection();
                 
-                    throw e1222;
+                    throw e;
             }
             finally
             {
@@ -238,17 +238,17 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 myTransaction.Commit();
             }
             
-            catch (Exception e1222)
+            catch (Exception e)
             {
 
-                    LogToFile.Instance.logALineToFile(e1222.StackTrace, true);
+                    LogToFile.Instance.logALineToFile(e.StackTrace, true);
                 
                     //rollback
                     if (myTransaction != null) myTransaction.Dispose();
                     Connection.Instance.closeConnection();
                     Connection.Instance.openConnection();
                 
-                    throw e1222;
+                    throw e;
             }
             finally
             {
@@ -306,16 +306,16 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 myTransaction.Commit();
             }
             
-            catch (Exception e1222)
+            catch (Exception e)
             {
-                    LogToFile.Instance.logALineToFile(e1222.StackTrace, true);
+                    LogToFile.Instance.logALineToFile(e.StackTrace, true);
                 
                     //rollback
                     if (myTransaction != null) myTransaction.Dispose();
                     Connection.Instance.closeConnection();
                     Connection.Instance.openConnection();
                 
-                    throw e1222;
+                    throw e;
             }
             finally
             {
@@ -366,16 +366,16 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 myTransaction.Commit();
             }
             
-            catch (Exception e1222)
+            catch (Exception e)
             {
-                    LogToFile.Instance.logALineToFile(e1222.StackTrace, true);
+                    LogToFile.Instance.logALineToFile(e.StackTrace, true);
                 
                     //rollback
                     if (myTransaction != null) myTransaction.Dispose();
                     Connection.Instance.closeConnection();
                     Connection.Instance.openConnection();
                 
-                    throw e1222;
+                    throw e;
             }
             finally
             {
@@ -435,17 +435,17 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 myTransaction.Commit();
             }
             
-            catch (Exception e1222)
+            catch (Exception e)
             {
 
-                    LogToFile.Instance.logALineToFile(e1222.StackTrace, true);
+                    LogToFile.Instance.logALineToFile(e.StackTrace, true);
                 
                     //rollback
                     if (myTransaction != null) myTransaction.Dispose();
                     Connection.Instance.closeConnection();
                     Connection.Instance.openConnection();
                 
-                    throw e1222;
+                    throw e;
             }
             finally
             {
@@ -498,17 +498,17 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 myTransaction.Commit();
             }
             
-            catch (Exception e1222)
+            catch (Exception e)
             {
                 
-                    LogToFile.Instance.logALineToFile(e1222.StackTrace, true);
+                    LogToFile.Instance.logALineToFile(e.StackTrace, true);
                 
                     //rollback
                     if (myTransaction != null) myTransaction.Dispose();
                     Connection.Instance.closeConnection();
                     Connection.Instance.openConnection();
                 
-                    throw e1222;
+                    throw e;
             }
             finally
             {
@@ -568,16 +568,16 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 myTransaction.Commit();
             }
             
-            catch (Exception e1222)
+            catch (Exception e)
             {
-                    LogToFile.Instance.logALineToFile(e1222.StackTrace, true);
+                    LogToFile.Instance.logALineToFile(e.StackTrace, true);
                 
                     //rollback
                     if (myTransaction != null) myTransaction.Dispose();
                     Connection.Instance.closeConnection();
                     Connection.Instance.openConnection();
                 
-                    throw e1222;
+                    throw e;
             }
             finally
             {
@@ -630,16 +630,16 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 myTransaction.Commit();
             }
             
-            catch (Exception e1222)
+            catch (Exception e)
             {
-                    LogToFile.Instance.logALineToFile(e1222.StackTrace, true);
+                    LogToFile.Instance.logALineToFile(e.StackTrace, true);
                 
                     //rollback
                     if (myTransaction != null) myTransaction.Dispose();
                     Connection.Instance.closeConnection();
                     Connection.Instance.openConnection();
                 
-                    throw e1222;
+                    throw e;
             }
             finally
             {
@@ -701,16 +701,16 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 myTransaction.Commit();
             }
             
-            catch (Exception e1222)
+            catch (Exception e)
             {
-                    LogToFile.Instance.logALineToFile(e1222.StackTrace, true);
+                    LogToFile.Instance.logALineToFile(e.StackTrace, true);
                 
                     //rollback
                     if (myTransaction != null) myTransaction.Dispose();
                     Connection.Instance.closeConnection();
                     Connection.Instance.openConnection();
                 
-                    throw e1222;
+                    throw e;
             }
             finally
             {
@@ -767,16 +767,16 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 myTransaction.Commit();
             }
             
-            catch (Exception e1222)
+            catch (Exception e)
             {
-                    LogToFile.Instance.logALineToFile(e1222.StackTrace, true);
+                    LogToFile.Instance.logALineToFile(e.StackTrace, true);
                 
                     //rollback
                     if (myTransaction != null) myTransaction.Dispose();
                     Connection.Instance.closeConnection();
                     Connection.Instance.openConnection();
                 
-                    throw e1222;
+                    throw e;
             }
             finally
             {
@@ -835,16 +835,16 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 myTransaction.Commit();
             }
             
-            catch (Exception e1222)
+            catch (Exception e)
             {
-                    LogToFile.Instance.logALineToFile(e1222.StackTrace, true);
+                    LogToFile.Instance.logALineToFile(e.StackTrace, true);
                 
                     //rollback
                     if (myTransaction != null) myTransaction.Dispose();
                     Connection.Instance.closeConnection();
                     Connection.Instance.openConnection();
                 
-                    throw e1222;
+                    throw e;
             }
             finally
             {
@@ -896,16 +896,16 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 myTransaction.Commit();
             }
             
-            catch (Exception e1222)
+            catch (Exception e)
             {
-                    LogToFile.Instance.logALineToFile(e1222.StackTrace, true);
+                    LogToFile.Instance.logALineToFile(e.StackTrace, true);
                 
                     //rollback
                     if (myTransaction != null) myTransaction.Dispose();
                     Connection.Instance.closeConnection();
                     Connection.Instance.openConnection();
                 
-                    throw e1222;
+                    throw e;
             }
             finally
             {

@@ -406,14 +406,14 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents {
                 // The first reader is already closed before this command runs on the same
                 // connection and transaction.
                 FbDataReader reader2 = null;
-                Hashtable h2 = new Hashtable();
+                Hashtable componentNames = new Hashtable();
                 // Reads every component, not only the ones referenced above. The cost therefore
                 // grows with the size of the component table, not with the section rows.
                 SQL = "SELECT id,name FROM component";
                 myLoadCommand = new FbCommand(SQL, conn, transaction);
                 reader2 = myLoadCommand.ExecuteReader();
                 while (reader2.Read()) {
-                    h2.Add((int)reader2["id"], (String)reader2["name"]);
+                    componentNames.Add((int)reader2["id"], (String)reader2["name"]);
                 }
                 reader2.Close();
 
@@ -421,10 +421,10 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents {
 				// database access.
 				transaction.Commit();
 
-                // A component id that is missing from h2 yields null from the Hashtable indexer,
-                // so ComponentName becomes null rather than throwing.
+                // A component id that is missing from componentNames yields null from the Hashtable
+                // indexer, so ComponentName becomes null rather than throwing.
                 foreach (ComponentPerSection data2 in hash.Values) {
-                    data2.ComponentName = (String)h2[data2.FK_Component_ID];
+                    data2.ComponentName = (String)componentNames[data2.FK_Component_ID];
                 }
 
 			} catch (Exception ex) {
@@ -462,13 +462,13 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents {
                 reader.Close();
 
                 FbDataReader reader2 = null;
-                Hashtable h2 = new Hashtable();
+                Hashtable componentNames = new Hashtable();
                 // The name lookup is still over all components; it is not filtered by section.
                 SQL = "SELECT id,name FROM component";
                 myLoadCommand = new FbCommand(SQL, conn, transaction);
                 reader2 = myLoadCommand.ExecuteReader();
                 while (reader2.Read()) {
-                    h2.Add((int)reader2["id"], (String)reader2["name"]);
+                    componentNames.Add((int)reader2["id"], (String)reader2["name"]);
                 }
                 reader2.Close();
 
@@ -476,9 +476,9 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents {
                 // works only on data already held in memory.
                 transaction.Commit();
 
-                // A row whose component has no match in h2 gets a null ComponentName.
+                // A row whose component has no match in componentNames gets a null ComponentName.
                 foreach (ComponentPerSection data2 in hash.Values) {
-                    data2.ComponentName = (String)h2[data2.FK_Component_ID];
+                    data2.ComponentName = (String)componentNames[data2.FK_Component_ID];
                 }
 
             } catch (Exception ex) {

@@ -25,7 +25,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
         {
             Section tmpItem = null;
             FbTransaction txn = null;
-            FbCommand commandis2 = new FbCommand();
+            FbCommand command = new FbCommand();
             Hashtable allSections = new Hashtable();
             FbConnection myConnection = Connection.Instance.MyConnection;
             // The enum is concatenated as its integer value, so the SQL compares against a number
@@ -39,8 +39,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 // The count is raised only after BeginTransaction succeeds. A failure inside
                 // BeginTransaction therefore leaves the count unchanged.
                 Connection.incrementTransactionCount();
-                commandis2 = new FbCommand(selectCommandString, myConnection, txn);
-                FbDataReader dataReader = commandis2.ExecuteReader();
+                command = new FbCommand(selectCommandString, myConnection, txn);
+                FbDataReader dataReader = command.ExecuteReader();
                 while (dataReader.Read())
                 {
                     // Each cast must match the runtime type the provider returns for that column.
@@ -87,7 +87,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 // This runs on both success and failure. It disposes the command that was actually
                 // executed; the placeholder created at the declaration has already been replaced
                 // by then.
-                if (commandis2 != null) ((System.ComponentModel.Component)(commandis2)).Dispose();
+                if (command != null) ((System.ComponentModel.Component)(command)).Dispose();
             }
 
             return allSections;
@@ -101,7 +101,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
         {
             Section tmpItem = null;
             FbTransaction txn = null;
-            FbCommand commandis2 = new FbCommand();
+            FbCommand command = new FbCommand();
             FbConnection myConnection = Connection.Instance.MyConnection;
             string selectCommandString = @"SELECT * FROM section WHERE tid = @tid";
 
@@ -109,10 +109,10 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
                 txn = myConnection.BeginTransaction();
                 Connection.incrementTransactionCount();
-                commandis2 = new FbCommand(selectCommandString, myConnection, txn);
+                command = new FbCommand(selectCommandString, myConnection, txn);
                 // The tid is bound as a parameter rather than concatenated into the SQL text.
-                commandis2.Parameters.AddWithValue("@tid", tid);
-                FbDataReader dataReader = commandis2.ExecuteReader();
+                command.Parameters.AddWithValue("@tid", tid);
+                FbDataReader dataReader = command.ExecuteReader();
                 // If several rows share the tid, each one overwrites the last and only the final
                 // row read is returned.
                 while (dataReader.Read())
@@ -143,7 +143,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             }
             finally
             {
-                if (commandis2 != null) ((System.ComponentModel.Component)(commandis2)).Dispose();
+                if (command != null) ((System.ComponentModel.Component)(command)).Dispose();
             }
 
             return tmpItem;
@@ -159,7 +159,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
         {
             Section tmpItem = null;
             FbTransaction txn = null;
-            FbCommand commandis2 = new FbCommand();
+            FbCommand command = new FbCommand();
             Hashtable allSections = new Hashtable();
             FbConnection myConnection = Connection.Instance.MyConnection;
             String selectCommandString = @"SELECT * FROM section";
@@ -168,8 +168,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
                 txn = myConnection.BeginTransaction();
                 Connection.incrementTransactionCount();
-                commandis2 = new FbCommand(selectCommandString, myConnection, txn);
-                FbDataReader dataReader = commandis2.ExecuteReader();
+                command = new FbCommand(selectCommandString, myConnection, txn);
+                FbDataReader dataReader = command.ExecuteReader();
                 while (dataReader.Read())
                 {
                     // Here actualTempMax is unboxed as decimal, as in the other section loads. A
@@ -202,7 +202,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             }
             finally
             {
-                if (commandis2 != null) ((System.ComponentModel.Component)(commandis2)).Dispose();
+                if (command != null) ((System.ComponentModel.Component)(command)).Dispose();
             }
 
             return allSections;
@@ -216,7 +216,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
         {
             Component tmpItem = null;
             FbTransaction txn = null;
-            FbCommand commandis2 = new FbCommand();
+            FbCommand command = new FbCommand();
             Hashtable allComponents = new Hashtable();
             FbConnection myConnection = Connection.Instance.MyConnection;
             string selectCommandString = @"SELECT * FROM component";
@@ -225,8 +225,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
                 txn = myConnection.BeginTransaction();
                 Connection.incrementTransactionCount();
-                commandis2 = new FbCommand(selectCommandString, myConnection, txn);
-                FbDataReader dataReader = commandis2.ExecuteReader();
+                command = new FbCommand(selectCommandString, myConnection, txn);
+                FbDataReader dataReader = command.ExecuteReader();
                 while (dataReader.Read())
                 {
                     tmpItem = new Component((int)dataReader["id"], (string)dataReader[@"name"], (int)dataReader[@"preparationtime"],
@@ -253,7 +253,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             }
             finally
             {
-                if (commandis2 != null) ((System.ComponentModel.Component)(commandis2)).Dispose();
+                if (command != null) ((System.ComponentModel.Component)(command)).Dispose();
             }
 
             return allComponents;
@@ -267,7 +267,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
         {
             Component tmpItem = null;
             FbTransaction txn = null;
-            FbCommand commandis2 = new FbCommand();
+            FbCommand command = new FbCommand();
             FbConnection myConnection = Connection.Instance.MyConnection;
             String selectCommandString = @"SELECT * FROM component WHERE id = @id";
 
@@ -275,9 +275,9 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
                 txn = myConnection.BeginTransaction();
                 Connection.incrementTransactionCount();
-                commandis2 = new FbCommand(selectCommandString, myConnection, txn);
-                commandis2.Parameters.AddWithValue("@id", id);
-                FbDataReader dataReader = commandis2.ExecuteReader();
+                command = new FbCommand(selectCommandString, myConnection, txn);
+                command.Parameters.AddWithValue("@id", id);
+                FbDataReader dataReader = command.ExecuteReader();
                 while (dataReader.Read())
                 {
                     tmpItem = new Component((int)dataReader[@"id"], (string)dataReader[@"name"], (int)dataReader[@"preparationtime"],
@@ -300,7 +300,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             }
             finally
             {
-                if (commandis2 != null) ((System.ComponentModel.Component)(commandis2)).Dispose();
+                if (command != null) ((System.ComponentModel.Component)(command)).Dispose();
             }
 
             return tmpItem;
@@ -313,7 +313,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
         {
             EquipmentList tmpItem = null;
             FbTransaction txn = null;
-            FbCommand commandis2 = new FbCommand();
+            FbCommand command = new FbCommand();
             Hashtable allEquipmentLists = new Hashtable();
             FbConnection myConnection = Connection.Instance.MyConnection;
             string selectCommandString = @"SELECT * FROM equipmentlist";
@@ -322,8 +322,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
                 txn = myConnection.BeginTransaction();
                 Connection.incrementTransactionCount();
-                commandis2 = new FbCommand(selectCommandString, myConnection, txn);
-                FbDataReader dataReader = commandis2.ExecuteReader();
+                command = new FbCommand(selectCommandString, myConnection, txn);
+                FbDataReader dataReader = command.ExecuteReader();
                 while (dataReader.Read())
                 {
                     tmpItem = new EquipmentList((int)dataReader[@"id"], (string)dataReader[@"name"], (int)dataReader[@"timeinsec"],
@@ -346,7 +346,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             }
             finally
             {
-                if (commandis2 != null) ((System.ComponentModel.Component)(commandis2)).Dispose();
+                if (command != null) ((System.ComponentModel.Component)(command)).Dispose();
             }
 
             return allEquipmentLists;
@@ -360,7 +360,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
         {
             EquipmentList tmpItem = null;
             FbTransaction txn = null;
-            FbCommand commandis2 = new FbCommand();
+            FbCommand command = new FbCommand();
             FbConnection myConnection = Connection.Instance.MyConnection;
             String selectCommandString = @"SELECT * FROM equipmentlist WHERE id = @id";
 
@@ -368,9 +368,9 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
                 txn = myConnection.BeginTransaction();
                 Connection.incrementTransactionCount();
-                commandis2 = new FbCommand(selectCommandString, myConnection, txn);
-                commandis2.Parameters.AddWithValue("@id", id);
-                FbDataReader dataReader = commandis2.ExecuteReader();
+                command = new FbCommand(selectCommandString, myConnection, txn);
+                command.Parameters.AddWithValue("@id", id);
+                FbDataReader dataReader = command.ExecuteReader();
                 while (dataReader.Read())
                 {
                     tmpItem = new EquipmentList((int)dataReader[@"id"], (string)dataReader[@"name"], (int)dataReader[@"timeinsec"],
@@ -392,7 +392,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             }
             finally
             {
-                if (commandis2 != null) ((System.ComponentModel.Component)(commandis2)).Dispose();
+                if (command != null) ((System.ComponentModel.Component)(command)).Dispose();
             }
 
             return tmpItem;
@@ -407,7 +407,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
         {
             HaveEquipment tmpItem = null;
             FbTransaction txn = null;
-            FbCommand commandis2 = new FbCommand();
+            FbCommand command = new FbCommand();
             Hashtable allHaveEquipments = new Hashtable();
             FbConnection myConnection = Connection.Instance.MyConnection;
             string selectCommandString = @"SELECT * FROM haveequipment";
@@ -416,8 +416,8 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
                 txn = myConnection.BeginTransaction();
                 Connection.incrementTransactionCount();
-                commandis2 = new FbCommand(selectCommandString, myConnection, txn);
-                FbDataReader dataReader = commandis2.ExecuteReader();
+                command = new FbCommand(selectCommandString, myConnection, txn);
+                FbDataReader dataReader = command.ExecuteReader();
                 while (dataReader.Read())
                 {
                     tmpItem = new HaveEquipment((int)dataReader[@"id"], (int)dataReader[@"flagf"], (int)dataReader[@"flagi"],
@@ -438,7 +438,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             }
             finally
             {
-                if (commandis2 != null) ((System.ComponentModel.Component)(commandis2)).Dispose();
+                if (command != null) ((System.ComponentModel.Component)(command)).Dispose();
             }
 
             return allHaveEquipments;
@@ -452,7 +452,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
         {
             HaveEquipment tmpItem = null;
             FbTransaction txn = null;
-            FbCommand commandis2 = new FbCommand();
+            FbCommand command = new FbCommand();
             FbConnection myConnection = Connection.Instance.MyConnection;
             String selectCommandString = @"SELECT * FROM haveequipment WHERE id = @id";
 
@@ -460,9 +460,9 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
                 txn = myConnection.BeginTransaction();
                 Connection.incrementTransactionCount();
-                commandis2 = new FbCommand(selectCommandString, myConnection, txn);
-                commandis2.Parameters.AddWithValue("@id", id);
-                FbDataReader dataReader = commandis2.ExecuteReader();
+                command = new FbCommand(selectCommandString, myConnection, txn);
+                command.Parameters.AddWithValue("@id", id);
+                FbDataReader dataReader = command.ExecuteReader();
                 while (dataReader.Read())
                 {
                     tmpItem = new HaveEquipment((int)dataReader[@"id"], (int)dataReader[@"flagf"], (int)dataReader[@"flagi"],
@@ -482,7 +482,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             }
             finally
             {
-                if (commandis2 != null) ((System.ComponentModel.Component)(commandis2)).Dispose();
+                if (command != null) ((System.ComponentModel.Component)(command)).Dispose();
             }
 
             return tmpItem;

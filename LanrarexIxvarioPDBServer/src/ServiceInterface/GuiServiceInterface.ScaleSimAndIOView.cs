@@ -30,10 +30,10 @@ namespace Lanrarex.Ixvario.PDBServer.ServiceInterface
                 // physical IO linked to it. The message is addressed by that physical IO's module,
                 // not by the scale id.
                 Scale scale = (Scale)(ScaleHolder.Instance.getScale(scaleId).EntityObject);
-                LogicIO eu = (LogicIO)(LogicalToPhysicalHolder.Instance.getLogicIO(
+                LogicIO logicIO = (LogicIO)(LogicalToPhysicalHolder.Instance.getLogicIO(
                     ((ScaleComponents)scale.ScaleComponentsHT[SCALE_DESCRIPTION.ADC_IN]).FK_LogicIO_ID).EntityObject);
                 PhysicIO physicIO =
-                    (PhysicIO)(LogicalToPhysicalHolder.Instance.getPhysicIOWithTid(eu.FK_PhysicIO_tID).EntityObject);
+                    (PhysicIO)(LogicalToPhysicalHolder.Instance.getPhysicIOWithTid(logicIO.FK_PhysicIO_tID).EntityObject);
 
                 IOMsg iomsg = new IOMsg();
                 // Every message gets a fresh id from UniqueIdCreater.
@@ -66,7 +66,7 @@ namespace Lanrarex.Ixvario.PDBServer.ServiceInterface
             if (ExecuteIOMsg.Instance.UseSim)
             {
                 Result result = null;
-                LogicIO eu = null;
+                LogicIO logicIO = null;
                 PhysicIO physicIO = null;
                 ViewLogicPhysicIOs viewLogicPhysicIOs = null;
                 PhysicIO physicIO_allocated = null;
@@ -74,22 +74,22 @@ namespace Lanrarex.Ixvario.PDBServer.ServiceInterface
                 // Logical IO ids are probed one by one over the fixed range 10000 to 49999, so the
                 // list comes out in ascending LogicId order. An id outside this range is never
                 // listed.
-                for (int eu_Id = 10000; eu_Id < 50000; eu_Id++)
+                for (int logicIOId = 10000; logicIOId < 50000; logicIOId++)
                 {
-                    result = LogicalToPhysicalHolder.Instance.getLogicIO(eu_Id);
+                    result = LogicalToPhysicalHolder.Instance.getLogicIO(logicIOId);
 
                     // A failed lookup means no logical IO has that id, so it is skipped.
                     if (result.Succeed)
                     {
-                        eu = (LogicIO)result.EntityObject;
-                        physicIO = (PhysicIO)(LogicalToPhysicalHolder.Instance.getPhysicIOWithTid(eu.FK_PhysicIO_tID).EntityObject);
+                        logicIO = (LogicIO)result.EntityObject;
+                        physicIO = (PhysicIO)(LogicalToPhysicalHolder.Instance.getPhysicIOWithTid(logicIO.FK_PhysicIO_tID).EntityObject);
 
                         // A PhysicId of 0 marks a logical IO with no physical channel, which keeps
                         // it out of the list.
                         if (physicIO.PhysicId != 0)
                         {
                             viewLogicPhysicIOs = new ViewLogicPhysicIOs();
-                            viewLogicPhysicIOs.LogicIOId = eu.LogicId;
+                            viewLogicPhysicIOs.LogicIOId = logicIO.LogicId;
                             viewLogicPhysicIOs.PhysicIOId = physicIO.PhysicId;
                             // The Old values start equal to the current ones, so any later
                             // difference between them shows an edit on the operator screen.
@@ -99,7 +99,7 @@ namespace Lanrarex.Ixvario.PDBServer.ServiceInterface
                             viewLogicPhysicIOs.OldIoModuleNo = physicIO.FK_IOModule_ID;
                             viewLogicPhysicIOs.IsAllocated = physicIO.IsAllocated;
                             viewLogicPhysicIOs.IsAllocatedByPCId = physicIO.IsAllocatedByPc;
-                            viewLogicPhysicIOs.ExitType = LogicalToPhysicalHolder.Instance.findPhysicIO_ExitType(eu.LogicId);
+                            viewLogicPhysicIOs.ExitType = LogicalToPhysicalHolder.Instance.findPhysicIO_ExitType(logicIO.LogicId);
 
                             // Only a three-entry HeavyThreadedHT is resolved; any other count
                             // leaves all three allocation pairs below at node 0 and physic 0. Each
@@ -128,7 +128,7 @@ namespace Lanrarex.Ixvario.PDBServer.ServiceInterface
                             viewLogicPhysicIOs.IsInverted = physicIO.IsInverted;
                             viewLogicPhysicIOs.AnalogInMode = physicIO.AnalogInMode;
                             viewLogicPhysicIOs.DigitalInMode = physicIO.DigitalInMode;
-                            viewLogicPhysicIOs.Name = GetViewLogicPhysicIOName(viewLogicPhysicIOs, eu);
+                            viewLogicPhysicIOs.Name = GetViewLogicPhysicIOName(viewLogicPhysicIOs, logicIO);
 
                             ViewLogicPhysicIOsList.Add(viewLogicPhysicIOs);
                         }//if (physicIO.PhysicId != 0)
