@@ -46,7 +46,7 @@ namespace Lanrarex.Ixvario.PDBServer.ServiceAgents
             {
                 HasSmsGateway = true;
                 smsGateWay = Main.Instance;
-                smsGateWay.InitCommunication("COM" + ((SystemSettings)result_com.EntityObject).Value1, ensureZero(((SystemSettings)SystemSettingsHolder.Instance.getSystemSetting(LIQUID_SYSTEM_SETTINGS.SMS_MODULE_PIN).EntityObject).Value1, 4) ?? "");
+                smsGateWay.InitCommunication("COM" + ((SystemSettings)result_com.EntityObject).Value1, padWithLeadingZeros(((SystemSettings)SystemSettingsHolder.Instance.getSystemSetting(LIQUID_SYSTEM_SETTINGS.SMS_MODULE_PIN).EntityObject).Value1, 4) ?? "");
                 smsGateWay.NewSmsEvent += new Main.NewSmsDelegate(smsGateWay_NewSmsEvent);
                 smsGateWay.CommandSendEvent += new Main.CommandObjectDelegate(smsGateWay_CommandSendEvent);
                 smsGateWay.IlligalPin += new Main.IlligalPinDelegate(smsGateWay_IlligalPin);
@@ -54,7 +54,7 @@ namespace Lanrarex.Ixvario.PDBServer.ServiceAgents
             }
 
         }
-        private String ensureZero(int number, int length)
+        private String padWithLeadingZeros(int number, int length)
         {
             String s = "" + number;
 
