@@ -315,10 +315,10 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 // m_total check after the loop keeps such a bare "WHERE" from being sent.
                 myStringBuilder.Append("DELETE FROM batch WHERE ");
                 m_total = 0;
-                // m_variable is never reset inside a section, so parameter names stay unique
+                // parameterNo is never reset inside a section, so parameter names stay unique
                 // across all chunks. For example, the second chunk starts at @BatchNo1002 rather
                 // than @BatchNo1.
-                int m_variable = 1;
+                int parameterNo = 1;
                 foreach(Batch myBatch in batchesToCleanup)
                 {
                     // The limit is tested before the increment, so a chunk takes 1001 conditions
@@ -335,24 +335,24 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                             myStringBuilder.Append(" ( "); 
                             // A batch is identified by BATCHNO together with REMOTEPCID, so the
                             // same number coming from another PC is not deleted here.
-                            myStringBuilder.Append(" BATCHNO = @BatchNo" + m_variable);
+                            myStringBuilder.Append(" BATCHNO = @BatchNo" + parameterNo);
                             myStringBuilder.Append(" AND ");
-                            myStringBuilder.Append(" REMOTEPCID = @RemotePcId" + m_variable);
+                            myStringBuilder.Append(" REMOTEPCID = @RemotePcId" + parameterNo);
                             myStringBuilder.Append(" )"); 
-                            myCommandTemp.Parameters.Add("@BatchNo" + m_variable, FbDbType.Integer).Value = myBatch.BatchNo;
-                            myCommandTemp.Parameters.Add("@RemotePcId" + m_variable, FbDbType.Integer).Value = myBatch.RemotePcId;
-                            m_variable += 1;
+                            myCommandTemp.Parameters.Add("@BatchNo" + parameterNo, FbDbType.Integer).Value = myBatch.BatchNo;
+                            myCommandTemp.Parameters.Add("@RemotePcId" + parameterNo, FbDbType.Integer).Value = myBatch.RemotePcId;
+                            parameterNo += 1;
                         }
                         else
                         {
                             myStringBuilder.Append(" OR ( ");
-                            myStringBuilder.Append(" BATCHNO = @BatchNo" + m_variable);
+                            myStringBuilder.Append(" BATCHNO = @BatchNo" + parameterNo);
                             myStringBuilder.Append(" AND ");
-                            myStringBuilder.Append(" REMOTEPCID = @RemotePcId" + m_variable);
+                            myStringBuilder.Append(" REMOTEPCID = @RemotePcId" + parameterNo);
                             myStringBuilder.Append(" )");
-                            myCommandTemp.Parameters.Add("@BatchNo" + m_variable, FbDbType.Integer).Value = myBatch.BatchNo;
-                            myCommandTemp.Parameters.Add("@RemotePcId" + m_variable, FbDbType.Integer).Value = myBatch.RemotePcId;
-                            m_variable += 1;
+                            myCommandTemp.Parameters.Add("@BatchNo" + parameterNo, FbDbType.Integer).Value = myBatch.BatchNo;
+                            myCommandTemp.Parameters.Add("@RemotePcId" + parameterNo, FbDbType.Integer).Value = myBatch.RemotePcId;
+                            parameterNo += 1;
                         }
                     }
                     else
@@ -367,13 +367,13 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                         myStringBuilder = new StringBuilder(100000);
                         myStringBuilder.Append(" DELETE FROM batch WHERE ");
                         myStringBuilder.Append(" ( ");
-                        myStringBuilder.Append(" BATCHNO = @BatchNo" + m_variable);
+                        myStringBuilder.Append(" BATCHNO = @BatchNo" + parameterNo);
                         myStringBuilder.Append(" AND ");
-                        myStringBuilder.Append(" REMOTEPCID = @RemotePcId" + m_variable);
+                        myStringBuilder.Append(" REMOTEPCID = @RemotePcId" + parameterNo);
                         myStringBuilder.Append(" )");
-                        myCommandTemp.Parameters.Add("@BatchNo" + m_variable, FbDbType.Integer).Value = myBatch.BatchNo;
-                        myCommandTemp.Parameters.Add("@RemotePcId" + m_variable, FbDbType.Integer).Value = myBatch.RemotePcId;
-                        m_variable += 1;
+                        myCommandTemp.Parameters.Add("@BatchNo" + parameterNo, FbDbType.Integer).Value = myBatch.BatchNo;
+                        myCommandTemp.Parameters.Add("@RemotePcId" + parameterNo, FbDbType.Integer).Value = myBatch.RemotePcId;
+                        parameterNo += 1;
                         // The chunk count restarts at 1 because the batch that triggered the flush
                         // is already in the new command.
                         m_total = 1;
@@ -394,7 +394,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
                 myStringBuilder.Append(" DELETE FROM batchconsistof WHERE ");
                 m_total = 0;
-                int m_variable = 1;
+                int parameterNo = 1;
                 foreach (Batch myBatch in batchesToCleanup)
                 {
                     if (m_total <= 1000)
@@ -409,15 +409,15 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                             {
                                 // Here the match is on FK_BATCH_ID only, without the remote PC id
                                 // used for the batch table itself.
-                                myStringBuilder.Append(" FK_BATCH_ID = @BatchNo" + m_variable);
-                                myCommandTemp.Parameters.Add("@BatchNo" + m_variable, FbDbType.Integer).Value = myBatch.BatchNo;
-                                m_variable += 1;
+                                myStringBuilder.Append(" FK_BATCH_ID = @BatchNo" + parameterNo);
+                                myCommandTemp.Parameters.Add("@BatchNo" + parameterNo, FbDbType.Integer).Value = myBatch.BatchNo;
+                                parameterNo += 1;
                             }
                             else
                             {
-                                myStringBuilder.Append(" OR FK_BATCH_ID = @BatchNo" + m_variable);
-                                myCommandTemp.Parameters.Add("@BatchNo" + m_variable, FbDbType.Integer).Value = myBatch.BatchNo;
-                                m_variable += 1;
+                                myStringBuilder.Append(" OR FK_BATCH_ID = @BatchNo" + parameterNo);
+                                myCommandTemp.Parameters.Add("@BatchNo" + parameterNo, FbDbType.Integer).Value = myBatch.BatchNo;
+                                parameterNo += 1;
                             }
                         }
                     }
@@ -434,9 +434,9 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                         if (myBatch.BatchConsistOfHT.Count > 0)
                         {
                             myStringBuilder.Append(" DELETE FROM batchconsistof WHERE ");
-                            myStringBuilder.Append(" FK_BATCH_ID = @BatchNo" + m_variable);
-                            myCommandTemp.Parameters.Add("@BatchNo" + m_variable, FbDbType.Integer).Value = myBatch.BatchNo;
-                            m_variable += 1;
+                            myStringBuilder.Append(" FK_BATCH_ID = @BatchNo" + parameterNo);
+                            myCommandTemp.Parameters.Add("@BatchNo" + parameterNo, FbDbType.Integer).Value = myBatch.BatchNo;
+                            parameterNo += 1;
                             m_total = 1;
                         }
                         else
@@ -460,7 +460,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
                 myStringBuilder.Append(" DELETE FROM logbatch WHERE ");
                 m_total = 0;
-                int m_variable = 1;
+                int parameterNo = 1;
                 foreach (Batch myBatch in batchesToCleanup)
                 {
                     if (m_total <= 1000)
@@ -472,26 +472,26 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                             m_total += 1;
                             if (m_total == 1)
                             {
-                                myStringBuilder.Append(" ( FK_BATCH_ID = @BatchNo" + m_variable);
+                                myStringBuilder.Append(" ( FK_BATCH_ID = @BatchNo" + parameterNo);
                                 myStringBuilder.Append(" AND ");
-                                myStringBuilder.Append(" STATUS = @Status" + m_variable);
+                                myStringBuilder.Append(" STATUS = @Status" + parameterNo);
                                 myStringBuilder.Append(" ) "); 
-                                myCommandTemp.Parameters.Add("@BatchNo" + m_variable, FbDbType.Integer).Value = myBatch.BatchNo;
+                                myCommandTemp.Parameters.Add("@BatchNo" + parameterNo, FbDbType.Integer).Value = myBatch.BatchNo;
                                 // Each condition also requires the log STATUS to equal
                                 // BAT_DELETED, so log rows in any other state survive. The status
                                 // is bound once per condition, under its own numbered name.
-                                myCommandTemp.Parameters.Add("@Status" + m_variable, FbDbType.Integer).Value = Convert.ToInt32(LOG_BATCH_STATUS.BAT_DELETED);
-                                m_variable += 1;
+                                myCommandTemp.Parameters.Add("@Status" + parameterNo, FbDbType.Integer).Value = Convert.ToInt32(LOG_BATCH_STATUS.BAT_DELETED);
+                                parameterNo += 1;
                             }
                             else
                             {
-                                myStringBuilder.Append(" OR ( FK_BATCH_ID = @BatchNo" + m_variable);
+                                myStringBuilder.Append(" OR ( FK_BATCH_ID = @BatchNo" + parameterNo);
                                 myStringBuilder.Append(" AND ");
-                                myStringBuilder.Append(" STATUS = @Status" + m_variable);
+                                myStringBuilder.Append(" STATUS = @Status" + parameterNo);
                                 myStringBuilder.Append(" ) ");
-                                myCommandTemp.Parameters.Add("@BatchNo" + m_variable, FbDbType.Integer).Value = myBatch.BatchNo;
-                                myCommandTemp.Parameters.Add("@Status" + m_variable, FbDbType.Integer).Value = Convert.ToInt32(LOG_BATCH_STATUS.BAT_DELETED);
-                                m_variable += 1;
+                                myCommandTemp.Parameters.Add("@BatchNo" + parameterNo, FbDbType.Integer).Value = myBatch.BatchNo;
+                                myCommandTemp.Parameters.Add("@Status" + parameterNo, FbDbType.Integer).Value = Convert.ToInt32(LOG_BATCH_STATUS.BAT_DELETED);
+                                parameterNo += 1;
                             }
                         }
                     }
@@ -508,13 +508,13 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                         if (myBatch.SiloId > 0 && myBatch.RemotePcId == thisMachineId)
                         {
                             myStringBuilder.Append(" DELETE FROM logbatch WHERE ");
-                            myStringBuilder.Append(" ( FK_BATCH_ID = @BatchNo" + m_variable);
+                            myStringBuilder.Append(" ( FK_BATCH_ID = @BatchNo" + parameterNo);
                             myStringBuilder.Append(" AND ");
-                            myStringBuilder.Append(" STATUS = @Status" + m_variable);
+                            myStringBuilder.Append(" STATUS = @Status" + parameterNo);
                             myStringBuilder.Append(" ) ");
-                            myCommandTemp.Parameters.Add("@BatchNo" + m_variable, FbDbType.Integer).Value = myBatch.BatchNo;
-                            myCommandTemp.Parameters.Add("@Status" + m_variable, FbDbType.Integer).Value = Convert.ToInt32(LOG_BATCH_STATUS.BAT_DELETED);
-                            m_variable += 1;
+                            myCommandTemp.Parameters.Add("@BatchNo" + parameterNo, FbDbType.Integer).Value = myBatch.BatchNo;
+                            myCommandTemp.Parameters.Add("@Status" + parameterNo, FbDbType.Integer).Value = Convert.ToInt32(LOG_BATCH_STATUS.BAT_DELETED);
+                            parameterNo += 1;
                             m_total = 1;
                         }
                         else
@@ -538,7 +538,7 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
             {
                 myStringBuilder.Append(" DELETE FROM logbatch WHERE ");
                 m_total = 0;
-                int m_variable = 1;
+                int parameterNo = 1;
                 foreach (Batch myBatch in batchesToCleanup)
                 {
                     if (m_total <= 1000)
@@ -551,23 +551,23 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                             m_total += 1;
                             if (m_total == 1)
                             {
-                                myStringBuilder.Append(" ( FK_TOBATCH_ID = @BatchNo" + m_variable);
+                                myStringBuilder.Append(" ( FK_TOBATCH_ID = @BatchNo" + parameterNo);
                                 myStringBuilder.Append(" AND ");
-                                myStringBuilder.Append(" STATUS = @Status" + m_variable);
+                                myStringBuilder.Append(" STATUS = @Status" + parameterNo);
                                 myStringBuilder.Append(" ) ");
-                                myCommandTemp.Parameters.Add("@BatchNo" + m_variable, FbDbType.Integer).Value = myBatch.BatchNo;
-                                myCommandTemp.Parameters.Add("@Status" + m_variable, FbDbType.Integer).Value = Convert.ToInt32(LOG_BATCH_STATUS.BAT_DELETED);
-                                m_variable += 1;
+                                myCommandTemp.Parameters.Add("@BatchNo" + parameterNo, FbDbType.Integer).Value = myBatch.BatchNo;
+                                myCommandTemp.Parameters.Add("@Status" + parameterNo, FbDbType.Integer).Value = Convert.ToInt32(LOG_BATCH_STATUS.BAT_DELETED);
+                                parameterNo += 1;
                             }
                             else
                             {
-                                myStringBuilder.Append(" OR ( FK_TOBATCH_ID = @BatchNo" + m_variable);
+                                myStringBuilder.Append(" OR ( FK_TOBATCH_ID = @BatchNo" + parameterNo);
                                 myStringBuilder.Append(" AND ");
-                                myStringBuilder.Append(" STATUS = @Status" + m_variable);
+                                myStringBuilder.Append(" STATUS = @Status" + parameterNo);
                                 myStringBuilder.Append(" ) ");
-                                myCommandTemp.Parameters.Add("@BatchNo" + m_variable, FbDbType.Integer).Value = myBatch.BatchNo;
-                                myCommandTemp.Parameters.Add("@Status" + m_variable, FbDbType.Integer).Value = Convert.ToInt32(LOG_BATCH_STATUS.BAT_DELETED);
-                                m_variable += 1;
+                                myCommandTemp.Parameters.Add("@BatchNo" + parameterNo, FbDbType.Integer).Value = myBatch.BatchNo;
+                                myCommandTemp.Parameters.Add("@Status" + parameterNo, FbDbType.Integer).Value = Convert.ToInt32(LOG_BATCH_STATUS.BAT_DELETED);
+                                parameterNo += 1;
                             }
                         }
                     }
@@ -583,13 +583,13 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                         if (myBatch.ScaleId > 0 && myBatch.RemotePcId == thisMachineId)
                         {
                             myStringBuilder.Append(" DELETE FROM logbatch WHERE ");
-                            myStringBuilder.Append(" ( FK_TOBATCH_ID = @BatchNo" + m_variable);
+                            myStringBuilder.Append(" ( FK_TOBATCH_ID = @BatchNo" + parameterNo);
                             myStringBuilder.Append(" AND ");
-                            myStringBuilder.Append(" STATUS = @Status" + m_variable);
+                            myStringBuilder.Append(" STATUS = @Status" + parameterNo);
                             myStringBuilder.Append(" ) ");
-                            myCommandTemp.Parameters.Add("@BatchNo" + m_variable, FbDbType.Integer).Value = myBatch.BatchNo;
-                            myCommandTemp.Parameters.Add("@Status" + m_variable, FbDbType.Integer).Value = Convert.ToInt32(LOG_BATCH_STATUS.BAT_DELETED);
-                            m_variable += 1;
+                            myCommandTemp.Parameters.Add("@BatchNo" + parameterNo, FbDbType.Integer).Value = myBatch.BatchNo;
+                            myCommandTemp.Parameters.Add("@Status" + parameterNo, FbDbType.Integer).Value = Convert.ToInt32(LOG_BATCH_STATUS.BAT_DELETED);
+                            parameterNo += 1;
                             m_total = 1;
                         }
                         else
