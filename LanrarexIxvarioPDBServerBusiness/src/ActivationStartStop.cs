@@ -311,8 +311,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities {
 		public override ProgramLine clone() {
 			// Reads through the validating getters, so a stored invalid value throws here rather
 			// than being copied.
-			ActivationStartStop clonedObject = new ActivationStartStop(Id,Type,StepNumber,ScaleId,DigitalAgitatorSpeed,AnalogAgitatorSpeed,FK_ProgramProcess_Number,IsActive,ActivationTimeInSec,ActivationMethod,LogicalOut1,LogicalOut2,LogicalOut3,LogicalOut4,LogicalOut5,LogicalOut6,LogicalOut7,LogicalOut8,LogicalOut9,LogicalOut10);
-			return clonedObject;
+			return new ActivationStartStop(Id,Type,StepNumber,ScaleId,DigitalAgitatorSpeed,AnalogAgitatorSpeed,FK_ProgramProcess_Number,IsActive,ActivationTimeInSec,ActivationMethod,LogicalOut1,LogicalOut2,LogicalOut3,LogicalOut4,LogicalOut5,LogicalOut6,LogicalOut7,LogicalOut8,LogicalOut9,LogicalOut10);
 		}
 
 		#region Serialization / ISerializable

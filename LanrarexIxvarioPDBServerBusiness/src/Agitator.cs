@@ -191,13 +191,12 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 	/// </summary>
 	public Agitator clone()
 	{
-		Agitator newObj = new Agitator(
+		return new Agitator(
 					LogicIOSpeedMiddleOut != null ? LogicIOSpeedMiddleOut.clone() : null, 
 					LogicIOSpeedLowOut != null ? LogicIOSpeedLowOut.clone() : null, 
 					LogicIOSpeedFreqOut != null ? LogicIOSpeedFreqOut.clone() : null, 
 					LogicIOFailIn != null ? LogicIOFailIn.clone() : null
 			);
-		return (newObj);
 	}
 
 public AgitatorSpeed getDigitalSpeed()

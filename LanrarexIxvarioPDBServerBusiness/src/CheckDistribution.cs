@@ -176,7 +176,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// </summary>
         public override ProgramLine clone()
         {
-            CheckDistribution tmp = new CheckDistribution(
+            return new CheckDistribution(
                 this.Id,
                 this.Type,
                 this.StepNumber,
@@ -187,7 +187,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                 this.FromPen,
                 this.ToPen,
                 this.ErrorReportType);
-            return tmp;
         }
 
         #region ISerializable Members

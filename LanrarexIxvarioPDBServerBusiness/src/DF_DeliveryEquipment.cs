@@ -77,8 +77,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities {
 		/// <returns></returns>
 		public DF_DeliveryEquipment clone() {
 			// Only the three values are copied; m_list is left null in the copy.
-			DF_DeliveryEquipment clonedObject = new DF_DeliveryEquipment(LogicId, LogicValue, ReceiverId);
-			return clonedObject;
+			return new DF_DeliveryEquipment(LogicId, LogicValue, ReceiverId);
 		}
 
 		#region Serialization / ISerializable

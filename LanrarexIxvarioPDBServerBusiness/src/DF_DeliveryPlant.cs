@@ -100,8 +100,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// </summary>
         public DF_DeliveryPlant clone()
         {
-            DF_DeliveryPlant d = new DF_DeliveryPlant(Id, SpeedInDiscPrMin, Name, MinimumSpeedInDisc, MinimumSpeedInSec);
-            return d;
+            return new DF_DeliveryPlant(Id, SpeedInDiscPrMin, Name, MinimumSpeedInDisc, MinimumSpeedInSec);
         }
     }
 }

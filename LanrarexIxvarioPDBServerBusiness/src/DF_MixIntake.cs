@@ -111,7 +111,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// </summary>
         public override ProgramLine clone()
         {
-            DF_MixIntake intake = new DF_MixIntake(Id,
+            return new DF_MixIntake(Id,
                                                     Type,
                                                     StepNumber,
                                                     ScaleId,
@@ -124,7 +124,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                                                     Preperation,
                                                     IntakeFrom,
                                                     IntakeTo);
-            return intake;
         }
 
         #region ISerializable Members

@@ -96,8 +96,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities {
 		public override ProgramLine clone() {
 			// Copies the values field by field. Because the constructor fixes the agitator values,
 			// they are not carried over from this instance.
-			DF_RunEmpty clonedObject = new DF_RunEmpty(Id,Type,StepNumber,ScaleId,DigitalAgitatorSpeed,AnalogAgitatorSpeed,FK_ProgramProcess_Number,IsActive,SectionFrom,SectionTo,RunEmptyTime);
-			return clonedObject;
+			return new DF_RunEmpty(Id,Type,StepNumber,ScaleId,DigitalAgitatorSpeed,AnalogAgitatorSpeed,FK_ProgramProcess_Number,IsActive,SectionFrom,SectionTo,RunEmptyTime);
 		}
 
 		#region Serialization / ISerializable

@@ -68,9 +68,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// </summary>
         public override ProgramLine clone()
         {
-            DatabaseBackupRestore d = new DatabaseBackupRestore(Id, Type, StepNumber, ScaleId,
+            return new DatabaseBackupRestore(Id, Type, StepNumber, ScaleId,
                 DigitalAgitatorSpeed, AnalogAgitatorSpeed, FK_ProgramProcess_Number, IsActive);
-            return d;
         }
 
         #region ISerializable Members

@@ -38,8 +38,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		/// <returns></returns>
 		public override ProgramLine clone() 
 		{
-			DatabaseCleaner tmp = new DatabaseCleaner(this.Id, this.Type, this.StepNumber, this.FK_ProgramProcess_Number, this.IsActive); 
-			return tmp;
+			return new DatabaseCleaner(this.Id, this.Type, this.StepNumber, this.FK_ProgramProcess_Number, this.IsActive); 
 		}
 
 		#region serialization methods

@@ -366,8 +366,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// </summary>
         public override ProgramLine clone()
         {
-            FeedDistributionMultiphase data = new FeedDistributionMultiphase(this.Id, this.Type, this.StepNumber, this.ScaleId, this.DigitalAgitatorSpeed, this.AnalogAgitatorSpeed, this.FK_ProgramProcess_Number, this.IsActive, this.DistributionPctOfDailyQuantity, this.MaximumDistributionforPen, this.DistributionForPensFromInclNo, this.DistributionForPensToInclNo, this.PumpDirection, this.ThrottleValves, this.PauseBetweenFeedValves, this.ResidualQuantityPriority, this.ResidueFree, this.ShoveComponentNo);
-            return data;
+            return new FeedDistributionMultiphase(this.Id, this.Type, this.StepNumber, this.ScaleId, this.DigitalAgitatorSpeed, this.AnalogAgitatorSpeed, this.FK_ProgramProcess_Number, this.IsActive, this.DistributionPctOfDailyQuantity, this.MaximumDistributionforPen, this.DistributionForPensFromInclNo, this.DistributionForPensToInclNo, this.PumpDirection, this.ThrottleValves, this.PauseBetweenFeedValves, this.ResidualQuantityPriority, this.ResidueFree, this.ShoveComponentNo);
         }
 
         /// <summary>

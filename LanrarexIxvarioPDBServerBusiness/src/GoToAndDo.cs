@@ -279,10 +279,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		/// </summary>
 		public override ProgramLine clone()
 		{
-			GoToAndDo retObj = new GoToAndDo(Id, Type, StepNumber, ScaleId, FK_ProgramProcess_Number, IsActive, 
+			return new GoToAndDo(Id, Type, StepNumber, ScaleId, FK_ProgramProcess_Number, IsActive, 
 										GoToProgramProcessNumber, GoToStepNumber, TimePeriode, WhichDay, 
 										WhichTime, SynchronizeRef, ProcessControllerId, LogicId, LogicalState);
-			return retObj;
 		}
 
 

@@ -640,10 +640,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		/// </summary>
 		public HardAlarm clone() 
 		{
-			HardAlarm hardAlarm = new HardAlarm(Id, AlarmType, AlarmDescription, ScaleId, AlarmStatus, 
+			return new HardAlarm(Id, AlarmType, AlarmDescription, ScaleId, AlarmStatus, 
 				ProgramTime, ActualTime, IsActive, Int1, Int2, Int3, Double1, Double2, Double3, 
 				HardAlarmNo, String1, String2, String3);
-			return hardAlarm;
 		}
 
 		#region ISerializable methods
