@@ -48,7 +48,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// </summary>
         public GetRemoteCheckOutletAndTankEmpty(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
         {
-            SerializationHelper.deserializeObject(info, (object)this);
+            SerializationHelper.deserializeObject(info, this);
         }
 
         #region Implementation of ISerializable
@@ -58,7 +58,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// </summary>
         public void GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
         {
-            SerializationHelper.serializeObject(info, (object)this);
+            SerializationHelper.serializeObject(info, this);
         }
         #endregion
 

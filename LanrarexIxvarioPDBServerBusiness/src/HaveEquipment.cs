@@ -248,18 +248,18 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
             string flags = "";
             try
             {
-                if (((CODE_FIP)this.flagF).Equals(CODE_FIP.ACTIVE))
+                if (this.flagF.Equals(CODE_FIP.ACTIVE))
                 {
-                    if (((CODE_FIP)this.flagI).Equals(CODE_FIP.ACTIVE))
+                    if (this.flagI.Equals(CODE_FIP.ACTIVE))
                     {
-                        if (((CODE_FIP)this.flagP).Equals(CODE_FIP.ACTIVE))
+                        if (this.flagP.Equals(CODE_FIP.ACTIVE))
                             flags = "F+I+P";
                         else
                             flags = "F+I";
                     }
                     else
                     {
-                        if (((CODE_FIP)this.flagP).Equals(CODE_FIP.ACTIVE))
+                        if (this.flagP.Equals(CODE_FIP.ACTIVE))
                             flags = "F+P";
                         else
                             flags = "F";
@@ -267,16 +267,16 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                 }
                 else
                 {
-                    if (((CODE_FIP)this.flagI).Equals(CODE_FIP.ACTIVE))
+                    if (this.flagI.Equals(CODE_FIP.ACTIVE))
                     {
-                        if (((CODE_FIP)this.flagP).Equals(CODE_FIP.ACTIVE))
+                        if (this.flagP.Equals(CODE_FIP.ACTIVE))
                             flags = "I+P";
                         else
                             flags = "I";
                     }
                     else
                     {
-                        if (((CODE_FIP)this.flagP).Equals(CODE_FIP.ACTIVE))
+                        if (this.flagP.Equals(CODE_FIP.ACTIVE))
                             flags = "P";
                         else
                             flags = "";
