@@ -1012,7 +1012,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
       {
          // Built from the getters, so an out-of-range field throws here instead of printing.
          // Status and the consist table are not included in the text.
-         String s = "Batchs values are: BatchNo = " + this.BatchNo + ", DeliveryDate = " +
+         return "Batchs values are: BatchNo = " + this.BatchNo + ", DeliveryDate = " +
             this.DeliveryDate + ", SupplierName = " + this.SupplierName + ", SupplierBatchNo = " + this.SupplierBatchNo + ", Price = " + this.Price + ", Amount = "
             + this.Amount + ", ScaleId = " + this.ScaleId + ", SiloId = " + this.SiloId + ", Ana_v_1 = " + this.Ana_v_1 + ", Ana_v_2 = " + this.Ana_v_2 + ", Ana_v_3 = " + this.Ana_v_3
             + ", Ana_v_4 = " + this.Ana_v_4 + ", Ana_v_5 = " + this.Ana_v_5 + ", Ana_v_6 = " + this.Ana_v_6 + ", Ana_v_7 = " + this.Ana_v_7 + ", Ana_v_8 = " + this.Ana_v_8
@@ -1020,7 +1020,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
             + this.ActualFermPercent + ", FK_ifMix_ID = " + this.FK_ifMix_ID + ", SumKg = " + this.SumKg + ", IfMixID1 = " + this.IfMixID1 + ", IfMixID2 = " + this.IfMixID2 + ", RemotePcId = "
             + this.RemotePcId + ", RemoteComponentId = " + this.RemoteComponentId + ", ActiveOnSilo = " + this.ActiveOnSilo + ", PercentMix1 = "
             + this.PercentMix1 + ", PercentMix2 = " + this.PercentMix2 + ", PreviousBatchNo = " + this.PreviousBatchNo;
-         return (s);
       }
 
       #region ISerializable Members

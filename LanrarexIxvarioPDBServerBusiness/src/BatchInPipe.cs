@@ -69,13 +69,11 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         {
             // Goes through the constructor and setter, so the amount is validated again on the
             // copy.
-            BatchInPipe item = new BatchInPipe
+            return new BatchInPipe
                 (
                 Batch,
                 AmountInLiters
                 );
-
-            return item;
         }
 
         #endregion Methods

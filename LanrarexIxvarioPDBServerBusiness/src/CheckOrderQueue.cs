@@ -117,7 +117,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		{
 			// Goes back through the row constructor. The copy therefore always has STOP and analog
 			// speed 0, even if the source's speeds were changed after construction.
-			CheckOrderQueue item = new CheckOrderQueue
+			return new CheckOrderQueue
 				(
 				Id,
 				(int)Type,
@@ -132,8 +132,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 				CheckFromId,
 				CheckToId,
 				Pcid);
-
-			return item;
 		}
 
 		/// <summary>

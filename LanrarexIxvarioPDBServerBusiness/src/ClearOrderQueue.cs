@@ -108,7 +108,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		{
 			// Uses the typed overload, so the current digital speed is copied as it is rather than
 			// reset to STOP.
-			ClearOrderQueue item = new ClearOrderQueue
+			return new ClearOrderQueue
 				(
 				Id,
 				Type,
@@ -119,8 +119,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 				FK_ProgramProcess_Number,
 				IsActive
 				);
-
-			return item;
 		}
 
 		/// <summary>

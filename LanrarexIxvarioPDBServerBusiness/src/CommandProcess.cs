@@ -209,7 +209,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
             // The enums are cast back to int because this constructor takes database-shaped
             // arguments. Adding a field to this class means adding it both here and to that
             // constructor, or the copy will silently lose it.
-            CommandProcess commandProcess = new CommandProcess(CommandProcessId,
+            return new CommandProcess(CommandProcessId,
                 (int)CommandProcessType,
                     (int)CommandState,
                     CreatedByProgramProcessId,
@@ -223,7 +223,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 					MixId1,
 					MixId2,
                     commandStepHTclone);
-                    return commandProcess;
         }
         #endregion
     }

@@ -589,13 +589,12 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
             // AlternativeShoveComponentNo last. Many parameters are plain ints, so a swapped pair
             // would still compile and would only fail if a value fell outside the other field's
             // range.
-            FeedDistribution copy = new FeedDistribution(this.Id, this.Type, this.StepNumber, this.ScaleId, this.DigitalAgitatorSpeed, 
+            return new FeedDistribution(this.Id, this.Type, this.StepNumber, this.ScaleId, this.DigitalAgitatorSpeed, 
                 this.AnalogAgitatorSpeed, this.FK_ProgramProcess_Number, this.IsActive, this.DistributionPctOfDailyQuantity, this.DistributionNo,
                 this.MaximumDistributionforPen, this.DistributionForPensFromInclNo, this.Mix, this.DistributionForPensToInclNo, this.PumpDirection,
                 this.ThrottleValves, this.PauseBetweenFeedValves, this.ResidualQuantityPriority, this.ResidueFree, this.ShoveComponentNo,
                 this.FeedDistributionType, this.SecondaryScaleId, this.SecondaryMix, this.AdditiveShoveComponentNo, this.AdditiveShoveComponentAmount,
                 this.AlternativeShoveComponentNo);
-            return copy;
         }
 
         /// <summary>

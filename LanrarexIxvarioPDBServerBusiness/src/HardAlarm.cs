@@ -152,7 +152,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		{
 			// Every value is read through the validating getters, so ToString throws if any field
 			// is out of range.
-			string temp = "HardAlarms values are: " +
+			return "HardAlarms values are: " +
 				"Id = " + this.Id + ", " + 
 				"AlarmType = " + this.AlarmType + ", " + 
 				"AlarmDescription = " + this.AlarmDescription + ", " +
@@ -171,7 +171,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 				"String2 = " + this.String2 + ", " +
 				"String3 = " + this.String3 + ", " +
 				"HardAlarmNo = " + this.HardAlarmNo;
-			return (temp);
 		}
 
 		// Properties

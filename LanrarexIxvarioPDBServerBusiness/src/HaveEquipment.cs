@@ -359,9 +359,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         {
             // Copies through the validating getters, so an out-of-range stored value throws
             // instead of being cloned.
-            HaveEquipment heq = new HaveEquipment(this.Id, this.FlagF, this.FlagI, this.FlagP,
+            return new HaveEquipment(this.Id, this.FlagF, this.FlagI, this.FlagP,
                                                   this.FK_LogicIO_ID, this.FK_EquipmentList_ID, this.LogicIOFail);
-            return heq;
         }
 
         #endregion

@@ -136,10 +136,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		public IsHeavyThreaded clone()
 		{
 			// Copies through the getters, so an object holding invalid data cannot be cloned.
-			IsHeavyThreaded clonedValue = new IsHeavyThreaded(Id, PhysicIO_TID, 
+			return new IsHeavyThreaded(Id, PhysicIO_TID, 
 				HeavyThreadPhysicIO_TId, AllocType);
-			
-			return clonedValue;
 		}
 
 		#region serialization methods
