@@ -103,11 +103,11 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 				IDictionaryEnumerator myEnum = this.IOModuleHT.GetEnumerator();
 				while (myEnum.MoveNext()) 
 				{
-					IOModule tmpIO = (IOModule) myEnum.Value;
-					IOModule tmpClone = tmpIO.clone();
+					IOModule ioModule = (IOModule) myEnum.Value;
+					IOModule clonedModule = ioModule.clone();
 					// Add throws on a duplicate Id, and any such error stops the loop silently, so
 					// the copy may hold only some modules.
-					retObj.IOModuleHT.Add(tmpClone.Id, tmpClone);
+					retObj.IOModuleHT.Add(clonedModule.Id, clonedModule);
 				}
 			}
 			catch (Exception) {};

@@ -195,9 +195,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		/// <returns></returns>
 		public ComponentPerSection clone() 
 		{
-			ComponentPerSection tmp = new ComponentPerSection(Id, Amount, FK_Component_ID, FK_Section_ID, DatoTid);
-			tmp.ComponentName = ComponentName;
-			return tmp;
+			ComponentPerSection copy = new ComponentPerSection(Id, Amount, FK_Component_ID, FK_Section_ID, DatoTid);
+			copy.ComponentName = ComponentName;
+			return copy;
 		}
 
 		public virtual void InvokeListChanged(ListChangedEventArgs e)

@@ -70,9 +70,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 		/// </summary>
 		public object AddNew() 
 		{
-			ComponentPerSection pa = new ComponentPerSection();
-			this.Add(pa);
-			return pa;	
+			ComponentPerSection componentPerSection = new ComponentPerSection();
+			this.Add(componentPerSection);
+			return componentPerSection;	
             
 		}
 		public bool AllowNew
