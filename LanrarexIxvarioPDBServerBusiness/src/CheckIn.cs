@@ -60,7 +60,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
             {
                 // Only a negative value or one above 29999 throws here; 0 and anything up to 29999
                 // is returned.
-                if(0 > logicalId || logicalId > 29999)
+                if(0 > logicalId || logicalId > Defines.DIGITALINLAST)
                 {
                     if(logicalId != 0)
                         throw new DataValidatingException("\nLogicalId property not between 20000 and 29999.",
@@ -72,7 +72,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
             {
                 // Accepts 0 or 20000 to 29999. For example, 19999 and 30000 throw, while 0 and
                 // 25000 are kept.
-                if (20000 > value || value > 29999)
+                if (Defines.DIGITALINOFFSET > value || value > Defines.DIGITALINLAST)
                 {
                     if(value != 0)
                         throw new DataValidatingException("\nLogicalState set value not between 20000 and 29999. Value was "+value+".",

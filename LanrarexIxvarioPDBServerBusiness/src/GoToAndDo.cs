@@ -242,13 +242,13 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 			get
 			{
 				// Zero is allowed as well as 20000 to 29999; 19999 and 30000 both throw.
-				if ((20000 > this.logicId || logicId > 29999) && 0 != logicId)
+				if ((Defines.DIGITALINOFFSET > this.logicId || logicId > Defines.DIGITALINLAST) && 0 != logicId)
 					throw new DataValidatingException( "\nLogicalState property not between 20000 and 29999.", "GoToAndDo_LogicId");
 				return this.logicId;
 			}
 			set
 			{
-				if ((20000 > value || value > 29999) && 0 != value)
+				if ((Defines.DIGITALINOFFSET > value || value > Defines.DIGITALINLAST) && 0 != value)
 					throw new DataValidatingException( "\nLogicId set value not between 20000 and 29999. Value was "+value+".", "GoToAndDo_LogicId");
 				this.logicId = value; 
 			}
