@@ -7,7 +7,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 	/// Summary description for ContentBatchList.
 	/// </summary>
 
-	// added BindingList capabilities - TFS3135
+	// added BindingList capabilities
 	[System.Serializable]
 	public class ContentBatchList_Adv : CollectionBase, IBindingList, ISupportInitialize
 	{

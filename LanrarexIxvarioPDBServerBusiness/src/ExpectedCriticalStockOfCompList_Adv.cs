@@ -5,7 +5,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 {
 
 
-	// added BindingList capabilities - TFS3123
+	// added BindingList capabilities
 	[System.Serializable]
 	public class ExpectedCriticalStockOfCompList_Adv : CollectionBase, IBindingList, ISupportInitialize
 	{
