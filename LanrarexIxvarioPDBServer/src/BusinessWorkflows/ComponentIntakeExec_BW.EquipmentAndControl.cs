@@ -159,7 +159,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 				LogEventHolder.Instance.insertLogEventDB( newEvent );
 		}
 
-		// (#A45-2, equipment allocation)
+		// (equipment allocation)
 		private void stopAllRunningEquipment( bool stopMixturePrepComponentsRunning, bool leaveEquipmentRunningIfUsedByNextComponent )
 		{
 			Component newComponent = null;
@@ -446,7 +446,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 				IOMsg dealloc = new IOMsg();
 				IOMsg okmsg = new IOMsg();
 
-				//#A45-2:===================================
 				if( m_allocatedMsg != null )
 				{
 					// Equipment used by next component should be deallocated and stopped if it isn't used by next comp.
@@ -501,7 +500,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 					this.logEvent( COMPONENT_INTAKE_OPERATION_MESSAGE.STOPPED );
 					this.m_allocHelper.deallocateUnits( DetermineWhichToBeDeallocated( dealloc ) , ALLOCATED_BY.RECIPE_EXECUTION );
 				}// end if
-				//#A45-2^^^================================
 			} // end try
 			catch( Exception ex )
 			{
@@ -521,7 +519,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 			if( this.m_shouldBeRunning )
 			{
 				stopPauseBetweenMillSpeedChange();
-				// CQFL7 if afterIntake action depends on the reaching of the limit of flow AND 
+				// if afterIntake action depends on the reaching of the limit of flow AND 
 				// the execution is paused AND the reach of limit has not yet been acted upon
 				if( this.m_lastRegisteredHardAlarm != null && ( this.m_state == COMPONENTINTAKE.WAITING_ON_COMPLETE_REACTION || this.m_state == COMPONENTINTAKE.WAITING ) )
 					if( this.m_lastRegisteredHardAlarm.AlarmType == HARD_ALARM_TYPE.PAUSE )
@@ -544,7 +542,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 						// true, so the intake stays resumable and its equipment is not stopped.
 						return;
 					}
-				// CQFL7
 				if( this.m_lastRegisteredHardAlarm != null && this.m_state == COMPONENTINTAKE.PAUSED_AFTER_INTAKE && this.m_lastRegisteredHardAlarm.AlarmType == HARD_ALARM_TYPE.PAUSE )
 					return;
 				if( this.isMillUsedForThisComponentDuringIntakeAndPause() )
@@ -614,7 +611,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 								goto case COMPONENTINTAKE.RECIPE_EXECUTION;
 							case COMPONENTINTAKE.PAUSED:
 							case COMPONENTINTAKE.PAUSED_AFTER_INTAKE:
-								//#A45-2
 								if( this.isMillUsedForThisComponentDuringIntakeAndPause() )
 								{
 									ComponentIntake_BC.Instance.startAdjustingIntakeRate( this.m_scale.Id , this.m_component.Id ); //Starts the "external" auto adjust intake timer

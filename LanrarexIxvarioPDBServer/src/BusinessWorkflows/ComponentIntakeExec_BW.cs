@@ -159,7 +159,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 
                         LogToFile.Instance.logALineToFile("TempBatchConsistOf.CalculatedAmount (After constructor): " + temBatchConsist.CalculatedAmount, true);
 
-                        // fix TD 3718
                         // register this intake on the source scale as intake to the mixture.
                         m_freezeState.TransferId = HolderFacade_BC.Instance.getTransferId(silo.PcId);
                         regIntakeFromSiloResult = HolderFacade_BC.Instance.regIntakeFromSilo(temBatchConsist, 0, new LogEvent(), m_freezeState, silo);
@@ -203,7 +202,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 
                         stateChanged(COMPONENTINTAKE.REGISTER_INTAKE_DONE);
 
-                        // fix for TD 8939
                         m_log.logALineToFile("INTAKE REGISTERED", false);
 
                         LogToFile.Instance.logALineToFile("TempBatchConsistOf.CalculatedAmount (After regIntakeOnScale): " + temBatchConsist.CalculatedAmount, true);
@@ -304,7 +302,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 // The analysis averages are computed on a clone of m_mixesBatch.
                 if (BatchHolder.Instance.updateMixesBatch(MixFunctions.Instance.calcAverageAnalysisValuesForBatch(m_mixesBatch.clone()), new LogEvent(), m_freezeState).Succeed)
                 {
-                    // fix for TD 8939
                     m_log.logALineToFile("INTAKE UPDATED", false);
                 }
                 else
@@ -312,7 +309,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                     throw new StopProgramLineException("Final register Intake failed", null);
                 }
 
-                // fix TD 3718
                 if (!HolderFacade_BC.Instance.deleteTempBatchConsistOf(m_freezeState, silo).Succeed)
                 {
                     // A failed temporary-record cleanup does not stop the intake.
@@ -344,7 +340,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                     // A communication error only raises a soft alarm. It marks the save done and
                     // returns without recording LastIntakeActualKg. Every other failure stops the
                     // program line.
-                    if (result.ErrorCode == ERROR_CODE.COMMUNICATION_ERROR)//FT_037_PDB_SOFTALARM_SCALESOURCE_OFFLINE
+                    if (result.ErrorCode == ERROR_CODE.COMMUNICATION_ERROR)// Soft alarm when the source scale is offline
                     {
                         AlarmController.Instance.systemSoftAlarm(createSoftAlarmObject(SOFT_ALARM_CODE.ERROR_DELETE_TEMPBATCHCONSISTOF));
                         stateChanged(COMPONENTINTAKE.SAVE_INTAKE_DONE);
@@ -634,7 +630,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                     switch (m_state)
                     {
 
-                        // FT_037_INTAKEPAUSEBETWEENMILLSPEEDCHANGE
+                        // Intake pause between mill speed change
                         case COMPONENTINTAKE.PHYSICAL_INTAKE_PAUSE_COMPLETED:
                             {
                                 // The flag is set before the intake continues, in each of the
