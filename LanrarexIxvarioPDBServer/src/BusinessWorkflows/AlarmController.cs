@@ -2488,7 +2488,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                     // string.
                     if (alarmObj is HardAlarm)
                     {
-                        alarmText = getLanguageMessageIncludingParameters(((HARD_ALARM_DESCRIPTION)((HardAlarm)alarmObj).AlarmDescription).ToString(), alarmObj);
+                        alarmText = getLanguageMessageIncludingParameters(((HardAlarm)alarmObj).AlarmDescription.ToString(), alarmObj);
                     }
                     ServiceAgents.SmsServiceAgent.Instance.sendAlarmSms(calledFromPcid, alarmId, alarmText);
 

@@ -92,7 +92,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 				{
 					// The new status is set on a clone and handed to PenHolder. A false return
 					// becomes an exception so that it raises a hard alarm.
-					Pen newPen = (Pen)pen.clone() ;
+					Pen newPen = pen.clone() ;
 					newPen.ValveStatus = valveStatus;
 
 					if(	PenHolder.Instance.updatePenWithOutLog(newPen) == false)

@@ -93,7 +93,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                     IOMsg localMsg = null;
                     IOMsg remoteMsg = null;
 
-                    remoteMsg = (IOMsg) msg.clone();
+                    remoteMsg = msg.clone();
 
                     // Only OFFLINE blocks execution; other CAN states proceed. Returns false
                     // without sending anything.
@@ -277,7 +277,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                     IOMsg localMsg = null;
                     IOMsg remoteMsg = null;
 
-                    remoteMsg = (IOMsg)msg.clone();
+                    remoteMsg = msg.clone();
 
                     if (this.m_canStatus == CAN_STATUS.OFFLINE)
                     {
@@ -562,7 +562,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 	                            if (PDBServiceAgent.Instance.executeIOMsg(ioMsgOnPC, ioMsgOnPC.AtPcId))
 	                            {
 	                                this.logToFile("Was executed", false);
-	                                IOMsg localeMsg = this.convertFromRemoteToLocale((IOMsg)ioMsgOnPC.clone());
+	                                IOMsg localeMsg = this.convertFromRemoteToLocale(ioMsgOnPC.clone());
 	                                IOServiceInterface.Instance.logicalUnitChanged(localeMsg);
 	                                RemoteEquipmentWatchDog.Instance.updateRemoteActivated(ioMsgOnPC.AtPcId, localeMsg);
 	                            }
@@ -869,7 +869,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             {
                 // Takes and empties the slot under the lock, then executes outside it, so new
                 // commands can be parked for this event while the earlier ones run.
-                ioMsg = (IOMsg)this.m_queueOfRemoteEventListeners[eventId - 1].clone();
+                ioMsg = this.m_queueOfRemoteEventListeners[eventId - 1].clone();
                 this.m_queueOfRemoteEventListeners[eventId - 1].MessagesAL.Clear();
             }
 
@@ -891,7 +891,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 
             lock (this.m_queueOfRemoteEventListeners.SyncRoot)
             {
-                ioMsg = (IOMsg)this.m_queueOfRemoteEventListeners[eventId - 1].clone();
+                ioMsg = this.m_queueOfRemoteEventListeners[eventId - 1].clone();
                 this.m_queueOfRemoteEventListeners[eventId - 1].MessagesAL.Clear();
             }
 

@@ -47,7 +47,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 iodm.LogicalId = logicalId;
                 // This fills PhysicalId and Node, which the physical IO lookup below reads, so it
                 // must run first.
-                iodm = (IODataMessage)LogicalToPhysicalHolder.Instance.getPhysicalId(iodm);
+                iodm = LogicalToPhysicalHolder.Instance.getPhysicalId(iodm);
                 physicIO = (PhysicIO)LogicalToPhysicalHolder.Instance.getPhysicIO(iodm.PhysicalId, iodm.Node, PHYSICIO_EXIT_TYPE.TID).EntityObject;
                 // With no physical IO found, the message is still sent, without a data message.
                 if (physicIO != null)
@@ -82,7 +82,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 iodm = new IODataMessage();
                 iodm.IoMessageType = IO_MESSAGE_TYPE.DIRECT_WRITE_DIGITAL_IO_IN_MODE_REASONABILITY;
                 iodm.LogicalId = logicalId;
-                iodm = (IODataMessage)LogicalToPhysicalHolder.Instance.getPhysicalId(iodm);
+                iodm = LogicalToPhysicalHolder.Instance.getPhysicalId(iodm);
                 // Digital inputs are looked up by DNET_ADDR, analog ones by TID.
                 physicIO = (PhysicIO)LogicalToPhysicalHolder.Instance.getPhysicIO(iodm.PhysicalId, iodm.Node, PHYSICIO_EXIT_TYPE.DNET_ADDR).EntityObject;
                 if (physicIO != null)
@@ -133,7 +133,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                             iodm.IoMessageType = IO_MESSAGE_TYPE.TOGGLE_DIGITAL_IO_NORMALLY_CLOSED;
 
                         iodm.LogicalId = logicalId;
-                        iodm = (IODataMessage)LogicalToPhysicalHolder.Instance.getPhysicalId(iodm);
+                        iodm = LogicalToPhysicalHolder.Instance.getPhysicalId(iodm);
                         iodm.TheValue = 0;
                         msg.Id = UniqueIdCreater.Instance.getUniqueId();
                         msg.addDataMessage(iodm);
@@ -190,7 +190,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                         iodm = new IODataMessage();
                         iodm.IoMessageType = IO_MESSAGE_TYPE.DIRECT_WRITE_ANALOG_IO_IN_MODE_REASONABILITY;
                         iodm.LogicalId = logicIO.LogicId;
-                        iodm = (IODataMessage)LogicalToPhysicalHolder.Instance.getPhysicalId(iodm);
+                        iodm = LogicalToPhysicalHolder.Instance.getPhysicalId(iodm);
                         // Same encoding as updateSingleAnalogInMode without the setDefault
                         // override: Default gives 1.
                         iodm.TheValue = physicIO.AnalogInMode == ANALOGINMODE.Default? 1 : 0;
@@ -207,7 +207,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                         iodm = new IODataMessage();
                         iodm.IoMessageType = IO_MESSAGE_TYPE.DIRECT_WRITE_DIGITAL_IO_IN_MODE_REASONABILITY;
                         iodm.LogicalId = logicIO.LogicId;
-                        iodm = (IODataMessage)LogicalToPhysicalHolder.Instance.getPhysicalId(iodm);
+                        iodm = LogicalToPhysicalHolder.Instance.getPhysicalId(iodm);
                         // Normally closed gives 1, anything else 0, matching
                         // updateSingleDigitalInMode with setDefault false.
                         iodm.TheValue = physicIO.DigitalInMode == DIGITALINMODE.NORMALLY_CLOSED ? 1 : 0;
