@@ -29,11 +29,11 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                     Scale scale = (Scale)ScaleHolder.Instance.getScale(1).EntityObject;
                     LogOrder logOrder = null;
                     DF_DeliveryPlantOutlet dF_DeliveryPlantOutlet = null;
-                    if (m_programline.DeliveryPlantId == 1)
+                    if (m_programline.DeliveryPlantId == DELIVERY_PLANT_ONE)
                     {
                         orderId = scale.OrderIdDeliveryPlantOneBufferContainer;
                     }
-                    else if (m_programline.DeliveryPlantId == 2)
+                    else if (m_programline.DeliveryPlantId == DELIVERY_PLANT_TWO)
                     {
                         orderId = scale.OrderIdDeliveryPlantTwoBufferContainer;
                     }
@@ -60,13 +60,13 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                         return true;
                     }
                     receiverId = logOrder.ReceiverId;
-                    if (m_programline.DeliveryPlantId == 1)
+                    if (m_programline.DeliveryPlantId == DELIVERY_PLANT_ONE)
                     {
                         // Both branches work out to 15401 for plant 1 and 15502 for plant 2. Any
                         // other plant id leaves the output at 0.
                         bufferContainerOut = 15400 + m_programline.DeliveryPlantId;
                     }
-                    else if (m_programline.DeliveryPlantId == 2)
+                    else if (m_programline.DeliveryPlantId == DELIVERY_PLANT_TWO)
                     {
                         bufferContainerOut = 15500 + m_programline.DeliveryPlantId;
                     }
@@ -96,7 +96,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                         // Silo outlets are numbered 14100 + OutletId on plant 1 and 14600 +
                         // OutletId on plant 2.
                         int outletOut = 14100 + mP_Outlet.OutletId;
-                        if (m_programline.DeliveryPlantId == 2)
+                        if (m_programline.DeliveryPlantId == DELIVERY_PLANT_TWO)
                         {
                             outletOut = 14600 + mP_Outlet.OutletId;
                         }
@@ -108,7 +108,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                     for (int i = 1; i <= receiverDeliveryplantlevelId; i++)
                     {
                         int logicIOOut = 14000 + i;
-                        if (m_programline.DeliveryPlantId == 2)
+                        if (m_programline.DeliveryPlantId == DELIVERY_PLANT_TWO)
                         {
                             logicIOOut = 14500 + i;
                         }
@@ -120,7 +120,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                         {
                             dF_DeliveryPlantOutlet = (DF_DeliveryPlantOutlet)DF_DeliveryPlantOutletHolder.Instance.getDeliveryPlantOutlet(m_programline.DeliveryPlantId, i, DF_DELIVERYPLANTOUTLET_TYPE.NORMAL_OUTLET).EntityObject;
                             int logicIOOut2 = 14100 + dF_DeliveryPlantOutlet.Id;
-                            if (m_programline.DeliveryPlantId == 2)
+                            if (m_programline.DeliveryPlantId == DELIVERY_PLANT_TWO)
                             {
                                 logicIOOut2 = 14600 + dF_DeliveryPlantOutlet.Id;
                             }
@@ -229,13 +229,13 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                             // 2. Mix silo 2 outputs use 15600 and 15700. Each silo also reserves
                             // its own valve output.
                             mixSiloOut = 15400 + currentOrder.MixSiloId1;
-                            if (m_programline.DeliveryPlantId == 2)
+                            if (m_programline.DeliveryPlantId == DELIVERY_PLANT_TWO)
                             {
                                 mixSiloOut = 15500 + currentOrder.MixSiloId1;
                             }
                             arrayList.Add(new DF_DeliveryEquipment(mixSiloOut, 0, receiverId));
                             mixSiloValveOut = 34401;
-                            if (m_programline.DeliveryPlantId == 2)
+                            if (m_programline.DeliveryPlantId == DELIVERY_PLANT_TWO)
                             {
                                 mixSiloValveOut = 34901;
                             }
@@ -244,13 +244,13 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                         if (currentOrder.MixSiloId2 > 0)
                         {
                             mixSiloOut = 15600 + currentOrder.MixSiloId2;
-                            if (m_programline.DeliveryPlantId == 2)
+                            if (m_programline.DeliveryPlantId == DELIVERY_PLANT_TWO)
                             {
                                 mixSiloOut = 15700 + currentOrder.MixSiloId2;
                             }
                             arrayList.Add(new DF_DeliveryEquipment(mixSiloOut, 0, receiverId));
                             mixSiloValveOut = 34402;
-                            if (m_programline.DeliveryPlantId == 2)
+                            if (m_programline.DeliveryPlantId == DELIVERY_PLANT_TWO)
                             {
                                 mixSiloValveOut = 34902;
                             }
@@ -303,7 +303,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                         for (int j = 1; j <= levelCount; j++)
                         {
                             int logicIOOut6 = 14000 + j;
-                            if (m_programline.DeliveryPlantId == 2)
+                            if (m_programline.DeliveryPlantId == DELIVERY_PLANT_TWO)
                             {
                                 logicIOOut6 = 14500 + j;
                             }
@@ -312,7 +312,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                             {
                                 dF_DeliveryPlantOutlet2 = (DF_DeliveryPlantOutlet)DF_DeliveryPlantOutletHolder.Instance.getDeliveryPlantOutlet(m_programline.DeliveryPlantId, j, DF_DELIVERYPLANTOUTLET_TYPE.NORMAL_OUTLET).EntityObject;
                                 int logicIOOut7 = 14100 + dF_DeliveryPlantOutlet2.Id;
-                                if (m_programline.DeliveryPlantId == 2)
+                                if (m_programline.DeliveryPlantId == DELIVERY_PLANT_TWO)
                                 {
                                     logicIOOut7 = 14600 + dF_DeliveryPlantOutlet2.Id;
                                 }
@@ -333,7 +333,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                             }
                             dF_DeliveryPlantOutlet2 = (DF_DeliveryPlantOutlet)DF_DeliveryPlantOutletHolder.Instance.getDeliveryPlantOutlet(m_programline.DeliveryPlantId, j, DF_DELIVERYPLANTOUTLET_TYPE.STOP).EntityObject;
                             int logicIOOut8 = 14100 + dF_DeliveryPlantOutlet2.Id;
-                            if (m_programline.DeliveryPlantId == 2)
+                            if (m_programline.DeliveryPlantId == DELIVERY_PLANT_TWO)
                             {
                                 logicIOOut8 = 14600 + dF_DeliveryPlantOutlet2.Id;
                             }
