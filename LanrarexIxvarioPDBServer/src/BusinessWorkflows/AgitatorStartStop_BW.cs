@@ -173,7 +173,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
         /// Stops both outputs in one message through the hard-alarm IO path and does not inform the
         /// GUI.
         /// </summary>
-        public bool storAgitatorDuringHardAlarm(int scaleId)
+        public bool stopAgitatorDuringHardAlarm(int scaleId)
         {
             IOMsg msg = new IOMsg();
             msg.Id = UniqueIdCreater.Instance.getUniqueId();

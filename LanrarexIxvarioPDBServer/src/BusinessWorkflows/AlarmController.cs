@@ -2737,14 +2737,14 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             {
                 if (str != null && insertValue != null)
                 {
-                    int tempX = str.IndexOf("#");
-                    if (tempX != -1)
+                    int hashTagIndex = str.IndexOf("#");
+                    if (hashTagIndex != -1)
                     {
-                        if (str.Length > tempX)
-                            str = str.Insert(tempX + 1, insertValue);
+                        if (str.Length > hashTagIndex)
+                            str = str.Insert(hashTagIndex + 1, insertValue);
 
-                        if (str.Length > tempX)
-                            str = str.Remove(tempX, 1);
+                        if (str.Length > hashTagIndex)
+                            str = str.Remove(hashTagIndex, 1);
                         else
                             Console.WriteLine("null værdi i langaugeHelper");                        
                     }

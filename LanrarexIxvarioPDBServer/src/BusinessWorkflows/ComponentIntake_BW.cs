@@ -133,11 +133,11 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
          
 
             }
-            catch (CurvePointFailureException eee)
+            catch (CurvePointFailureException cpfe)
             {
                 // None of these handlers reports the line done. All of them except the stop case
                 // also raise a hard alarm on the step's scale.
-                LogToFile.Instance.logALineToFile("Exception during intake component: " + eee.Message + ", " + eee.StackTrace, true);
+                LogToFile.Instance.logALineToFile("Exception during intake component: " + cpfe.Message + ", " + cpfe.StackTrace, true);
                 AlarmController.Instance.systemHardAlarm(createHardAlarmObject(HARD_ALARM_DESCRIPTION.DESTINATION_SILO_INVALID, HARD_ALARM_TYPE.DO, m_componentIntake.ScaleId, "", HARD_ALARM_DESCRIPTION_ENUM.None)); 
             }
             catch (MoreThanOnePipeSegmentExeption m)
@@ -230,9 +230,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
          
 
             }
-            catch (CurvePointFailureException eee)
+            catch (CurvePointFailureException cpfe)
             {
-                LogToFile.Instance.logALineToFile("Exception during intake component: " + eee.Message + ", " + eee.StackTrace, true);
+                LogToFile.Instance.logALineToFile("Exception during intake component: " + cpfe.Message + ", " + cpfe.StackTrace, true);
                 AlarmController.Instance.systemHardAlarm(createHardAlarmObject(HARD_ALARM_DESCRIPTION.DESTINATION_SILO_INVALID, HARD_ALARM_TYPE.DO, m_componentIntake.ScaleId, "", HARD_ALARM_DESCRIPTION_ENUM.None)); 
             }
             catch (MoreThanOnePipeSegmentExeption e)

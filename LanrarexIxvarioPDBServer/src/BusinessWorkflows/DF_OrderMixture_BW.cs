@@ -673,7 +673,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                     mixes1 = (Mixes)MixesHolder.Instance.getMixes(mixId1).EntityObject;
                     mixes2 = (Mixes)MixesHolder.Instance.getMixes(mixId2).EntityObject;
                     wantedBatchMix = MixFunctions.Instance.MPCreateWantedBatchMix(MPPercent1, MPPercent2, mixes1, mixes2);
-                    batches = spiltOrderForIntakeIfNeeded(amount, wantedBatchMix);
+                    batches = splitOrderForIntakeIfNeeded(amount, wantedBatchMix);
                     foreach (Batch batch in batches)
                     {
                         if (count >= PersistentNoOfOrderSplitSend)
@@ -778,7 +778,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 if (PersistentNoOfOrderSplitSend > 0 ||
                     !(doesAnActiveDryFeedOrderExist = LogOrderHolder.Instance.doesAnActiveDryFeedOrderExist(orderType, m_df_orderMixture.DeliveryPlantId, receiverId)))
                 {
-                    batches = spiltOrderForIntakeIfNeeded(amount, mix);
+                    batches = splitOrderForIntakeIfNeeded(amount, mix);
 
                     foreach (Batch batch in batches)
                     {
@@ -877,7 +877,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
         /// MaxInTank 500 and amount 1200 give 500, 500 and 200. An amount equal to MaxInTank, or 0,
         /// gives one batch.
         /// </summary>
-        private ArrayList spiltOrderForIntakeIfNeeded(double amount, Mixes mix)
+        private ArrayList splitOrderForIntakeIfNeeded(double amount, Mixes mix)
         {
             double weightDelta = 0;
             double extraOrder = amount;

@@ -436,11 +436,11 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                     if(System.DateTime.Now.Ticks-m_lastPulseCountersSavedInDatabaseDateTime.Ticks >= m_savePulseCountersInDatabaseIntervalTimeSpan.Ticks && m_updatePulseCountersHT.Count >0)
                     {
                         ArrayList updatePulseCountersAL = new ArrayList();
-                        DF_PulseCounter tmpUpdinPC = null;
+                        DF_PulseCounter pulseCounterClone = null;
                         foreach(DF_PulseCounter tmpPulseCounter in m_updatePulseCountersHT.Values)
                         {
-                            tmpUpdinPC = tmpPulseCounter.clone();
-                            updatePulseCountersAL.Add(tmpUpdinPC);
+                            pulseCounterClone = tmpPulseCounter.clone();
+                            updatePulseCountersAL.Add(pulseCounterClone);
                         }
                         m_updatePulseCountersHT.Clear();
                         if(!DF_PulseCounterHolder.Instance.updatePulseCounters(updatePulseCountersAL).Succeed)

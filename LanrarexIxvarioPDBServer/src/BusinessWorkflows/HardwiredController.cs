@@ -64,7 +64,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             IsHeavyThreaded allocatedHT = null;
 
             
-            IsHeavyThreaded theTemp = null;
+            IsHeavyThreaded heavyThreaded = null;
             IOMsg aMsg = new IOMsg();
             
             try
@@ -81,22 +81,22 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 // one used.
                 while (IDicEnum.MoveNext())
                 {
-                    theTemp = (IsHeavyThreaded)IDicEnum.Value;
+                    heavyThreaded = (IsHeavyThreaded)IDicEnum.Value;
 
-                    if (theTemp.AllocType == HARDWIRE_ALLOCATION_TYPE.Is_Allocated_Variable)
+                    if (heavyThreaded.AllocType == HARDWIRE_ALLOCATION_TYPE.Is_Allocated_Variable)
                     {
-                        isAllocatedHT = theTemp;
+                        isAllocatedHT = heavyThreaded;
                         LogToFile.Instance.logALineToFile("isAllocated SET...",true);
                     }
                    
-                    else if (theTemp.AllocType == HARDWIRE_ALLOCATION_TYPE.Allocation_Request_Variable) 
+                    else if (heavyThreaded.AllocType == HARDWIRE_ALLOCATION_TYPE.Allocation_Request_Variable) 
                     {
-                        myAllocationHT = theTemp;
+                        myAllocationHT = heavyThreaded;
                         LogToFile.Instance.logALineToFile("myAllocation SET...",true);
                     }
-                    else if (theTemp.AllocType == HARDWIRE_ALLOCATION_TYPE.Allocated_Variable) 
+                    else if (heavyThreaded.AllocType == HARDWIRE_ALLOCATION_TYPE.Allocated_Variable) 
                     {
-                        allocatedHT = theTemp;
+                        allocatedHT = heavyThreaded;
                         LogToFile.Instance.logALineToFile("allocated SET...",true);
                     }
 
@@ -198,7 +198,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 
             IsHeavyThreaded myAllocationHT = null;
 
-            IsHeavyThreaded theTemp = null;
+            IsHeavyThreaded heavyThreaded = null;
             IOMsg aMsg = new IOMsg();
 
             #region Remove Allocation Process
@@ -214,11 +214,11 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 
                 while (IDicEnum.MoveNext())
                 {
-                    theTemp = (IsHeavyThreaded)IDicEnum.Value;
+                    heavyThreaded = (IsHeavyThreaded)IDicEnum.Value;
 
-                    if (theTemp.AllocType == HARDWIRE_ALLOCATION_TYPE.Allocation_Request_Variable)
+                    if (heavyThreaded.AllocType == HARDWIRE_ALLOCATION_TYPE.Allocation_Request_Variable)
                     {
-                        myAllocationHT = theTemp;
+                        myAllocationHT = heavyThreaded;
                         LogToFile.Instance.logALineToFile("myAllocation SET...", true);
                     }
 
