@@ -2256,8 +2256,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 
                     // Every queued output is logged field by field, with a flush per entry, before
                     // the message is executed.
-                    ArrayList as1 = m.MessagesAL;
-                    foreach (IODataMessage iodm in as1)
+                    foreach (IODataMessage iodm in m.MessagesAL)
                     {
                         LogToFile.Instance.logALineToDecompFile("Shut down because of allocation not allowed", false);
                         LogToFile.Instance.logALineToDecompFile("LogicalId  :" + iodm.LogicalId, false);
