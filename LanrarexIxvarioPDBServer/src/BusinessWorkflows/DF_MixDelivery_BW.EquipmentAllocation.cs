@@ -107,24 +107,24 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                     // or less reserves none.
                     for (int i = 1; i <= receiverDeliveryplantlevelId; i++)
                     {
-                        int logicIOOut = 14000 + i;
+                        int levelOut = 14000 + i;
                         if (m_programline.DeliveryPlantId == DELIVERY_PLANT_TWO)
                         {
-                            logicIOOut = 14500 + i;
+                            levelOut = 14500 + i;
                         }
-                        arrayList.Add(new DF_DeliveryEquipment(logicIOOut, 0, receiverId));
+                        arrayList.Add(new DF_DeliveryEquipment(levelOut, 0, receiverId));
                         // The level outlet sits between two levels, so the deepest level gets
                         // none. For example, level 3 reserves levels 1, 2 and 3 and the outlets of
                         // levels 1 and 2.
                         if (i < receiverDeliveryplantlevelId)
                         {
                             dF_DeliveryPlantOutlet = (DF_DeliveryPlantOutlet)DF_DeliveryPlantOutletHolder.Instance.getDeliveryPlantOutlet(m_programline.DeliveryPlantId, i, DF_DELIVERYPLANTOUTLET_TYPE.NORMAL_OUTLET).EntityObject;
-                            int logicIOOut2 = 14100 + dF_DeliveryPlantOutlet.Id;
+                            int levelOutletOut = 14100 + dF_DeliveryPlantOutlet.Id;
                             if (m_programline.DeliveryPlantId == DELIVERY_PLANT_TWO)
                             {
-                                logicIOOut2 = 14600 + dF_DeliveryPlantOutlet.Id;
+                                levelOutletOut = 14600 + dF_DeliveryPlantOutlet.Id;
                             }
-                            arrayList.Add(new DF_DeliveryEquipment(logicIOOut2, 0, receiverId));
+                            arrayList.Add(new DF_DeliveryEquipment(levelOutletOut, 0, receiverId));
                         }
                     }
                     if (lightTime > 0)
@@ -141,31 +141,31 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                     int lightOut = 0;
                     int mixSiloValveOut = 0;
                     int mixSiloOut = 0;
-                    Pen pen2 = null;
-                    MP_Outlet mP_Outlet2 = null;
+                    Pen pen = null;
+                    MP_Outlet mP_Outlet = null;
                     int levelCount = 0;
-                    DF_DeliveryPlantOutlet dF_DeliveryPlantOutlet2 = null;
+                    DF_DeliveryPlantOutlet dF_DeliveryPlantOutlet = null;
                     bool hasZeroAmount = false;
                     bool sharesOutletWithNext = false;
                     if (deliveryOrderHT == null || deliveryOrderHT.Count == 0)
                     {
-                        LogEvent logEvent2 = new LogEvent(Clock.Instance.getTime(), LOGEVENT_ENTRY_TYPE.WARNING, LOGEVENT_LOG_GROUP.PLC, 0, -1, 0, 0);
-                        logEvent2.Int1 = m_programline.DeliveryFromUnitId;
-                        logEvent2.Int2 = m_programline.DeliveryToUnitId;
-                        logEvent2.Int3 = m_programline.DeliveryPlantId;
+                        LogEvent logEvent = new LogEvent(Clock.Instance.getTime(), LOGEVENT_ENTRY_TYPE.WARNING, LOGEVENT_LOG_GROUP.PLC, 0, -1, 0, 0);
+                        logEvent.Int1 = m_programline.DeliveryFromUnitId;
+                        logEvent.Int2 = m_programline.DeliveryToUnitId;
+                        logEvent.Int3 = m_programline.DeliveryPlantId;
                         switch (m_programline.ReceiverUnit)
                         {
                             case DF_DELIVERY_FOR.PEN:
-                                logEvent2.Enum1 = LOGEVENT_ENUM_DESCRIPTION.MIXDELIVERY_WAIT_RECEIVED_PIGFEED;
+                                logEvent.Enum1 = LOGEVENT_ENUM_DESCRIPTION.MIXDELIVERY_WAIT_RECEIVED_PIGFEED;
                                 break;
                             case DF_DELIVERY_FOR.SECTION:
-                                logEvent2.Enum1 = LOGEVENT_ENUM_DESCRIPTION.SECTIONDELIVERY_WAIT_RECEIVED_PIGFEED;
+                                logEvent.Enum1 = LOGEVENT_ENUM_DESCRIPTION.SECTIONDELIVERY_WAIT_RECEIVED_PIGFEED;
                                 break;
                             case DF_DELIVERY_FOR.SILO:
-                                logEvent2.Enum1 = LOGEVENT_ENUM_DESCRIPTION.SILODELIVERY_WAIT_RECEIVED_PIGFEED;
+                                logEvent.Enum1 = LOGEVENT_ENUM_DESCRIPTION.SILODELIVERY_WAIT_RECEIVED_PIGFEED;
                                 break;
                         }
-                        if (!LogEventHolder.Instance.insertLogEventDB(logEvent2).Succeed)
+                        if (!LogEventHolder.Instance.insertLogEventDB(logEvent).Succeed)
                         {
                             throw new DatabaseErrorException("insertLogEventDB failed");
                         }
@@ -214,9 +214,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                             if (deliveryOrderHT[i + 1] != null)
                             {
                                 LogOrder nextOrder = (LogOrder)deliveryOrderHT[i + 1];
-                                int currentLevel2 = PipeHolder.Instance.getReceiverDeliveryplantlevelId(m_programline.DeliveryPlantId, currentOrder.ReceiverId, m_programline.ReceiverUnit);
+                                int currentLevel = PipeHolder.Instance.getReceiverDeliveryplantlevelId(m_programline.DeliveryPlantId, currentOrder.ReceiverId, m_programline.ReceiverUnit);
                                 int nextLevel = PipeHolder.Instance.getReceiverDeliveryplantlevelId(m_programline.DeliveryPlantId, nextOrder.ReceiverId, m_programline.ReceiverUnit);
-                                if (nextOrder.MixSiloId1 == currentOrder.MixSiloId1 && nextLevel == currentLevel2)
+                                if (nextOrder.MixSiloId1 == currentOrder.MixSiloId1 && nextLevel == currentLevel)
                                 {
                                     sharesOutletWithNext = true;
                                     LogToFile.Instance.logALineToFile("ReceiverId: " + currentOrder.ReceiverId + "; Stop delivery at receiver outlet");
@@ -258,65 +258,65 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                         }
                         if (m_programline.ReceiverUnit == DF_DELIVERY_FOR.PEN)
                         {
-                            pen2 = (Pen)PenHolder.Instance.getPen(receiverId).EntityObject;
-                            FeedingValve feedingValve2 = (FeedingValve)FeedingValveHolder.Instance.getFeedingValve(pen2.FeedingValve_Id).EntityObject;
-                            FeedingValveGroups feedingValveGroups2 = (FeedingValveGroups)FeedingValveHolder.Instance.getFeedingValveGroups(feedingValve2.FeedingValveGroup_ID).EntityObject;
-                            arrayList.Add(new DF_DeliveryEquipment(feedingValve2.LogicIOOnesOut, 0, receiverId));
-                            arrayList.Add(new DF_DeliveryEquipment(feedingValve2.LogicIOTensOut, 0, receiverId));
-                            arrayList.Add(new DF_DeliveryEquipment(feedingValve2.LogicIOHundredsOut, 0, receiverId));
-                            arrayList.Add(new DF_DeliveryEquipment(feedingValveGroups2.LogicIOFeedValveActiveOut, 0, receiverId));
+                            pen = (Pen)PenHolder.Instance.getPen(receiverId).EntityObject;
+                            FeedingValve feedingValve = (FeedingValve)FeedingValveHolder.Instance.getFeedingValve(pen.FeedingValve_Id).EntityObject;
+                            FeedingValveGroups feedingValveGroups = (FeedingValveGroups)FeedingValveHolder.Instance.getFeedingValveGroups(feedingValve.FeedingValveGroup_ID).EntityObject;
+                            arrayList.Add(new DF_DeliveryEquipment(feedingValve.LogicIOOnesOut, 0, receiverId));
+                            arrayList.Add(new DF_DeliveryEquipment(feedingValve.LogicIOTensOut, 0, receiverId));
+                            arrayList.Add(new DF_DeliveryEquipment(feedingValve.LogicIOHundredsOut, 0, receiverId));
+                            arrayList.Add(new DF_DeliveryEquipment(feedingValveGroups.LogicIOFeedValveActiveOut, 0, receiverId));
                             // Unlike the buffer container route, this reads the section without
                             // first checking that Section_Id > 0.
-                            if (((Section)SectionHolder.Instance.getSection(pen2.Section_Id).EntityObject).LightTime > 0)
+                            if (((Section)SectionHolder.Instance.getSection(pen.Section_Id).EntityObject).LightTime > 0)
                             {
-                                lightOut = 11800 + pen2.Section_Id;
+                                lightOut = 11800 + pen.Section_Id;
                                 arrayList.Add(new DF_DeliveryEquipment(lightOut, 0, receiverId));
                             }
                         }
                         else if (m_programline.ReceiverUnit == DF_DELIVERY_FOR.SILO)
                         {
-                            DF_SectionSilo dF_SectionSilo2 = (DF_SectionSilo)DF_SectionSiloHolder.Instance.getSectionSilo(receiverId).EntityObject;
-                            mP_Outlet2 = (MP_Outlet)MP_OutletHolder.Instance.getOutlet(dF_SectionSilo2.OutletId).EntityObject;
-                            int logicIOOut3 = 16200 + mP_Outlet2.OutletId;
-                            arrayList.Add(new DF_DeliveryEquipment(logicIOOut3, 0, receiverId));
+                            DF_SectionSilo dF_SectionSilo = (DF_SectionSilo)DF_SectionSiloHolder.Instance.getSectionSilo(receiverId).EntityObject;
+                            mP_Outlet = (MP_Outlet)MP_OutletHolder.Instance.getOutlet(dF_SectionSilo.OutletId).EntityObject;
+                            int siloOutletOut = 16200 + mP_Outlet.OutletId;
+                            arrayList.Add(new DF_DeliveryEquipment(siloOutletOut, 0, receiverId));
                         }
                         else if (m_programline.ReceiverUnit == DF_DELIVERY_FOR.SECTION)
                         {
                             Section section = (Section)SectionHolder.Instance.getSection(receiverId).EntityObject;
-                            mP_Outlet2 = (MP_Outlet)MP_OutletHolder.Instance.getOutlet(section.OutletId).EntityObject;
-                            int logicIOOut4 = 16200 + mP_Outlet2.OutletId;
-                            arrayList.Add(new DF_DeliveryEquipment(logicIOOut4, 0, receiverId));
+                            mP_Outlet = (MP_Outlet)MP_OutletHolder.Instance.getOutlet(section.OutletId).EntityObject;
+                            int sectionOutletOut = 16200 + mP_Outlet.OutletId;
+                            arrayList.Add(new DF_DeliveryEquipment(sectionOutletOut, 0, receiverId));
                             if (section.LightTime > 0)
                             {
                                 lightOut = 11800 + section.Id;
                                 arrayList.Add(new DF_DeliveryEquipment(lightOut, 0, receiverId));
                             }
-                            int logicIOOut5 = 0;
+                            int sectionFeedOut = 0;
                             // The section feed output alternates by day: on an odd day of the year
                             // of m_started it is 16100 + receiverId, on an even day 16000 +
                             // receiverId. For example, day 35 with section 4 gives 16104, and day
                             // 36 gives 16004.
-                            logicIOOut5 = ((m_started.DayOfYear % 2 != 0) ? (16100 + receiverId) : (16000 + receiverId));
-                            arrayList.Add(new DF_DeliveryEquipment(logicIOOut5, 0, receiverId));
+                            sectionFeedOut = ((m_started.DayOfYear % 2 != 0) ? (16100 + receiverId) : (16000 + receiverId));
+                            arrayList.Add(new DF_DeliveryEquipment(sectionFeedOut, 0, receiverId));
                         }
                         levelCount = PipeHolder.Instance.getReceiverDeliveryplantlevelId(m_programline.DeliveryPlantId, receiverId, m_programline.ReceiverUnit);
                         for (int j = 1; j <= levelCount; j++)
                         {
-                            int logicIOOut6 = 14000 + j;
+                            int levelOut = 14000 + j;
                             if (m_programline.DeliveryPlantId == DELIVERY_PLANT_TWO)
                             {
-                                logicIOOut6 = 14500 + j;
+                                levelOut = 14500 + j;
                             }
-                            arrayList.Add(new DF_DeliveryEquipment(logicIOOut6, 0, receiverId));
+                            arrayList.Add(new DF_DeliveryEquipment(levelOut, 0, receiverId));
                             if (j < levelCount)
                             {
-                                dF_DeliveryPlantOutlet2 = (DF_DeliveryPlantOutlet)DF_DeliveryPlantOutletHolder.Instance.getDeliveryPlantOutlet(m_programline.DeliveryPlantId, j, DF_DELIVERYPLANTOUTLET_TYPE.NORMAL_OUTLET).EntityObject;
-                                int logicIOOut7 = 14100 + dF_DeliveryPlantOutlet2.Id;
+                                dF_DeliveryPlantOutlet = (DF_DeliveryPlantOutlet)DF_DeliveryPlantOutletHolder.Instance.getDeliveryPlantOutlet(m_programline.DeliveryPlantId, j, DF_DELIVERYPLANTOUTLET_TYPE.NORMAL_OUTLET).EntityObject;
+                                int levelOutletOut = 14100 + dF_DeliveryPlantOutlet.Id;
                                 if (m_programline.DeliveryPlantId == DELIVERY_PLANT_TWO)
                                 {
-                                    logicIOOut7 = 14600 + dF_DeliveryPlantOutlet2.Id;
+                                    levelOutletOut = 14600 + dF_DeliveryPlantOutlet.Id;
                                 }
-                                arrayList.Add(new DF_DeliveryEquipment(logicIOOut7, 0, receiverId));
+                                arrayList.Add(new DF_DeliveryEquipment(levelOutletOut, 0, receiverId));
                             }
                             // The extra stop outlets are added only for section deliveries where
                             // every order has a nonzero amount and the feed does not run on
@@ -331,13 +331,13 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                             {
                                 continue;
                             }
-                            dF_DeliveryPlantOutlet2 = (DF_DeliveryPlantOutlet)DF_DeliveryPlantOutletHolder.Instance.getDeliveryPlantOutlet(m_programline.DeliveryPlantId, j, DF_DELIVERYPLANTOUTLET_TYPE.STOP).EntityObject;
-                            int logicIOOut8 = 14100 + dF_DeliveryPlantOutlet2.Id;
+                            dF_DeliveryPlantOutlet = (DF_DeliveryPlantOutlet)DF_DeliveryPlantOutletHolder.Instance.getDeliveryPlantOutlet(m_programline.DeliveryPlantId, j, DF_DELIVERYPLANTOUTLET_TYPE.STOP).EntityObject;
+                            int stopOutletOut = 14100 + dF_DeliveryPlantOutlet.Id;
                             if (m_programline.DeliveryPlantId == DELIVERY_PLANT_TWO)
                             {
-                                logicIOOut8 = 14600 + dF_DeliveryPlantOutlet2.Id;
+                                stopOutletOut = 14600 + dF_DeliveryPlantOutlet.Id;
                             }
-                            arrayList.Add(new DF_DeliveryEquipment(logicIOOut8, 0, receiverId));
+                            arrayList.Add(new DF_DeliveryEquipment(stopOutletOut, 0, receiverId));
                         }
                     }
                     // The hashtable passes the set of receiver ids to the exclusive reservation
@@ -352,9 +352,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 createHardAlarm(HARD_ALARM_TYPE.FATAL, HARD_ALARM_DESCRIPTION.DISPENSER_FUNCTION_MIS_SETUP, 0, ex.SetupErrorType);
                 return false;
             }
-            catch (Exception ex2)
+            catch (Exception ex)
             {
-                LogToFile.Instance.logALineToFile(ex2.Message + "\n" + ex2.StackTrace);
+                LogToFile.Instance.logALineToFile(ex.Message + "\n" + ex.StackTrace);
                 createHardAlarm(HARD_ALARM_TYPE.FATAL, HARD_ALARM_DESCRIPTION.SAP_CALCULATION_PROCESS_FAIL, 0, HARD_ALARM_DESCRIPTION_ENUM.NONE);
                 return false;
             }
