@@ -966,13 +966,13 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 {
                     MP_Mixsilo mixSilo1 = (MP_Mixsilo)MP_MixsiloHolder.Instance.getMixsilo(mixId1).EntityObject;
                     mixSiloId = mixSilo1.MixsiloId;
-                    int logicalId1 = 25600 + mixId1;
-                    if (((LogicIO)LogicalToPhysicalHolder.Instance.getLogicIO(logicalId1).EntityObject).LogicState > 0)
+                    int emptyInputId = 25600 + mixId1;
+                    if (((LogicIO)LogicalToPhysicalHolder.Instance.getLogicIO(emptyInputId).EntityObject).LogicState > 0)
                     {
                         if (mixSilo1.AlternativeMixsiloId > 0)
                         {
-                            int logicalId2 = 25600 + mixSilo1.AlternativeMixsiloId;
-                            if (((LogicIO)LogicalToPhysicalHolder.Instance.getLogicIO(logicalId2).EntityObject).LogicState > 0)
+                            int alternativeEmptyInputId = 25600 + mixSilo1.AlternativeMixsiloId;
+                            if (((LogicIO)LogicalToPhysicalHolder.Instance.getLogicIO(alternativeEmptyInputId).EntityObject).LogicState > 0)
                             {
                                 SoftAlarm softAlarm = new SoftAlarm(0, SOFT_ALARM_CODE.NO_MIX_ID, SOFT_ALARM_STATUS.Undefined, Clock.Instance.getTime(), ProgramClock.Instance.getTime());
                                 softAlarm.Int2 = mixSilo1.AlternativeMixsiloId;
@@ -995,13 +995,13 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 if (mixId2 > 0)
                 {
                     MP_Mixsilo mixSilo2 = (MP_Mixsilo)MP_MixsiloHolder.Instance.getMixsilo(mixId2).EntityObject;
-                    int logicalId = 25600 + mixId2;
-                    if (((LogicIO)LogicalToPhysicalHolder.Instance.getLogicIO(logicalId).EntityObject).LogicState > 0)
+                    int emptyInputId = 25600 + mixId2;
+                    if (((LogicIO)LogicalToPhysicalHolder.Instance.getLogicIO(emptyInputId).EntityObject).LogicState > 0)
                     {
                         if (mixSilo2.AlternativeMixsiloId > 0)
                         {
-                            int logicalId2 = 25600 + mixSilo2.AlternativeMixsiloId;
-                            if (((LogicIO)LogicalToPhysicalHolder.Instance.getLogicIO(logicalId2).EntityObject).LogicState > 0)
+                            int alternativeEmptyInputId = 25600 + mixSilo2.AlternativeMixsiloId;
+                            if (((LogicIO)LogicalToPhysicalHolder.Instance.getLogicIO(alternativeEmptyInputId).EntityObject).LogicState > 0)
                             {
                                 SoftAlarm softAlarm = new SoftAlarm(0, SOFT_ALARM_CODE.NO_MIX_ID, SOFT_ALARM_STATUS.Undefined, Clock.Instance.getTime(), ProgramClock.Instance.getTime());
                                 softAlarm.Int2 = mixSilo2.AlternativeMixsiloId;
