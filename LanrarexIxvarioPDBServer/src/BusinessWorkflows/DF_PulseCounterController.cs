@@ -294,24 +294,24 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                                     {
                                         #region hard and soft alarm pr. Stopcondition
                                         
-                                        HARD_ALARM_DESCRIPTION_ENUM tmpHardEnum1 = HARD_ALARM_DESCRIPTION_ENUM.OVERFLOWSENSOR_OR_ZEROPOINTSENSOR_STOPPED_THE_FEEDHOPPER;
+                                        HARD_ALARM_DESCRIPTION_ENUM hardAlarmEnum = HARD_ALARM_DESCRIPTION_ENUM.OVERFLOWSENSOR_OR_ZEROPOINTSENSOR_STOPPED_THE_FEEDHOPPER;
                                         // Receiver types other than the three below keep the
                                         // generic overflow or zero point description.
                                         switch(activeDelivery.ReceiverType)
                                         {
                                             case DF_DELIVERY_FOR.SILO :
                                             {
-                                                tmpHardEnum1 = HARD_ALARM_DESCRIPTION_ENUM.OVERFLOWSENSOR_OR_ZEROPOINTSENSOR_STOPPED_THE_FEEDHOPPER;
+                                                hardAlarmEnum = HARD_ALARM_DESCRIPTION_ENUM.OVERFLOWSENSOR_OR_ZEROPOINTSENSOR_STOPPED_THE_FEEDHOPPER;
                                                 break;
                                             }
                                             case DF_DELIVERY_FOR.HANDFEEDER :
                                             {
-                                                tmpHardEnum1 = HARD_ALARM_DESCRIPTION_ENUM.ENTERING_HF_WITH_DELIVERY_DURING_FP_STOP;
+                                                hardAlarmEnum = HARD_ALARM_DESCRIPTION_ENUM.ENTERING_HF_WITH_DELIVERY_DURING_FP_STOP;
                                                 break;
                                             }							
                                             case DF_DELIVERY_FOR.CRANESCALE :
                                             {
-                                                tmpHardEnum1 = HARD_ALARM_DESCRIPTION_ENUM.ENTERING_CS_WITH_DELIVERY_DURING_FP_STOP;
+                                                hardAlarmEnum = HARD_ALARM_DESCRIPTION_ENUM.ENTERING_CS_WITH_DELIVERY_DURING_FP_STOP;
                                                 break;
                                             }
                                         }
@@ -326,28 +326,28 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                                         // MOVEMENT, LABVIEW_CONNECTION or INIT_ZERO_POINT.
                                         if(OperationModeHandler.Instance.OperationMode == OperationMode.Automatic && (hardAlarm == null || hardAlarm.AlarmStatus == HARD_ALARM_STATUS.ACCEPTED || hardAlarm.AlarmType == HARD_ALARM_TYPE.MOVEMENT || hardAlarm.AlarmType == HARD_ALARM_TYPE.LABVIEW_CONNECTION || hardAlarm.AlarmType == HARD_ALARM_TYPE.INIT_ZERO_POINT))
                                         {
-                                            createHardAlarm(HARD_ALARM_TYPE.PROGRAM, HARD_ALARM_DESCRIPTION.FEEDHOPPER_STOPPED, activeDelivery.ReceiverId,activeDelivery.DeliveryPlantId,tmpHardEnum1);
+                                            createHardAlarm(HARD_ALARM_TYPE.PROGRAM, HARD_ALARM_DESCRIPTION.FEEDHOPPER_STOPPED, activeDelivery.ReceiverId,activeDelivery.DeliveryPlantId,hardAlarmEnum);
                                         }
                                         #endregion 
                                     }
                                     else
                                     {
-                                        SOFT_ALARM_CODE tmpSoftEnum1 = SOFT_ALARM_CODE.Feedhopper_stopped_the_deliveryplant_during_deliveryplant_stop;
+                                        SOFT_ALARM_CODE softAlarmCode = SOFT_ALARM_CODE.Feedhopper_stopped_the_deliveryplant_during_deliveryplant_stop;
                                         switch(activeDelivery.ReceiverType)
                                         {
                                             case DF_DELIVERY_FOR.SILO :
                                             {
-                                                tmpSoftEnum1 = SOFT_ALARM_CODE.Feedhopper_stopped_the_deliveryplant_during_deliveryplant_stop_for_silo;
+                                                softAlarmCode = SOFT_ALARM_CODE.Feedhopper_stopped_the_deliveryplant_during_deliveryplant_stop_for_silo;
                                                 break;
                                             }
                                             case DF_DELIVERY_FOR.HANDFEEDER :
                                             {
-                                                tmpSoftEnum1 = SOFT_ALARM_CODE.Feedhopper_stopped_the_deliveryplant_during_deliveryplant_stop_for_HF;
+                                                softAlarmCode = SOFT_ALARM_CODE.Feedhopper_stopped_the_deliveryplant_during_deliveryplant_stop_for_HF;
                                                 break;
                                             }							
                                             case DF_DELIVERY_FOR.CRANESCALE :
                                             {
-                                                tmpSoftEnum1 = SOFT_ALARM_CODE.Feedhopper_stopped_the_deliveryplant_during_deliveryplant_stop_for_CS;
+                                                softAlarmCode = SOFT_ALARM_CODE.Feedhopper_stopped_the_deliveryplant_during_deliveryplant_stop_for_CS;
                                                 break;
                                             }
                                         }
@@ -362,7 +362,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                                             Hashtable softAlarms = (Hashtable) AlarmHolder.Instance.getAllSoftAlarms().EntityObject;
                                             foreach(SoftAlarm tmpSoftAlarm in softAlarms.Values)
                                             {
-                                                if(tmpSoftAlarm.AlarmCode == tmpSoftEnum1 && tmpSoftAlarm.Int1 == activeDelivery.ReceiverId && tmpSoftAlarm.Int2 == activeDelivery.DeliveryPlantId)
+                                                if(tmpSoftAlarm.AlarmCode == softAlarmCode && tmpSoftAlarm.Int1 == activeDelivery.ReceiverId && tmpSoftAlarm.Int2 == activeDelivery.DeliveryPlantId)
                                                 {
                                                     softAlarmAlreadyActive = true;
                                                     break;
@@ -373,7 +373,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                                         {}
                                         if(!softAlarmAlreadyActive)
                                         {
-                                            createSoftAlarm(tmpSoftEnum1,activeDelivery.ReceiverId,activeDelivery.DeliveryPlantId);
+                                            createSoftAlarm(softAlarmCode,activeDelivery.ReceiverId,activeDelivery.DeliveryPlantId);
                                         }
                                     }
                                 }
@@ -397,28 +397,28 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                                 if(activeDelivery.StopCondition == DF_STOP_CONDITION.HARD)
                                 {
                                     #region hard alarm pr. Stopcondition
-                                    HARD_ALARM_DESCRIPTION_ENUM tmpHardEnum1 = HARD_ALARM_DESCRIPTION_ENUM.OVERFLOWSENSOR_OR_ZEROPOINTSENSOR_STOPPED_THE_FEEDHOPPER;
+                                    HARD_ALARM_DESCRIPTION_ENUM hardAlarmEnum = HARD_ALARM_DESCRIPTION_ENUM.OVERFLOWSENSOR_OR_ZEROPOINTSENSOR_STOPPED_THE_FEEDHOPPER;
                                     switch(activeDelivery.ReceiverType)
                                     {
                                         case DF_DELIVERY_FOR.SILO :
                                         {
-                                            tmpHardEnum1 = HARD_ALARM_DESCRIPTION_ENUM.OVERFLOWSENSOR_OR_ZEROPOINTSENSOR_STOPPED_THE_FEEDHOPPER;
+                                            hardAlarmEnum = HARD_ALARM_DESCRIPTION_ENUM.OVERFLOWSENSOR_OR_ZEROPOINTSENSOR_STOPPED_THE_FEEDHOPPER;
                                             break;
                                         }
                                         case DF_DELIVERY_FOR.HANDFEEDER :
                                         {
-                                            tmpHardEnum1 = HARD_ALARM_DESCRIPTION_ENUM.ENTERING_HF_WITH_DELIVERY_DURING_FP_STOP;
+                                            hardAlarmEnum = HARD_ALARM_DESCRIPTION_ENUM.ENTERING_HF_WITH_DELIVERY_DURING_FP_STOP;
                                             break;
                                         }							
                                         case DF_DELIVERY_FOR.CRANESCALE :
                                         {
-                                            tmpHardEnum1 = HARD_ALARM_DESCRIPTION_ENUM.ENTERING_CS_WITH_DELIVERY_DURING_FP_STOP;
+                                            hardAlarmEnum = HARD_ALARM_DESCRIPTION_ENUM.ENTERING_CS_WITH_DELIVERY_DURING_FP_STOP;
                                             break;
                                         }
                                     }
                                     if(OperationModeHandler.Instance.OperationMode == OperationMode.Automatic)
                                     {
-                                        createHardAlarm(HARD_ALARM_TYPE.PROGRAM, HARD_ALARM_DESCRIPTION.FEEDHOPPER_STOPPED, activeDelivery.ReceiverId,activeDelivery.DeliveryPlantId,tmpHardEnum1);
+                                        createHardAlarm(HARD_ALARM_TYPE.PROGRAM, HARD_ALARM_DESCRIPTION.FEEDHOPPER_STOPPED, activeDelivery.ReceiverId,activeDelivery.DeliveryPlantId,hardAlarmEnum);
                                     }
                                     #endregion 
                                 }
