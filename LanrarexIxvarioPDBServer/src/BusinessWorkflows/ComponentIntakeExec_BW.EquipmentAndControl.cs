@@ -451,12 +451,12 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 					// Equipment used by next component should be deallocated and stopped if it isn't used by next comp.
 					if( shouldNextComponentEquipmentKeepRunning && nextComponent != 0 )
 					{
-						IOMsg msgIfEquipmentIsUsedByNextComooent = new IOMsg();
+						IOMsg msgIfEquipmentIsUsedByNextComponent = new IOMsg();
 
 						// The following is the set of IO used and wanted by the next component.
 						Hashtable htNextCompIO = new Hashtable();
-						msgIfEquipmentIsUsedByNextComooent = createMsgForAllocatingEquipment( nextComponent , m_scale.Id , msgIfEquipmentIsUsedByNextComooent );
-						while( ( dataMessage = msgIfEquipmentIsUsedByNextComooent.nextDataMessage() ) != null )
+						msgIfEquipmentIsUsedByNextComponent = createMsgForAllocatingEquipment( nextComponent , m_scale.Id , msgIfEquipmentIsUsedByNextComponent );
+						while( ( dataMessage = msgIfEquipmentIsUsedByNextComponent.nextDataMessage() ) != null )
 						{
 							// Add does not hit a duplicate key here, because
 							// createMsgForAllocatingEquipment already removed duplicate

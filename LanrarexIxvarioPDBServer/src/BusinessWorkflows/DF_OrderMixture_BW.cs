@@ -224,7 +224,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             PenList PenList = null;
             Pen pen = null;
             double calcAmount = 0;
-            DF_PHYSICAL_IN_VALUE_FOR_ORDER physicalInValueForrder = DF_PHYSICAL_IN_VALUE_FOR_ORDER.ORDER_WHEN_TROUGH_NOT_EMPTY;
+            DF_PHYSICAL_IN_VALUE_FOR_ORDER physicalInValueForOrder = DF_PHYSICAL_IN_VALUE_FOR_ORDER.ORDER_WHEN_TROUGH_NOT_EMPTY;
             Mixes usedMix;
             int mixId = 0;
             int mixId1 = 0;
@@ -237,16 +237,16 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             switch (m_df_orderMixture.OrderCondition)
             {
                 case DF_ORDER_CONDITION.ORDER_WHEN_EMPTY_TROUGH:
-                    physicalInValueForrder = m_df_orderMixture.OrderAtInStatus;
+                    physicalInValueForOrder = m_df_orderMixture.OrderAtInStatus;
                     break;
                 case DF_ORDER_CONDITION.ORDER_WHEN_FULL_TROUGH:
-                    physicalInValueForrder = m_df_orderMixture.OrderAtInStatus;
+                    physicalInValueForOrder = m_df_orderMixture.OrderAtInStatus;
                     break;
                 case DF_ORDER_CONDITION.ORDER_WHEN_LVL_SENSOR:
-                    physicalInValueForrder = m_df_orderMixture.OrderAtInStatus;
+                    physicalInValueForOrder = m_df_orderMixture.OrderAtInStatus;
                     break;
                 default:
-                    physicalInValueForrder = DF_PHYSICAL_IN_VALUE_FOR_ORDER.ORDER_WHEN_TROUGH_NOT_EMPTY;
+                    physicalInValueForOrder = DF_PHYSICAL_IN_VALUE_FOR_ORDER.ORDER_WHEN_TROUGH_NOT_EMPTY;
                     break;
             }
 
@@ -314,7 +314,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 // ORDER_FOR_OCCASION orders without touching the trough sensor. Every other
                 // condition switches the pen's sensor on and reads it first.
                 if (!(m_df_orderMixture.OrderCondition == DF_ORDER_CONDITION.ORDER_FOR_OCCASION ||
-                    ShouldOrderBeCreatedForPen(currentPen, physicalInValueForrder)))
+                    ShouldOrderBeCreatedForPen(currentPen, physicalInValueForOrder)))
                 {
                     continue;
                 }
@@ -1205,7 +1205,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
         /// Activates the trough sensor of the pen and checks whether an order
         /// should be created according to the sensor value.
         /// </summary>
-        public bool ShouldOrderBeCreatedForPen(Pen pen, DF_PHYSICAL_IN_VALUE_FOR_ORDER physicalInValueForrder)
+        public bool ShouldOrderBeCreatedForPen(Pen pen, DF_PHYSICAL_IN_VALUE_FOR_ORDER physicalInValueForOrder)
         {
             LogToFile.Instance.logALineToFile("About to check censor...", true);
             DateTime startTime;
@@ -1248,7 +1248,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 
             // In empty-trough mode an order is made for any value other than 1. In every other
             // mode it is made for any value other than 0.
-            if (physicalInValueForrder == DF_PHYSICAL_IN_VALUE_FOR_ORDER.ORDER_WHEN_TROUGH_EMPTY)
+            if (physicalInValueForOrder == DF_PHYSICAL_IN_VALUE_FOR_ORDER.ORDER_WHEN_TROUGH_EMPTY)
             {
                 ShouldOrder = (dataMsg.TheValue == 1)
                     ? false : true;
@@ -1262,7 +1262,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             LogToFile.Instance.logALineToFile("Ordering at " +
                 Enum.GetName(
                     typeof(DF_PHYSICAL_IN_VALUE_FOR_ORDER),
-                    physicalInValueForrder),
+                    physicalInValueForOrder),
                     true);
 
             if (ShouldOrder)
