@@ -494,10 +494,10 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                         }
                     }
                     //Nyoprettede komponeter (i form af nye minimodeller) af det recirkulerede batch.
-                    IDictionaryEnumerator itia = updateBatchConsistOfHT.GetEnumerator();
-                    while (itia.MoveNext())
+                    IDictionaryEnumerator newBcoEnum = updateBatchConsistOfHT.GetEnumerator();
+                    while (newBcoEnum.MoveNext())
                     {
-                        insertBatchConsistOfAL.Add(((BatchConsistOf)itia.Value));
+                        insertBatchConsistOfAL.Add(((BatchConsistOf)newBcoEnum.Value));
                     }
                     
                 }

@@ -29,7 +29,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
          {
             LogToFile.Instance.logALineToFile("DF_regTransferFromMixsilo-function started.", true);
 
-            Result c = new Result();
+            Result result = new Result();
             Section section = null;
             Pen pen = null;
             TransferId newTransferId = null;
@@ -60,8 +60,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                // controller is asked again, so a repeated call cannot count the feed twice.
                if (TransferIdHolder.Instance.checkTransferId(localTransferId))
                {
-                  c.setResult(true, localTransferId);
-                  return c;
+                  result.setResult(true, localTransferId);
+                  return result;
                }
 
                // The remote controller registers the draw itself. A failed reply ends the call
@@ -69,9 +69,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                ReturnRemoteRegTransferFromMixsilo returnMsg = (ReturnRemoteRegTransferFromMixsilo)PDBServiceAgent.Instance.sendMsg(new RemoteRegTransferFromMixsilo(mixsiloId, transferedAmountKg, mixsiloTransferId), ((Silo)silo).PcId);
                if (!returnMsg.RegTransferSucceeded)
                {
-                  c.setResult(false, null);
-                  c.ErrorCode = ERROR_CODE.REMOTE_REG_TRANSFER_FAILED;
-                  return c;
+                  result.setResult(false, null);
+                  result.ErrorCode = ERROR_CODE.REMOTE_REG_TRANSFER_FAILED;
+                  return result;
                }
                else
                {
@@ -93,9 +93,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                                                                     0,
                                                                     0,
                                                                     0.0, 0.0, 0.0));
-                     c.Succeed = false;
-                     c.ErrorCode = ERROR_CODE.NO_BATCH_ON_REMOTE_SILO;
-                     return c;
+                     result.Succeed = false;
+                     result.ErrorCode = ERROR_CODE.NO_BATCH_ON_REMOTE_SILO;
+                     return result;
                   }
 
                   // The batch is looked up together with the remote PcId, because batch numbers
@@ -299,9 +299,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                      AlarmController.Instance.systemHardAlarm(new HardAlarm(UniqueIdCreater.Instance.getUniqueId(), HARD_ALARM_TYPE.PDBSERVER_ERROR,
                                                                      HARD_ALARM_DESCRIPTION.ERROR_IN_DATABASE, 0, HARD_ALARM_STATUS.ALARM_STATUS_NOT_CLEARED,
                                                                      ProgramClock.Instance.getTime(), Clock.Instance.getTime(), 0, mixsiloId, 0, 0, 0.0, 0.0, 0.0));
-                     c.Succeed = false;
-                     c.ErrorCode = ERROR_CODE.NO_BATCH_ON_REMOTE_SILO;
-                     return c;
+                     result.Succeed = false;
+                     result.ErrorCode = ERROR_CODE.NO_BATCH_ON_REMOTE_SILO;
+                     return result;
                   }
                }
             }
@@ -315,9 +315,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                   AlarmController.Instance.systemHardAlarm(new HardAlarm(UniqueIdCreater.Instance.getUniqueId(), HARD_ALARM_TYPE.PDBSERVER_ERROR,
                                                                   HARD_ALARM_DESCRIPTION.ERROR_IN_DATABASE, 0, HARD_ALARM_STATUS.ALARM_STATUS_NOT_CLEARED,
                                                                   ProgramClock.Instance.getTime(), Clock.Instance.getTime(), 0, mixsiloId, 0, 0, 0.0, 0.0, 0.0));
-                  c.Succeed = false;
-                  c.ErrorCode = ERROR_CODE.NO_BATCH_ON_REMOTE_SILO;
-                  return c;
+                  result.Succeed = false;
+                  result.ErrorCode = ERROR_CODE.NO_BATCH_ON_REMOTE_SILO;
+                  return result;
                }
 
                // This first working copy is built again below from the clone, after the pen has
@@ -349,8 +349,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                   // (see the "TransferId" table below).
                   if (TransferIdHolder.Instance.checkTransferId(localTransferId))
                   {
-                     c.setResult(true, localTransferId);
-                     return c;
+                     result.setResult(true, localTransferId);
+                     return result;
                   }
 
                   #region related objects
@@ -698,7 +698,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 
                            // BATCH_NOT_COMPLETED tells the caller that the last batch on the silo
                            // is still in use after this transfer.
-                           c.ExtraMessage = RESULT_EXTRA_MESSAGE.BATCH_NOT_COMPLETED;
+                           result.ExtraMessage = RESULT_EXTRA_MESSAGE.BATCH_NOT_COMPLETED;
                            LogToFile.Instance.logALineToFile("regIntakeFromSilo: 4.1.3 the Batch is the last Batch registred on the Silo Done.", false);
                            #endregion
                            #region setting the silo.BatchConsistOfHT
@@ -890,7 +890,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                            // The last batch is drawn for the whole restAmount even though it holds
                            // less. Its shortfall is not carried to any other batch, and the caller
                            // is told the batch is not completed.
-                           c.ExtraMessage = RESULT_EXTRA_MESSAGE.BATCH_NOT_COMPLETED;
+                           result.ExtraMessage = RESULT_EXTRA_MESSAGE.BATCH_NOT_COMPLETED;
                            LogToFile.Instance.logALineToFile("regIntakeFromSilo: 4.1.5 this Batch is the last Batch registred on the Silo Done.", false);
                            #region setting the silo.BatchConsistOfHT
                            MP_MixsiloHolder.Instance.addBatchConsistOfsToTransferHT(batchPerMixsiloAfterTransfer, batchInSilo2, restAmount);
@@ -933,9 +933,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                {
                   LogToFile.Instance.logALineToFile(e.StackTrace + ", " + e.Message, true);
 
-                  c.setResult(false, null);
-                  c.ErrorCode = ERROR_CODE.PROBLEM_WITH_BATCH;
-                  return c;
+                  result.setResult(false, null);
+                  result.ErrorCode = ERROR_CODE.PROBLEM_WITH_BATCH;
+                  return result;
                }
                #endregion
             }
@@ -972,7 +972,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                                                                                    logOrder);
                // On success the result carries the affected tables. A repeated transfer id instead
                // returns the id itself.
-               c.setResult(true, alAffectedTables);
+               result.setResult(true, alAffectedTables);
                #region WriteRelatedTableHolder
                // Each returned table updates its own cache. If a later table fails, the caches
                // already updated stay updated.
@@ -1103,9 +1103,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                      // not rolled back.
                      if (!SectionHolder.Instance.setAttributes(currentSection, currentPen, true))
                      {
-                        c.setResult(false, null);
-                        c.ErrorCode = ERROR_CODE.SECTION_REGISTRATION_FAILED;
-                        return c;
+                        result.setResult(false, null);
+                        result.ErrorCode = ERROR_CODE.SECTION_REGISTRATION_FAILED;
+                        return result;
                      }
 
                   }
@@ -1123,15 +1123,15 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                // longer carries the affected tables.
                LogToFile.Instance.logALineToFile(e.StackTrace + ", " + e.Message, true);
 
-               c.setResult(false, null);
-               c.ErrorCode = ERROR_CODE.DATABASE_ERROR;
-               return c;
+               result.setResult(false, null);
+               result.ErrorCode = ERROR_CODE.DATABASE_ERROR;
+               return result;
             }
             #endregion
 
 
             LogToFile.Instance.logALineToFile("DF_regTransferFromMixsilo-function succeeded.", false);
-            return c;
+            return result;
          }
       }
    }

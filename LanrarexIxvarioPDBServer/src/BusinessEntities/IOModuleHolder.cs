@@ -518,8 +518,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                                 // module, such as DI 1 and DO 1 on a DI32II module, get distinct
                                 // keys. A repeated key makes SortedList.Add throw, and then the
                                 // whole call returns NET_EXCEPTION.
-                                string strr = i.Id + "," + p.PhysicId + "," + p.ExitType + ",0";
-                                sortList.Add(strr, ret);
+                                string sortKey = i.Id + "," + p.PhysicId + "," + p.ExitType + ",0";
+                                sortList.Add(sortKey, ret);
                             }
                             else
                             {
@@ -529,8 +529,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                                     LogicIO l = (LogicIO)logi_myEnumerator.Value;
                                     ViewLogicPhysicIOs ret = LogicalToPhysicalHolder.Instance.createViewLogicPhysicIOs(p, l);
 
-                                    string strr = i.Id + "," + p.PhysicId + "," + p.ExitType + "," + l.LogicId;
-                                    sortList.Add(strr, ret);
+                                    string sortKey = i.Id + "," + p.PhysicId + "," + p.ExitType + "," + l.LogicId;
+                                    sortList.Add(sortKey, ret);
                                 }
                             }
                         }

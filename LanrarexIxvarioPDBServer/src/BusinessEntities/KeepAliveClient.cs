@@ -8,7 +8,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
     /// </summary>
     public class KeepAliveClient
     {
-        private int m_PCIs;
+        private int m_PCId;
         private IOMsg m_msg;
         private DateTime m_lastKeepAlive;
 
@@ -28,8 +28,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 
         public int PCId
         {
-            get { return m_PCIs; }
-            set { m_PCIs = value; }
+            get { return m_PCId; }
+            set { m_PCId = value; }
         }
 
         public IOMsg IOMsg

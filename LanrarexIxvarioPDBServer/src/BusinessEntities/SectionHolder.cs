@@ -718,18 +718,18 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                         }
                     }
                     
-                    ComponentPerSection fnc = null;
+                    ComponentPerSection componentPerSection = null;
                     enumerator2 = componentPerSectionHT.GetEnumerator();
                     while (enumerator2.MoveNext())
                     {
-                        fnc = (ComponentPerSection)enumerator2.Value;
+                        componentPerSection = (ComponentPerSection)enumerator2.Value;
                         lock (sectionHT.SyncRoot)
                         {
                             // The same rule as for pens applies: an unknown FK_Section_ID or a
                             // repeated component id makes the load return false.
-                            section = (Section)sectionHT[fnc.FK_Section_ID];
+                            section = (Section)sectionHT[componentPerSection.FK_Section_ID];
                         }
-                        section.ComponentPerSectionHT.Add(fnc.Id, fnc);
+                        section.ComponentPerSectionHT.Add(componentPerSection.Id, componentPerSection);
                     }
                 }
                 catch (Exception exception)
