@@ -1055,19 +1055,19 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                            // the silo refers to those instances and not to clones. They are sorted
                            // again afterwards.
                            newBatch = (Batch)Instance.getBatchFromBatchHT(iteratedBatch.BatchNo, iteratedBatch.RemotePcId).EntityObject;
-                           newBatch.SumKg = System.Math.Round(((Batch)iteratedBatch).SumKg, 2);
+                           newBatch.SumKg = System.Math.Round(iteratedBatch.SumKg, 2);
                            tmpBatchConsistOfAL.Add(newBatch);
                         }
-                        ((Silo)silo).BatchAL = (ArrayList)tmpBatchConsistOfAL;
+                        ((Silo)silo).BatchAL = tmpBatchConsistOfAL;
                         tmpBatchConsistOfAL = new ArrayList();
                         newBatch = null;
                         foreach (Batch iteratedBatch in ((Silo)silo).AllBatchesAL)
                         {
                            newBatch = (Batch)Instance.getBatchFromBatchHT(iteratedBatch.BatchNo, iteratedBatch.RemotePcId).EntityObject;
-                           newBatch.SumKg = System.Math.Round(((Batch)iteratedBatch).SumKg, 2);
+                           newBatch.SumKg = System.Math.Round(iteratedBatch.SumKg, 2);
                            tmpBatchConsistOfAL.Add(newBatch);
                         }
-                        ((Silo)silo).AllBatchesAL = (ArrayList)tmpBatchConsistOfAL;
+                        ((Silo)silo).AllBatchesAL = tmpBatchConsistOfAL;
 
                         ((Silo)silo).AllBatchesAL.Sort(myComp);
                         ((Silo)silo).BatchAL.Sort(myComp);

@@ -167,10 +167,10 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 					    pen.DistributionQuantityKg = transferedAmount;
 					    // When the section has a summation unit, the kilograms are converted into
 					    // that unit before they are added. With no unit, raw kilograms are added.
-					    if ((SECTION_SUMMATION_UNIT)section.SummationUnit != SECTION_SUMMATION_UNIT.NONE) 
+					    if (section.SummationUnit != SECTION_SUMMATION_UNIT.NONE) 
 						    pen.Summation +=
 							    MixFunctions.Instance.convertAmountIntoUnit(transferedAmount, batch, section.SummationUnit);
-					    else if ((SECTION_SUMMATION_UNIT)section.SummationUnit == SECTION_SUMMATION_UNIT.NONE) 
+					    else if (section.SummationUnit == SECTION_SUMMATION_UNIT.NONE) 
 						    pen.Summation += transferedAmount; 
 
 					    // Only a deviation of '+' or '-' updates the percentage. Any other value

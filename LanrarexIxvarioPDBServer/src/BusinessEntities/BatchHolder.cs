@@ -448,7 +448,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 							}
 							// Keep a copy of the clone taken before the database returned its
 							// silo. Its AllBatchesAL is restored onto the returned silo below.
-							Silo sil = (Silo)cloneSilo.clone();
+							Silo sil = cloneSilo.clone();
 							cloneSilo = (Silo)rt.ReturnObject;
 							if(cloneSilo == null)
 							{
@@ -543,7 +543,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 								}
 								adjustedBatchAL.Add(batchInHolder);
 							}
-							cloneSilo.BatchAL = (ArrayList)adjustedBatchAL;
+							cloneSilo.BatchAL = adjustedBatchAL;
 
 							adjustedBatchAL = new ArrayList();
 							batchInHolder = null;
@@ -564,7 +564,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 								}
 								adjustedBatchAL.Add(batchInHolder);
 							}
-							cloneSilo.AllBatchesAL = (ArrayList)adjustedBatchAL;
+							cloneSilo.AllBatchesAL = adjustedBatchAL;
 							if(myComparer == null)
 							{
 								LogToFile.Instance.logALineToFile("myComparer is null",true);

@@ -126,7 +126,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
             lock (DatabaseLock.Instance)
             {
                 //outDatedDualPipeSettings contains the new values of the dualPipeSettings
-                DualPipeSettings outDatedDualPipeSettings = (DualPipeSettings)dualPipeSettings;
+                DualPipeSettings outDatedDualPipeSettings = dualPipeSettings;
                 DualPipeSettings inDatedDualPipeSettings = (DualPipeSettings)inResult.EntityObject;
 
                 //Check if the dual pipe settings is not deleted
@@ -141,7 +141,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                 {
                     // The database is written first. The cached object is changed only after that
                     // call returns, so a failed write leaves the cache holding the old values.
-                    inDatedDualPipeSettings = (DualPipeSettings)updateStatement.updateDualPipeSettings(inDatedDualPipeSettings);
+                    inDatedDualPipeSettings = updateStatement.updateDualPipeSettings(inDatedDualPipeSettings);
                     //copy values of all properties except for Id property
                     BusinessEntitiesHelper.Instance.copyPropertiesOnEntityObject(inDatedDualPipeSettings, outDatedDualPipeSettings, "Id");
                 }
@@ -299,7 +299,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                     // Values are copied onto the existing cached point instead of replacing it, so
                     // other references to it stay current. Id is excluded so the Hashtable key and
                     // the entry's own Id stay the same.
-                    inDatedThrottleTablePoint = (ThrottleValveTablePoint)this.updateStatement.updateThrottleValveTablePoint(inDatedThrottleTablePoint);
+                    inDatedThrottleTablePoint = this.updateStatement.updateThrottleValveTablePoint(inDatedThrottleTablePoint);
                     //copy values of all properties except for Id property
                     BusinessEntitiesHelper.Instance.copyPropertiesOnEntityObject(inDatedThrottleTablePoint, outDatedThrottleTablePoint, "Id");
                 }

@@ -46,20 +46,20 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 
                 // Each load result is cast to ArrayList, so a result of any other type throws here
                 // and the whole call reports failure.
-                fdbContainer.BatchList = (ArrayList)fdbLoadStatement.loadBatches(dFromDate, dToDate);
-                fdbContainer.BatchConsistOfList = (ArrayList)fdbLoadStatement.loadBatchConsistOfs(dFromDate, dToDate);
-                fdbContainer.ComponentList = (ArrayList)fdbLoadStatement.loadComponents(dFromDate, dToDate);
-                fdbContainer.LogBatchList = (ArrayList)fdbLoadStatement.loadLogBatches(dFromDate, dToDate);
-                fdbContainer.MixesConsistOfList = (ArrayList)fdbLoadStatement.loadMixesConsistOfs(dFromDate, dToDate);
-                fdbContainer.MixesList = (ArrayList)fdbLoadStatement.loadMixes(dFromDate, dToDate);
-                fdbContainer.PenList = (ArrayList)fdbLoadStatement.loadPens(dFromDate, dToDate);
-                fdbContainer.PenLogList = (ArrayList)fdbLoadStatement.loadPenLogs(dFromDate, dToDate);
-                fdbContainer.SectionList = (ArrayList)fdbLoadStatement.loadSections(dFromDate, dToDate);
-                fdbContainer.SowList = (ArrayList)fdbLoadStatement.loadSows(dFromDate, dToDate);
-                fdbContainer.SectionValues = (ArrayList)fdbLoadStatement.loadSectionValues(dFromDate, dToDate);
-                fdbContainer.ScaleValues = (ArrayList)fdbLoadStatement.loadScaleValues(dFromDate, dToDate);
+                fdbContainer.BatchList = fdbLoadStatement.loadBatches(dFromDate, dToDate);
+                fdbContainer.BatchConsistOfList = fdbLoadStatement.loadBatchConsistOfs(dFromDate, dToDate);
+                fdbContainer.ComponentList = fdbLoadStatement.loadComponents(dFromDate, dToDate);
+                fdbContainer.LogBatchList = fdbLoadStatement.loadLogBatches(dFromDate, dToDate);
+                fdbContainer.MixesConsistOfList = fdbLoadStatement.loadMixesConsistOfs(dFromDate, dToDate);
+                fdbContainer.MixesList = fdbLoadStatement.loadMixes(dFromDate, dToDate);
+                fdbContainer.PenList = fdbLoadStatement.loadPens(dFromDate, dToDate);
+                fdbContainer.PenLogList = fdbLoadStatement.loadPenLogs(dFromDate, dToDate);
+                fdbContainer.SectionList = fdbLoadStatement.loadSections(dFromDate, dToDate);
+                fdbContainer.SowList = fdbLoadStatement.loadSows(dFromDate, dToDate);
+                fdbContainer.SectionValues = fdbLoadStatement.loadSectionValues(dFromDate, dToDate);
+                fdbContainer.ScaleValues = fdbLoadStatement.loadScaleValues(dFromDate, dToDate);
                 // Scales are loaded in full and are not limited to the date range.
-                fdbContainer.Scales = (ArrayList)fdbLoadStatement.loadScales();
+                fdbContainer.Scales = fdbLoadStatement.loadScales();
 
                 fdbContainer.Success = true;
                 return fdbContainer;

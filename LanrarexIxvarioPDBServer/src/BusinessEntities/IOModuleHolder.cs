@@ -263,7 +263,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                 {
                     try
                     {
-                        if (((IOMODULE_MODULTYPE)modulType).Equals(IOMODULE_MODULTYPE.DI))
+                        if (modulType.Equals(IOMODULE_MODULTYPE.DI))
                         {
                             for (int i = 1; i <= 20; i++)
                             {
@@ -276,7 +276,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                                 physicIOHT.Add(tmp.Tid, tmp);
                             }
                         }
-                        if (((IOMODULE_MODULTYPE)modulType).Equals(IOMODULE_MODULTYPE.DO))
+                        if (modulType.Equals(IOMODULE_MODULTYPE.DO))
                         {
                             for (int i = 1; i <= 20; i++)
                             {
@@ -288,7 +288,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                                 physicIOHT.Add(tmp.Tid, tmp);
                             }
                         }
-                        if (((IOMODULE_MODULTYPE)modulType).Equals(IOMODULE_MODULTYPE.RO))
+                        if (modulType.Equals(IOMODULE_MODULTYPE.RO))
                         {
                             for (int i = 1; i <= 4; i++)
                             {
@@ -300,7 +300,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                                 physicIOHT.Add(tmp.Tid, tmp);
                             }
                         }
-                        if (((IOMODULE_MODULTYPE)modulType).Equals(IOMODULE_MODULTYPE.YO))
+                        if (modulType.Equals(IOMODULE_MODULTYPE.YO))
                         {
                             for (int i = 1; i <= 2; i++)
                             {
@@ -312,7 +312,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                                 physicIOHT.Add(tmp.Tid, tmp);
                             }
                         }
-                        if (((IOMODULE_MODULTYPE)modulType).Equals(IOMODULE_MODULTYPE.DI64II))
+                        if (modulType.Equals(IOMODULE_MODULTYPE.DI64II))
                         {
                             for (int i = 1; i <= 30; i++)
                             {
@@ -333,7 +333,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                                 physicIOHT.Add(tmp.Tid, tmp);
                             }
                         }
-                        if (((IOMODULE_MODULTYPE)modulType).Equals(IOMODULE_MODULTYPE.DI32II))
+                        if (modulType.Equals(IOMODULE_MODULTYPE.DI32II))
                         {
                             for (int i = 1; i <= 20; i++)
                             {
@@ -363,7 +363,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                                 physicIOHT.Add(tmp.Tid, tmp);
                             }
                         }
-                        if (((IOMODULE_MODULTYPE)modulType).Equals(IOMODULE_MODULTYPE.YO08II))
+                        if (modulType.Equals(IOMODULE_MODULTYPE.YO08II))
                         {
                             // A YO08II module gets a single channel, and its exit type is RO, not
                             // YO.

@@ -1326,7 +1326,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                             // from the batches BatchHolder returns, with SumKg rounded to two
                             // decimals. Each deleted BatchNo is expected to be present in
                             // AllBatchesAL.
-                            MP_Mixsilo cloneSiloLogBatchLists = (MP_Mixsilo)cloneSilo.clone();
+                            MP_Mixsilo cloneSiloLogBatchLists = cloneSilo.clone();
 
                             cloneSilo = (MP_Mixsilo)rt.ReturnObject;
                             ((Silo)cloneSilo).AllBatchesAL = ((Silo)cloneSiloLogBatchLists).AllBatchesAL;
@@ -1806,7 +1806,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 
                         if(rt.TableName.Equals("mixsilo"))
                         {
-                            MP_Mixsilo cloneSiloLogBatchLists = (MP_Mixsilo)cloneSilo.clone();
+                            MP_Mixsilo cloneSiloLogBatchLists = cloneSilo.clone();
 
                             cloneSilo = (MP_Mixsilo)rt.ReturnObject;
                             cloneSilo.AllBatchesAL = cloneSiloLogBatchLists.AllBatchesAL;

@@ -165,7 +165,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 						{
 							if(mixes.DatoTid.Ticks <= toDate.Ticks)
 							{
-								newMixes = (Mixes) mixes.clone();
+								newMixes = mixes.clone();
 								// Returned mixes carry no components; FDB_getMixesConsistOfs
 								// supplies them for the same range.
 								newMixes.MixesConsistOfHT.Clear();
@@ -328,7 +328,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 					result.ErrorCode = ERROR_CODE.HASHTABLE_ELEMENT_NULL;
 					return result;
 				}
-				newMixes = (Mixes)mixes.clone();
+				newMixes = mixes.clone();
 				double drymatterPercent     = 0 ;
 				double pricePerKg			= 0 ;
 				double energy1PerKg        = 0 ;
@@ -481,7 +481,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 					{
 						MixesConsistOf mixesConsistOf = (MixesConsistOf)_enumerator.Value ;
 
-						MixesConsistOf newMixesConsistOf  = (MixesConsistOf)mixesConsistOf.clone() ;	
+						MixesConsistOf newMixesConsistOf  = mixesConsistOf.clone() ;	
 						newMixesConsistOf.LastIntakeCalculatedKg = 0 ;
 						newMixesConsistOf.LastIntakeActualKg = 0 ;
 						newMixesConsistOf = updateStatement.updateMixesConsistOf(newMixesConsistOf) ;
@@ -642,7 +642,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 							Component component = (Component)ComponentHolder.Instance.getComponent(mixesConsistOf.FK_Component_ID).EntityObject;
 							if(component.ComponentType == COMPONENT_TYPE.RAWPROTEIN)
 							{
-								mixesConsistOf = (MixesConsistOf)mixesConsistOf.clone() ;
+								mixesConsistOf = mixesConsistOf.clone() ;
 								// Rescales raw protein components by the change in regulation: 50
 								// kg at old 10 and new 20 gives 50*80/90 ≈ 44.4 kg. Only
 								// components of type RAWPROTEIN with a positive amount are

@@ -85,7 +85,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 
 				// Work on a clone so the cached entry keeps its old status until updateReference
 				// has saved the change.
-				Reference newReferenceInstance = (Reference) referenceInstance.clone();
+				Reference newReferenceInstance = referenceInstance.clone();
 				newReferenceInstance.Status = REFERENCE_STATUS.OUTSTANDING;
 
 				// updateReference takes DatabaseLock again on this thread, which Monitor allows.
@@ -115,7 +115,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 				{
 					Reference referenceInstance = (Reference) referencesHT[referenceId];
 
-					Reference newReferenceInstance = (Reference) referenceInstance.clone();
+					Reference newReferenceInstance = referenceInstance.clone();
 					newReferenceInstance.Status = REFERENCE_STATUS.RESPONDED;
 
 					// An unknown id makes the clone throw, which returns false. A failed save
@@ -196,7 +196,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 					// no database updates.
 					if ( referenceInstance.Status != REFERENCE_STATUS.OUTSTANDING )
 					{
-						Reference newReferenceInstance = (Reference) referenceInstance.clone();
+						Reference newReferenceInstance = referenceInstance.clone();
 						newReferenceInstance.Status = REFERENCE_STATUS.OUTSTANDING;
 
 						// updateReference changes cached objects in place and never adds or

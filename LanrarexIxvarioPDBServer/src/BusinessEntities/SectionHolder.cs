@@ -322,7 +322,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                 // Snapshot of the request taken before the save. The derived and live fields
                 // further down come from this snapshot rather than from the object the database
                 // returns.
-                section3 = (Section)section2.clone();
+                section3 = section2.clone();
 
                 // A log event is built only for a real user, and a UserId of -1 skips it. It is
                 // built before the history fields below change, so it compares the cached section
@@ -353,7 +353,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                     while (enumerator.MoveNext())
                     {
                         pen = (Pen)enumerator.Value;
-                        newObject = (Pen)pen.clone();
+                        newObject = pen.clone();
                         // A section value is applied to a pen only when it is zero or more.
                         // setAttributes stores -1 (and '!' for the sign) when the pens disagree,
                         // so a mixed value sent back unchanged is never pushed down and each pen
