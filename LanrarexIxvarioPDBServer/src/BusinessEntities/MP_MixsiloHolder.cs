@@ -729,7 +729,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                     }
                 }
                 
-                // (1) connect to database:
+                // connect to database:
                 ArrayList sqlStatements = null; 
                 try
                 {
@@ -889,7 +889,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 
                     LogToFile.Instance.logALineToFile("--- No batches on silo ---", false);
 
-                    // (4) Begin the loop, that does all the calculations
+                    // Begin the loop, that does all the calculations
                     double currentRequestedAmount = transferedAmountKg;
                     // The walk keeps cloneBatchList[0] on the same batch as batchList[k]. Both
                     // lists hold the same batches in the same order, as long as BatchAL is kept
@@ -1217,7 +1217,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                     return result;
                 }
 			
-                // (5) Get the Batch type for this batch.
+                // Get the Batch type for this batch.
                 //request this batch as a virtual component batch
                 Batch transferBatch = new Batch();
                 // transferBatch describes what left the mixsilo. It holds the per-component
@@ -1243,7 +1243,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                 }
                 transferBatch = (Batch)result.EntityObject;
 
-                // B_2_2.4 (5) BatchConsistOf 
+                // BatchConsistOf 
                 BatchConsistOf batchConsistOfCloneSilo = new BatchConsistOf();
                 // The transfer id becomes the BatchConsistOf id. The amount is the full requested
                 // kilos, even when 4.1.5 put ActualContentKg back.
@@ -1252,7 +1252,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                 batchConsistOfCloneSilo.ComponentAmount = transferedAmountKg;
                 batchConsistOfCloneSilo.RemotePcId = transferBatch.RemotePcId;
 
-                // (1) connect to database:
+                // connect to database:
                 ArrayList sqlStatements = null; 
                 try
                 {
@@ -1494,7 +1494,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 
                     LogToFile.Instance.logALineToFile("--- No batches on silo ---", false);
 
-                    // (4) Begin the loop, that does all the calculations
+                    // Begin the loop, that does all the calculations
                     double currentRequestedAmount = lostAmount;
                     // With lostAmount at -5 and the head batch's SumKg above -5, 4.1.1 runs. The
                     // head batch and ActualContentKg each rise by 5 kg, +5 is booked as ACTIVE,
