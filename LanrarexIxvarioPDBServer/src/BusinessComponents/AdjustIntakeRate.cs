@@ -254,8 +254,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessComponents
             // This maps the raw signal linearly from the zero signal up to the max signal. For
             // example, a max value of 4000 over a signal span of 0 to 2000 turns a state of 1000
             // into 2000.
-            double num2 = this.scale.MillPowerConsumptionMaxValue / (this.scale.MillPowerConsumptionMaxAdSignal - this.scale.MillPowerConsumptionZeroAdSignal) * (logicState - this.scale.MillPowerConsumptionZeroAdSignal);
-            return num2;
+            return this.scale.MillPowerConsumptionMaxValue / (this.scale.MillPowerConsumptionMaxAdSignal - this.scale.MillPowerConsumptionZeroAdSignal) * (logicState - this.scale.MillPowerConsumptionZeroAdSignal);
         }
 
         public void setAnalogOut(int logicalId, int newAnalogSpeed)

@@ -40,8 +40,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessComponents {
             LogicIO monLogicIO = null;
             // Scans ids 22501 through 22599; any configured valve in state 1 fails at once.
             for (int i = 0; i < 99; i++) {
-                LogicIO monLogicIOIncr = getIOIfSet(margerineLogicIOId + i);
-                monLogicIO = monLogicIOIncr;
+                monLogicIO = getIOIfSet(margerineLogicIOId + i);
                 if (monLogicIO != null && monLogicIO.LogicState == 1) {
                     return false;
                 }

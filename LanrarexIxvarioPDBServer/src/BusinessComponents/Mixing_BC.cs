@@ -25,8 +25,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessComponents
         public Agitator getAgitator(int scaleId)
         {
             // scaleId is not used. Each call returns a new Agitator.
-            Agitator agitator = new Agitator();
-            return agitator;
+            return new Agitator();
         }
         public void stopAgitator(IOMsg msg, bool isFreq)
         {

@@ -557,9 +557,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                                         // Discs turned since the stop, less the discs needed to
                                         // clear the path to the return outlet. The result is how
                                         // many discs of feed have gone back into the mixsilo.
-                                        Int64 dafuq = negativeRemainder - numberOfDiscs;
-
-                                        Int64 numberOfReturnDiscs = dafuq;
+                                        Int64 numberOfReturnDiscs = negativeRemainder - numberOfDiscs;
 
                                         // Return cannot exceed what was in transit between the
                                         // feedhopper and the receiver outlet, so the count is

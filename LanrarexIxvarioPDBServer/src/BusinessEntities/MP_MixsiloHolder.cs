@@ -1266,8 +1266,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                     // branch returns before the in-memory mixsilo is replaced, although the
                     // database call has already completed.
                     MP_Mixsilo origMixsilo = new LoadStatements().loadSingleMixsilo(cloneSilo.MixsiloId);
-                    RelatedTable rt4 = new RelatedTable("mixsilo", origMixsilo);
-                    sqlStatements.Add(rt4);
+                    sqlStatements.Add(new RelatedTable("mixsilo", origMixsilo));
                     //update states 
                     foreach(RelatedTable rt in sqlStatements)
                     {			
@@ -1769,8 +1768,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                     // As in regTransferFromMixsilo, the reloaded mixsilo is appended last, so a
                     // false from setAttributes returns before it is applied.
                     MP_Mixsilo origMixsilo = new LoadStatements().loadSingleMixsilo(cloneSilo.MixsiloId);
-                    RelatedTable rt4 = new RelatedTable("mixsilo", origMixsilo);
-                    sqlStatements.Add(rt4);
+                    sqlStatements.Add(new RelatedTable("mixsilo", origMixsilo));
                     //update states 
                     foreach(RelatedTable rt in sqlStatements)
                     {			

@@ -106,8 +106,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                 while (myenumerator.MoveNext())
                 {
                     PlantDefinition pd = (PlantDefinition)myenumerator.Value;
-                    int pdScaleNo = pd.ScaleNo;
-                    if (pdScaleNo.Equals(scaleNo))
+                    if (pd.ScaleNo.Equals(scaleNo))
                     {
                         // Keys are the Id's string form, so callers look entries up by string; Add
                         // throws if two matching entries share one.
