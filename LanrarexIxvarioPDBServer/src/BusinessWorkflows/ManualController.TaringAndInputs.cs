@@ -20,22 +20,22 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 
             if (m_manualOperation.FeedhopperTaringDeliveryplantId == (int)DELIVERYPLANT.ID_A)
             {
-                if (m_manualOperation.FeedhopperTaringRunAs == (FEEDHOPPER_RUNNING_AS)FEEDHOPPER_RUNNING_AS.EXCHANGEMENT_MAIN)
+                if (m_manualOperation.FeedhopperTaringRunAs == FEEDHOPPER_RUNNING_AS.EXCHANGEMENT_MAIN)
                 {
                     ioMessageId = 24404;
                 }
-                else if (m_manualOperation.FeedhopperTaringRunAs == (FEEDHOPPER_RUNNING_AS)FEEDHOPPER_RUNNING_AS.NORMAL_RUNNING)
+                else if (m_manualOperation.FeedhopperTaringRunAs == FEEDHOPPER_RUNNING_AS.NORMAL_RUNNING)
                 {
                     ioMessageId = 24405;
                 }
             }
             else if (m_manualOperation.FeedhopperTaringDeliveryplantId == (int)DELIVERYPLANT.ID_B)
             {
-                if (m_manualOperation.FeedhopperTaringRunAs == (FEEDHOPPER_RUNNING_AS)FEEDHOPPER_RUNNING_AS.EXCHANGEMENT_MAIN)
+                if (m_manualOperation.FeedhopperTaringRunAs == FEEDHOPPER_RUNNING_AS.EXCHANGEMENT_MAIN)
                 {
                     ioMessageId = 24904;
                 }
-                else if (m_manualOperation.FeedhopperTaringRunAs == (FEEDHOPPER_RUNNING_AS)FEEDHOPPER_RUNNING_AS.NORMAL_RUNNING)
+                else if (m_manualOperation.FeedhopperTaringRunAs == FEEDHOPPER_RUNNING_AS.NORMAL_RUNNING)
                 {
                     ioMessageId = 24905;
                 }
@@ -329,7 +329,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 // Section offsets: +26700 is forward full and +26800 is backward full, so
                 // SectionId 12 maps to 26712 and 26812. SectionId 0 gives 26700, which falls
                 // outside the range and is ignored.
-                if (logicId == ((int)m_manualOperation.SectionId + 26700))
+                if (logicId == (m_manualOperation.SectionId + 26700))
                 {
                     if (newState == 1)
                     {
@@ -340,7 +340,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                         m_manualOperation.SectionForwardFull = false;
                     }
                 }
-                else if (logicId == ((int)m_manualOperation.SectionId + 26800))
+                else if (logicId == (m_manualOperation.SectionId + 26800))
                 {
                     if (newState == 1)
                     {
@@ -363,7 +363,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 // +24600 and +24700. OutletId 5 on plant B maps to 24605 and 24705.
                 if (m_manualOperation.OutletDeliveryPlantId == (int)DELIVERYPLANT.ID_A)
                 {
-                    if (logicId == ((int)m_manualOperation.OutletId + 24100))
+                    if (logicId == (m_manualOperation.OutletId + 24100))
                     {
                         if(newState == 1)
                         {
@@ -374,7 +374,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                             m_manualOperation.OutletOpenIn = false;
                         }
                     }
-                    else if (logicId == ((int)m_manualOperation.OutletId + 24200))
+                    else if (logicId == (m_manualOperation.OutletId + 24200))
                     {
                         
                         if (newState == 1)
@@ -389,7 +389,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 }
                 else if (m_manualOperation.OutletDeliveryPlantId == (int)DELIVERYPLANT.ID_B)
                 {
-                    if (logicId == ((int)m_manualOperation.OutletId + 24600))
+                    if (logicId == (m_manualOperation.OutletId + 24600))
                     {
                         if (newState == 1)
                         {
@@ -400,7 +400,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                             m_manualOperation.OutletOpenIn = false;
                         }
                     }
-                    else if (logicId == ((int)m_manualOperation.OutletId + 24700))
+                    else if (logicId == (m_manualOperation.OutletId + 24700))
                     {
                         
                         if (newState == 1)

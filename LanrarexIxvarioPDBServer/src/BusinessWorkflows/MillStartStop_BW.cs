@@ -71,7 +71,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 //1) stop mill
 
                 Scale scale = (Scale)ScaleHolder.Instance.getScale(scaleId).EntityObject;
-                Mill mill = (Mill)scale.MillObj;
+                Mill mill = scale.MillObj;
 
                 MILL_SPEED currentDigitalMillSpeed = mill.getDigitalSpeed();
                 // The digital output is stopped first only when the mill is running at a different
@@ -135,7 +135,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             try
             {
                 Scale scale = (Scale)ScaleHolder.Instance.getScale(scaleId).EntityObject;
-                Mill mill = (Mill)scale.MillObj;
+                Mill mill = scale.MillObj;
 
                 IOMsg mill_I00msg = new IOMsg();
 
@@ -173,7 +173,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 //1) stop mill
 
                 Scale scale = (Scale)ScaleHolder.Instance.getScale(scaleId).EntityObject;
-                Mill mill = (Mill)scale.MillObj;
+                Mill mill = scale.MillObj;
 
                 MILL_SPEED currentDigitalMillSpeed = mill.getDigitalSpeed();
                 // A running mill is stopped before it changes speed. If it already runs at the
@@ -234,7 +234,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             try
             {
                 Scale scale = (Scale)ScaleHolder.Instance.getScale(scaleId).EntityObject;
-                Mill mill = (Mill)scale.MillObj;
+                Mill mill = scale.MillObj;
 
 
                 IOMsg mill_I00msg = new IOMsg();
@@ -267,7 +267,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             try
             {
                 Scale scale = (Scale)ScaleHolder.Instance.getScale(scaleId).EntityObject;
-                Mill mill = (Mill)scale.MillObj;
+                Mill mill = scale.MillObj;
 
                 IOMsg mill_I00msg = new IOMsg();
 

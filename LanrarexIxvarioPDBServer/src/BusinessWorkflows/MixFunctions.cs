@@ -938,7 +938,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 			ChangeThreadPriority_BC.Instance.leavingCriticalCalculation();
 
 			// mixesBatch itself is changed in place; the caller gets a copy.
-			return (Batch) mixesBatch.clone();
+			return mixesBatch.clone();
 		}
 		#endregion
 	}

@@ -418,7 +418,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                         intakeMix = INTAKE_MIX.ONLY_B;
                         break;
                 }
-                double neededAmount = MixFunctions.Instance.CalculateFeedingAmountForResidueFree3TankFeeding((INTAKE_MIX)intakeMix, m_programLine.DistributionForPensFromInclNo, m_programLine.DistributionForPensToInclNo, m_programLine.DistributionNo, m_programLine.MaximumDistributionforPen, m_programLine.Mix, (double)m_programLine.DistributionPctOfDailyQuantity, m_programLine.SplitFeedingPrPipe);
+                double neededAmount = MixFunctions.Instance.CalculateFeedingAmountForResidueFree3TankFeeding(intakeMix, m_programLine.DistributionForPensFromInclNo, m_programLine.DistributionForPensToInclNo, m_programLine.DistributionNo, m_programLine.MaximumDistributionforPen, m_programLine.Mix, (double)m_programLine.DistributionPctOfDailyQuantity, m_programLine.SplitFeedingPrPipe);
                 LogToFile.Instance.logALineToFile("JHA:ResidueFreeFeeding: neededAmonunt :" + neededAmount, true);
 
                 // Logged before the check, so the needed amount is recorded even when the check

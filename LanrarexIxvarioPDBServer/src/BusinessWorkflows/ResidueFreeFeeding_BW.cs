@@ -280,7 +280,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
         private int LastPipeInOperation
         {
             get { return (int)m_persistentProgramLineState.Long4; }
-            set { m_persistentProgramLineState.Long4 = (int)value; }
+            set { m_persistentProgramLineState.Long4 = value; }
         }
 
         #endregion
@@ -727,13 +727,13 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
         private Hashtable getAllLogicalPipesForPhysicalPipe(int pipeId)
         {
             Hashtable allPipesAL = new Hashtable();
-            Pipe pipe = (Pipe)((PipeHolder)PipeHolder.Instance).getPipe(pipeId).EntityObject;
+            Pipe pipe = (Pipe)PipeHolder.Instance.getPipe(pipeId).EntityObject;
             allPipesAL.Add(pipe.Id, pipe);
 
-            Pipe pipe2 = (Pipe)pipe;
+            Pipe pipe2 = pipe;
             while (pipe2.PrevPipeId > 0)
             {
-                pipe2 = (Pipe)((PipeHolder)PipeHolder.Instance).getPipe(pipe2.PrevPipeId).EntityObject;
+                pipe2 = (Pipe)PipeHolder.Instance.getPipe(pipe2.PrevPipeId).EntityObject;
 
                 if (!allPipesAL.ContainsKey(pipe2.Id))
                 {
@@ -743,10 +743,10 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 
             // Starts again from the given pipe, so the forward walk is independent of where the
             // backward walk stopped.
-            Pipe pipe3 = (Pipe)pipe;
+            Pipe pipe3 = pipe;
             while (pipe3.NextPipeId > 0)
             {
-                pipe3 = (Pipe)((PipeHolder)PipeHolder.Instance).getPipe(pipe3.NextPipeId).EntityObject;
+                pipe3 = (Pipe)PipeHolder.Instance.getPipe(pipe3.NextPipeId).EntityObject;
 
                 if (!allPipesAL.ContainsKey(pipe3.Id))
                 {
