@@ -162,7 +162,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
         private void stopEquipmentForResidueFreeFeeding(Scale scale, ArrayList pipesAL) {
             IOMsg ioMsg = new IOMsg();
             ioMsg.Id = UniqueIdCreater.Instance.getUniqueId();
-            ioMsg = ScaleEquipment_BC.Instance.addDigitalFeedPumpSpeed(scale.Id, (FEED_PUMP_SPEED)0, ioMsg);
+            ioMsg = ScaleEquipment_BC.Instance.addDigitalFeedPumpSpeed(scale.Id, FEED_PUMP_SPEED.STOP, ioMsg);
             ioMsg = ScaleEquipment_BC.Instance.addAnalogFeedPump(scale.Id, 0, ioMsg);
             executeIOMsg(ioMsg);
             m_equipmentMessage.FeedPumpActive = false;
@@ -178,7 +178,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             }
             ioMsg = new IOMsg();
             ioMsg.Id = UniqueIdCreater.Instance.getUniqueId();
-            ioMsg = ScaleEquipment_BC.Instance.addThrottleValve(scale.Id, (THROTTLE_VALVE)0, ioMsg);
+            ioMsg = ScaleEquipment_BC.Instance.addThrottleValve(scale.Id, THROTTLE_VALVE.CLOSE, ioMsg);
             ioMsg = ScaleEquipment_BC.Instance.addMixingTankValve(scale.Id, false, ioMsg);
             // m_pumpDirection must still hold the value used when the equipment was started, so
             // that the same direction output is switched off.
@@ -198,12 +198,12 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 break;
             }
             // All four valve combinations are closed. This covers the batch-change start, which
-            // opens four, and the feeding start, which opens only type 0.
+            // opens four, and the feeding start, which opens only the flow valves.
             foreach(Pipe pipe in pipesAL) {
-                ioMsg = PipeEquipment_BC.Instance.addPipeValve(pipe.Id, (PIPE_VALVE_TYPE)0, (PIPE_VALVE_POSITION)0, (PIPE_MIX_NUMBER)0, false, ioMsg);
-                ioMsg = PipeEquipment_BC.Instance.addPipeValve(pipe.Id, (PIPE_VALVE_TYPE)0, (PIPE_VALVE_POSITION)1, (PIPE_MIX_NUMBER)0, false, ioMsg);
-                ioMsg = PipeEquipment_BC.Instance.addPipeValve(pipe.Id, (PIPE_VALVE_TYPE)1, (PIPE_VALVE_POSITION)0, (PIPE_MIX_NUMBER)0, false, ioMsg);
-                ioMsg = PipeEquipment_BC.Instance.addPipeValve(pipe.Id, (PIPE_VALVE_TYPE)1, (PIPE_VALVE_POSITION)1, (PIPE_MIX_NUMBER)0, false, ioMsg);
+                ioMsg = PipeEquipment_BC.Instance.addPipeValve(pipe.Id, PIPE_VALVE_TYPE.FLOW, PIPE_VALVE_POSITION.CENTRAL, PIPE_MIX_NUMBER.MIX1, false, ioMsg);
+                ioMsg = PipeEquipment_BC.Instance.addPipeValve(pipe.Id, PIPE_VALVE_TYPE.FLOW, PIPE_VALVE_POSITION.DECENTRAL, PIPE_MIX_NUMBER.MIX1, false, ioMsg);
+                ioMsg = PipeEquipment_BC.Instance.addPipeValve(pipe.Id, PIPE_VALVE_TYPE.RECIRCULATION, PIPE_VALVE_POSITION.CENTRAL, PIPE_MIX_NUMBER.MIX1, false, ioMsg);
+                ioMsg = PipeEquipment_BC.Instance.addPipeValve(pipe.Id, PIPE_VALVE_TYPE.RECIRCULATION, PIPE_VALVE_POSITION.DECENTRAL, PIPE_MIX_NUMBER.MIX1, false, ioMsg);
             }
             ioMsg = ScaleEquipment_BC.Instance.addScaleEquipment(m_programLine.SecondaryScaleId, SCALE_DESCRIPTION.ILC_SKY, false, ioMsg);
             executeIOMsg(ioMsg);
@@ -274,10 +274,10 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                     break;
             }
             foreach(Pipe pipe in pipesAL) {
-                ioMsg = PipeEquipment_BC.Instance.addPipeValve(pipe.Id, (PIPE_VALVE_TYPE)0, (PIPE_VALVE_POSITION)0, (PIPE_MIX_NUMBER)0, true, ioMsg);
-                ioMsg = PipeEquipment_BC.Instance.addPipeValve(pipe.Id, (PIPE_VALVE_TYPE)0, (PIPE_VALVE_POSITION)1, (PIPE_MIX_NUMBER)0, true, ioMsg);
-                ioMsg = PipeEquipment_BC.Instance.addPipeValve(pipe.Id, (PIPE_VALVE_TYPE)1, (PIPE_VALVE_POSITION)0, (PIPE_MIX_NUMBER)0, true, ioMsg);
-                ioMsg = PipeEquipment_BC.Instance.addPipeValve(pipe.Id, (PIPE_VALVE_TYPE)1, (PIPE_VALVE_POSITION)1, (PIPE_MIX_NUMBER)0, true, ioMsg);
+                ioMsg = PipeEquipment_BC.Instance.addPipeValve(pipe.Id, PIPE_VALVE_TYPE.FLOW, PIPE_VALVE_POSITION.CENTRAL, PIPE_MIX_NUMBER.MIX1, true, ioMsg);
+                ioMsg = PipeEquipment_BC.Instance.addPipeValve(pipe.Id, PIPE_VALVE_TYPE.FLOW, PIPE_VALVE_POSITION.DECENTRAL, PIPE_MIX_NUMBER.MIX1, true, ioMsg);
+                ioMsg = PipeEquipment_BC.Instance.addPipeValve(pipe.Id, PIPE_VALVE_TYPE.RECIRCULATION, PIPE_VALVE_POSITION.CENTRAL, PIPE_MIX_NUMBER.MIX1, true, ioMsg);
+                ioMsg = PipeEquipment_BC.Instance.addPipeValve(pipe.Id, PIPE_VALVE_TYPE.RECIRCULATION, PIPE_VALVE_POSITION.DECENTRAL, PIPE_MIX_NUMBER.MIX1, true, ioMsg);
             }
             m_equipmentMessage.CentralFlowValveMix1Active = true;
             m_equipmentMessage.DecentralFlowValveMix1Active = true;
@@ -372,11 +372,11 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                     ioMsg = ScaleEquipment_BC.Instance.addPumpDirectionBackward(scale.Id, true, ioMsg);
                     break;
             }
-            // Only valve type 0 is opened here, in both positions. The batch change also opens
-            // type 1.
+            // Only the flow valves are opened here, in both positions. The batch change also opens
+            // the recirculation valves.
             foreach(Pipe pipe in pipesAL) {
-                ioMsg = PipeEquipment_BC.Instance.addPipeValve(pipe.Id, (PIPE_VALVE_TYPE)0, (PIPE_VALVE_POSITION)0, (PIPE_MIX_NUMBER)0, true, ioMsg);
-                ioMsg = PipeEquipment_BC.Instance.addPipeValve(pipe.Id, (PIPE_VALVE_TYPE)0, (PIPE_VALVE_POSITION)1, (PIPE_MIX_NUMBER)0, true, ioMsg);
+                ioMsg = PipeEquipment_BC.Instance.addPipeValve(pipe.Id, PIPE_VALVE_TYPE.FLOW, PIPE_VALVE_POSITION.CENTRAL, PIPE_MIX_NUMBER.MIX1, true, ioMsg);
+                ioMsg = PipeEquipment_BC.Instance.addPipeValve(pipe.Id, PIPE_VALVE_TYPE.FLOW, PIPE_VALVE_POSITION.DECENTRAL, PIPE_MIX_NUMBER.MIX1, true, ioMsg);
             }
             m_equipmentMessage.CentralFlowValveMix1Active = true;
             m_equipmentMessage.DecentralFlowValveMix1Active = true;
