@@ -101,7 +101,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
         #region Public Methods
 
         /// <summary>
-        ///  PM09-093 Intake of component
+        ///  Intake of component
         ///     Name: IntakeMix
         ///      Inputs: FirstPenInIntakeCalculation - I
         ///              LastPenInIntakeCalcultion - I 
@@ -187,13 +187,12 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 int setPoint = ((SystemSettings)SystemSettingsHolder.Instance.getSystemSetting(LIQUID_SYSTEM_SETTINGS.PREPINTAKESETPOINT).EntityObject).Value1;
 
 
-                // PM09-XXX
                 informgui(PROGRAMLINE_STATUS_MESSAGE.SYNCRONIZING_COMPONENTS);
                 // Only FirstPenInIntakeCalculation is used to pick the mix that is synchronised.
                 PDBServiceAgent.Instance.synchronizeComponents(CreateSynchronizeLMBatch(m_mixIntake.FirstPenInIntakeCalculation), setPoint, m_mixIntake.ScaleId);
                 informgui(PROGRAMLINE_STATUS_MESSAGE.CALCULATING__MIXES);
 
-                // PM09-103 Calculate the amount to be feed
+                // Calculate the amount to be feed
                 feedQuantity = MixFunctions.Instance.MPCalcTotalPenAmountInKg(m_mixIntake.FirstPenInIntakeCalculation,
                                                                             m_mixIntake.LastPenInIntakeCalcultion,
                                                                             m_mixIntake.MaxIntakeAtPen,
@@ -213,7 +212,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 //*************************************************************
                 //USER REGULATION OF MIX
                 //*************************************************************
-                // PM09-105
                 feedQuantity = MixFunctions.Instance.updateMixQuantityAccordingToRegulationquantity(
                                                                             m_mixIntake.AddQuantity,
                                                                             feedQuantity,
@@ -225,7 +223,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 //*************************************************************
                 //SUBTRACT REST QUANTITY IN TANK
                 //*************************************************************
-                // PM09-107
                 if (m_mixIntake.CalculateWithRestQuantity)
                 {
                     // The rest amount is based on the start weight Double9, not on the live scale
@@ -243,7 +240,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 {
                     Batch splitBatch = null;
 
-                    // PM09-111
                     if (m_mixIntake.DecompositionOfRestQuantityTank || m_mixIntake.DecompositionOfRestQuantityPipes)
                     {
                         decompositionBatch = MixFunctions.Instance.decompositionOf(feedQuantity,
@@ -299,7 +295,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                     #region LM Communication
                     if ((m_mineralBatch = CreateLMBatch(decompositionBatch)) != null)
                     {
-                        //PM09-XXX
                         if (m_persistentState.TransferId == 0)
                         {
                             // A transfer ID is fetched once and persisted before the order goes
@@ -334,7 +329,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 
 
 
-                        // Start the feed; PM09-117 the intake of components bacth
+                        // Start the feed; the intake of components bacth
 
                         while (componentIDEnumerator.MoveNext())
                         {
@@ -360,7 +355,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                             // removed from the batch.
                             if (currentComponent.Id > 0)
                             {
-                                //PM09-118 Component Type setup. No need for currentComponent.Id check here.
+                                //Component Type setup. No need for currentComponent.Id check here.
                                 if (currentComponent.ComponentType == COMPONENT_TYPE.INLINE_LIQUIDPIN ||
                                     currentComponent.ComponentType == COMPONENT_TYPE.LIQUID ||
                                     currentComponent.ComponentType == COMPONENT_TYPE.DRY ||
@@ -369,7 +364,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                                     //Don't run pin off for water!
                                     if (currentComponent.Id != pinOffSetpoint.Value1)
                                     {
-                                        //PM09-119 dosing component.
+                                        //dosing component.
                                         m_componentExec.execute(new IntakeParam(m_mixIntake.ScaleId, 
                                             ((MixesConsistOf) m_multiPhaseMix.MixesConsistOfHT[componentId]).DigitalAgitatorSpeed,
                                             ((MixesConsistOf) m_multiPhaseMix.MixesConsistOfHT[componentId]).AnalogAgitatorSpeed,
@@ -399,7 +394,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                                     }
                                     else
                                     {
-                                        //PM09-120 Pin off dosing of intake mix components
+                                        //Pin off dosing of intake mix components
                                         m_componentExec.execute(new IntakeParam( m_mixIntake.ScaleId,
                                             ((MixesConsistOf) m_multiPhaseMix.MixesConsistOfHT[componentId]).DigitalAgitatorSpeed,
                                             ((MixesConsistOf)m_multiPhaseMix.MixesConsistOfHT[componentId]).AnalogAgitatorSpeed,
@@ -445,14 +440,13 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                         if (!m_wasReset && m_shouldBeRunning)
                         {
 
-                            // PM09-XXX Pin of sensor noice in HIMA connection
+                            // Pin of sensor noice in HIMA connection
                             // Must be done last for the feed! Is ended at programlinedone in processpinstates.
                             if (!m_wasReset && m_shouldBeRunning)
                             {
                                 emptyScaleHack();
                                 if (!m_wasReset && m_shouldBeRunning)
                                 {
-                                    //PM09-121
                                     ProgramInterpreter.Instance.programLineDone();
                                 }
                             }
@@ -460,7 +454,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                     }
                     else
                     {
-                        //PM09-116b The batch does not fit in the tank
+                        //The batch does not fit in the tank
                         AlarmController.Instance.systemHardAlarm(
                             createHardAlarmObject(HARD_ALARM_DESCRIPTION.LAST_BATCH_DONT_FIT_IN_TANK,
                                                  HARD_ALARM_TYPE.PROGRAM_INTERPRETER,
@@ -471,14 +465,14 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 }
                 else
                 {
-                    // PM09-116a Nothing to feed
+                    // Nothing to feed
                     // There is nothing to feed to the specified pens  // no message needed
                     m_logALine.logALineToFile("NOTHING TO FEED...",
                         true);
 
                     // A zero or negative amount ends the line at once, without dosing, ordering or
                     // raising an alarm.
-                    ProgramInterpreter.Instance.programLineDone(); // PM09-121
+                    ProgramInterpreter.Instance.programLineDone();
                 }
             }
             catch (StopProgramLineException spe)
@@ -590,12 +584,11 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                     false);
                 int setPoint = ((SystemSettings)SystemSettingsHolder.Instance.getSystemSetting(LIQUID_SYSTEM_SETTINGS.PREPINTAKESETPOINT).EntityObject).Value1;
 
-                // PM09-XXX
                 informgui(PROGRAMLINE_STATUS_MESSAGE.SYNCRONIZING_COMPONENTS);
                 PDBServiceAgent.Instance.synchronizeComponents(CreateSynchronizeLMBatch(m_mixIntake.FirstPenInIntakeCalculation), setPoint, m_mixIntake.ScaleId);
                 informgui(PROGRAMLINE_STATUS_MESSAGE.CALCULATING__MIXES);
 
-                // PM09-103 Calculate the amount to be feed
+                // Calculate the amount to be feed
                 feedQuantity = MixFunctions.Instance.MPCalcTotalPenAmountInKg(m_mixIntake.FirstPenInIntakeCalculation,
                                                                             m_mixIntake.LastPenInIntakeCalcultion,
                                                                             m_mixIntake.MaxIntakeAtPen,
@@ -613,7 +606,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 //*************************************************************
                 //USER REGULATION OF MIX
                 //*************************************************************
-                // PM09-105
                 feedQuantity = MixFunctions.Instance.updateMixQuantityAccordingToRegulationquantity(
                                                                             m_mixIntake.AddQuantity,
                                                                             feedQuantity,
@@ -624,7 +616,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 //*************************************************************
                 //SUBTRACT REST QUANTITY IN TANK
                 //*************************************************************
-                // PM09-107
                 if (m_mixIntake.CalculateWithRestQuantity)
                 {
                     feedQuantity = MixFunctions.Instance.minusRestAmountInTank(feedQuantity, m_persistentState.Double9, m_mixIntake.ScaleId);
@@ -640,7 +631,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 {
                     Batch splitBatch = null;
 
-                    // PM09-111 Decomposition of a batch
+                    // Decomposition of a batch
                     if (m_mixIntake.DecompositionOfRestQuantityTank || m_mixIntake.DecompositionOfRestQuantityPipes)
                     {
                         decompositionBatch = MixFunctions.Instance.decompositionOf(feedQuantity,
@@ -654,7 +645,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                                                                                    out splitBatch,
                                                                                    out restQuantity);
 
-                        // PM09-041k:1 correct the intake amount if there is a recipe restart. 
+                        // correct the intake amount if there is a recipe restart. 
                         if (m_persistentState.Bool1)
                         {
                             // find the component, and add amount
@@ -688,7 +679,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 
                     if (m_mixIntake.PreparationStart == PREPARATIONTYPE.COMPLETE_PREPARATION)
                     {
-                        //PM09-104:1
                         if (m_prepComponentTimer != null)
                         {
                             m_prepComponentTimer.Dispose();
@@ -697,7 +687,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 
                         prepMsg = createIOMsgForStartingAllPreperationEquipment(decompositionBatch);
 
-                        //PM09-94:1 (2007-12-03 the check for this is moved to outer section)
+                        //(2007-12-03 the check for this is moved to outer section)
                         m_prepComponentTimer = new System.Threading.Timer(new System.Threading.TimerCallback(updatePrepComponentTime),
                                     null, 1000, 1000);// The TimerEvent is called every second, with a delay on 1 second.
                         isThereMsgs = true;
@@ -711,7 +701,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                         // no new order is sent, so resuming never orders the same minerals twice.
                         if ((m_mineralBatch = CreateLMBatch(decompositionBatch)) != null)
                         {
-                            //PM09-XXX
                             if (m_persistentState.TransferId <= 0)
                             {
                                 // A transfer ID of 0 or below is treated as missing here.
@@ -748,7 +737,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                         allComponentsInMix = addKeysToArrayList(decompositionBatch.BatchConsistOfHT);
                         componentIDEnumerator = allComponentsInMix.GetEnumerator();
 
-                        // Start the feed; PM09-117 the intake of components bacth
+                        // Start the feed; the intake of components bacth
 
                         while (componentIDEnumerator.MoveNext())
                         {
@@ -773,7 +762,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                             if (m_persistentState.Int6 > 0 && m_persistentState.Int6 == currentComponent.Id)
                             {
                                 // Execute the resume method, and hereby reusing any hardware setup we might have.
-                                // PM09-41h5
                                 if (m_persistentState.State < (int)INTAKE_STATE.DONE)
                                 {
                                     // The component that was running when the intake stopped is
@@ -815,7 +803,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                                 // Only start from where we left off last time.
                                 if (currentComponent.Id > m_persistentState.Int6)
                                 {
-                                    //PM09-41h4 Component Type setup. No need for currentComponent.Id check here.
+                                    //Component Type setup. No need for currentComponent.Id check here.
                                     if (currentComponent.ComponentType == COMPONENT_TYPE.INLINE_LIQUIDPIN ||
                                         currentComponent.ComponentType == COMPONENT_TYPE.LIQUID ||
                                         currentComponent.ComponentType == COMPONENT_TYPE.DRY ||
@@ -824,7 +812,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                                         //Don't run pin off for water!
                                         if (currentComponent.Id != pinOffSetpoint.Value1)
                                         {
-                                            //PM09-41h15 dosing component.
+                                            //dosing component.
                                             m_componentExec.execute(new IntakeParam(m_mixIntake.ScaleId,
                                                 ((MixesConsistOf)m_multiPhaseMix.MixesConsistOfHT[componentId]).DigitalAgitatorSpeed, 
                                                 ((MixesConsistOf)m_multiPhaseMix.MixesConsistOfHT[componentId]).AnalogAgitatorSpeed,
@@ -886,7 +874,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                                 }
                             }
 
-                            // PM09-41h17 remove component from hashtable
+                            // remove component from hashtable
                             decompositionBatch.BatchConsistOfHT.Remove(currentComponent.Id);
 
                             //Next loop should be started with new prepmsg! (Until TCP/IP changed to correct protocol)
@@ -900,13 +888,11 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 
                             // Pin of sensor noice in HIMA connection
                             // Must be done last for the feed! Is ended at programlinedone in processpinstates.
-                            // PM09-41h28 
                             if (!m_wasReset && m_shouldBeRunning)
                             {
                                 emptyScaleHack();
                                 if (!m_wasReset && m_shouldBeRunning)
                                 {
-                                    //PM09-41h31
                                     ProgramInterpreter.Instance.programLineDone();
                                 }
                             }
@@ -915,7 +901,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                     }
                     else
                     {
-                        //PM09-41h15b The batch does not fit in the tank
+                        //The batch does not fit in the tank
                         AlarmController.Instance.systemHardAlarm(
                             createHardAlarmObject(HARD_ALARM_DESCRIPTION.LAST_BATCH_DONT_FIT_IN_TANK,
                                                  HARD_ALARM_TYPE.PROGRAM_INTERPRETER,
@@ -926,13 +912,13 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 }
                 else
                 {
-                    // PM09-41h15a Nothing to feed
+                    // Nothing to feed
                     // There is nothing to feed to the specified pens  // no message needed
                     m_logALine.logALineToFile("NOTHING TO FEED...",
                         false);
 
                     // Unlike execute, this line is logged with false as the second argument.
-                    ProgramInterpreter.Instance.programLineDone(); // PM09-41h20
+                    ProgramInterpreter.Instance.programLineDone();
                 }
             }
             catch (StopProgramLineException spe)
@@ -993,7 +979,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 
         /// <summary>
         /// Create a message that is used to start the preperation equipment when intake starts.
-        /// PM09-123
         /// Gets the physical id that references the pcid and conf msg id.
         /// </summary>
         /// <param name="decompositionBatch">
@@ -1148,7 +1133,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             m_hardAlarm = null;
             // Resume execution in background
             // Creates a new thread for every execution
-            //PM09-93.2
 
             //start thread for starting intakes.
             System.Threading.Thread intakeThread = new System.Threading.Thread(reStartIntake);
@@ -1336,7 +1320,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
         }
 
         /// <summary>
-        /// PM09-41h19 Pin of sensor noice in HIMA connection
+        /// Pin of sensor noice in HIMA connection
         /// </summary>
         private void emptyScaleHack()
         {
@@ -1367,7 +1351,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             {
                 currentBcOfComponent = (BatchConsistOf)ht.Value;
                 currentComponent = (Component)ComponentHolder.Instance.getComponent(currentBcOfComponent.FK_Component_ID).EntityObject;
-                //PM09-XXX
                 if (currentComponent.ComponentType == COMPONENT_TYPE.MINERAL ||
                     currentComponent.ComponentType == COMPONENT_TYPE.FEED ||
                     currentComponent.ComponentType == COMPONENT_TYPE.ENERGY ||
@@ -1529,7 +1512,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 
                 compTemp = (Component)ComponentHolder.Instance.getComponent(tempComponent.FK_Component_ID).EntityObject;
 
-                //PM09-103:2 Only devaluate inline liquid pins, since they are the only sensors that can have noise.
+                //Only devaluate inline liquid pins, since they are the only sensors that can have noise.
                 if(compTemp.ComponentType == COMPONENT_TYPE.INLINE_LIQUIDPIN){
                 // Components of any other type are passed over and keep their full amount.
                 remainingWaterAmount -= tempComponent.ComponentAmount;
@@ -1578,7 +1561,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                                               0,
                                               0);
 
-            //PM09-98:1 Send the operative message back to clients
+            //Send the operative message back to clients
             ClientServiceAgent.Instance.programLineStatus(oPMsg);
         }
 

@@ -341,12 +341,12 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 
                 m_logALine.logALineToFile("Amount to be feed (after run through pen Data):" + restQuantity, false);
 
-                // Task 2.a - Regulation Quantity
+                // Regulation Quantity
                 restQuantity = MixFunctions.Instance.updateMixQuantityAccordingToRegulationquantity(m_mixIntake.AddQuantity, restQuantity, m_mixIntake.RegulationQuantity);
 
                 m_logALine.logALineToFile("Amount to be feed (after regulation):" + restQuantity, false);
 
-                // Task 2.b - Residue Free Quantity
+                // Residue Free Quantity
                 if (m_mixIntake.IsResidueFree && m_mixIntake.IntakeType == INTAKE_TYPE.STANDARD)
                 {
                     SystemSettings residueFreeValue = (SystemSettings)SystemSettingsHolder.Instance.getSystemSetting(LIQUID_SYSTEM_SETTINGS.RESIDUE_FREE_COMPONENT).EntityObject;
@@ -373,7 +373,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                     m_logALine.logALineToFile("Amount to be feed (after residuefree check):" + restQuantity, false);
                 }
 
-                // Task 2.c - Include rest quantity in mixing tank
+                // Include rest quantity in mixing tank
                 if (m_mixIntake.CalculateWithRestQuantity == true)
                 {
                     // The tank rest is subtracted relative to the start weight captured in
@@ -864,12 +864,12 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 
                 m_logALine.logALineToFile("Amount to be feed (after run through pen Data):" + restQuantity, false);
 
-                // Task 2.a - Regulation Quantity
+                // Regulation Quantity
                 restQuantity = MixFunctions.Instance.updateMixQuantityAccordingToRegulationquantity(m_mixIntake.AddQuantity, restQuantity, m_mixIntake.RegulationQuantity);
 
                 m_logALine.logALineToFile("Amount to be feed (after regulation):" + restQuantity, false);
 
-                // Task 2.b - Residue Free Quantity
+                // Residue Free Quantity
                 if (m_mixIntake.IsResidueFree && m_mixIntake.IntakeType == INTAKE_TYPE.STANDARD)
                 {
                     SystemSettings residueFreeValue = (SystemSettings)SystemSettingsHolder.Instance.getSystemSetting(LIQUID_SYSTEM_SETTINGS.RESIDUE_FREE_COMPONENT).EntityObject;
@@ -889,7 +889,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 
                 }
 
-                // Task 2.c - Include rest quantity in mixing tank
+                // Include rest quantity in mixing tank
                 if (m_mixIntake.CalculateWithRestQuantity == true)
                 {
                     restQuantity = restQuantity > 0 ? MixFunctions.Instance.minusRestAmountInTank(restQuantity, PersistentWeightBeforeMixIntake, m_scale.Id) : restQuantity;

@@ -261,7 +261,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 		/// Sends the OPERATION RESET soft alarm to batch server.
 		/// </summary>
         /// <remarks>
-        /// This method was midified for CR 348 to run in a seperate thread, a time-outed CENTER COM call was delaying the operation reset
+        /// This method was midified to run in a seperate thread, a time-outed CENTER COM call was delaying the operation reset
         /// procedure.  It was going to be too time consuming to put a time-out on all CENTER COM calls so I made sending the soft alarm
         /// run on its own thread.  For the reset operation no one needs to wait for a return on the soft alarm call.
         /// </remarks>
