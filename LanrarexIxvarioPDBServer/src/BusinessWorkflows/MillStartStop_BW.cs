@@ -67,7 +67,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 // One message collects the digital, analog and direction settings so they go to
                 // the farm agent in a single executeIOMsg call. Each add call returns the message,
                 // so the result must be assigned back.
-                IOMsg mill_I00msg = new IOMsg();
+                IOMsg millIOMsg = new IOMsg();
                 //1) stop mill
 
                 Scale scale = (Scale)ScaleHolder.Instance.getScale(scaleId).EntityObject;
@@ -98,18 +98,18 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 {
                     //2) start new mill in new direction
                     //set digital control
-                    mill_I00msg = ScaleEquipment_BC.Instance.addDigitalMill(scaleId, newDigitalMillSpeed, mill_I00msg);
+                    millIOMsg = ScaleEquipment_BC.Instance.addDigitalMill(scaleId, newDigitalMillSpeed, millIOMsg);
                 }
 
                 //2) start analog part of mill in new direction
                 //set analog control
-                mill_I00msg = ScaleEquipment_BC.Instance.addAnalogMill(scaleId, newAnalogMillSpeed, mill_I00msg);
+                millIOMsg = ScaleEquipment_BC.Instance.addAnalogMill(scaleId, newAnalogMillSpeed, millIOMsg);
 
                 //set mill direction - where the gunk goes
-                mill_I00msg = ScaleEquipment_BC.Instance.addMillDirection(scaleId, direction, mill_I00msg);
+                millIOMsg = ScaleEquipment_BC.Instance.addMillDirection(scaleId, direction, millIOMsg);
 
                 //send off new messages to farm agent
-                if (!ExecuteIOMsg.Instance.executeIOMsg(mill_I00msg))
+                if (!ExecuteIOMsg.Instance.executeIOMsg(millIOMsg))
                 {
                     // Thrown here so that the catch below turns it into a false return.
                     throw new Exception("Mill could not be started");
@@ -137,17 +137,17 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 Scale scale = (Scale)ScaleHolder.Instance.getScale(scaleId).EntityObject;
                 Mill mill = scale.MillObj;
 
-                IOMsg mill_I00msg = new IOMsg();
+                IOMsg millIOMsg = new IOMsg();
 
-                mill_I00msg = ScaleEquipment_BC.Instance.addDigitalMill(scaleId, MILL_SPEED.MILL_STOPPED, mill_I00msg);
+                millIOMsg = ScaleEquipment_BC.Instance.addDigitalMill(scaleId, MILL_SPEED.MILL_STOPPED, millIOMsg);
 
-                mill_I00msg = ScaleEquipment_BC.Instance.addAnalogMill(scaleId, 0, mill_I00msg);
+                millIOMsg = ScaleEquipment_BC.Instance.addAnalogMill(scaleId, 0, millIOMsg);
 
                 //where the gunk goes
-                mill_I00msg = ScaleEquipment_BC.Instance.addMillDirection(scaleId, MILL_DIRECTION.MOVE_FRONT, mill_I00msg);
+                millIOMsg = ScaleEquipment_BC.Instance.addMillDirection(scaleId, MILL_DIRECTION.MOVE_FRONT, millIOMsg);
 
                 //send off new messages to farm agent
-                if (ExecuteIOMsg.Instance.executeIOMsg(mill_I00msg))
+                if (ExecuteIOMsg.Instance.executeIOMsg(millIOMsg))
                 {
                     stoppedTheMill = true;
                 }
@@ -169,7 +169,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             try
             {
 
-                IOMsg mill_I00msg = new IOMsg();
+                IOMsg millIOMsg = new IOMsg();
                 //1) stop mill
 
                 Scale scale = (Scale)ScaleHolder.Instance.getScale(scaleId).EntityObject;
@@ -199,10 +199,10 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 {
                     //2) start new mill in new direction
                     //set digital control
-                    mill_I00msg = ScaleEquipment_BC.Instance.addDigitalMill(scaleId, newDigitalMillSpeed, mill_I00msg);
+                    millIOMsg = ScaleEquipment_BC.Instance.addDigitalMill(scaleId, newDigitalMillSpeed, millIOMsg);
 
                     //send off new messages to farm agent
-                    if (!ExecuteIOMsg.Instance.executeIOMsg(mill_I00msg))
+                    if (!ExecuteIOMsg.Instance.executeIOMsg(millIOMsg))
                     {
                         throw new Exception("Mill could not be started");
                     }
@@ -237,12 +237,12 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 Mill mill = scale.MillObj;
 
 
-                IOMsg mill_I00msg = new IOMsg();
+                IOMsg millIOMsg = new IOMsg();
 
-                mill_I00msg = ScaleEquipment_BC.Instance.addDigitalMill(scaleId, MILL_SPEED.MILL_STOPPED, mill_I00msg);
+                millIOMsg = ScaleEquipment_BC.Instance.addDigitalMill(scaleId, MILL_SPEED.MILL_STOPPED, millIOMsg);
 
                 //send off new messages to farm agent
-                if (!ExecuteIOMsg.Instance.executeIOMsg(mill_I00msg))
+                if (!ExecuteIOMsg.Instance.executeIOMsg(millIOMsg))
                 {
                     stoppedTheMill = false;
                 }
@@ -269,12 +269,12 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 Scale scale = (Scale)ScaleHolder.Instance.getScale(scaleId).EntityObject;
                 Mill mill = scale.MillObj;
 
-                IOMsg mill_I00msg = new IOMsg();
+                IOMsg millIOMsg = new IOMsg();
 
-                mill_I00msg = ScaleEquipment_BC.Instance.addAnalogMill(scaleId, 0, mill_I00msg);
+                millIOMsg = ScaleEquipment_BC.Instance.addAnalogMill(scaleId, 0, millIOMsg);
 
                 //send off new messages to farm agent
-                if (!ExecuteIOMsg.Instance.executeIOMsg(mill_I00msg))
+                if (!ExecuteIOMsg.Instance.executeIOMsg(millIOMsg))
                 {
                     stoppedTheMill = false;
                 }

@@ -57,9 +57,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 			MPMix1 = null;
 			MPMix2 = null;
 
-		    // KGcp1 ends as the last point below the pen; higherCP is set only when a point
+		    // lowerCP ends as the last point below the pen; higherCP is set only when a point
 		    // matches the pen exactly.
-		    CurvePoint KGcp1 = null;
+		    CurvePoint lowerCP = null;
 		    CurvePoint higherCP = null;
 			double kgPerDay;
             
@@ -109,9 +109,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 							break;
 						}
 
-						if (KGcp1 != null)
+						if (lowerCP != null)
 						{
-							if(KGcp1.DayNo < pen.Days && cp.DayNo > pen.Days)
+							if(lowerCP.DayNo < pen.Days && cp.DayNo > pen.Days)
 								break;
 						}	
 						else
@@ -120,7 +120,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 							if ( pen.Days < cp.DayNo)
 								break;
 						}
-						KGcp1 = cp;
+						lowerCP = cp;
 					}
 					else if(theCurve.RegType == CURVE_REG_TYPE.WEIGHT)
 					{
@@ -130,9 +130,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 							break;
 						}
 
-						if (KGcp1 != null)
+						if (lowerCP != null)
 						{
-							if(KGcp1.Weight < pen.Weight && cp.Weight > pen.Weight)
+							if(lowerCP.Weight < pen.Weight && cp.Weight > pen.Weight)
 								break;
 						}	
 						else
@@ -141,7 +141,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 							if ( pen.Weight < cp.Weight)
 								break;
 						}
-						KGcp1 = cp;
+						lowerCP = cp;
 					}
 				}
 
@@ -171,7 +171,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 
 						// no need to look for mix
 					}
-					else if(KGcp1 == null)								//first curvepoint is a current curvepoint
+					else if(lowerCP == null)								//first curvepoint is a current curvepoint
 					{
 						// The pen is before the first point, so that point's values are used as
 						// they are, with no extrapolation.
@@ -200,25 +200,25 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 						// values are held.
 						if (theCurve.FeedingType == CURVE_FEEDING_TYPE.TWO_INTAKES)
 						{
-							MPMix1 = this.setMixFromCurve(1, KGcp1);
-							MPMix2 = this.setMixFromCurve(2, KGcp1);
-							MPMix1Percent = KGcp1.PercentMix1;
-							MPMix2Percent = KGcp1.PercentMix2;
+							MPMix1 = this.setMixFromCurve(1, lowerCP);
+							MPMix2 = this.setMixFromCurve(2, lowerCP);
+							MPMix1Percent = lowerCP.PercentMix1;
+							MPMix2Percent = lowerCP.PercentMix2;
 						}
 						else
 						{
-							mix = this.setMixFromCurve(intakeNumber, KGcp1);
+							mix = this.setMixFromCurve(intakeNumber, lowerCP);
 							MPMix1 = MPMix2 = mix;
 							MPMix1Percent = 100.0;
-							MPMix1 = this.setMixFromCurve(1,KGcp1);
+							MPMix1 = this.setMixFromCurve(1,lowerCP);
 						}
 
-						pigKgPerDay = KGcp1.KgPerDay;
-						piglettKgPerday = KGcp1.KgPerDayPiglet;
+						pigKgPerDay = lowerCP.KgPerDay;
+						piglettKgPerday = lowerCP.KgPerDayPiglet;
 					}
 					else													//between now and last
 					{
-						m_log.logALineToFile("Between curve " + KGcp1.KgPerDay + " and " + cp.KgPerDay,false);
+						m_log.logALineToFile("Between curve " + lowerCP.KgPerDay + " and " + cp.KgPerDay,false);
 						if (theCurve.FeedingType == CURVE_FEEDING_TYPE.TWO_INTAKES)
 						{
 							// Mix 1's share moves linearly toward the next point, and mix 2's
@@ -227,31 +227,31 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 							// that shift in percentage points. Example: 30/70 on day 10 and 50 for
 							// mix 1 on day 20 give 40/60 on day 15. Both mixes come from the lower
 							// point.
-							CurveMax1 = cp.PercentMix1-KGcp1.PercentMix1; 
-							kgSlope = CurveMax1 / (cp.DayNo - KGcp1.DayNo);
-							kgPerDay = kgSlope*(pen.Days-KGcp1.DayNo);
-							MPMix1 = this.setMixFromCurve(1, KGcp1);
-							MPMix2 = this.setMixFromCurve(2, KGcp1);
-							MPMix1Percent = KGcp1.PercentMix1 + kgPerDay;
-							MPMix2Percent = KGcp1.PercentMix2 - kgPerDay;
+							CurveMax1 = cp.PercentMix1-lowerCP.PercentMix1; 
+							kgSlope = CurveMax1 / (cp.DayNo - lowerCP.DayNo);
+							kgPerDay = kgSlope*(pen.Days-lowerCP.DayNo);
+							MPMix1 = this.setMixFromCurve(1, lowerCP);
+							MPMix2 = this.setMixFromCurve(2, lowerCP);
+							MPMix1Percent = lowerCP.PercentMix1 + kgPerDay;
+							MPMix2Percent = lowerCP.PercentMix2 - kgPerDay;
 						}
 						else
 						{
-							mix = this.setMixFromCurve(intakeNumber, KGcp1);
+							mix = this.setMixFromCurve(intakeNumber, lowerCP);
 							// Two mixes are blended only when the lower point has a mix and its
 							// mix for this intake differs from the upper point's; otherwise the
 							// lower point's Mix1 is given alone at 100%.
-							if (mix != null && setMixFromCurve(intakeNumber, cp) != null && setMixFromCurve(intakeNumber, KGcp1).MixId != setMixFromCurve(intakeNumber, cp).MixId)
+							if (mix != null && setMixFromCurve(intakeNumber, cp) != null && setMixFromCurve(intakeNumber, lowerCP).MixId != setMixFromCurve(intakeNumber, cp).MixId)
 							{
 						
 								// The lower mix fades out as the pen nears the next point.
 								// Example: points on days 10 and 20 and a pen on day 14 give 60%
 								// of the lower mix and 40% of the upper one.
-								MPMix1Percent = ((cp.DayNo - pen.Days) * 100.0) / (cp.DayNo - KGcp1.DayNo);
-								MPMix2Percent = ((pen.Days - KGcp1.DayNo) * 100.0) / (cp.DayNo - KGcp1.DayNo);
+								MPMix1Percent = ((cp.DayNo - pen.Days) * 100.0) / (cp.DayNo - lowerCP.DayNo);
+								MPMix2Percent = ((pen.Days - lowerCP.DayNo) * 100.0) / (cp.DayNo - lowerCP.DayNo);
 								
 							
-								MPMix1 = this.setMixFromCurve(1, KGcp1);
+								MPMix1 = this.setMixFromCurve(1, lowerCP);
 								MPMix2 = this.setMixFromCurve(1, cp);
 							}
 							else
@@ -259,19 +259,19 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 								MPMix1Percent=100.0;
 								MPMix2Percent=0.0;
 								
-								MPMix1 = this.setMixFromCurve(1, KGcp1);
+								MPMix1 = this.setMixFromCurve(1, lowerCP);
 								MPMix2 = MPMix1;
 							}
 						}
 
 						// Only reached after the walk stopped at a point strictly above the pen
-						// with KGcp1 strictly below it, so the span is never zero. Example: 1.2 kg
+						// with lowerCP strictly below it, so the span is never zero. Example: 1.2 kg
 						// on day 10 and 2.0 kg on day 20 give 1.2 + 5 * 0.08 = 1.6 kg on day 15;
 						// the piglet amount is interpolated the same way.
-						kgSlope = (cp.KgPerDay - KGcp1.KgPerDay) / (cp.DayNo - KGcp1.DayNo);
-						pigKgPerDay = KGcp1.KgPerDay + (pen.Days - KGcp1.DayNo) * kgSlope;
-						kgSlope = (cp.KgPerDayPiglet - KGcp1.KgPerDayPiglet) / (cp.DayNo - KGcp1.DayNo);
-						piglettKgPerday = KGcp1.KgPerDayPiglet + (pen.Days - KGcp1.DayNo) * kgSlope;
+						kgSlope = (cp.KgPerDay - lowerCP.KgPerDay) / (cp.DayNo - lowerCP.DayNo);
+						pigKgPerDay = lowerCP.KgPerDay + (pen.Days - lowerCP.DayNo) * kgSlope;
+						kgSlope = (cp.KgPerDayPiglet - lowerCP.KgPerDayPiglet) / (cp.DayNo - lowerCP.DayNo);
+						piglettKgPerday = lowerCP.KgPerDayPiglet + (pen.Days - lowerCP.DayNo) * kgSlope;
 					}
 				}
 				//WEIGHT-REGULATION
@@ -303,7 +303,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 
 						// no need to look for mix
 					}
-					else if(KGcp1 == null)								//first curvepoint is a current curvepoint
+					else if(lowerCP == null)								//first curvepoint is a current curvepoint
 					{
 						
 						if (theCurve.FeedingType == CURVE_FEEDING_TYPE.TWO_INTAKES)
@@ -329,47 +329,47 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 					{
 						if (theCurve.FeedingType == CURVE_FEEDING_TYPE.TWO_INTAKES)
 						{
-							MPMix1 = this.setMixFromCurve(1, KGcp1);
-							MPMix2 = this.setMixFromCurve(2, KGcp1);
-							MPMix1Percent = KGcp1.PercentMix1;
-							MPMix2Percent = KGcp1.PercentMix2;
+							MPMix1 = this.setMixFromCurve(1, lowerCP);
+							MPMix2 = this.setMixFromCurve(2, lowerCP);
+							MPMix1Percent = lowerCP.PercentMix1;
+							MPMix2Percent = lowerCP.PercentMix2;
 						}
 						else
 						{
-							mix = this.setMixFromCurve(intakeNumber, KGcp1);
+							mix = this.setMixFromCurve(intakeNumber, lowerCP);
 							MPMix1 = MPMix2 = mix;
 							MPMix1Percent = 100.0;
-							MPMix1 = this.setMixFromCurve(1,KGcp1);
+							MPMix1 = this.setMixFromCurve(1,lowerCP);
 						}
 
-						pigKgPerDay = KGcp1.KgPerDay;
-						piglettKgPerday=  KGcp1.KgPerDayPiglet;
+						pigKgPerDay = lowerCP.KgPerDay;
+						piglettKgPerday=  lowerCP.KgPerDayPiglet;
 					}
 					else													//between now and last
 					{
-						m_log.logALineToFile("Between curve " + KGcp1.KgPerDay + " and " + cp.KgPerDay,false);
+						m_log.logALineToFile("Between curve " + lowerCP.KgPerDay + " and " + cp.KgPerDay,false);
 				
 						if (theCurve.FeedingType == CURVE_FEEDING_TYPE.TWO_INTAKES)
 						{
-							CurveMax1 = cp.PercentMix1-KGcp1.PercentMix1; 
-							kgSlope = CurveMax1 / (cp.Weight - KGcp1.Weight);
-							kgPerDay = kgSlope*(pen.Weight-KGcp1.Weight);
-							MPMix1 = this.setMixFromCurve(1, KGcp1);
-							MPMix2 = this.setMixFromCurve(2, KGcp1);
-							MPMix1Percent = KGcp1.PercentMix1 + kgPerDay;
-							MPMix2Percent = KGcp1.PercentMix2 - kgPerDay;
+							CurveMax1 = cp.PercentMix1-lowerCP.PercentMix1; 
+							kgSlope = CurveMax1 / (cp.Weight - lowerCP.Weight);
+							kgPerDay = kgSlope*(pen.Weight-lowerCP.Weight);
+							MPMix1 = this.setMixFromCurve(1, lowerCP);
+							MPMix2 = this.setMixFromCurve(2, lowerCP);
+							MPMix1Percent = lowerCP.PercentMix1 + kgPerDay;
+							MPMix2Percent = lowerCP.PercentMix2 - kgPerDay;
 						}
 						else
 						{
-							mix = this.setMixFromCurve(intakeNumber, KGcp1);
-							if (mix != null && setMixFromCurve(intakeNumber, cp) != null && setMixFromCurve(intakeNumber, KGcp1).MixId != setMixFromCurve(intakeNumber, cp).MixId)
+							mix = this.setMixFromCurve(intakeNumber, lowerCP);
+							if (mix != null && setMixFromCurve(intakeNumber, cp) != null && setMixFromCurve(intakeNumber, lowerCP).MixId != setMixFromCurve(intakeNumber, cp).MixId)
 							{
 						
-								MPMix1Percent = ((cp.Weight - pen.Weight) * 100) / (cp.Weight - KGcp1.Weight);
-								MPMix2Percent = ((pen.Weight - KGcp1.Weight) * 100) / (cp.Weight - KGcp1.Weight);
+								MPMix1Percent = ((cp.Weight - pen.Weight) * 100) / (cp.Weight - lowerCP.Weight);
+								MPMix2Percent = ((pen.Weight - lowerCP.Weight) * 100) / (cp.Weight - lowerCP.Weight);
 								
 							
-								MPMix1 = this.setMixFromCurve(1, KGcp1);
+								MPMix1 = this.setMixFromCurve(1, lowerCP);
 								MPMix2 = this.setMixFromCurve(1, cp);
 							}
 							else
@@ -377,16 +377,16 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 								MPMix1Percent=100.0;
 								MPMix2Percent=0.0;
 								
-								MPMix1 = this.setMixFromCurve(1, KGcp1);
+								MPMix1 = this.setMixFromCurve(1, lowerCP);
 								MPMix2 = MPMix1;
 							}
 						}
 
-						kgSlope = (cp.KgPerDay - KGcp1.KgPerDay) / (cp.Weight - KGcp1.Weight);
+						kgSlope = (cp.KgPerDay - lowerCP.KgPerDay) / (cp.Weight - lowerCP.Weight);
 						// starts at beginning curve POINT
-						pigKgPerDay = KGcp1.KgPerDay + (pen.Weight - KGcp1.Weight)  * kgSlope;
-						kgSlope = (cp.KgPerDayPiglet - KGcp1.KgPerDayPiglet) / (cp.Weight - KGcp1.Weight);
-						piglettKgPerday = KGcp1.KgPerDayPiglet + (pen.Weight - KGcp1.Weight) * kgSlope;
+						pigKgPerDay = lowerCP.KgPerDay + (pen.Weight - lowerCP.Weight)  * kgSlope;
+						kgSlope = (cp.KgPerDayPiglet - lowerCP.KgPerDayPiglet) / (cp.Weight - lowerCP.Weight);
+						piglettKgPerday = lowerCP.KgPerDayPiglet + (pen.Weight - lowerCP.Weight) * kgSlope;
 					}
 			
 				}
@@ -458,7 +458,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 			MPPercent2 = 0.0;
 
 			CurvePoint cp;
-		    CurvePoint KGcp1 = null;
+		    CurvePoint lowerCP = null;
 		    CurvePoint higherCP = null;
             Curve theCurve;
 		    if (curveId == 0 ||
@@ -491,9 +491,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 							break;
 						}
 
-						if (KGcp1 != null)
+						if (lowerCP != null)
 						{
-							if(KGcp1.DayNo < days && cp.DayNo > days)
+							if(lowerCP.DayNo < days && cp.DayNo > days)
 								break;
 						}	
 						else
@@ -502,7 +502,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 							if ( days < cp.DayNo)
 								break;
 						}
-						KGcp1 = cp;
+						lowerCP = cp;
 					}
 					else if(theCurve.RegType == CURVE_REG_TYPE.WEIGHT)
 					{
@@ -512,9 +512,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 							break;
 						}
 
-						if (KGcp1 != null)
+						if (lowerCP != null)
 						{
-							if(KGcp1.Weight < weight && cp.Weight > weight)
+							if(lowerCP.Weight < weight && cp.Weight > weight)
 								break;
 						}	
 						else
@@ -523,7 +523,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 							if ( weight < cp.Weight)
 								break;
 						}
-						KGcp1 = cp;
+						lowerCP = cp;
 					}
 				}
 
@@ -540,7 +540,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 						MPPercent1=100.0;
 						MPPercent2=0.0;
 					}
-					else if(KGcp1 == null)								//first curvepoint is a current curvepoint
+					else if(lowerCP == null)								//first curvepoint is a current curvepoint
 					{
 						mixSiloId1 = cp.Mix1;
 						mixSiloId2 = 0;
@@ -550,23 +550,23 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 					}
 					else if(cp == null)										//last curvepoint is a current curvepoint
 					{
-						mixSiloId1 = KGcp1.Mix1;
+						mixSiloId1 = lowerCP.Mix1;
 						mixSiloId2 = 0;
 						MPPercent1=100.0;
 						MPPercent2=0.0;
 					}
 					else													//between now and last
 					{
-						m_log.logALineToFile("Between curve " + KGcp1.KgPerDay + " and " + cp.KgPerDay,false);
+						m_log.logALineToFile("Between curve " + lowerCP.KgPerDay + " and " + cp.KgPerDay,false);
 						// Blends by Mix1 only, with the lower point's share falling linearly
 						// toward the upper point. Example: points on days 10 and 20 and day 14
 						// give 60/40.
-						if (KGcp1.Mix1 != cp.Mix1)
+						if (lowerCP.Mix1 != cp.Mix1)
 						{
-							MPPercent1 = (cp.DayNo - days) * 100 / (cp.DayNo - KGcp1.DayNo);
-							MPPercent2 = (days - KGcp1.DayNo) * 100 / (cp.DayNo - KGcp1.DayNo);
+							MPPercent1 = (cp.DayNo - days) * 100 / (cp.DayNo - lowerCP.DayNo);
+							MPPercent2 = (days - lowerCP.DayNo) * 100 / (cp.DayNo - lowerCP.DayNo);
 						
-							mixSiloId1 = KGcp1.Mix1;
+							mixSiloId1 = lowerCP.Mix1;
 							mixSiloId2 = cp.Mix1;
 
 						}
@@ -575,7 +575,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 							MPPercent1=100.0;
 							MPPercent2=0.0;
 						
-							mixSiloId1 = KGcp1.Mix1;
+							mixSiloId1 = lowerCP.Mix1;
 							mixSiloId2 = mixSiloId1;
 						}
 					}
@@ -593,7 +593,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 
 					
 					}
-					else if(KGcp1 == null)								//first curvepoint is a current curvepoint
+					else if(lowerCP == null)								//first curvepoint is a current curvepoint
 					{
 						mixSiloId1 = cp.Mix1;
 						mixSiloId2 = 0;
@@ -603,21 +603,21 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 					}
 					else if(cp == null)										//last curvepoint is a current curvepoint
 					{
-						mixSiloId1 = KGcp1.Mix1;
+						mixSiloId1 = lowerCP.Mix1;
 						mixSiloId2 = 0;
 						MPPercent1=100.0;
 						MPPercent2=0.0;
 					}
 					else													//between now and last
 					{
-						m_log.logALineToFile("Between curve " + KGcp1.KgPerDay + " and " + cp.KgPerDay,false);
+						m_log.logALineToFile("Between curve " + lowerCP.KgPerDay + " and " + cp.KgPerDay,false);
 				
-						if (KGcp1.Mix1 != cp.Mix1)
+						if (lowerCP.Mix1 != cp.Mix1)
 						{
-							MPPercent1 = (cp.Weight - weight) * 100 / (cp.Weight - KGcp1.Weight);
-							MPPercent2 = (weight - KGcp1.Weight) * 100 / (cp.Weight - KGcp1.Weight);
+							MPPercent1 = (cp.Weight - weight) * 100 / (cp.Weight - lowerCP.Weight);
+							MPPercent2 = (weight - lowerCP.Weight) * 100 / (cp.Weight - lowerCP.Weight);
 						
-							mixSiloId1 = KGcp1.Mix1;
+							mixSiloId1 = lowerCP.Mix1;
 							mixSiloId2 = cp.Mix1;
 
 						}
@@ -626,7 +626,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 							MPPercent1=100.0;
 							MPPercent2=0.0;
 						
-							mixSiloId1 = KGcp1.Mix1;
+							mixSiloId1 = lowerCP.Mix1;
 							mixSiloId2 = mixSiloId1;
 
 						}

@@ -1097,8 +1097,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
         {
             // m_persistentState must already exist, set by execute or resumeAfterBreakdown. The
             // program line is reloaded from it rather than taken from the field.
-            ProgramProcess nP2 = (ProgramProcess)ProgramProcessHolder.Instance.getProgramProcess(m_persistentState.ProgramProcessNumber).EntityObject;
-            m_mixIntake = (MixIntakeMultiphase)(nP2.ProgramLineHT[m_persistentState.StepNumber]);
+            ProgramProcess programProcess = (ProgramProcess)ProgramProcessHolder.Instance.getProgramProcess(m_persistentState.ProgramProcessNumber).EntityObject;
+            m_mixIntake = (MixIntakeMultiphase)(programProcess.ProgramLineHT[m_persistentState.StepNumber]);
 
             // Lock block for setting current state.
             {
@@ -1123,8 +1123,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
         /// </summary>
         public void resumeExecuting()
         {
-            ProgramProcess nP2 = (ProgramProcess)ProgramProcessHolder.Instance.getProgramProcess(m_persistentState.ProgramProcessNumber).EntityObject;
-            m_mixIntake = (MixIntakeMultiphase)(nP2.ProgramLineHT[m_persistentState.StepNumber]);
+            ProgramProcess programProcess = (ProgramProcess)ProgramProcessHolder.Instance.getProgramProcess(m_persistentState.ProgramProcessNumber).EntityObject;
+            m_mixIntake = (MixIntakeMultiphase)(programProcess.ProgramLineHT[m_persistentState.StepNumber]);
 
             // Raised before the thread starts, so the restart loop does not stop on the first
             // component.
@@ -1146,8 +1146,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
         /// </summary>
         public void reset()
         {
-            ProgramProcess nP2 = (ProgramProcess)ProgramProcessHolder.Instance.getProgramProcess(m_persistentState.ProgramProcessNumber).EntityObject;
-            m_mixIntake = (MixIntakeMultiphase)(nP2.ProgramLineHT[m_persistentState.StepNumber]);
+            ProgramProcess programProcess = (ProgramProcess)ProgramProcessHolder.Instance.getProgramProcess(m_persistentState.ProgramProcessNumber).EntityObject;
+            m_mixIntake = (MixIntakeMultiphase)(programProcess.ProgramLineHT[m_persistentState.StepNumber]);
             // Lock block for setting current state.
             {
                 m_shouldBeRunning = false;
@@ -1173,8 +1173,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             // the later restart. This method does not start the restart itself.
             m_persistentState = oldstate;
 
-            ProgramProcess nP2 = (ProgramProcess)ProgramProcessHolder.Instance.getProgramProcess(m_persistentState.ProgramProcessNumber).EntityObject;
-            m_mixIntake = (MixIntakeMultiphase)(nP2.ProgramLineHT[m_persistentState.StepNumber]);
+            ProgramProcess programProcess = (ProgramProcess)ProgramProcessHolder.Instance.getProgramProcess(m_persistentState.ProgramProcessNumber).EntityObject;
+            m_mixIntake = (MixIntakeMultiphase)(programProcess.ProgramLineHT[m_persistentState.StepNumber]);
 
             //resume component exe
 
@@ -1195,8 +1195,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
         {
             // The 1 and -1 lines bracket the call for call-time logging.
             LogToFile.Instance.logALineToFile("del;AO_sa;bwMixIM;1", false, EXTENDED_LOGGING.CALL_TIME);
-            ProgramProcess nP2 = (ProgramProcess)ProgramProcessHolder.Instance.getProgramProcess(m_persistentState.ProgramProcessNumber).EntityObject;
-            m_mixIntake = (MixIntakeMultiphase)(nP2.ProgramLineHT[m_persistentState.StepNumber]);
+            ProgramProcess programProcess = (ProgramProcess)ProgramProcessHolder.Instance.getProgramProcess(m_persistentState.ProgramProcessNumber).EntityObject;
+            m_mixIntake = (MixIntakeMultiphase)(programProcess.ProgramLineHT[m_persistentState.StepNumber]);
             // An executer is created when needed so the alarm always reaches the component level.
             m_componentExec = m_componentExec != null ? m_componentExec : new ComponentIntakeExec_BW();
             m_componentExec.softAlarm(softAlarm);
@@ -1220,8 +1220,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
         public void hardAlarm(HardAlarm hardAlarm)
         {
             LogToFile.Instance.logALineToFile("del;AO_ha;bwMixIM;1", false, EXTENDED_LOGGING.CALL_TIME);
-            ProgramProcess nP2 = (ProgramProcess)ProgramProcessHolder.Instance.getProgramProcess(m_persistentState.ProgramProcessNumber).EntityObject;
-            m_mixIntake = (MixIntakeMultiphase)(nP2.ProgramLineHT[m_persistentState.StepNumber]);
+            ProgramProcess programProcess = (ProgramProcess)ProgramProcessHolder.Instance.getProgramProcess(m_persistentState.ProgramProcessNumber).EntityObject;
+            m_mixIntake = (MixIntakeMultiphase)(programProcess.ProgramLineHT[m_persistentState.StepNumber]);
             m_componentExec = m_componentExec != null ? m_componentExec : new ComponentIntakeExec_BW();
 
             // Lock block for setting current state.
@@ -1245,8 +1245,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
         {
             LogToFile.Instance.logALineToFile("del;AO_hr;bwMixIM;1", false, EXTENDED_LOGGING.CALL_TIME);
 
-            ProgramProcess nP2 = (ProgramProcess)ProgramProcessHolder.Instance.getProgramProcess(m_persistentState.ProgramProcessNumber).EntityObject;
-            m_mixIntake = (MixIntakeMultiphase)(nP2.ProgramLineHT[m_persistentState.StepNumber]);
+            ProgramProcess programProcess = (ProgramProcess)ProgramProcessHolder.Instance.getProgramProcess(m_persistentState.ProgramProcessNumber).EntityObject;
+            m_mixIntake = (MixIntakeMultiphase)(programProcess.ProgramLineHT[m_persistentState.StepNumber]);
 
             // Lock block for setting current state.
             {

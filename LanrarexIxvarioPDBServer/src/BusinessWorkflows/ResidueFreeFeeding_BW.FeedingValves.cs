@@ -33,68 +33,68 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 // hundreds 20 on, then the group outputs.
                 if (feedingValveToClose.LogicIOOnesOut != feedingValveToOpen.LogicIOOnesOut)
                 {
-                    IODataMessage ioDataMessages0Copy0 = new IODataMessage();
-                    ioDataMessages0Copy0.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
-                    ioDataMessages0Copy0.LogicalId = feedingValveToClose.LogicIOOnesOut;
-                    ioDataMessages0Copy0.EventID = eventId;
+                    IODataMessage onesOffMsg = new IODataMessage();
+                    onesOffMsg.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
+                    onesOffMsg.LogicalId = feedingValveToClose.LogicIOOnesOut;
+                    onesOffMsg.EventID = eventId;
                     // The returned message replaces the local one, so TheValue is assigned after
                     // the lookup, on the object that is actually added to the batch.
-                    ioDataMessages0Copy0 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages0Copy0);
-                    ioDataMessages0Copy0.TheValue = 0;
-                    logIOMsg.addDataMessage(ioDataMessages0Copy0);
+                    onesOffMsg = LogicalToPhysicalHolder.Instance.getPhysicalId(onesOffMsg);
+                    onesOffMsg.TheValue = 0;
+                    logIOMsg.addDataMessage(onesOffMsg);
                 }
 
                 // The new valve's output is always set on, even when it is shared with the old
                 // valve, so the batch always ends with every output of the new valve at 1. Each
                 // off command is listed before the matching on command.
-                IODataMessage ioDataMessages1Copy0 = new IODataMessage();
-                ioDataMessages1Copy0.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
-                ioDataMessages1Copy0.LogicalId = feedingValveToOpen.LogicIOOnesOut;
-                ioDataMessages1Copy0.EventID = eventId;
-                ioDataMessages1Copy0 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages1Copy0);
-                ioDataMessages1Copy0.TheValue = 1;
-                logIOMsg.addDataMessage(ioDataMessages1Copy0);
+                IODataMessage onesOnMsg = new IODataMessage();
+                onesOnMsg.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
+                onesOnMsg.LogicalId = feedingValveToOpen.LogicIOOnesOut;
+                onesOnMsg.EventID = eventId;
+                onesOnMsg = LogicalToPhysicalHolder.Instance.getPhysicalId(onesOnMsg);
+                onesOnMsg.TheValue = 1;
+                logIOMsg.addDataMessage(onesOnMsg);
 
                 // The tens output follows the same rule as the ones output: the old one is
                 // switched off only if it differs from the new one.
                 if (feedingValveToClose.LogicIOTensOut != feedingValveToOpen.LogicIOTensOut)
                 {
-                    IODataMessage ioDataMessages2Copy0 = new IODataMessage();
-                    ioDataMessages2Copy0.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
-                    ioDataMessages2Copy0.LogicalId = feedingValveToClose.LogicIOTensOut;
-                    ioDataMessages2Copy0.EventID = eventId;
-                    ioDataMessages2Copy0 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages2Copy0);
-                    ioDataMessages2Copy0.TheValue = 0;
-                    logIOMsg.addDataMessage(ioDataMessages2Copy0);
+                    IODataMessage tensOffMsg = new IODataMessage();
+                    tensOffMsg.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
+                    tensOffMsg.LogicalId = feedingValveToClose.LogicIOTensOut;
+                    tensOffMsg.EventID = eventId;
+                    tensOffMsg = LogicalToPhysicalHolder.Instance.getPhysicalId(tensOffMsg);
+                    tensOffMsg.TheValue = 0;
+                    logIOMsg.addDataMessage(tensOffMsg);
                 }
 
-                IODataMessage ioDataMessages2Copy1 = new IODataMessage();
-                ioDataMessages2Copy1.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
-                ioDataMessages2Copy1.LogicalId = feedingValveToOpen.LogicIOTensOut;
-                ioDataMessages2Copy1.EventID = eventId;
-                ioDataMessages2Copy1 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages2Copy1);
-                ioDataMessages2Copy1.TheValue = 1;
-                logIOMsg.addDataMessage(ioDataMessages2Copy1);
+                IODataMessage tensOnMsg = new IODataMessage();
+                tensOnMsg.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
+                tensOnMsg.LogicalId = feedingValveToOpen.LogicIOTensOut;
+                tensOnMsg.EventID = eventId;
+                tensOnMsg = LogicalToPhysicalHolder.Instance.getPhysicalId(tensOnMsg);
+                tensOnMsg.TheValue = 1;
+                logIOMsg.addDataMessage(tensOnMsg);
 
                 // The hundreds output follows the same rule as the ones and tens outputs.
                 if (feedingValveToClose.LogicIOHundredsOut != feedingValveToOpen.LogicIOHundredsOut)
                 {
-                    IODataMessage ioDataMessages3Copy0 = new IODataMessage();
-                    ioDataMessages3Copy0.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
-                    ioDataMessages3Copy0.LogicalId = feedingValveToClose.LogicIOHundredsOut;
-                    ioDataMessages3Copy0.EventID = eventId;
-                    ioDataMessages3Copy0 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages3Copy0);
-                    ioDataMessages3Copy0.TheValue = 0;
-                    logIOMsg.addDataMessage(ioDataMessages3Copy0);
+                    IODataMessage hundredsOffMsg = new IODataMessage();
+                    hundredsOffMsg.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
+                    hundredsOffMsg.LogicalId = feedingValveToClose.LogicIOHundredsOut;
+                    hundredsOffMsg.EventID = eventId;
+                    hundredsOffMsg = LogicalToPhysicalHolder.Instance.getPhysicalId(hundredsOffMsg);
+                    hundredsOffMsg.TheValue = 0;
+                    logIOMsg.addDataMessage(hundredsOffMsg);
                 }
 
-                IODataMessage ioDataMessages3Copy1 = new IODataMessage();
-                ioDataMessages3Copy1.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
-                ioDataMessages3Copy1.LogicalId = feedingValveToOpen.LogicIOHundredsOut;
-                ioDataMessages3Copy1.EventID = eventId;
-                ioDataMessages3Copy1 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages3Copy1);
-                ioDataMessages3Copy1.TheValue = 1;
-                logIOMsg.addDataMessage(ioDataMessages3Copy1);
+                IODataMessage hundredsOnMsg = new IODataMessage();
+                hundredsOnMsg.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
+                hundredsOnMsg.LogicalId = feedingValveToOpen.LogicIOHundredsOut;
+                hundredsOnMsg.EventID = eventId;
+                hundredsOnMsg = LogicalToPhysicalHolder.Instance.getPhysicalId(hundredsOnMsg);
+                hundredsOnMsg.TheValue = 1;
+                logIOMsg.addDataMessage(hundredsOnMsg);
 
                 // Groups are looked up by FeedingValveGroup_ID. The cast expects the holder's
                 // EntityObject to be a FeedingValveGroups. When both valves resolve to the same
@@ -104,22 +104,22 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 
                 if (feedingValveGroupToClose.LogicIOFeedValveActiveOut != feedingValveGroupToOpen.LogicIOFeedValveActiveOut)
                 {
-                    IODataMessage ioDataMessages4Copy0 = new IODataMessage();
-                    ioDataMessages4Copy0.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
-                    ioDataMessages4Copy0.LogicalId = feedingValveGroupToClose.LogicIOFeedValveActiveOut;
-                    ioDataMessages4Copy0.EventID = eventId;
-                    ioDataMessages4Copy0 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages4Copy0);
-                    ioDataMessages4Copy0.TheValue = 0;
-                    logIOMsg.addDataMessage(ioDataMessages4Copy0);
+                    IODataMessage groupActiveOffMsg = new IODataMessage();
+                    groupActiveOffMsg.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
+                    groupActiveOffMsg.LogicalId = feedingValveGroupToClose.LogicIOFeedValveActiveOut;
+                    groupActiveOffMsg.EventID = eventId;
+                    groupActiveOffMsg = LogicalToPhysicalHolder.Instance.getPhysicalId(groupActiveOffMsg);
+                    groupActiveOffMsg.TheValue = 0;
+                    logIOMsg.addDataMessage(groupActiveOffMsg);
                 }
 
-                IODataMessage ioDataMessages4Copy1 = new IODataMessage();
-                ioDataMessages4Copy1.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
-                ioDataMessages4Copy1.LogicalId = feedingValveGroupToOpen.LogicIOFeedValveActiveOut;
-                ioDataMessages4Copy1.EventID = eventId;
-                ioDataMessages4Copy1 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages4Copy1);
-                ioDataMessages4Copy1.TheValue = 1;
-                logIOMsg.addDataMessage(ioDataMessages4Copy1);
+                IODataMessage groupActiveOnMsg = new IODataMessage();
+                groupActiveOnMsg.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
+                groupActiveOnMsg.LogicalId = feedingValveGroupToOpen.LogicIOFeedValveActiveOut;
+                groupActiveOnMsg.EventID = eventId;
+                groupActiveOnMsg = LogicalToPhysicalHolder.Instance.getPhysicalId(groupActiveOnMsg);
+                groupActiveOnMsg.TheValue = 1;
+                logIOMsg.addDataMessage(groupActiveOnMsg);
 
                 executeIOMsg(logIOMsg);
             }
@@ -146,13 +146,13 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             IOMsg logIOMsg = new IOMsg();
             logIOMsg.Id = UniqueIdCreater.Instance.getUniqueId();
 
-            IODataMessage ioDataMessages5 = new IODataMessage();
-            ioDataMessages5.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
-            ioDataMessages5.EventID = eventId;
-            ioDataMessages5.LogicalId = feedingValve.LogicIOOnesOut;
-            ioDataMessages5 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages5);
-            ioDataMessages5.TheValue = 0;
-            logIOMsg.addDataMessage(ioDataMessages5);
+            IODataMessage onesOffMsg = new IODataMessage();
+            onesOffMsg.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
+            onesOffMsg.EventID = eventId;
+            onesOffMsg.LogicalId = feedingValve.LogicIOOnesOut;
+            onesOffMsg = LogicalToPhysicalHolder.Instance.getPhysicalId(onesOffMsg);
+            onesOffMsg.TheValue = 0;
+            logIOMsg.addDataMessage(onesOffMsg);
 
             executeIOMsg(logIOMsg);
         }
@@ -169,41 +169,41 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 
             #region closing
 
-            IODataMessage ioDataMessages6Copy0 = new IODataMessage();
-            ioDataMessages6Copy0.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
-            ioDataMessages6Copy0.EventID = eventId;
-            ioDataMessages6Copy0.LogicalId = feedingValve.LogicIOOnesOut;
-            ioDataMessages6Copy0 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages6Copy0);
-            ioDataMessages6Copy0.TheValue = 0;
-            logIOMsg.addDataMessage(ioDataMessages6Copy0);
+            IODataMessage onesOffMsg = new IODataMessage();
+            onesOffMsg.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
+            onesOffMsg.EventID = eventId;
+            onesOffMsg.LogicalId = feedingValve.LogicIOOnesOut;
+            onesOffMsg = LogicalToPhysicalHolder.Instance.getPhysicalId(onesOffMsg);
+            onesOffMsg.TheValue = 0;
+            logIOMsg.addDataMessage(onesOffMsg);
 
-            IODataMessage ioDataMessages7Copy0 = new IODataMessage();
-            ioDataMessages7Copy0.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
-            ioDataMessages7Copy0.EventID = eventId;
-            ioDataMessages7Copy0.LogicalId = feedingValve.LogicIOTensOut;
-            ioDataMessages7Copy0 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages7Copy0);
-            ioDataMessages7Copy0.TheValue = 0;
-            logIOMsg.addDataMessage(ioDataMessages7Copy0);
+            IODataMessage tensOffMsg = new IODataMessage();
+            tensOffMsg.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
+            tensOffMsg.EventID = eventId;
+            tensOffMsg.LogicalId = feedingValve.LogicIOTensOut;
+            tensOffMsg = LogicalToPhysicalHolder.Instance.getPhysicalId(tensOffMsg);
+            tensOffMsg.TheValue = 0;
+            logIOMsg.addDataMessage(tensOffMsg);
 
-            IODataMessage ioDataMessages8Copy0 = new IODataMessage();
-            ioDataMessages8Copy0.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
-            ioDataMessages8Copy0.EventID = eventId;
-            ioDataMessages8Copy0.LogicalId = feedingValve.LogicIOHundredsOut;
-            ioDataMessages8Copy0 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages8Copy0);
-            ioDataMessages8Copy0.TheValue = 0;
-            logIOMsg.addDataMessage(ioDataMessages8Copy0);
+            IODataMessage hundredsOffMsg = new IODataMessage();
+            hundredsOffMsg.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
+            hundredsOffMsg.EventID = eventId;
+            hundredsOffMsg.LogicalId = feedingValve.LogicIOHundredsOut;
+            hundredsOffMsg = LogicalToPhysicalHolder.Instance.getPhysicalId(hundredsOffMsg);
+            hundredsOffMsg.TheValue = 0;
+            logIOMsg.addDataMessage(hundredsOffMsg);
 
             // The group is resolved from the valve's FeedingValveGroup_ID so that the group-level
             // active output is cleared along with the valve's own outputs.
             FeedingValveGroups feedingValveGroup = (FeedingValveGroups)FeedingValveHolder.Instance.getFeedingValveGroups(feedingValve.FeedingValveGroup_ID).EntityObject;
 
-            IODataMessage ioDataMessages9Copy0 = new IODataMessage();
-            ioDataMessages9Copy0.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
-            ioDataMessages9Copy0.EventID = eventId;
-            ioDataMessages9Copy0.LogicalId = feedingValveGroup.LogicIOFeedValveActiveOut;
-            ioDataMessages9Copy0 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages9Copy0);
-            ioDataMessages9Copy0.TheValue = 0;
-            logIOMsg.addDataMessage(ioDataMessages9Copy0);
+            IODataMessage groupActiveOffMsg = new IODataMessage();
+            groupActiveOffMsg.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
+            groupActiveOffMsg.EventID = eventId;
+            groupActiveOffMsg.LogicalId = feedingValveGroup.LogicIOFeedValveActiveOut;
+            groupActiveOffMsg = LogicalToPhysicalHolder.Instance.getPhysicalId(groupActiveOffMsg);
+            groupActiveOffMsg.TheValue = 0;
+            logIOMsg.addDataMessage(groupActiveOffMsg);
 
             #endregion
 
@@ -237,74 +237,74 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             {
                 if (feedingValveToClose.LogicIOOnesOut != feedingValveToOpen.LogicIOOnesOut)
                 {
-                    IODataMessage ioDataMessages0Copy0 = new IODataMessage();
-                    ioDataMessages0Copy0.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
-                    ioDataMessages0Copy0.LogicalId = feedingValveToClose.LogicIOOnesOut;
-                    ioDataMessages0Copy0 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages0Copy0);
-                    ioDataMessages0Copy0.TheValue = 0;
-                    logIOMsg.addDataMessage(ioDataMessages0Copy0);
+                    IODataMessage onesOffMsg = new IODataMessage();
+                    onesOffMsg.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
+                    onesOffMsg.LogicalId = feedingValveToClose.LogicIOOnesOut;
+                    onesOffMsg = LogicalToPhysicalHolder.Instance.getPhysicalId(onesOffMsg);
+                    onesOffMsg.TheValue = 0;
+                    logIOMsg.addDataMessage(onesOffMsg);
                 }
 
-                IODataMessage ioDataMessages1Copy0 = new IODataMessage();
-                ioDataMessages1Copy0.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
-                ioDataMessages1Copy0.LogicalId = feedingValveToOpen.LogicIOOnesOut;
-                ioDataMessages1Copy0 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages1Copy0);
-                ioDataMessages1Copy0.TheValue = 1;
-                logIOMsg.addDataMessage(ioDataMessages1Copy0);
+                IODataMessage onesOnMsg = new IODataMessage();
+                onesOnMsg.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
+                onesOnMsg.LogicalId = feedingValveToOpen.LogicIOOnesOut;
+                onesOnMsg = LogicalToPhysicalHolder.Instance.getPhysicalId(onesOnMsg);
+                onesOnMsg.TheValue = 1;
+                logIOMsg.addDataMessage(onesOnMsg);
 
                 if (feedingValveToClose.LogicIOTensOut != feedingValveToOpen.LogicIOTensOut)
                 {
-                    IODataMessage ioDataMessages2Copy0 = new IODataMessage();
-                    ioDataMessages2Copy0.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
-                    ioDataMessages2Copy0.LogicalId = feedingValveToClose.LogicIOTensOut;
-                    ioDataMessages2Copy0 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages2Copy0);
-                    ioDataMessages2Copy0.TheValue = 0;
-                    logIOMsg.addDataMessage(ioDataMessages2Copy0);
+                    IODataMessage tensOffMsg = new IODataMessage();
+                    tensOffMsg.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
+                    tensOffMsg.LogicalId = feedingValveToClose.LogicIOTensOut;
+                    tensOffMsg = LogicalToPhysicalHolder.Instance.getPhysicalId(tensOffMsg);
+                    tensOffMsg.TheValue = 0;
+                    logIOMsg.addDataMessage(tensOffMsg);
                 }
 
-                IODataMessage ioDataMessages2Copy1 = new IODataMessage();
-                ioDataMessages2Copy1.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
-                ioDataMessages2Copy1.LogicalId = feedingValveToOpen.LogicIOTensOut;
-                ioDataMessages2Copy1 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages2Copy1);
-                ioDataMessages2Copy1.TheValue = 1;
-                logIOMsg.addDataMessage(ioDataMessages2Copy1);
+                IODataMessage tensOnMsg = new IODataMessage();
+                tensOnMsg.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
+                tensOnMsg.LogicalId = feedingValveToOpen.LogicIOTensOut;
+                tensOnMsg = LogicalToPhysicalHolder.Instance.getPhysicalId(tensOnMsg);
+                tensOnMsg.TheValue = 1;
+                logIOMsg.addDataMessage(tensOnMsg);
 
                 if (feedingValveToClose.LogicIOHundredsOut != feedingValveToOpen.LogicIOHundredsOut)
                 {
-                    IODataMessage ioDataMessages3Copy0 = new IODataMessage();
-                    ioDataMessages3Copy0.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
-                    ioDataMessages3Copy0.LogicalId = feedingValveToClose.LogicIOHundredsOut;
-                    ioDataMessages3Copy0 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages3Copy0);
-                    ioDataMessages3Copy0.TheValue = 0;
-                    logIOMsg.addDataMessage(ioDataMessages3Copy0);
+                    IODataMessage hundredsOffMsg = new IODataMessage();
+                    hundredsOffMsg.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
+                    hundredsOffMsg.LogicalId = feedingValveToClose.LogicIOHundredsOut;
+                    hundredsOffMsg = LogicalToPhysicalHolder.Instance.getPhysicalId(hundredsOffMsg);
+                    hundredsOffMsg.TheValue = 0;
+                    logIOMsg.addDataMessage(hundredsOffMsg);
                 }
 
-                IODataMessage ioDataMessages3Copy1 = new IODataMessage();
-                ioDataMessages3Copy1.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
-                ioDataMessages3Copy1.LogicalId = feedingValveToOpen.LogicIOHundredsOut;
-                ioDataMessages3Copy1 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages3Copy1);
-                ioDataMessages3Copy1.TheValue = 1;
-                logIOMsg.addDataMessage(ioDataMessages3Copy1);
+                IODataMessage hundredsOnMsg = new IODataMessage();
+                hundredsOnMsg.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
+                hundredsOnMsg.LogicalId = feedingValveToOpen.LogicIOHundredsOut;
+                hundredsOnMsg = LogicalToPhysicalHolder.Instance.getPhysicalId(hundredsOnMsg);
+                hundredsOnMsg.TheValue = 1;
+                logIOMsg.addDataMessage(hundredsOnMsg);
 
                 FeedingValveGroups feedingValveGroupToClose = (FeedingValveGroups)FeedingValveHolder.Instance.getFeedingValveGroups(feedingValveToClose.FeedingValveGroup_ID).EntityObject;
                 FeedingValveGroups feedingValveGroupToOpen = (FeedingValveGroups)FeedingValveHolder.Instance.getFeedingValveGroups(feedingValveToOpen.FeedingValveGroup_ID).EntityObject;
 
                 if (feedingValveGroupToClose.LogicIOFeedValveActiveOut != feedingValveGroupToOpen.LogicIOFeedValveActiveOut)
                 {
-                    IODataMessage ioDataMessages4Copy0 = new IODataMessage();
-                    ioDataMessages4Copy0.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
-                    ioDataMessages4Copy0.LogicalId = feedingValveGroupToClose.LogicIOFeedValveActiveOut;
-                    ioDataMessages4Copy0 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages4Copy0);
-                    ioDataMessages4Copy0.TheValue = 0;
-                    logIOMsg.addDataMessage(ioDataMessages4Copy0);
+                    IODataMessage groupActiveOffMsg = new IODataMessage();
+                    groupActiveOffMsg.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
+                    groupActiveOffMsg.LogicalId = feedingValveGroupToClose.LogicIOFeedValveActiveOut;
+                    groupActiveOffMsg = LogicalToPhysicalHolder.Instance.getPhysicalId(groupActiveOffMsg);
+                    groupActiveOffMsg.TheValue = 0;
+                    logIOMsg.addDataMessage(groupActiveOffMsg);
                 }
 
-                IODataMessage ioDataMessages4Copy1 = new IODataMessage();
-                ioDataMessages4Copy1.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
-                ioDataMessages4Copy1.LogicalId = feedingValveGroupToOpen.LogicIOFeedValveActiveOut;
-                ioDataMessages4Copy1 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages4Copy1);
-                ioDataMessages4Copy1.TheValue = 1;
-                logIOMsg.addDataMessage(ioDataMessages4Copy1);
+                IODataMessage groupActiveOnMsg = new IODataMessage();
+                groupActiveOnMsg.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
+                groupActiveOnMsg.LogicalId = feedingValveGroupToOpen.LogicIOFeedValveActiveOut;
+                groupActiveOnMsg = LogicalToPhysicalHolder.Instance.getPhysicalId(groupActiveOnMsg);
+                groupActiveOnMsg.TheValue = 1;
+                logIOMsg.addDataMessage(groupActiveOnMsg);
 
                 executeIOMsg(logIOMsg);
             }
@@ -339,82 +339,82 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 // across the switch and receives only its on command.
                 if (feedingValveToClose.LogicIOOnesOut != feedingValveToOpen.LogicIOOnesOut)
                 {
-                    IODataMessage ioDataMessages0Copy0 = new IODataMessage();
-                    ioDataMessages0Copy0.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
-                    ioDataMessages0Copy0.LogicalId = feedingValveToClose.LogicIOOnesOut;
-                    ioDataMessages0Copy0 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages0Copy0);
-                    ioDataMessages0Copy0.TheValue = 0;
-                    ioDataMessages0Copy0.EventID = eventId;
-                    logIOMsg.addDataMessage(ioDataMessages0Copy0);
+                    IODataMessage onesOffMsg = new IODataMessage();
+                    onesOffMsg.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
+                    onesOffMsg.LogicalId = feedingValveToClose.LogicIOOnesOut;
+                    onesOffMsg = LogicalToPhysicalHolder.Instance.getPhysicalId(onesOffMsg);
+                    onesOffMsg.TheValue = 0;
+                    onesOffMsg.EventID = eventId;
+                    logIOMsg.addDataMessage(onesOffMsg);
                 }
 
-                IODataMessage ioDataMessages1Copy0 = new IODataMessage();
-                ioDataMessages1Copy0.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
-                ioDataMessages1Copy0.LogicalId = feedingValveToOpen.LogicIOOnesOut;
-                ioDataMessages1Copy0 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages1Copy0);
-                ioDataMessages1Copy0.TheValue = 1;
-                ioDataMessages1Copy0.EventID = eventId;
-                logIOMsg.addDataMessage(ioDataMessages1Copy0);
+                IODataMessage onesOnMsg = new IODataMessage();
+                onesOnMsg.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
+                onesOnMsg.LogicalId = feedingValveToOpen.LogicIOOnesOut;
+                onesOnMsg = LogicalToPhysicalHolder.Instance.getPhysicalId(onesOnMsg);
+                onesOnMsg.TheValue = 1;
+                onesOnMsg.EventID = eventId;
+                logIOMsg.addDataMessage(onesOnMsg);
 
                 if (feedingValveToClose.LogicIOTensOut != feedingValveToOpen.LogicIOTensOut)
                 {
-                    IODataMessage ioDataMessages2Copy0 = new IODataMessage();
-                    ioDataMessages2Copy0.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
-                    ioDataMessages2Copy0.LogicalId = feedingValveToClose.LogicIOTensOut;
-                    ioDataMessages2Copy0 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages2Copy0);
-                    ioDataMessages2Copy0.TheValue = 0;
-                    ioDataMessages2Copy0.EventID = eventId;
-                    logIOMsg.addDataMessage(ioDataMessages2Copy0);
+                    IODataMessage tensOffMsg = new IODataMessage();
+                    tensOffMsg.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
+                    tensOffMsg.LogicalId = feedingValveToClose.LogicIOTensOut;
+                    tensOffMsg = LogicalToPhysicalHolder.Instance.getPhysicalId(tensOffMsg);
+                    tensOffMsg.TheValue = 0;
+                    tensOffMsg.EventID = eventId;
+                    logIOMsg.addDataMessage(tensOffMsg);
                 }
 
-                IODataMessage ioDataMessages2Copy1 = new IODataMessage();
-                ioDataMessages2Copy1.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
-                ioDataMessages2Copy1.LogicalId = feedingValveToOpen.LogicIOTensOut;
-                ioDataMessages2Copy1 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages2Copy1);
-                ioDataMessages2Copy1.TheValue = 1;
-                ioDataMessages2Copy1.EventID = eventId;
-                logIOMsg.addDataMessage(ioDataMessages2Copy1);
+                IODataMessage tensOnMsg = new IODataMessage();
+                tensOnMsg.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
+                tensOnMsg.LogicalId = feedingValveToOpen.LogicIOTensOut;
+                tensOnMsg = LogicalToPhysicalHolder.Instance.getPhysicalId(tensOnMsg);
+                tensOnMsg.TheValue = 1;
+                tensOnMsg.EventID = eventId;
+                logIOMsg.addDataMessage(tensOnMsg);
 
                 if (feedingValveToClose.LogicIOHundredsOut != feedingValveToOpen.LogicIOHundredsOut)
                 {
-                    IODataMessage ioDataMessages3Copy0 = new IODataMessage();
-                    ioDataMessages3Copy0.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
-                    ioDataMessages3Copy0.LogicalId = feedingValveToClose.LogicIOHundredsOut;
-                    ioDataMessages3Copy0 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages3Copy0);
-                    ioDataMessages3Copy0.TheValue = 0;
-                    ioDataMessages3Copy0.EventID = eventId;
-                    logIOMsg.addDataMessage(ioDataMessages3Copy0);
+                    IODataMessage hundredsOffMsg = new IODataMessage();
+                    hundredsOffMsg.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
+                    hundredsOffMsg.LogicalId = feedingValveToClose.LogicIOHundredsOut;
+                    hundredsOffMsg = LogicalToPhysicalHolder.Instance.getPhysicalId(hundredsOffMsg);
+                    hundredsOffMsg.TheValue = 0;
+                    hundredsOffMsg.EventID = eventId;
+                    logIOMsg.addDataMessage(hundredsOffMsg);
                 }
 
-                IODataMessage ioDataMessages3Copy1 = new IODataMessage();
-                ioDataMessages3Copy1.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
-                ioDataMessages3Copy1.LogicalId = feedingValveToOpen.LogicIOHundredsOut;
-                ioDataMessages3Copy1 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages3Copy1);
-                ioDataMessages3Copy1.TheValue = 1;
-                ioDataMessages3Copy1.EventID = eventId;
-                logIOMsg.addDataMessage(ioDataMessages3Copy1);
+                IODataMessage hundredsOnMsg = new IODataMessage();
+                hundredsOnMsg.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
+                hundredsOnMsg.LogicalId = feedingValveToOpen.LogicIOHundredsOut;
+                hundredsOnMsg = LogicalToPhysicalHolder.Instance.getPhysicalId(hundredsOnMsg);
+                hundredsOnMsg.TheValue = 1;
+                hundredsOnMsg.EventID = eventId;
+                logIOMsg.addDataMessage(hundredsOnMsg);
 
                 FeedingValveGroups feedingValveGroupToClose = (FeedingValveGroups)FeedingValveHolder.Instance.getFeedingValveGroups(feedingValveToClose.FeedingValveGroup_ID).EntityObject;
                 FeedingValveGroups feedingValveGroupToOpen = (FeedingValveGroups)FeedingValveHolder.Instance.getFeedingValveGroups(feedingValveToOpen.FeedingValveGroup_ID).EntityObject;
 
                 if (feedingValveGroupToClose.LogicIOFeedValveActiveOut != feedingValveGroupToOpen.LogicIOFeedValveActiveOut)
                 {
-                    IODataMessage ioDataMessages4Copy0 = new IODataMessage();
-                    ioDataMessages4Copy0.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
-                    ioDataMessages4Copy0.LogicalId = feedingValveGroupToClose.LogicIOFeedValveActiveOut;
-                    ioDataMessages4Copy0 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages4Copy0);
-                    ioDataMessages4Copy0.TheValue = 0;
-                    ioDataMessages4Copy0.EventID = eventId;
-                    logIOMsg.addDataMessage(ioDataMessages4Copy0);
+                    IODataMessage groupActiveOffMsg = new IODataMessage();
+                    groupActiveOffMsg.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
+                    groupActiveOffMsg.LogicalId = feedingValveGroupToClose.LogicIOFeedValveActiveOut;
+                    groupActiveOffMsg = LogicalToPhysicalHolder.Instance.getPhysicalId(groupActiveOffMsg);
+                    groupActiveOffMsg.TheValue = 0;
+                    groupActiveOffMsg.EventID = eventId;
+                    logIOMsg.addDataMessage(groupActiveOffMsg);
                 }
 
-                IODataMessage ioDataMessages4Copy1 = new IODataMessage();
-                ioDataMessages4Copy1.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
-                ioDataMessages4Copy1.LogicalId = feedingValveGroupToOpen.LogicIOFeedValveActiveOut;
-                ioDataMessages4Copy1 = LogicalToPhysicalHolder.Instance.getPhysicalId(ioDataMessages4Copy1);
-                ioDataMessages4Copy1.TheValue = 1;
-                ioDataMessages4Copy1.EventID = eventId;
-                logIOMsg.addDataMessage(ioDataMessages4Copy1);
+                IODataMessage groupActiveOnMsg = new IODataMessage();
+                groupActiveOnMsg.IoMessageType = IO_MESSAGE_TYPE.setDigitalOut;
+                groupActiveOnMsg.LogicalId = feedingValveGroupToOpen.LogicIOFeedValveActiveOut;
+                groupActiveOnMsg = LogicalToPhysicalHolder.Instance.getPhysicalId(groupActiveOnMsg);
+                groupActiveOnMsg.TheValue = 1;
+                groupActiveOnMsg.EventID = eventId;
+                logIOMsg.addDataMessage(groupActiveOnMsg);
 
                 executeIOMsg(logIOMsg);
             }

@@ -123,20 +123,20 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 			}
 			else
 			{
-				foreach (Pipe element_Int_Pipe in pipesAL)
+				foreach (Pipe pipeToStop in pipesAL)
 				{
-					ioMsgStopAtMinInTank = PipeEquipment_BC.Instance.addRecirculationValve(element_Int_Pipe.Id, false, ioMsgStopAtMinInTank);
+					ioMsgStopAtMinInTank = PipeEquipment_BC.Instance.addRecirculationValve(pipeToStop.Id, false, ioMsgStopAtMinInTank);
 				}
 
 				ioMsgStopAtMinInTank = ScaleEquipment_BC.Instance.addScaleEquipment(((FeedDistribution)m_programLine).SecondaryScaleId, SCALE_DESCRIPTION.SCALE_DISTRIBUTION_CALCULATION_RUNNING, false, ioMsgStopAtMinInTank);
 			}
 
 			// ...and set EventID
-			foreach (IODataMessage element_IODataMessage in ioMsgStopAtMinInTank.MessagesAL)
+			foreach (IODataMessage ioDataMessage in ioMsgStopAtMinInTank.MessagesAL)
 			{
 				// Every IO message carries the scale Id as event id, so the scale observer can
 				// link the equipment answers to this scale.
-				element_IODataMessage.EventID = scaleId;
+				ioDataMessage.EventID = scaleId;
 			} // foreach
 
 			//Execute equipment for: closing of needed valves and starting of pump.
@@ -581,12 +581,12 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 
 			
 
-			foreach (Pipe element_Int_Pipe in pipesAL)
+			foreach (Pipe pipeToStop in pipesAL)
 			{
-				ioMsgStopKf = PipeEquipment_BC.Instance.addPipeValve(element_Int_Pipe.Id, PIPE_VALVE_TYPE.FLOW, PIPE_VALVE_POSITION.CENTRAL, PIPE_MIX_NUMBER.MIX_ONE, false, ioMsgStopKf);
-				ioMsgStopKf = PipeEquipment_BC.Instance.addPipeValve(element_Int_Pipe.Id, PIPE_VALVE_TYPE.FLOW, PIPE_VALVE_POSITION.DECENTRAL, PIPE_MIX_NUMBER.MIX_ONE, false, ioMsgStopKf);
-				ioMsgStopKf = PipeEquipment_BC.Instance.addPipeValve(element_Int_Pipe.Id, PIPE_VALVE_TYPE.RECIRCULATION, PIPE_VALVE_POSITION.CENTRAL, PIPE_MIX_NUMBER.MIX_ONE, false, ioMsgStopKf);
-				ioMsgStopKf = PipeEquipment_BC.Instance.addPipeValve(element_Int_Pipe.Id, PIPE_VALVE_TYPE.RECIRCULATION, PIPE_VALVE_POSITION.DECENTRAL, PIPE_MIX_NUMBER.MIX_ONE, false, ioMsgStopKf);
+				ioMsgStopKf = PipeEquipment_BC.Instance.addPipeValve(pipeToStop.Id, PIPE_VALVE_TYPE.FLOW, PIPE_VALVE_POSITION.CENTRAL, PIPE_MIX_NUMBER.MIX_ONE, false, ioMsgStopKf);
+				ioMsgStopKf = PipeEquipment_BC.Instance.addPipeValve(pipeToStop.Id, PIPE_VALVE_TYPE.FLOW, PIPE_VALVE_POSITION.DECENTRAL, PIPE_MIX_NUMBER.MIX_ONE, false, ioMsgStopKf);
+				ioMsgStopKf = PipeEquipment_BC.Instance.addPipeValve(pipeToStop.Id, PIPE_VALVE_TYPE.RECIRCULATION, PIPE_VALVE_POSITION.CENTRAL, PIPE_MIX_NUMBER.MIX_ONE, false, ioMsgStopKf);
+				ioMsgStopKf = PipeEquipment_BC.Instance.addPipeValve(pipeToStop.Id, PIPE_VALVE_TYPE.RECIRCULATION, PIPE_VALVE_POSITION.DECENTRAL, PIPE_MIX_NUMBER.MIX_ONE, false, ioMsgStopKf);
 			}
 
 			// A water dosage has no secondary scale.
