@@ -692,7 +692,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
         /// </summary>
         private Hashtable getPipesToPens(ArrayList feedingPenDataAL)
         {
-            Hashtable pipesAL = new Hashtable();
+            Hashtable pipesHT = new Hashtable();
             Pipe pipe = null;
 
             foreach (FeedingPenData feedingPenData in feedingPenDataAL)
@@ -711,12 +711,12 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                                 , HARD_ALARM_DESCRIPTION_ENUM.BUTTON_STOPPROCESS);
                     continue;
                 }
-                if (!pipesAL.ContainsKey(pipe.Id))
+                if (!pipesHT.ContainsKey(pipe.Id))
                 {
-                    pipesAL.Add(pipe.Id, pipe);
+                    pipesHT.Add(pipe.Id, pipe);
                 }
             }
-            return pipesAL;
+            return pipesHT;
         }
 
         /// <summary>
@@ -726,18 +726,18 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
         /// </summary>
         private Hashtable getAllLogicalPipesForPhysicalPipe(int pipeId)
         {
-            Hashtable allPipesAL = new Hashtable();
+            Hashtable allPipesHT = new Hashtable();
             Pipe pipe = (Pipe)PipeHolder.Instance.getPipe(pipeId).EntityObject;
-            allPipesAL.Add(pipe.Id, pipe);
+            allPipesHT.Add(pipe.Id, pipe);
 
             Pipe pipe2 = pipe;
             while (pipe2.PrevPipeId > 0)
             {
                 pipe2 = (Pipe)PipeHolder.Instance.getPipe(pipe2.PrevPipeId).EntityObject;
 
-                if (!allPipesAL.ContainsKey(pipe2.Id))
+                if (!allPipesHT.ContainsKey(pipe2.Id))
                 {
-                    allPipesAL.Add(pipe2.Id, pipe2);
+                    allPipesHT.Add(pipe2.Id, pipe2);
                 }
             }
 
@@ -748,13 +748,13 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             {
                 pipe3 = (Pipe)PipeHolder.Instance.getPipe(pipe3.NextPipeId).EntityObject;
 
-                if (!allPipesAL.ContainsKey(pipe3.Id))
+                if (!allPipesHT.ContainsKey(pipe3.Id))
                 {
-                    allPipesAL.Add(pipe3.Id, pipe3);
+                    allPipesHT.Add(pipe3.Id, pipe3);
                 }
             }
 
-            return allPipesAL;
+            return allPipesHT;
         }
         #endregion
     }
