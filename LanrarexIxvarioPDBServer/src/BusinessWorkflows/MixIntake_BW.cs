@@ -1568,7 +1568,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
         private SoftAlarm createSoftAlarmObject(SOFT_ALARM_CODE softAlarmCode, int componentId, int siloId)
         {
             // Reads m_scale and m_mixIntake, so it can only be used once both are set.
-            SoftAlarm softAlarmObject = new SoftAlarm()
+            return new SoftAlarm()
             {
                 AlarmCode = softAlarmCode,
                 AlarmProgramTime = ProgramClock.Instance.getTime(),
@@ -1581,7 +1581,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 Int1 = componentId,
                 Int2 = siloId
             };
-            return softAlarmObject;
         }
 
         /// <summary>
@@ -2272,8 +2271,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             }
             else if (iMix1 > 0)
             {
-                Mixes mixes = (Mixes)MixesHolder.Instance.getMixes(iMix1).EntityObject;
-                updateAMixWithCalculatedAmount(mixes, calculatedComponents);
+                updateAMixWithCalculatedAmount((Mixes)MixesHolder.Instance.getMixes(iMix1).EntityObject, calculatedComponents);
             }
         }
 

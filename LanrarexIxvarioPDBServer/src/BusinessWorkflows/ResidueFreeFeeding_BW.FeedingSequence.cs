@@ -15,8 +15,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
         /// </summary>
         private void residueFreeFeeding(Scale scale, ArrayList pipesAL, ArrayList pensInFeedingSeqAL, int feedingBatchId)
         {
-            Batch mixBatch = (Batch)BatchHolder.Instance.getBatchFromMixesBatchHT(feedingBatchId).EntityObject;
-            MixFunctions.Instance.cacheComponentValuesBeforeFeeding(mixBatch);
+            MixFunctions.Instance.cacheComponentValuesBeforeFeeding((Batch)BatchHolder.Instance.getBatchFromMixesBatchHT(feedingBatchId).EntityObject);
 
             #region Fixa en massa med delvariabler som kommer att behövas i feedingprocessen
             
@@ -200,8 +199,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                     orgFeedPerBatchAmount += residue;                        
 
 
-                    Pipe pipe = (Pipe)PipeHolder.Instance.locatePipe(feedingPenData.Pen.Id).EntityObject;
-                    feedPen(feedingPenData, pipe, orgFeedPerBatchAmount, startFeedingAmountInPipeInLiters);
+                    feedPen(feedingPenData, (Pipe)PipeHolder.Instance.locatePipe(feedingPenData.Pen.Id).EntityObject, orgFeedPerBatchAmount, startFeedingAmountInPipeInLiters);
 
                     // A pen is removed only when feeding finished without a switch request. If a
                     // switch is requested, the pen stays in the list so the shove scale continues

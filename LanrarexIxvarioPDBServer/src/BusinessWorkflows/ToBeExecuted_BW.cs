@@ -490,7 +490,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
         /// </summary>
         private HardAlarm createHardAlarmObject(HARD_ALARM_DESCRIPTION hardAlarmDescription, HARD_ALARM_TYPE hardAlarmType, int scaleId)
         {
-            HardAlarm hardAlarm = new Lanrarex.Ixvario.PDBServer.BusinessEntities.HardAlarm
+            return new Lanrarex.Ixvario.PDBServer.BusinessEntities.HardAlarm
             {
                 ActualTime = DateTime.Now,
                 AlarmDescription = hardAlarmDescription,
@@ -499,7 +499,6 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 ProgramTime = ProgramClock.Instance.getTime(),
                 ScaleId = scaleId
             };
-            return hardAlarm;
         }
 
         /// <summary>

@@ -104,8 +104,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 			}
 			else
 			{
-				var hardAlarm = new HardAlarm(UniqueIdCreater.Instance.getUniqueId(), HARD_ALARM_TYPE.OPERATING_MODE, HARD_ALARM_DESCRIPTION.PROGRAMLINE_CPM_LEVEL_NOT_SECURE, scale.Id, HARD_ALARM_STATUS.RAISE, ProgramClock.Instance.getTime(), Clock.Instance.getTime(), 0, scale.Id, Convert.ToInt32(currentPipeFillRemoveLegalFeedingAmount), 0, 0, 0, 0);
-				AlarmController.Instance.systemHardAlarm(hardAlarm);
+				AlarmController.Instance.systemHardAlarm(new HardAlarm(UniqueIdCreater.Instance.getUniqueId(), HARD_ALARM_TYPE.OPERATING_MODE, HARD_ALARM_DESCRIPTION.PROGRAMLINE_CPM_LEVEL_NOT_SECURE, scale.Id, HARD_ALARM_STATUS.RAISE, ProgramClock.Instance.getTime(), Clock.Instance.getTime(), 0, scale.Id, Convert.ToInt32(currentPipeFillRemoveLegalFeedingAmount), 0, 0, 0, 0));
 				throw new StopProgramLineException("HardAlarm created");
 			}
 

@@ -221,8 +221,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows {
         }
 
         private void residueFreeFeeding(Scale scale, ArrayList pipesAL, ArrayList pensInFeedingSeqAL, int feedingBatchId) {
-            Batch feedingBatch = (Batch)BatchHolder.Instance.getBatchFromMixesBatchHT(feedingBatchId).EntityObject;
-            MixFunctions.Instance.cacheComponentValuesBeforeFeeding(feedingBatch);
+            MixFunctions.Instance.cacheComponentValuesBeforeFeeding((Batch)BatchHolder.Instance.getBatchFromMixesBatchHT(feedingBatchId).EntityObject);
 
             Pipe pipeFromScale = null;
             foreach (Pipe pipe in pipesAL) {
