@@ -274,8 +274,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             changeBatchFlowRateMonitor.start();
 
             /*Idle wait*/
-            DateTime hasTimeChangedTemp2 = DateTime.Now;
-            DateTime lastAccessTemp = DateTime.Now;
+            DateTime lastGuiUpdateTime = DateTime.Now;
+            DateTime pollTime = DateTime.Now;
             OperationMessage uiOpMsg = null;
             double missingAmount = lastPipe.ChangeFeedSpeedAtKgMissing;
             double currentWeightKg;
@@ -312,10 +312,10 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 
                 }
 
-                lastAccessTemp = DateTime.Now;
+                pollTime = DateTime.Now;
                 // The GUI is updated only when the wall-clock second changes, roughly once per
                 // second instead of every 100 ms.
-                if (lastAccessTemp.Second != hasTimeChangedTemp2.Second)
+                if (pollTime.Second != lastGuiUpdateTime.Second)
                 {
                     currentWeightKg = ScaleStartWeightInKg - m_scale.ActualContentKg;
                     uiOpMsg = new OperationMessage(new DateTime(m_persistentProgramLineState.Long2), ProgramLineType.RESIDUE_FREE_FEEDING,
@@ -324,7 +324,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                                                        scale.Id, m_programLine.DigitalAgitatorSpeed, (int)m_setpoint, (int)currentWeightKg, 0);
 
                     informGui(uiOpMsg);
-                    hasTimeChangedTemp2 = lastAccessTemp;
+                    lastGuiUpdateTime = pollTime;
                 }
 
                 /*Change flow-speed at closer to the end*/
