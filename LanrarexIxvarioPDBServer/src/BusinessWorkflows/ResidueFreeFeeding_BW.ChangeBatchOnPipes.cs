@@ -291,11 +291,11 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                     EntityUpdater.Instance.removeWantedFlowRateFromScaleAnalogPump(scale.Id);
                     changeBatchFlowRateMonitor.stop();
 
-                    if (m_openingShutoffValueTimer != null)
+                    if (m_openingShutOffValveTimer != null)
                     {
-                        m_openingShutoffValueTimer.Stop();
-                        m_openingShutoffValueTimer.Dispose();
-                        m_openingShutoffValueTimer = null;
+                        m_openingShutOffValveTimer.Stop();
+                        m_openingShutOffValveTimer.Dispose();
+                        m_openingShutOffValveTimer = null;
                     }
                     throw new StopProgramLineException("ShouldBeRunning == false");
                 }
@@ -335,19 +335,19 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 
                     // A shut-off valve opening still in progress is stopped before the flow rate
                     // is lowered.
-                    if (m_openingShutOffValue == true)
+                    if (m_openingShutOffValve == true)
                     {
-                        if (m_openingShutoffValueTimer != null)
+                        if (m_openingShutOffValveTimer != null)
                         {
-                            m_openingShutoffValueTimer.Stop();
+                            m_openingShutOffValveTimer.Stop();
                             stopShutOffValve();
                         }
                     }
 
-                    if (m_openingShutoffValueTimer != null)
+                    if (m_openingShutOffValveTimer != null)
                     {
-                        m_openingShutoffValueTimer.Dispose();
-                        m_openingShutoffValueTimer = null;
+                        m_openingShutOffValveTimer.Dispose();
+                        m_openingShutOffValveTimer = null;
                         m_startAdjustingFlowSpeed = false;
                     }
 

@@ -165,7 +165,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
             m_readyForResidueFreeComponentIntakeAfterPen = false;
             m_intakeOfComponentDone = false;
             m_scaleAndPipeEquipmentRunning = false;
-            m_openingShutOffValue = false;
+            m_openingShutOffValve = false;
             m_startAdjustingFlowSpeed = false;
             m_activeFeedingPenData = null;
             m_lastFeedingPenData = null;

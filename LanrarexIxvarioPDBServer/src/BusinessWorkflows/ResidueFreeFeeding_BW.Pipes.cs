@@ -292,12 +292,12 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 
             // Both flags are set before the timer starts, so they are in place whenever Elapsed
             // fires. The timer is one-shot and fires once after 20 s.
-            m_openingShutOffValue = true;
+            m_openingShutOffValve = true;
             m_startAdjustingFlowSpeed = false;
-            m_openingShutoffValueTimer = new System.Timers.Timer(20000);
-            m_openingShutoffValueTimer.AutoReset = false;
-            m_openingShutoffValueTimer.Elapsed += new ElapsedEventHandler(m_openingShutoffValueTimer_Elapsed);
-            m_openingShutoffValueTimer.Start();
+            m_openingShutOffValveTimer = new System.Timers.Timer(20000);
+            m_openingShutOffValveTimer.AutoReset = false;
+            m_openingShutOffValveTimer.Elapsed += new ElapsedEventHandler(m_openingShutOffValveTimer_Elapsed);
+            m_openingShutOffValveTimer.Start();
             
             m_equipmentMessage.ThrottleValveActive = true;
 

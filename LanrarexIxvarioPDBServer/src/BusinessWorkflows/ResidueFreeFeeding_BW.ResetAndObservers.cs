@@ -505,10 +505,10 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
         /// When the opening time is over, the shutoff valve is closed first. Only then is flow
         /// speed adjustment enabled.
         /// </summary>
-        private void m_openingShutoffValueTimer_Elapsed(object sender, ElapsedEventArgs e)
+        private void m_openingShutOffValveTimer_Elapsed(object sender, ElapsedEventArgs e)
         {
             stopShutOffValve();
-            m_openingShutOffValue = false;
+            m_openingShutOffValve = false;
             m_startAdjustingFlowSpeed = true;
         }
 

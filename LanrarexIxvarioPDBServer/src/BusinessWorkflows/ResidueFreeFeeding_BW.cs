@@ -117,8 +117,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 
         private ArrayList m_remainingFeedingSequencesAL = new ArrayList();
 
-        private bool m_openingShutOffValue = false;
-        private System.Timers.Timer m_openingShutoffValueTimer;
+        private bool m_openingShutOffValve = false;
+        private System.Timers.Timer m_openingShutOffValveTimer;
         private bool m_startAdjustingFlowSpeed = false;
 
 
