@@ -9,7 +9,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         RECIRCULATION = 1,
         // Other names the server uses for members above; each has that member's value.
         RecirculationValve = RECIRCULATION,
-        FlowValve = FLOW, // the server sends (PIPE_VALVE_TYPE)0/1 for the same valves
+        FlowValve = FLOW,
         FLOWVALVE = FLOW,
         RECIRCVALVE = RECIRCULATION
     }

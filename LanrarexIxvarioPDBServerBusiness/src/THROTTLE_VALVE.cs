@@ -15,7 +15,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         TWO_AND_THREE = TWO | THREE,
         ONE_AND_TWO_AND_THREE = ONE | TWO | THREE,
         // Other names the server uses for members above; each has that member's value.
-        CLOSE = ZERO, // no throttle valve bit set, as the (THROTTLE_VALVE)0 the server sends in the same place
+        CLOSE = ZERO, // no throttle valve bit set
         NONE = ZERO // no throttle valve bit set
     }
 }
