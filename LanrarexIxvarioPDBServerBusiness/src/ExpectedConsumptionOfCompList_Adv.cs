@@ -6,9 +6,6 @@ using System.Windows.Forms;
 
 namespace Lanrarex.Ixvario.PDBServer.BusinessEntities 
 { 
-    /// <summary> 
-    /// Version 1.1 -> Iteration 2 
-    /// </summary> 
     [Serializable()] 
     public class ExpectedConsumptionOfCompList_Adv : CollectionBase, IBindingList, ISupportInitialize{ 
 
