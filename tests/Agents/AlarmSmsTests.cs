@@ -22,6 +22,8 @@ namespace AgentTests
         private const string Phone = "27838890001";
         // An SMS-DELIVER from that number (as in the SMSGateway tests), its user data to follow.
         private const string DeliverHead = "07917283010010F5040BC87238880900F1000099309251619580";
+        // The same from 27838890002, a number no alarm goes to.
+        private const string OtherHead = "07917283010010F5040BC87238880900F2000099309251619580";
         private readonly object[][] settings = {
             new object[] { LIQUID_SYSTEM_SETTINGS.SMS_GATEWAY_COMPORT, 11 }, new object[] { LIQUID_SYSTEM_SETTINGS.SMS_GATEWAY_BAUDRATE, 19200 },
             new object[] { LIQUID_SYSTEM_SETTINGS.SMS_MODULE_PIN, 1234 }, new object[] { LIQUID_SYSTEM_SETTINGS.SMS_GATEWAY_PCID, 0 } };
@@ -47,9 +49,9 @@ namespace AgentTests
             SMSGateWayHolder.Instance.loadSMSGateWays();
         }
 
-        private static void Deliver(GsmModem.Modem modem, string text)
+        private static void Deliver(GsmModem.Modem modem, string text, string head = DeliverHead)
         {
-            modem.Deliver(DeliverHead + new SmsMessageOut(text, Phone).getPDU().Substring(28));
+            modem.Deliver(head + new SmsMessageOut(text, Phone).getPDU().Substring(28));
         }
 
         [Fact]
@@ -73,8 +75,11 @@ namespace AgentTests
                     Assert.True(ServerProcess.WaitFor(() => Value("SELECT COUNT(*) FROM logevent WHERE logentrytype = @p0 AND smsnumber = @p1",
                         (int)LOGEVENT_ENTRY_TYPE.SMS_SENT_CONCERNING_ALARM, Phone) > 0, 30));
 
-                    // Another number of this machine leaves the alarm; "1-0" (what the SMS named) resets it.
+                    // Another number of this machine, or "1-0" from a phone no alarm goes to, leaves
+                    // the alarm; "1-0" (what the SMS named) from the gateway's number resets it.
                     Deliver(modem, "1-5");
+                    Assert.True(ServerProcess.WaitFor(() => modem.StoredCount == 0, 60));
+                    Deliver(modem, "1-0", OtherHead);
                     Assert.True(ServerProcess.WaitFor(() => modem.StoredCount == 0, 60));
                     Thread.Sleep(1000);
                     Assert.True(AlarmController.Instance.HasHardAlarm());

@@ -147,7 +147,8 @@ namespace Lanrarex.Ixvario.PDBServer.ServiceAgents
                     return;
 
                 SmsMessageIn smsMessageIn = (SmsMessageIn)Messages[0];
-                if (smsMessageIn.Message != null)
+                // Only an SMS from one of the gateway numbers that alarms go to is acted on.
+                if (smsMessageIn.Message != null && isGatewayNumber(smsMessageIn.PhoneNumber))
                 {
                     string message = smsMessageIn.Message;
 
@@ -172,6 +173,20 @@ namespace Lanrarex.Ixvario.PDBServer.ServiceAgents
             {
                 System.Console.WriteLine(e.Message + "\r\n" + e.StackTrace);
             }
+        }
+
+        /// <summary>
+        /// The gateway numbers are stored as international digits without the '+' that the
+        /// sender's number carries.
+        /// </summary>
+        private bool isGatewayNumber(string number)
+        {
+            foreach (SMSGateWay g in (ArrayList)SMSGateWayHolder.Instance.getAllSMSGateWaysAL().EntityObject)
+            {
+                if (g.PhoneNum != "" && g.PhoneNum == number.TrimStart('+'))
+                    return true;
+            }
+            return false;
         }
 
         private void smsGateWay_CommandSendEvent(int id, bool status, SMSGateway.ERROR_CODE error)
