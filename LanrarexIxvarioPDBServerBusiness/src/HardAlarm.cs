@@ -189,7 +189,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
 			}
 			set 
 			{
-				if (0 > this.id)
+				if (0 > value)
 				{
 					throw new DataValidatingException("\nId property not over 0. Value was " + value + ".", "HardAlarm_Id");
 				}

@@ -293,8 +293,9 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         }
 
         /// <summary>
-        /// Matching is exact and case-sensitive. An unrecognised string, including an empty one,
-        /// leaves all flags unchanged and still returns true. A null code throws inside the try, so
+        /// Matching is exact and case-sensitive. The empty code that getCode gives for all flags
+        /// off turns them all off; any other unrecognised string leaves all flags unchanged and
+        /// still returns true. A null code throws inside the try, so
         /// false is returned. Fields are written directly, bypassing the setters.
         /// </summary>
         public bool setCode(string code)
@@ -342,6 +343,12 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
                     this.flagF = CODE_FIP.NOT_ACTIVE;
                     this.flagI = CODE_FIP.NOT_ACTIVE;
                     this.flagP = CODE_FIP.ACTIVE;
+                }
+                if (code.Equals(""))
+                {
+                    this.flagF = CODE_FIP.NOT_ACTIVE;
+                    this.flagI = CODE_FIP.NOT_ACTIVE;
+                    this.flagP = CODE_FIP.NOT_ACTIVE;
                 }
 
 
