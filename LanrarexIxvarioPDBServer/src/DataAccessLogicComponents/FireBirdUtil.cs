@@ -700,7 +700,6 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
         {
             string instance = string.Empty;
             string FirebirdPath = string.Empty;
-            Process[] processes = null;
             ProcessStartInfo gsecProcessInfo = null;
             RegistryKey rk = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Firebird Project\Firebird Server\Instances");
             if (rk != null)
@@ -719,12 +718,9 @@ namespace Lanrarex.Ixvario.PDBServer.DataAccessLogicComponents
                 {
                     Console.WriteLine("*** Updating the password for SYSDBA using GSEC ***");
                     regProcess.StandardInput.WriteLine("modify SYSDBA -pw " + password);
-
-                    processes = Process.GetProcessesByName("gsec");
-                    foreach (Process proc in processes)
-                    {
-                        proc.Kill();
-                    }
+                    // gsec ends on quit once it has carried out the modify.
+                    regProcess.StandardInput.WriteLine("quit");
+                    regProcess.WaitForExit();
                 }
                 else
                 {
