@@ -49,9 +49,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
         private void updateFlow(Object state)
         {
             DateTime currentTime = DateTime.Now;
-            // Each tick takes 1000 off the start-up delay, not the elapsed ms. With startUpTime 5
-            // and 500 ms checks, sampling starts about 1 s + 4 × 0.5 s = 3 s after start.
-            m_timeToStartFlowMonitoring=((m_timeToStartFlowMonitoring<1000) ? 0:m_timeToStartFlowMonitoring-1000);
+            // Each tick takes one check interval off the start-up delay.
+            m_timeToStartFlowMonitoring=((m_timeToStartFlowMonitoring<m_flowTimerInterval) ? 0:m_timeToStartFlowMonitoring-m_flowTimerInterval);
             LogToFile.Instance.logALineToFile("tim;Th_TC;bwComI2;1", false, EXTENDED_LOGGING.FLOWCHANGEMONITORING);
             try
             {
