@@ -70,5 +70,28 @@ namespace AgentTests
             Assert.True(ServerProcess.WaitFor(() => Value("SELECT alarmdescription FROM hardalarm") == (int)HARD_ALARM_DESCRIPTION.CAN_INTERFACE_FAILED, 10));
             Assert.False(ExecuteIOMsg.Instance.executeIOMsg(SetOutput(19101, 1)));
         }
+
+        // What waits on a bus event (an intake on its scale's threshold) is told when the event
+        // fails on the bus.
+        [Fact]
+        public void AnEventThatFailsOnTheBusIsReportedToWhatWaitsOnIt()
+        {
+            EventWaiter waiter = new EventWaiter();
+            IOMessageHandler.Instance.subscribeEvent(waiter, 3);
+            IOMessageHandler.Instance.eventOnCANFailed(3);
+            IOMessageHandler.Instance.unsubscribeEvent(waiter, 3);
+            Assert.Equal(3, waiter.FailedEventId);
+        }
+
+        private class EventWaiter : IIOMessageObserver
+        {
+            public int FailedEventId;
+            public void logicalUnitChanged(IOMsg msg) { }
+            public void IOActionPerformed(IOMsg msg) { }
+            public void IOActionFailed(IOMsg msg) { }
+            public void eventOnCANSucceeded(int eventId) { }
+            public void eventOnCANFailed(int eventId) { FailedEventId = eventId; }
+            public void CanEvent(object sender, CANEventArgs args) { }
+        }
     }
 }

@@ -213,6 +213,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 			// This lock is shared with raiseEvent, so subscribing and firing never interleave.
 			lock(this)
 			{
+				// The observer is also told if the event fails.
+				eventSubscribers[eventId] = observer;
 				// Only event ids 1 to 10 exist. Any other id raises a hard alarm instead of
 				// throwing.
 				switch (eventId)
@@ -274,6 +276,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
         {
 			lock(this)
 			{
+				if (eventSubscribers[eventId] == observer)
+					eventSubscribers.Remove(eventId);
 				switch (eventId)
 				{
 					case 1:
