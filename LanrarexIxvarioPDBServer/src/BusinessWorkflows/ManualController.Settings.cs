@@ -214,14 +214,12 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                 // COMMUNICATION_ERROR, but by then the valve output is already switched and the
                 // log entry saved.
                 result.setResult(true, m_manualOperation);
-                // This method does not assign ValveTroughSensorAct itself, so this test reads the
-                // value held in m_manualOperation, not newValveTroughSensorActValue. With
-                // StartWhenFeedValveOpens, a feeding-valve state sets the pump to the stored
-                // digital and analog speeds, and a trough-sensor or deactivated state closes the
-                // pump.
-                if ((m_manualOperation.ValveTroughSensorAct == VALVE_TROUGH_SENSOR_ACT.ACTIVATED_FEEDING_VALVE) ||
-                            (m_manualOperation.ValveTroughSensorAct == VALVE_TROUGH_SENSOR_ACT.ACTIVATED_FEEDING_VALVE_TROUGH_SENSOR_MIX_1) ||
-                            (m_manualOperation.ValveTroughSensorAct == VALVE_TROUGH_SENSOR_ACT.ACTIVATED_FEEDING_VALVE_TROUGH_SENSOR_MIX_2))
+                // With StartWhenFeedValveOpens, the requested feeding-valve state sets the pump to
+                // the stored digital and analog speeds, and a trough-sensor or deactivated state
+                // closes the pump.
+                if ((newValveTroughSensorActValue == VALVE_TROUGH_SENSOR_ACT.ACTIVATED_FEEDING_VALVE) ||
+                            (newValveTroughSensorActValue == VALVE_TROUGH_SENSOR_ACT.ACTIVATED_FEEDING_VALVE_TROUGH_SENSOR_MIX_1) ||
+                            (newValveTroughSensorActValue == VALVE_TROUGH_SENSOR_ACT.ACTIVATED_FEEDING_VALVE_TROUGH_SENSOR_MIX_2))
                 {
                     if (m_manualOperation.StartWhenFeedValveOpens)
                     {
@@ -233,8 +231,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                         }
                     }
                 }
-                else if (((m_manualOperation.ValveTroughSensorAct == VALVE_TROUGH_SENSOR_ACT.ACTIVATED_TROUGH_SENSOR) ||
-                                (m_manualOperation.ValveTroughSensorAct == VALVE_TROUGH_SENSOR_ACT.DEACTIVATED_VALVE_TROUGH_SENSOR)) &&
+                else if (((newValveTroughSensorActValue == VALVE_TROUGH_SENSOR_ACT.ACTIVATED_TROUGH_SENSOR) ||
+                                (newValveTroughSensorActValue == VALVE_TROUGH_SENSOR_ACT.DEACTIVATED_VALVE_TROUGH_SENSOR)) &&
                         (m_manualOperation.StartWhenFeedValveOpens))
                 {
                     if (!changePumpSpeedAtFeedingValveChanged(scaleNo, FEED_PUMP_SPEED.CLOSED, 0).Succeed)
