@@ -22,7 +22,7 @@ namespace Interpreter.Tests
     [Collection("IXVARIO.GDB")]
     public class ProgramRunTests : IDisposable
     {
-        private const int P = 91, Q = 92, IN = 20901, OUT = 10901, CHANNEL_TID = 9901, MODULE = 99, CHANNEL = 5;
+        private const int P = 91, Q = 92, PEN = 91, IN = 20901, OUT = 10901, CHANNEL_TID = 9901, MODULE = 99, CHANNEL = 5;
         private readonly long logStart;
         private readonly int lastLogEvent;
 
@@ -52,6 +52,7 @@ namespace Interpreter.Tests
             Sql("DELETE FROM logevent WHERE id > @p0", lastLogEvent);
             Load();
             LoadIO();
+            Assert.True(PenHolder.Instance.loadPens() && AlarmHolder.Instance.loadSoftAlarms());
         }
 
         [Fact]
@@ -194,6 +195,22 @@ namespace Interpreter.Tests
             Assert.Contains("LogicalId :" + OUT + "; PhysicalId :0; Node :0; Value : 1", NewLog());
         }
 
+        // A pen with pigs below the line's minimum share of its daily quantity is reported at the
+        // pen as a check-distribution alarm.
+        [Fact]
+        public void CheckDistributionReportsAPenBelowItsShareAtThePen()
+        {
+            Sql("INSERT INTO pen (tid, id, name, deviation, noofpigs, percentofmaxdailyquantity) VALUES (@p0, @p1, 'Pen', '+', 10, 50)", PEN, PEN);
+            Assert.True(PenHolder.Instance.loadPens());
+            Program(P);
+            Line(9101, ProgramLineType.CheckDistributionLine, P, 1, 80, PEN, PEN, (int)CHECK_DISTRIBUTION_ERROR_SHOWN_AT.FeedingPen);
+            Load();
+
+            Run(P);
+
+            Assert.Equal((object)(int)SOFT_ALARM_CODE.CHECKDISTRIBUTION, Scalar("SELECT softalarmcode FROM softalarm WHERE int1 = " + PEN));
+        }
+
         [Fact]
         public void ALineNoWorkflowRunsIsPassedOver()
         {
@@ -326,6 +343,8 @@ namespace Interpreter.Tests
             Sql("DELETE FROM logicio WHERE logicid = @p0", IN);
             Sql("DELETE FROM physicio WHERE tid = @p0", CHANNEL_TID);
             Sql("DELETE FROM persistentparalleloutactivated WHERE programprocessnumber IN (@p0, @p1)", P, Q);
+            Sql("DELETE FROM pen WHERE id = @p0", PEN);
+            Sql("DELETE FROM softalarm WHERE int1 = @p0", PEN);
         }
 
         private static void Sql(string sql, params object[] values)

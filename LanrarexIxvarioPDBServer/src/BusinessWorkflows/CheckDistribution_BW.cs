@@ -117,7 +117,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
 					setValveStatus (pen, FEEDINGVALVE_STATUS.CaliDividingCup);
 					break;
 				case CHECK_DISTRIBUTION_ERROR_SHOWN_AT.FeedingPen:
-					AlarmController.Instance.systemSoftAlarm(createSoftAlarmObject(SOFT_ALARM_CODE.RealTimeClock, pen));
+					AlarmController.Instance.systemSoftAlarm(createSoftAlarmObject(SOFT_ALARM_CODE.CHECKDISTRIBUTION, pen));
 					break;
 				case CHECK_DISTRIBUTION_ERROR_SHOWN_AT.EventLog:
 					logEvent(LOGEVENT_ENTRY_TYPE.FeedingDistribution, pen);
