@@ -250,6 +250,7 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                       }
                         saveLogEventToDatabase(newLogEvent);
 
+                      Lanrarex.Ixvario.PDBServer.BusinessEntities.VALVE_TROUGH_SENSOR_ACT oldValveTroughSensorActValue = m_manualOperation.ValveTroughSensorAct;
                       // The lock keeps the mode change consistent with other code that reads or
                       // updates the manual operation under the same lock.
                       lock (m_updateManualOperationLock)
@@ -262,11 +263,11 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessWorkflows
                       resultSetValveTroughSensorActState.setResult(true, m_manualOperation);
                       if (newValveTroughSensorActValue == Lanrarex.Ixvario.PDBServer.BusinessEntities.VALVE_TROUGH_SENSOR_ACT.OFF)
                       {
-                          // OFF decrements the counter and any other mode increments it. A switch
-                          // between two non-OFF modes therefore also counts up.
+                          // OFF decrements the counter, and a mode switched on from OFF increments
+                          // it. A switch between two non-OFF modes leaves it.
                           m_activatedEquipmentCounter--;
                       }
-                      else
+                      else if (oldValveTroughSensorActValue == Lanrarex.Ixvario.PDBServer.BusinessEntities.VALVE_TROUGH_SENSOR_ACT.OFF)
                       {
                           m_activatedEquipmentCounter++;
                       }
