@@ -295,8 +295,8 @@ namespace Lanrarex.Ixvario.PDBServer.BusinessEntities
         /// <summary>
         /// Matching is exact and case-sensitive. The empty code that getCode gives for all flags
         /// off turns them all off; any other unrecognised string leaves all flags unchanged and
-        /// still returns true. A null code throws inside the try, so
-        /// false is returned. Fields are written directly, bypassing the setters.
+        /// still returns true. A null code throws inside the try, so false is returned. Fields
+        /// are written directly, bypassing the setters.
         /// </summary>
         public bool setCode(string code)
         {
